@@ -1,4 +1,4 @@
-namespace com.peltatec.inaport.com.sagecrm.cloud
+namespace com.peltatec.inaport.sagecrm.cloud
 {
 	[System.CodeDom.Compiler.GeneratedCode("System.Web.Services", "2.0.50727.5420")]
 	public delegate void addCompletedEventHandler(object sender, addCompletedEventArgs e);

@@ -1,4 +1,4 @@
-namespace com.peltatec.inaport.com.sagecrm.cloud {
+namespace com.peltatec.inaport.sagecrm.cloud {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.5420")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
