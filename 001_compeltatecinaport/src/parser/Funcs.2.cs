@@ -1,13 +1,15 @@
+using System;
+using System.Collections;
+using System.Globalization;
 using System.Text;
-using InaportCore;
+using System.Text.RegularExpressions;
+using com.peltatec.inaport.config;
+using com.peltatec.inaport.exceptions;
+using com.peltatec.utils;
+using com.peltatec.utils.config;
+using log4net;
 using log4net.Appender;
-using nsoftware.IPWorks;
-using IP_SFDC;
 using System.Windows.Forms;
-using com.peltatec.inaport.wsvrs;
-using com.peltatec.inaport.utils;
-using com.act.inaport.syslog;
-using com.peltatec.inaport.SSHandling;
 
 namespace com.peltatec.inaport.parser
 {
@@ -157,6 +159,610 @@ namespace com.peltatec.inaport.parser
         public static void setRecNum(int no)
         {
             recNo = no;
+        }
+
+        /// <summary>
+        /// glostr, glonum, glodate and globool: with one argument the value of the global
+        /// variable (error 2570 if there is none), with two it sets the value, creating the
+        /// variable if needed, and returns it. Dates given as text use GlobalVar.DATEFMT.
+        /// </summary>
+        private static object realGloVar(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            string name = Func.toStr(a[0]);
+            ConfigHashtable gloVars = IPConfigData.getIPConfigData().getTables().getGloVars();
+            GlobalVar gv = (GlobalVar)gloVars.get(name);
+            if (a.Length == 1)
+            {
+                if (gv == null)
+                {
+                    throw new MVException(2570, new object[] { name });
+                }
+                return MathEvaluator.norm(gv.getVal());
+            }
+            int type;
+            object val;
+            switch (myName)
+            {
+                case "glonum": type = GlobalVar.DOUBLE; val = Func.toDouble(a[1]); break;
+                case "globool": type = GlobalVar.BOOL; val = Func.toBool(a[1]); break;
+                case "glodate":
+                    type = GlobalVar.DATE;
+                    if (a[1] is DateTime)
+                    {
+                        val = a[1];
+                    }
+                    else
+                    {
+                        DateTime d;
+                        if (!DateTime.TryParseExact(Func.toStr(a[1]), GlobalVar.DATEFMT, m_InvDateFmtInfo, DateTimeStyles.None, out d))
+                        {
+                            throw new MVException(2517, new object[] { Func.toStr(a[1]) });
+                        }
+                        val = d;
+                    }
+                    break;
+                default: type = GlobalVar.STRING; val = Func.toStr(a[1]); break;
+            }
+            if (gv == null)
+            {
+                gloVars.put(new GlobalVar(name, type, val));
+            }
+            else
+            {
+                gv.setType(type);
+                gv.setVal(val);
+            }
+            return val;
+        }
+
+        private static object realFlushGloVar(Stack stack, string myName)
+        {
+            popArgs(stack, myName, 0, 0);
+            IPConfigData.getIPConfigData().persistIPConfigData();
+            return true;
+        }
+
+        /// <summary>
+        /// ses... variables live for the run (startSession), rec... variables for the record
+        /// (startRecord). With a value they are set, without it read (error 2570 if never set).
+        /// sessum adds to a number variable that starts at 0.
+        /// </summary>
+        private static object realVar(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "sessum" ? 2 : 1, 2);
+            if (sessVars == null)
+            {
+                sessVars = new SortedList();
+            }
+            if (recVars == null)
+            {
+                recVars = new SortedList();
+            }
+            SortedList vars = myName.StartsWith("ses") ? sessVars : recVars;
+            string name = Func.toStr(a[0]);
+            if (myName == "sessum")
+            {
+                double total = (vars.ContainsKey(name) ? (double)vars[name] : 0.0) + Func.toDouble(a[1]);
+                vars[name] = total;
+                return total;
+            }
+            if (a.Length == 1)
+            {
+                if (!vars.ContainsKey(name))
+                {
+                    throw new MVException(2570, new object[] { name });
+                }
+                return vars[name];
+            }
+            object val;
+            switch (myName.Substring(3))
+            {
+                case "num": val = Func.toDouble(a[1]); break;
+                case "date": val = Func.toDate(a[1]); break;
+                case "bool": val = Func.toBool(a[1]); break;
+                default: val = Func.toStr(a[1]); break;
+            }
+            vars[name] = val;
+            return val;
+        }
+
+        /// <summary>
+        /// Counts up by one on each call in the run, starting at start (default 1).
+        /// </summary>
+        private static object realCounter(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            if (sessVars == null)
+            {
+                sessVars = new SortedList();
+            }
+            string key = "counter(" + Func.toStr(a[0]);
+            double next = sessVars.ContainsKey(key) ? (double)sessVars[key] + 1 : (a.Length > 1 ? Func.toDouble(a[1]) : 1.0);
+            sessVars[key] = next;
+            return next;
+        }
+
+        /// <summary>
+        /// A value kept for the run under a key; NULL_VALUE if nothing was put there.
+        /// </summary>
+        private static object realCache(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            if (sessVars == null)
+            {
+                sessVars = new SortedList();
+            }
+            string key = "cache(" + Func.toStr(a[0]);
+            if (a.Length > 1)
+            {
+                sessVars[key] = a[1];
+            }
+            return sessVars.ContainsKey(key) ? sessVars[key] : "NULL_VALUE";
+        }
+
+        private static object realRecno(Stack stack, string myName)
+        {
+            popArgs(stack, myName, 0, 0);
+            return (double)recNo;
+        }
+
+        /// <summary>
+        /// Round robin: the value after current in the list (the first after the last); a blank
+        /// current gives the first. The list is the further arguments, or one comma separated
+        /// argument.
+        /// </summary>
+        private static object realRrNext(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 2, int.MaxValue);
+            string current = Func.toStr(a[0]);
+            string[] list = new string[a.Length - 1];
+            for (int n = 1; n < a.Length; n++)
+            {
+                list[n - 1] = Func.toStr(a[n]);
+            }
+            if (list.Length == 1)
+            {
+                list = list[0].Split(',');
+            }
+            if (current.Trim().Length == 0 || MathEvaluator.NULL_VALUE.Equals(current))
+            {
+                return list[0];
+            }
+            int pos = Array.IndexOf(list, current);
+            if (pos < 0)
+            {
+                throw new MVException(2502, new object[] { current });
+            }
+            return list[(pos + 1) % list.Length];
+        }
+
+        private static object realTextMap(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 2, 2);
+            int mapNo = Func.toInt(a[0]);
+            if (mapNo < 1 || mapNo > 3)
+            {
+                throw new MVException(2535);
+            }
+            string text = Func.toStr(a[1]);
+            foreach (MapTableEntry e in IPConfigData.getIPConfigData().getTables().getMap(mapNo))
+            {
+                if (text.Equals(e.lookFor, StringComparison.OrdinalIgnoreCase))
+                {
+                    return e.replaceWith;
+                }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Splits a full name: the first NamePref pattern that matches at the start gives the
+        /// prefix, the first NameSuff pattern at the end the suffix. "Last, First Middle" is
+        /// read too. Of the words left the first is the first name and the last the last name,
+        /// taking in front of it the particles (van, de ... and the NameMid patterns); those in
+        /// between are the middle names. One word alone is the last name.
+        /// </summary>
+        private static object realNamePart(Stack stack, string myName)
+        {
+            string name = Func.toStr(popArgs(stack, myName, 1, 1)[0]).Trim();
+            Tables t = IPConfigData.getIPConfigData().getTables();
+            string pref = "", suff = "";
+            if (t.NamePref != null)
+            {
+                foreach (NameTableEntry e in t.NamePref)
+                {
+                    Match m = IPRegexCache.getIPRegex().getRegex(e.lookFor).Match(name);
+                    if (m.Success && m.Index == 0 && m.Value.Trim().Length > 0)
+                    {
+                        pref = m.Value.Trim();
+                        name = name.Substring(m.Length).Trim();
+                        break;
+                    }
+                }
+            }
+            if (t.NameSuff != null)
+            {
+                foreach (NameTableEntry e in t.NameSuff)
+                {
+                    Match m = IPRegexCache.getIPRegex().getRegex(e.lookFor).Match(name);
+                    if (m.Success && m.Index > 0 && m.Value.Trim(' ', ',').Length > 0)
+                    {
+                        suff = m.Value.Trim(' ', ',');
+                        name = name.Substring(0, m.Index).Trim();
+                        break;
+                    }
+                }
+            }
+            int comma = name.IndexOf(',');
+            if (comma > 0)
+            {
+                name = name.Substring(comma + 1).Trim() + " " + name.Substring(0, comma).Trim();
+            }
+            string[] words = name.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string first = "", middle = "", last = "";
+            if (words.Length == 1)
+            {
+                last = words[0];
+            }
+            else if (words.Length > 1)
+            {
+                int li = words.Length - 1;
+                while (li > 1 && isLastNamePrefix(words[li - 1], t))
+                {
+                    li--;
+                }
+                first = words[0];
+                middle = String.Join(" ", words, 1, li - 1);
+                last = String.Join(" ", words, li, words.Length - li);
+            }
+            switch (myName)
+            {
+                case "prefix": return pref;
+                case "suffix": return suff;
+                case "midName": return middle;
+                case "fname": return first;
+                default: return last;
+            }
+        }
+
+        private static bool isLastNamePrefix(string word, Tables t)
+        {
+            if (LASTNAMEPREFIXES.IndexOf(" " + word.ToLower() + " ", StringComparison.Ordinal) >= 0)
+            {
+                return true;
+            }
+            if (t.NameMid != null)
+            {
+                foreach (NameTableEntry e in t.NameMid)
+                {
+                    if (IPRegexCache.getIPRegex().getRegex(e.lookFor).Match(word).Length == word.Length)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Expression snippets are map entries of the tables: lookFor the name, replaceWith the
+        /// expression, which is evaluated against the current record.
+        /// </summary>
+        private static object realSnip(Stack stack, string myName)
+        {
+            object key = popArgs(stack, myName, 1, 1)[0];
+            ConfigVector snips = IPConfigData.getIPConfigData().getTables().ExprSnips;
+            MapTableEntry found = null;
+            if (myName == "snipNo")
+            {
+                int n = Func.toInt(key);
+                if (n >= 1 && n <= snips.Count)
+                {
+                    found = (MapTableEntry)snips.getElt(n - 1);
+                }
+            }
+            else
+            {
+                foreach (MapTableEntry e in snips)
+                {
+                    if (e.lookFor.Equals(Func.toStr(key), StringComparison.OrdinalIgnoreCase))
+                    {
+                        found = e;
+                        break;
+                    }
+                }
+            }
+            if (found == null)
+            {
+                throw new MVException(2570, new object[] { Func.toStr(key) });
+            }
+            return MathEvaluator.evalTop(Parser.getParser().parse(found.replaceWith));
+        }
+
+        /// <summary>
+        /// The target user mapped to a source user given by id or full name: userMapId gives
+        /// its id, userMapName its full name, userMap its login. "" when none is mapped.
+        /// </summary>
+        private static object realUserMap(Stack stack, string myName)
+        {
+            string src = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            UserMapVec maps = IPConfigData.getIPConfigData().getTables().getUserMapVec();
+            UserInfo targ = maps.findTargForId(src) ?? maps.findTargForName(src);
+            if (targ == null)
+            {
+                return "";
+            }
+            return myName == "userMapId" ? targ.getId() : (myName == "userMapName" ? targ.getFullName() : targ.getLogin());
+        }
+
+        private static object realUserMapList(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 0, 1);
+            StringBuilder sb = new StringBuilder();
+            foreach (UserMap um in IPConfigData.getIPConfigData().getTables().getUserMapVec())
+            {
+                if (sb.Length > 0)
+                {
+                    sb.Append(a.Length > 0 ? Func.toStr(a[0]) : ",");
+                }
+                sb.Append(um.getTarg().getLogin());
+            }
+            return sb.ToString();
+        }
+
+        private static object realExists(Stack stack, string myName)
+        {
+            return MathEvaluator.hasField(Func.toStr(popArgs(stack, myName, 1, 1)[0]));
+        }
+
+        private static object realLog(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "log" ? 1 : 3, myName == "log" ? 1 : 3);
+            if (myName == "log")
+            {
+                LogManager.GetLogger("InaPort").Info(Func.toStr(a[0]));
+                return a[0];
+            }
+            ILog logger = LogManager.GetLogger(Func.toStr(a[0]));
+            string text = Func.toStr(a[2]);
+            switch (Func.toStr(a[1]).ToLower())
+            {
+                case "debug": logger.Debug(text); break;
+                case "warn": logger.Warn(text); break;
+                case "error": logger.Error(text); break;
+                case "fatal": logger.Fatal(text); break;
+                default: logger.Info(text); break;
+            }
+            return a[2];
+        }
+
+        private static object realSkipFld(Stack stack, string myName)
+        {
+            popArgs(stack, myName, 0, 0);
+            return new ProcInst(ProcInst.PI_SKIPFLD, new object[0]);
+        }
+
+        /// <summary>
+        /// The engine processes the record again while this gives recSplit, and ends with
+        /// recSplitEnd; the value is the number of the split, from 1.
+        /// </summary>
+        private static object realRecSplit(Stack stack, string myName)
+        {
+            int count = Func.toInt(popArgs(stack, myName, 1, 1)[0]);
+            return new ProcInst(recSplitCounter < count ? ProcInst.PI_RECSPLIT : ProcInst.PI_RECSPLITEND,
+                                new object[] { count }, (double)recSplitCounter);
+        }
+
+        /// <summary>
+        /// One split record per GoldMine note: the value is note number recSplitCounter.
+        /// </summary>
+        private static object realRecSplitGMNote(Stack stack, string myName)
+        {
+            StringBuilder notes = new StringBuilder(Func.toStr(popArgs(stack, myName, 1, 1)[0]));
+            string more = getNote(notes, recSplitCounter + 1);
+            return new ProcInst(more.Length > 0 ? ProcInst.PI_RECSPLIT : ProcInst.PI_RECSPLITEND,
+                                new object[0], getNote(notes, recSplitCounter));
+        }
+
+        private static object realSleep(Stack stack, string myName)
+        {
+            System.Threading.Thread.Sleep(Func.toInt(popArgs(stack, myName, 1, 1)[0]));
+            return true;
+        }
+
+        private static object realExec(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 3);
+            string cmd = Func.toStr(a[0]);
+            int secs = a.Length > 2 ? Func.toInt(a[2]) : -1;
+            System.Diagnostics.Process p;
+            try
+            {
+                p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(cmd, a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
+            }
+            catch (Exception e)
+            {
+                throw new MVException(2632, new object[] { cmd, e.Message });
+            }
+            if (!p.WaitForExit(secs < 0 ? -1 : secs * 1000))
+            {
+                throw new MVException(2630, new object[] { cmd, secs });
+            }
+            return (double)p.ExitCode;
+        }
+
+        private static object realExecAsync(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            try
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Func.toStr(a[0]), a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
+            }
+            catch (Exception e)
+            {
+                throw new MVException(2632, new object[] { Func.toStr(a[0]), e.Message });
+            }
+            return true;
+        }
+
+        private static object realWaitFor(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            string file = Func.toStr(a[0]);
+            DateTime until = DateTime.Now.AddSeconds(a.Length > 1 ? Func.toDouble(a[1]) : 60);
+            while (!System.IO.File.Exists(file) && DateTime.Now < until)
+            {
+                System.Threading.Thread.Sleep(250);
+            }
+            return System.IO.File.Exists(file);
+        }
+
+        /// <summary>
+        /// Stops the run by raising error 2632 with the message.
+        /// </summary>
+        private static object realStop(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 0, 1);
+            throw new MVException(2632, new object[] { myName, a.Length > 0 ? Func.toStr(a[0]) : "" });
+        }
+
+        private static object realFileOp(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "deletefile" ? 1 : 2, myName == "deletefile" ? 1 : 2);
+            switch (myName)
+            {
+                case "movefile": System.IO.File.Move(Func.toStr(a[0]), Func.toStr(a[1])); break;
+                case "copyfile": System.IO.File.Copy(Func.toStr(a[0]), Func.toStr(a[1]), true); break;
+                default: System.IO.File.Delete(Func.toStr(a[0])); break;
+            }
+            return true;
+        }
+
+        private static object realReadFile(Stack stack, string myName)
+        {
+            return System.IO.File.ReadAllText(Func.toStr(popArgs(stack, myName, 1, 1)[0]));
+        }
+
+        private static object realFileExists(Stack stack, string myName)
+        {
+            return System.IO.File.Exists(Func.toStr(popArgs(stack, myName, 1, 1)[0]));
+        }
+
+        private static object realWriteFile(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 2, 3);
+            if (a.Length > 2 && Func.toBool(a[2]))
+            {
+                System.IO.File.AppendAllText(Func.toStr(a[0]), Func.toStr(a[1]));
+            }
+            else
+            {
+                System.IO.File.WriteAllText(Func.toStr(a[0]), Func.toStr(a[1]));
+            }
+            return true;
+        }
+
+        private static object realWriteBinFile(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 2, 2);
+            Utils.writeFile(Func.toStr(a[0]), a[1] is byte[] ? (byte[])a[1] : Convert.FromBase64String(Func.toStr(a[1])));
+            return true;
+        }
+
+        private static object realFile2Base64(Stack stack, string myName)
+        {
+            return Convert.ToBase64String(System.IO.File.ReadAllBytes(Func.toStr(popArgs(stack, myName, 1, 1)[0])));
+        }
+
+        // TEMPORARY: bodies still to write
+        private static object realActSetOwner(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realDbExecSp(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realDbLookup(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realDbSelect(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realDbSelectAll(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realDbWrite(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realFmap(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realGm(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realGmPI(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realHsGetOwnerId(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realMimeParse(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realMimePart(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realMsLookup(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realMsPI(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realParam(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realRunState(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSData(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSageLookup(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSagePI(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSendEmail(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSf(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
+        }
+        private static object realSlx(Stack stack, string myName)
+        {
+            throw new MVException(40, new object[] { myName });
         }
     }
 }

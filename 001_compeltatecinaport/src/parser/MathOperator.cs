@@ -72,9 +72,8 @@ namespace com.peltatec.inaport.parser
 		private const string LEX_GTEQ = ">=";
 		private const string LEX_STRCONTAIN = "$";
 		/// <summary>
-		/// The dotted spellings below are accepted by the tokenizer's AND/OR/NOT patterns, but only
-		/// these undotted forms are keys in the operator table, so a dotted lexeme passed to
-		/// getOperator finds nothing.
+		/// The dotted spellings below are accepted by the tokenizer's AND/OR/NOT patterns, and all
+		/// forms are keys in the operator table.
 		/// </summary>
 		private const string LEX_NOT0 = "not";
 		private const string LEX_NOT1 = ".not";
@@ -204,8 +203,17 @@ namespace com.peltatec.inaport.parser
 			operators.Add(LEX_STRCONTAIN, _STRCCONTAIN);
 			
 			operators.Add(LEX_NOT0, _NOT);
+			operators.Add(LEX_NOT1, _NOT);
+			operators.Add(LEX_NOT2, _NOT);
+			operators.Add(LEX_NOT3, _NOT);
 			operators.Add(LEX_AND0, _AND);
+			operators.Add(LEX_AND1, _AND);
+			operators.Add(LEX_AND2, _AND);
+			operators.Add(LEX_AND3, _AND);
 			operators.Add(LEX_OR0, _OR);
+			operators.Add(LEX_OR1, _OR);
+			operators.Add(LEX_OR2, _OR);
+			operators.Add(LEX_OR3, _OR);
 			
 			opCats = new SortArrayList();
 			// Hashtable order is not defined, so the order in which operators reach opCats depends
@@ -225,7 +233,7 @@ namespace com.peltatec.inaport.parser
 		
 		/// <summary>
 		/// Looks up an operator by lexeme without regard to case, so "AND" and "and" both resolve.
-		/// Returns null for a lexeme that is not registered, such as ".and.".
+		/// Returns null for a lexeme that is not registered.
 		/// </summary>
 		public static MathOperator getOperator(object token)
 		{

@@ -41,9 +41,9 @@ namespace com.peltatec.inaport.parser
 		/// position.
 		/// </summary>
 		public static readonly object[][] TOKENS = new object[][]{
-				new object[]{"\\G\\.?[aA][nN][dD]\\.?", TOK_AND}, 
-				new object[]{"\\G\\.?[oO][rR]\\.?", TOK_OR}, 
-				new object[]{"\\G\\.?[nN][oO][tT]\\b", TOK_NOT}, 
+				new object[]{"\\G\\.?[aA][nN][dD](\\.|\\b)", TOK_AND}, 
+				new object[]{"\\G\\.?[oO][rR](\\.|\\b)", TOK_OR}, 
+				new object[]{"\\G\\.?[nN][oO][tT](\\.|\\b)", TOK_NOT}, 
 				new object[]{"\\G\\<\\>", TOK_BOOL}, 
 				new object[]{"\\G[\\<\\>]\\=?", TOK_BOOL}, 
 				new object[]{"\\G\\=\\=?", TOK_BOOL}, 

@@ -1,0 +1,90 @@
+using com.peltatec.inaport.exceptions;
+using com.peltatec.inaport.parser;
+using com.peltatec.inaport.profile;
+using Xunit;
+
+namespace InaPort.Tests
+{
+    public class ExpressionTests
+    {
+        private static object Eval(string expr, ITRecord rec = null)
+        {
+            return new MathEvaluator().evaluate(Parser.getParser().parse(expr), rec);
+        }
+
+        private static ITRecord Rec()
+        {
+            var rec = new ITRecord(new ITRecordSchema());
+            rec.addField("Name", "peltatec");
+            rec.addField("Full Name", "  Ann Lee ");
+            rec.addField("A", "x");
+            rec.addField("Qty", 4);
+            return rec;
+        }
+
+        [Fact]
+        public void NestedFunctionsAndFieldsEvaluateAgainstTheRecordWithoutConsumingTheStack()
+        {
+            var stack = Parser.getParser().parse("upper(left(#Name, 3)) & \"-\" & trim(#[Full Name]) & ntos(#Qty * 1.5, 1)");
+            var eval = new MathEvaluator();
+            Assert.Equal("PEL-Ann Lee6.0", eval.evaluate(stack, Rec()));
+            Assert.Equal("PEL-Ann Lee6.0", eval.evaluate(stack, Rec()));
+            var ex = Assert.Throws<MVException>(() => Eval("#Missing & \"x\"", Rec()));
+            Assert.Equal(2590, ex.getErrNo());
+        }
+
+        [Fact]
+        public void IifEvaluatesOnlyTheChosenBranch()
+        {
+            // s2n("bad") throws, so reaching it would fail the test
+            Assert.Equal("ok", Eval("iif(#A == \"x\", \"ok\", iif(1 = 1, s2n(\"bad\"), \"z\"))", Rec()));
+            Assert.Equal("a", Eval("iif(#A == \"y\", s2n(\"bad\"), left(\"abc\", 1))", Rec()));
+        }
+
+        [Fact]
+        public void OperatorsNumbersAndDates()
+        {
+            Assert.Equal(9.0, Eval("mod(7, 3) + 2 ** 3"));
+            Assert.Equal("20240301", Eval("dtos(date(2024, 2, 28) + 2)"));
+            Assert.Equal(true, Eval("\"ab\" = \"abc\""));
+            Assert.Equal(false, Eval("\"ab\" == \"abc\""));
+            Assert.Equal(2520, Assert.Throws<MVException>(() => Eval("\"a\" < 1")).getErrNo());
+            Assert.Equal(2500, Assert.Throws<MVException>(() => Eval("left(\"abc\")")).getErrNo());
+        }
+
+        [Fact]
+        public void GlobalVariableIsSetAndRead()
+        {
+            Assert.Equal(3.0, Eval("glonum(\"h3rate\", 1.5) + glonum(\"h3rate\") * 1"));
+            Assert.Equal(2570, Assert.Throws<MVException>(() => Eval("glostr(\"h3none\")")).getErrNo());
+        }
+
+        [Fact]
+        public void UnknownFunctionIsRejectedByTheParser()
+        {
+            // the parser wraps error 2557 in a ParseException
+            Assert.Contains("nosuchfunc", Assert.Throws<ParseException>(() => Parser.getParser().parse("nosuchfunc(1)")).Message);
+        }
+
+        [Fact]
+        public void DottedLogicalOperatorsParse()
+        {
+            Assert.Equal(true, Eval("(1 = 1) .and. .not. (1 = 2)"));
+            Assert.Equal(true, Eval("(1 = 2) .or. (2 = 2)"));
+        }
+
+        [Fact]
+        public void AndOrNeedAWordBoundary()
+        {
+            Assert.Equal("ORGNAME", Eval("upper(orgname)"));
+            Assert.Equal(true, Eval("(1 = 1) and (2 = 2)"));
+        }
+
+        [Fact]
+        public void MetaphoneKeepsHBeforeAVowel()
+        {
+            Assert.Equal("aht", Eval("metaphone(\"ahead\")"));
+            Assert.Equal("hm", Eval("metaphone(\"ham\")"));
+        }
+    }
+}
