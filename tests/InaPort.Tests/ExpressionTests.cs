@@ -1,3 +1,4 @@
+using com.peltatec.inaport.config;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.profile;
@@ -57,6 +58,26 @@ namespace InaPort.Tests
         {
             Assert.Equal(3.0, Eval("glonum(\"h3rate\", 1.5) + glonum(\"h3rate\") * 1"));
             Assert.Equal(2570, Assert.Throws<MVException>(() => Eval("glostr(\"h3none\")")).getErrNo());
+        }
+
+        [Fact]
+        public void NamePartsUseThePrefixTableAndLastNameParticles()
+        {
+            var t = IPConfigData.getIPConfigData().getTables();
+            foreach (var p in NameTableEntry.DefaultPrefixes)
+                t.NamePref.Add(new NameTableEntry(p));
+            const string name = "\"Dr Jan van der Berg\"";
+            Assert.Equal("Dr", Eval("prefix(" + name + ")"));
+            Assert.Equal("Jan", Eval("fname(" + name + ")"));
+            Assert.Equal("van der Berg", Eval("lname(" + name + ")"));
+        }
+
+        [Fact]
+        public void ConnectorFunctionsWithoutTheirConnectorRaiseItsError()
+        {
+            Assert.Equal(2600, Assert.Throws<MVException>(() => Eval("slxGetOwner(\"bob\")")).getErrNo());
+            Assert.Equal(2604, Assert.Throws<MVException>(() => Eval("msSetOwner(\"bob\")")).getErrNo());
+            Assert.Equal(2606, Assert.Throws<MVException>(() => Eval("sfGetUserId(\"bob\")")).getErrNo());
         }
 
         [Fact]

@@ -1,9 +1,14 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using com.peltatec.inaport.config;
+using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.db.saleslogix;
+using com.peltatec.inaport.mapper;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.utils;
 using com.peltatec.utils.config;
@@ -675,94 +680,384 @@ namespace com.peltatec.inaport.parser
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(Func.toStr(popArgs(stack, myName, 1, 1)[0])));
         }
 
-        // TEMPORARY: bodies still to write
-        private static object realActSetOwner(Stack stack, string myName)
+        private static PhysDB getConPhysDB(object conName, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            return GetConnector(Func.toStr(conName), myName).getPhysDB();
         }
-        private static object realDbExecSp(Stack stack, string myName)
+
+        /// <summary>
+        /// The p forms fill {0}, {1} ... of the SQL with the further arguments, single quotes
+        /// doubled (error 2613 for a placeholder with no argument).
+        /// </summary>
+        private static string fillSql(string myName, object[] a, int first)
         {
-            throw new MVException(40, new object[] { myName });
+            string sql = Func.toStr(a[1]);
+            if (!myName.EndsWith("p"))
+            {
+                return sql;
+            }
+            object[] vals = new object[a.Length - first];
+            for (int n = first; n < a.Length; n++)
+            {
+                vals[n - first] = Utils.chkQuotes(Func.toStr(a[n]));
+            }
+            try
+            {
+                return String.Format(sql, vals);
+            }
+            catch (FormatException)
+            {
+                throw new MVException(2613, new object[] { sql });
+            }
         }
+
+        /// <summary>
+        /// dbLookup: the first column of the one row the SQL returns; error 2610 for no row and
+        /// 2612 for several.
+        /// </summary>
         private static object realDbLookup(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, 2);
+            string sql = Func.toStr(a[1]);
+            string[][] rows = getConPhysDB(a[0], myName).query(sql);
+            if (rows == null || rows.Length == 0)
+            {
+                throw new MVException(2610, new object[] { sql });
+            }
+            if (rows.Length > 1)
+            {
+                throw new MVException(2612, new object[] { sql });
+            }
+            return MathEvaluator.norm(rows[0][0]);
         }
+
+        /// <summary>
+        /// dbSelect: the first column of the first row; with no row the default, or error 2610
+        /// without one. dbSelectCache keeps each result for the run.
+        /// </summary>
         private static object realDbSelect(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, myName == "dbSelectp" ? int.MaxValue : 3);
+            string sql = fillSql(myName, a, 2);
+            string key = "dbSelectCache(" + Func.toStr(a[0]) + "(" + sql;
+            if (myName == "dbSelectCache" && sessVars != null && sessVars.ContainsKey(key))
+            {
+                return sessVars[key];
+            }
+            string[][] rows = getConPhysDB(a[0], myName).query(sql);
+            object result;
+            if (rows != null && rows.Length > 0)
+            {
+                result = MathEvaluator.norm(rows[0][0]);
+            }
+            else if (a.Length > 2 && myName != "dbSelectp")
+            {
+                result = a[2];
+            }
+            else
+            {
+                throw new MVException(2610, new object[] { sql });
+            }
+            if (myName == "dbSelectCache")
+            {
+                if (sessVars == null)
+                {
+                    sessVars = new SortedList();
+                }
+                sessVars[key] = result;
+            }
+            return result;
         }
+
         private static object realDbSelectAll(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, 3);
+            string[][] rows = getConPhysDB(a[0], myName).query(Func.toStr(a[1]));
+            StringBuilder sb = new StringBuilder();
+            for (int n = 0; rows != null && n < rows.Length; n++)
+            {
+                if (n > 0)
+                {
+                    sb.Append(a.Length > 2 ? Func.toStr(a[2]) : ",");
+                }
+                sb.Append(rows[n][0]);
+            }
+            return sb.ToString();
         }
+
         private static object realDbWrite(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, myName.EndsWith("p") ? int.MaxValue : 2);
+            PhysDB db = getConPhysDB(a[0], myName);
+            if (myName.StartsWith("dbInsert"))
+            {
+                db.insert(fillSql(myName, a, 2));
+            }
+            else
+            {
+                db.update(fillSql(myName, a, 2));
+            }
+            return true;
         }
-        private static object realFmap(Stack stack, string myName)
+
+        /// <summary>
+        /// The parameters of dbexecsp are made by param(name, value); dbexecspres returns the
+        /// procedure's return value.
+        /// </summary>
+        private static object realDbExecSp(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, int.MaxValue);
+            List<DBEnums.DBParams> plist = new List<DBEnums.DBParams>();
+            for (int n = 2; n < a.Length; n++)
+            {
+                if (!(a[n] is DBEnums.DBParams))
+                {
+                    throw new MVException(2550, new object[] { myName, "param(name, value)" });
+                }
+                plist.Add((DBEnums.DBParams)a[n]);
+            }
+            PhysDB db = getConPhysDB(a[0], myName);
+            if (myName == "dbexecspres")
+            {
+                return (double)db.execspWithRet(Func.toStr(a[1]), plist);
+            }
+            db.execsp(Func.toStr(a[1]), plist);
+            return true;
         }
-        private static object realGm(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realGmPI(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realHsGetOwnerId(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realMimeParse(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realMimePart(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realMsLookup(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realMsPI(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
+
         private static object realParam(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            object[] a = popArgs(stack, myName, 2, 2);
+            return new DBEnums.DBParams(Func.toStr(a[0]), a[1]);
         }
-        private static object realRunState(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realSData(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realSageLookup(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realSagePI(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realSendEmail(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
-        private static object realSf(Stack stack, string myName)
-        {
-            throw new MVException(40, new object[] { myName });
-        }
+
+        /// <summary>
+        /// The SalesLogix functions need a SalesLogix source or target (error 2600). The set...
+        /// ones hand the value to the SalesLogix tables as a processing instruction.
+        /// </summary>
         private static object realSlx(Stack stack, string myName)
         {
+            object[] a = popArgs(stack, myName, 1, 1);
+            ConnectorSLXBase con = getSLXConnector(myName);
+            string arg = Func.toStr(a[0]);
+            switch (myName)
+            {
+                case "slxExecSQL":
+                    con.getPhysDB().update(arg);
+                    return true;
+                case "setGlobId": return new ProcInst(ProcInst.PI_SLXGLOBID, new object[] { arg }, arg);
+                case "slxSetOwner": return new ProcInst(ProcInst.PI_SLXSETOWNER, new object[] { arg }, arg);
+                case "slxSetAcntMgr": return new ProcInst(ProcInst.PI_SLXSETUSER, new object[] { arg }, arg);
+                case "slxGetTableId":
+                    {
+                        ArrayList ids = new ArrayList();
+                        ((ISLXPhysDB)con.getPhysDB()).buildIdList(ids, arg, 1);
+                        return ids[0];
+                    }
+                case "slxGetOwner": return SLUserInfo.findSecCode(arg, con.getPhysDB().getUserInfo());
+                case "slxGetAcntMgr": return SLUserInfo.findUserId(arg, con.getPhysDB().getUserInfo());
+                case "slxUserMapOwner":
+                case "slxUserMapAcnt":
+                    {
+                        UserMapVec maps = IPConfigData.getIPConfigData().getTables().getUserMapVec();
+                        UserInfo targ = maps.findTargForId(arg) ?? maps.findTargForName(arg);
+                        string id = targ == null ? null : (myName == "slxUserMapOwner" ? ((SLUserInfo)targ).getSecCodeId() : targ.getId());
+                        if (String.IsNullOrEmpty(id))
+                        {
+                            id = myName == "slxUserMapOwner" ? con.getDefSLXOwnerId() : con.getDefSLXUserId();
+                        }
+                        if (String.IsNullOrEmpty(id))
+                        {
+                            throw new MVException(myName == "slxUserMapOwner" ? 2622 : 2624, new object[] { arg });
+                        }
+                        return id;
+                    }
+                default:
+                    throw new MVException(40, new object[] { myName });
+            }
+        }
+
+        private static object realSagePI(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "setACCPACPrimeContact" ? 0 : 1, 1);
+            string arg = a.Length > 0 ? Func.toStr(a[0]) : "";
+            switch (myName)
+            {
+                case "setACCPACPrimeContact": return new ProcInst(ProcInst.PI_ACPSETPRIMARYCONTACT, new object[0]);
+                case "setCRMUserById": return new ProcInst(ProcInst.PI_ACPSETUSERID, new object[] { arg }, arg);
+                case "setCRMTerritory": return new ProcInst(ProcInst.PI_CRMSETTERRITORY, new object[] { arg }, arg);
+                default: return new ProcInst(ProcInst.PI_ACPSETUSER, new object[] { arg }, arg);
+            }
+        }
+
+        private static object realMsPI(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "msPrimContact" ? 0 : 1, 1);
+            getMSCRMConnector(myName);
+            if (myName == "msPrimContact")
+            {
+                return new ProcInst(ProcInst.PI_MSSETPRIMCONTACT, new object[0]);
+            }
+            return new ProcInst(ProcInst.PI_MSSETOWNER, new object[] { Func.toStr(a[0]) }, Func.toStr(a[0]));
+        }
+
+        private static object realActSetOwner(Stack stack, string myName)
+        {
+            string user = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            return new ProcInst(ProcInst.PI_ACTSETRECMGR, new object[] { user }, user);
+        }
+
+        /// <summary>
+        /// The id of a user of the CRM connector, found by id, full name or login among the
+        /// connector's users; NULL_VALUE if none.
+        /// </summary>
+        private static object realCrmUserId(Stack stack, string myName)
+        {
+            string name = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            ConnectorBase con;
+            switch (myName)
+            {
+                case "msGetUserID": con = getMSCRMConnector(myName); break;
+                case "sfGetUserId": con = getSFDCConnector(myName); break;
+                default: con = getHSConnector(myName); break;
+            }
+            return MathEvaluator.norm(UserInfo.findUserId(name, con.getPhysDB().getUserInfo()));
+        }
+
+        private static object realGmPI(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, myName == "repNote" ? 0 : 1, 5);
+            string arg = a.Length > 0 ? Func.toStr(a[0]) : "";
+            string uid = a.Length > 1 ? Func.toStr(a[1]) : "";
+            switch (myName)
+            {
+                case "noteHdr": return new ProcInst(ProcInst.PI_NOTESHDR, new object[] { arg, a.Length > 1 ? Func.toDate(a[1]) : DateTime.Now });
+                case "repNote": return new ProcInst(ProcInst.PI_REPNOTE, new object[0]);
+                case "addToGrp":
+                    return new ProcInst(ProcInst.PI_ADDTOGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2]),
+                        a.Length > 3 ? Func.toStr(a[3]) : "", a.Length > 4 ? Func.toStr(a[4]) : "" });
+                case "makeGrp":
+                    return new ProcInst(ProcInst.PI_MAKEGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2]), a.Length > 3 ? Func.toStr(a[3]) : "" });
+                case "clearGrp": return new ProcInst(ProcInst.PI_CLEARGRP, new object[] { arg, uid });
+                case "removeGrp": return new ProcInst(ProcInst.PI_REMOVEGRP, new object[] { arg, uid });
+                case "removeFromGrp": return new ProcInst(ProcInst.PI_REMOVEFRMGRP, new object[] { arg, uid });
+                case "attachAP": return new ProcInst(ProcInst.PI_ATTACHAP, new object[] { arg, uid });
+                default: throw new MVException(2585);	// addlinkeddoc is retired
+            }
+        }
+
+        /// <summary>
+        /// gmdate gives a date as GoldMine keeps it in its tables (yyyyMMdd), gmduration minutes
+        /// as the HH:mm:ss of GoldMine history.
+        /// </summary>
+        private static object realGm(Stack stack, string myName)
+        {
+            object v = popArgs(stack, myName, 1, 1)[0];
+            if (myName == "gmdate")
+            {
+                return Func.toDate(v).ToString("yyyyMMdd", m_InvDateFmtInfo);
+            }
+            TimeSpan ts = TimeSpan.FromMinutes(Func.toDouble(v));
+            return ((int)ts.TotalHours).ToString("00") + ts.ToString("\\:mm\\:ss");
+        }
+
+        private static object realFmap(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 3, myName == "fmapReplace" ? 4 : 3);
+            string file = Func.toStr(a[0]), mapName = Func.toStr(a[1]);
+            MapBase map = MapManager.GetMapManager().GetMap(file, mapName);
+            if (map == null)
+            {
+                throw new MVException(2628, new object[] { file, mapName });
+            }
+            switch (myName)
+            {
+                case "fmapXact": return map.Find(Func.toStr(a[2]));
+                case "fmapRegex": return map.Match(Func.toStr(a[2]));
+                default: return map.Replace(Func.toStr(a[2]), a.Length > 3 && Func.toBool(a[3]));
+            }
+        }
+
+        private static MimeEmail m_mimeEmail;
+
+        private static object realMimeParse(Stack stack, string myName)
+        {
+            m_mimeEmail = new MimeEmail(Func.toStr(popArgs(stack, myName, 1, 1)[0]), false);
+            return true;
+        }
+
+        private static object realMimePart(Stack stack, string myName)
+        {
+            popArgs(stack, myName, 0, 0);
+            if (m_mimeEmail == null)
+            {
+                throw new MVException(2555, new object[] { myName, "mime_parse() first" });
+            }
+            switch (myName)
+            {
+                case "mime_files": return m_mimeEmail.getFilePathsAsStr();
+                case "mime_hdr": return m_mimeEmail.getMsgHeader();
+                case "mime_body": return m_mimeEmail.getMsgBody();
+                case "mime_subject": return m_mimeEmail.getSubject();
+                case "mime_to": return m_mimeEmail.getTo();
+                case "mime_from": return m_mimeEmail.getFrom();
+                case "mime_cc": return m_mimeEmail.getCC();
+                case "mime_bcc": return m_mimeEmail.getBCC();
+                default: return m_mimeEmail.msgBodyIsHtml();
+            }
+        }
+
+        private static object realSendEmail(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 4, 6);
+            string[] attachments = a.Length > 5 ? Func.toStr(a[5]).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+            IPConfigData.getIPConfigData().getEmailConfig().sendMsg(Func.toStr(a[0]), Func.toStr(a[1]), a.Length > 4 ? Func.toStr(a[4]) : "",
+                Func.toStr(a[2]), Func.toStr(a[3]), attachments);
+            return true;
+        }
+
+        /// <summary>
+        /// Not written: these need members of connectors and of the run engine that do not exist
+        /// yet (see the note h3-expressions.md). The connector is looked up first, so without it
+        /// the connector's own error comes.
+        /// </summary>
+        private static object realNotYet(Stack stack, string myName)
+        {
             throw new MVException(40, new object[] { myName });
+        }
+
+        private static object realMsLookup(Stack stack, string myName)
+        {
+            getMSCRMConnector(myName);
+            return realNotYet(stack, myName);
+        }
+
+        private static object realSf(Stack stack, string myName)
+        {
+            getSFDCConnector(myName);
+            return realNotYet(stack, myName);
+        }
+
+        private static object realSData(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 3, 3);
+            GetConnector(Func.toStr(a[0]), myName);
+            return realNotYet(stack, myName);
+        }
+
+        private static object realSageLookup(Stack stack, string myName)
+        {
+            return realNotYet(stack, myName);
+        }
+
+        private static object realGmOut(Stack stack, string myName)
+        {
+            return realNotYet(stack, myName);
+        }
+
+        private static object realRunState(Stack stack, string myName)
+        {
+            return realNotYet(stack, myName);
         }
     }
 }

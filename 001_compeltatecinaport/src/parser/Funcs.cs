@@ -363,8 +363,8 @@ namespace com.peltatec.inaport.parser {
 			file2base64 = reg("file2base64", CAT_FILE, "file2base64(fileName)", "Returns the bytes of a file base64 encoded", realFile2Base64);
 			// e-mail
 			mime_parse = reg("mime_parse", CAT_EMAIL, "mime_parse(mimeText)", "Parses a MIME message for the other mime_ functions", realMimeParse);
-			mime_files = reg("mime_files", CAT_EMAIL, "mime_files(dir)", "Saves the attachments of the parsed message to dir, returns their names", realMimePart);
-			mime_hdr = reg("mime_hdr", CAT_EMAIL, "mime_hdr(name)", "A header of the parsed message", realMimePart);
+			mime_files = reg("mime_files", CAT_EMAIL, "mime_files()", "Paths of the attachments saved from the parsed message", realMimePart);
+			mime_hdr = reg("mime_hdr", CAT_EMAIL, "mime_hdr()", "Headers of the parsed message", realMimePart);
 			mime_body = reg("mime_body", CAT_EMAIL, "mime_body()", "Body of the parsed message", realMimePart);
 			mime_subject = reg("mime_subject", CAT_EMAIL, "mime_subject()", "Subject of the parsed message", realMimePart);
 			mime_to = reg("mime_to", CAT_EMAIL, "mime_to()", "To of the parsed message", realMimePart);
@@ -372,7 +372,7 @@ namespace com.peltatec.inaport.parser {
 			mime_cc = reg("mime_cc", CAT_EMAIL, "mime_cc()", "Cc of the parsed message", realMimePart);
 			mime_bcc = reg("mime_bcc", CAT_EMAIL, "mime_bcc()", "Bcc of the parsed message", realMimePart);
 			mime_ishtml = reg("mime_ishtml", CAT_EMAIL, "mime_ishtml()", "TRUE if the body of the parsed message is HTML", realMimePart);
-			sendEmail = reg("sendEmail", CAT_EMAIL, "sendEmail(to, subject, body [, attachment])", "Sends an e-mail through the configured mail server", realSendEmail);
+			sendEmail = reg("sendEmail", CAT_EMAIL, "sendEmail(to, from, subject, body [, cc [, attachments]])", "Sends an e-mail through the configured mail server; attachments separated by ;", realSendEmail);
 			// strings
 			find = reg("find", CAT_STR, "find(source, regex [, matchNo [, separator]])", "Returns match matchNo (1 first, 0 last, -1 all) of the regular expression", realFindF);
 			findall = reg("findall", CAT_STR, "findall(source, regex [, separator])", "Returns every match of the regular expression joined by separator", realFindAll);
@@ -544,7 +544,7 @@ namespace com.peltatec.inaport.parser {
 			setCRMTerritory = reg("setCRMTerritory", CAT_SAGE, "setCRMTerritory(territory)", "Sets the Sage CRM territory", realSagePI);
 			getCRMTerritoryID = reg("getCRMTerritoryID", CAT_SAGE, "getCRMTerritoryID(territory)", "Id of a Sage CRM territory", realSageLookup);
 			msSetOwner = reg("msSetOwner", CAT_MS, "msSetOwner(userName)", "Sets the MS CRM owner", realMsPI);
-			msGetUserID = reg("msGetUserID", CAT_MS, "msGetUserID(userName)", "Id of an MS CRM user", realMsLookup);
+			msGetUserID = reg("msGetUserID", CAT_MS, "msGetUserID(userName)", "Id of an MS CRM user", realCrmUserId);
 			msPrimContact = reg("msPrimContact", CAT_MS, "msPrimContact()", "Makes the contact the primary contact of the account", realMsPI);
 			msGetTerritoryID = reg("msGetTerritoryID", CAT_MS, "msGetTerritoryID(territory)", "Id of an MS CRM territory", realMsLookup);
 			msLookupId = reg("msLookupId", CAT_MS, "msLookupId(entity, field, value)", "Id of the MS CRM record whose field has value", realMsLookup);
@@ -562,25 +562,25 @@ namespace com.peltatec.inaport.parser {
 			slxGetCompetitorID = reg("slxGetCompetitorID", CAT_SLX, "slxGetCompetitorID(name)", "Id of a competitor", realSlx);
 			slxGetContactID = reg("slxGetContactID", CAT_SLX, "slxGetContactID(accountId, name)", "Id of a contact", realSlx);
 			slxGetProductID = reg("slxGetProductID", CAT_SLX, "slxGetProductID(name)", "Id of a product", realSlx);
-			hsGetOwnerId = reg("hsGetOwnerId", CAT_HS, "hsGetOwnerId(email)", "Id of the HubSpot owner with that e-mail", realHsGetOwnerId);
+			hsGetOwnerId = reg("hsGetOwnerId", CAT_HS, "hsGetOwnerId(email)", "Id of the HubSpot owner with that e-mail", realCrmUserId);
 			actSetOwner = reg("actSetOwner", CAT_ACT, "actSetOwner(userName)", "Sets the ACT record manager", realActSetOwner);
 			sfEntFromID = reg("sfEntFromID", CAT_SF, "sfEntFromID(id)", "Salesforce object name of an id", realSf);
-			sfGetUserId = reg("sfGetUserId", CAT_SF, "sfGetUserId(userName)", "Id of a Salesforce user", realSf);
+			sfGetUserId = reg("sfGetUserId", CAT_SF, "sfGetUserId(userName)", "Id of a Salesforce user", realCrmUserId);
 			gmdateFunc = reg("gmdate", CAT_GM, "gmdate(date)", "Date as GoldMine stores it", realGm);
 			gmduration = reg("gmduration", CAT_GM, "gmduration(minutes)", "Duration as GoldMine stores it", realGm);
-			calcol = reg("calcol", CAT_GM, "calcol(colour)", "GoldMine calendar colour code", realGm);
-			addToGrp = reg("addToGrp", CAT_GM, "addToGrp(group)", "Adds the contact to a GoldMine group", realGmPI);
-			clearGrpFunc = reg("clearGrp", CAT_GM, "clearGrp(group)", "Clears a GoldMine group", realGmPI);
-			makeGrp = reg("makeGrp", CAT_GM, "makeGrp(group)", "Creates a GoldMine group", realGmPI);
-			removeGrp = reg("removeGrp", CAT_GM, "removeGrp(group)", "Removes a GoldMine group", realGmPI);
-			removeFromGrp = reg("removeFromGrp", CAT_GM, "removeFromGrp(group)", "Removes the contact from a GoldMine group", realGmPI);
+			calcol = reg("calcol", CAT_GM, "calcol(colour)", "GoldMine calendar colour code", realGmOut);
+			addToGrp = reg("addToGrp", CAT_GM, "addToGrp(group [, userId [, clearGroup [, sort [, reference]]]])", "Adds the contact to a GoldMine group", realGmPI);
+			clearGrpFunc = reg("clearGrp", CAT_GM, "clearGrp(group [, userId])", "Clears a GoldMine group", realGmPI);
+			makeGrp = reg("makeGrp", CAT_GM, "makeGrp(group [, userId [, sync [, syncClientId]]])", "Creates a GoldMine group", realGmPI);
+			removeGrp = reg("removeGrp", CAT_GM, "removeGrp(group [, userId])", "Removes a GoldMine group", realGmPI);
+			removeFromGrp = reg("removeFromGrp", CAT_GM, "removeFromGrp(group [, userId])", "Removes the contact from a GoldMine group", realGmPI);
 			recSplitGMNote = reg("recSplitGMNote", CAT_GM, "recSplitGMNote(notes)", "Splits the record, one per GoldMine note", realRecSplitGMNote);
 			getGMNote = reg("getGMNote", CAT_GM, "getGMNote(notes, n)", "GoldMine note n (0 the last)", realGetGMNote);
 			getGMNoteDate = reg("getGMNoteDate", CAT_GM, "getGMNoteDate(notes, n)", "Date in the header of GoldMine note n", realGetGMNote);
-			noteHdr = reg("noteHdr", CAT_GM, "noteHdr(title)", "Writes notes under a GoldMine note header", realGmPI);
+			noteHdr = reg("noteHdr", CAT_GM, "noteHdr(title [, date])", "Writes notes under a GoldMine note header", realGmPI);
 			repNote = reg("repNote", CAT_GM, "repNote()", "Replaces the GoldMine notes instead of adding to them", realGmPI);
-			createon = reg("createon", CAT_GM, "createon(date)", "Sets the GoldMine creation date", realGmPI);
-			attachAP = reg("attachAP", CAT_GM, "attachAP(process)", "Attaches a GoldMine automated process", realGmPI);
+			createon = reg("createon", CAT_GM, "createon(date)", "Sets the GoldMine creation date", realGmOut);
+			attachAP = reg("attachAP", CAT_GM, "attachAP(trackCode, eventId)", "Attaches a GoldMine automated process", realGmPI);
 			addlinkeddoc = reg("addlinkeddoc", CAT_GM, "addlinkeddoc(file)", "Retired", realGmPI);
 			// record and session
 			pk = reg("pk", CAT_REC, "pk()", "Primary key of the target record written last", realRunState);
