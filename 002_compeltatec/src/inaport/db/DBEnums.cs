@@ -149,6 +149,7 @@ namespace com.peltatec.inaport.db
 			switch (typeName)
 			{
 				case "BOOL":
+				case "BOOLEAN":
 					return DataType.BOOLEAN;
 				case "BYTE":
 					return DataType.TINYINT;
@@ -216,6 +217,7 @@ namespace com.peltatec.inaport.db
 					return DataType.CHAR;
 				case "TEXT":
 				case "VARCHAR":
+				case "CHARACTER VARYING":
 					return DataType.VARCHAR;
 				case "NCHAR":
 					return DataType.NCHAR;
