@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1Preview;
 using com.peltatec.inaport.beans;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.sql;
@@ -13,7 +12,6 @@ using com.peltatec.inaport.profile;
 using com.peltatec.inaport.util;
 using Nito.AsyncEx.Synchronous;
 using log4net;
-using Syncfusion.Windows.Forms.Tools;
 
 // **************************************************************************************************************
 // File:            ProfileEditor.cs
