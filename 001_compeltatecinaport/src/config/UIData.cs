@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Xml;
 using com.peltatec.inaport.db;
 using com.peltatec.utils.config;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.config
 {

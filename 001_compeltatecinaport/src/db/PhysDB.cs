@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using System.Threading.Tasks;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db
 {

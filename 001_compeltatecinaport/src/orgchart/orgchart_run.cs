@@ -23,6 +23,7 @@ using com.peltatec.utils;
 
 
 using log4net;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.orgchart {
 	/// <summary>

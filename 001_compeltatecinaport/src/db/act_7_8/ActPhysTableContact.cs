@@ -9,6 +9,7 @@ using Act.Framework.Entities;
 using log4net;
 
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.act_7_8
 {

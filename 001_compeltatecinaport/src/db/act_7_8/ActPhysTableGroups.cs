@@ -10,6 +10,7 @@ using Act.Framework.Groups;
 using log4net;
 
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.act_7_8
 {

@@ -10,6 +10,7 @@ using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.accpac;
 using com.peltatec.utils;
 using com.peltatec.utils.config;
+using com.peltatec.inaport.profile;
 
 
 namespace com.peltatec.inaport.db.connectors

@@ -14,6 +14,7 @@ using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.datadict.sql;
 using com.peltatec.inaport.license;
+using com.peltatec.inaport.profile;
 //This class connects Excel database files 
 namespace com.peltatec.inaport.db.connectors
 {

@@ -8,6 +8,7 @@ using com.peltatec.utils.logging;
 using com.peltatec.inaport.util;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

@@ -10,6 +10,7 @@ using com.peltatec.inaport.db.datadict;
 using com.peltatec.utils;
 using com.peltatec.utils.logging;
 using Oracle.ManagedDataAccess.Client;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

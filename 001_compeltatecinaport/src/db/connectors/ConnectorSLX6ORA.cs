@@ -9,6 +9,7 @@ using com.peltatec.inaport.db.datadict;
 
 using com.peltatec.utils;
 using com.peltatec.utils.logging;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

@@ -8,6 +8,7 @@ using com.peltatec.inaport.db.datainfo;
 using com.peltatec.inaport.db.saleslogix;
 using log4net;
 using System.Text;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

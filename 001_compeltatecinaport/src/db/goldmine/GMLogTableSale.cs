@@ -4,6 +4,7 @@ using com.peltatec.utils;
 using com.peltatec.inaport;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.goldmine {
 	/// <summary>Sales history Management Logical Table for Goldmine.</summary>

@@ -7,6 +7,7 @@ using com.peltatec.inaport.IPExtension;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.utils;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.indexes
 {

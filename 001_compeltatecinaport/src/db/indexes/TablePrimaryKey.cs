@@ -5,6 +5,7 @@ using com.peltatec.utils;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.indexes
 {

@@ -7,6 +7,7 @@ using log4net;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.sfdc
 {

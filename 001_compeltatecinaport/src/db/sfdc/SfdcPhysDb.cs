@@ -25,6 +25,7 @@ using System.Diagnostics.Eventing.Reader;
 using com.peltatec.inaport.db.datadict;
 using System.Web.Services.Description;
 using com.peltatec.IP_Sfdc.Exceptions;
+using com.peltatec.inaport.profile;
 
 
 namespace com.peltatec.inaport.db.sfdc
