@@ -10,7 +10,6 @@ using com.peltatec.inaport.db.goldmine;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.ui;
-using com.peltatec.inaport.utils;
 using com.peltatec.inaport.license;
 using com.peltatec.inaport.channel;
 using com.peltatec.inaport.messages;

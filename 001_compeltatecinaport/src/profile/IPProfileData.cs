@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.Collections;
-using com.peltatec.inaport.convert;
 using com.peltatec.inaport.db;
 using inaportWin.com.peltatec.ingres.connector;
 using com.peltatec.inaport.parser;
 using inaportWin.com.peltatec.mscrmdyn.connector;
 using com.peltatec.utils;
-using com.peltatec.inaport.profanal;
 using com.peltatec.utils.config;
 using System.Timers;
 

@@ -7,7 +7,6 @@ namespace com.peltatec.inaport.ui
 	using System.Windows.Forms;
 
 	using com.peltatec.inaport.db.connectors;
-	using com.peltatec.inaport.db.phys;
 	using com.peltatec.inaport.exceptions;
 	using com.peltatec.inaport.config;
 	using com.peltatec.utils;

@@ -4,7 +4,6 @@ using log4net;
 
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.exception;
 
 
 namespace com.peltatec.inaport.db.accpac

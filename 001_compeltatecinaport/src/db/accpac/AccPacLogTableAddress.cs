@@ -2,14 +2,10 @@ using System;
 using log4net;
 
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.db.tabledefs;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.db.validator;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.constant;
-using com.peltatec.inaport.common;
 
 
 namespace com.peltatec.inaport.db.accpac 

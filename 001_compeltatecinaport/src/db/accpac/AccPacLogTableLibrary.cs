@@ -6,7 +6,6 @@ using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.validation;
-using com.peltatec.inaport.db.util;
 using com.peltatec.inaport.profile;
 
 using BlueCrystal;

@@ -1,7 +1,6 @@
 using System;
 
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.log;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.profile;

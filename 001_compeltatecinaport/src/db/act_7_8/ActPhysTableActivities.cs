@@ -5,10 +5,7 @@ using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.engine;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.db.types;
-using com.peltatec.inaport.extensions;
 using com.peltatec.utils;
 
 using Act.Framework;

@@ -2,7 +2,6 @@ using Act.Framework.ComponentModel;
 using Act.Framework.Histories;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.profile.logic;
 using com.peltatec.inaport.exceptions;
 
 namespace com.peltatec.inaport.db.act_7_8

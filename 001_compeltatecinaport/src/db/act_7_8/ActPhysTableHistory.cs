@@ -15,11 +15,9 @@ using Act.Shared.Collections;
 using log4net;
 
 using com.peltatec.utils;
-using com.peltatec.persistence;
 using com.peltatec.inaport;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.profile;
 
 

@@ -7,9 +7,7 @@ using Cursor=System.Windows.Forms.Cursor;
 using Cursors=System.Windows.Forms.Cursors;
 
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datadict.sql;
 using com.peltatec.inaport.license;
 
 namespace com.peltatec.inaport.db.connectors

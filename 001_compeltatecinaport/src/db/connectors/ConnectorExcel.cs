@@ -8,11 +8,9 @@ using Cursors=System.Windows.Forms.Cursors;
 
 using PeltaTec.ZDecimal;
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datadict.sql;
 using com.peltatec.inaport.license;
 using com.peltatec.inaport.profile;
 //This class connects Excel database files 

@@ -8,7 +8,6 @@ using log4net;
 
 using com.peltatec.utils.config;
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.goldmine;

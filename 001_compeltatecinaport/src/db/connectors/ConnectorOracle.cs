@@ -4,8 +4,6 @@ using System.Text;
 using System.Data.Common;
 
 using com.peltatec.utils;
-using com.peltatec.utils.logging;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.profile;

@@ -4,11 +4,9 @@ using System.Text;
 
 using com.peltatec.inaport;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.db.datadict;
 
 using com.peltatec.utils;
-using com.peltatec.utils.logging;
 using Oracle.ManagedDataAccess.Client;
 using com.peltatec.inaport.profile;
 

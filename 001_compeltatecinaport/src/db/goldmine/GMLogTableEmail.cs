@@ -3,8 +3,6 @@ using System.Text;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.goldmine;
-using com.peltatec.inaport.db.mem;
-using com.peltatec.inaport.db.sqlstmt;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.connectors;
 using log4net;

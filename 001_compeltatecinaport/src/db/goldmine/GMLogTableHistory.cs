@@ -2,8 +2,6 @@ using System;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.goldmine;
-using com.peltatec.inaport.db.mem;
-using com.peltatec.inaport.db.sqlstmt;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.connectors;
 using log4net;

@@ -2,7 +2,6 @@ using System;
 
 using log4net;
 
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.indexes;

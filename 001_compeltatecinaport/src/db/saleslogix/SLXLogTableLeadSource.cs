@@ -1,13 +1,11 @@
 using System;
 using log4net;
-using com.peltatec.util;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.util.trans;
 
 namespace com.peltatec.inaport.db.saleslogix
 {

@@ -5,8 +5,6 @@ using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.settings;
-using com.peltatec.inaport.transfer;
 
 namespace com.peltatec.inaport.db.saleslogix
 {

@@ -4,7 +4,6 @@ using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.indexes;
 using log4net;
 using com.peltatec.inaport.profile;
-using com.peltatec.util;
 
 namespace com.peltatec.inaport.db.saleslogix
 {

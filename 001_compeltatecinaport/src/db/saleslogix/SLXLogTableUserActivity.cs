@@ -1,11 +1,9 @@
-using com.peltatec.util;
 using log4net;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.transfer;
 
 namespace com.peltatec.inaport.db.saleslogix
 {

@@ -1,5 +1,4 @@
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.lookupMgr;
 using log4net;
 
 namespace com.peltatec.inaport.db.saleslogix

@@ -3,7 +3,6 @@ using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.tables;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.sfdc;

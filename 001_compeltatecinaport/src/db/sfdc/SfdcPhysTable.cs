@@ -9,10 +9,8 @@ using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.search;
 using com.peltatec.utils;
 
-using com.peltatec.inaport.exception;
 
 namespace com.peltatec.inaport.db.sfdc
 {
