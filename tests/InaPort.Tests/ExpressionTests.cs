@@ -1,4 +1,5 @@
 using com.peltatec.inaport.config;
+using com.peltatec.inaport.db;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.profile;
@@ -15,7 +16,11 @@ namespace InaPort.Tests
 
         private static ITRecord Rec()
         {
-            var rec = new ITRecord(new ITRecordSchema());
+            var schema = new ITRecordSchema();
+            int id = 0;
+            foreach (var name in new[] { "Name", "Full Name", "A", "Qty" })
+                schema.addFieldSchema(new ITFieldSchema(id, 20, ++id, name, name, DBEnums.DataType.VARCHAR, 0));
+            var rec = new ITRecord(schema);
             rec.addField("Name", "peltatec");
             rec.addField("Full Name", "  Ann Lee ");
             rec.addField("A", "x");
