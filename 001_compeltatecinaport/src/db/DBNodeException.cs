@@ -1,15 +1,7 @@
 using System;
 using System.Xml.Schema;
 
-using com.peltatec.inaport.io;
-using com.peltatec.inaport.macro;
-using com.peltatec.inaport.process;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.system;
-using com.peltatec.inaport.transform;
-using com.peltatec.inaport.util;
-using com.peltatec.inaport.tran;
-using com.peltatec.inaport.exception;
 
 namespace com.peltatec.inaport.db
 {

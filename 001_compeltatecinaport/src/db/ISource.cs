@@ -1,3 +1,5 @@
+using com.peltatec.inaport.profile;
+
 namespace com.peltatec.inaport.db
 {
 	public interface ISource

@@ -1,3 +1,4 @@
+using com.peltatec.inaport.profile;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
@@ -1027,12 +1028,12 @@ namespace com.peltatec.inaport.db
                             if ((!(row["TYPE_NAME"] is DBNull)) &&
                                 ((string)row["TYPE_NAME"]).Equals("Memo", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                fldType = DBEnums.DataType.String_FT;
+                                fldType = DBEnums.DataType.LONGVARCHAR;
                             }
                             else if ((short)row["DATA_TYPE"] == 91)
                             {
                                 // dBase Date
-                                fldType = DBEnums.DataType.Date_FT;
+                                fldType = DBEnums.DataType.DATE;
                             }
                             else
                             {

@@ -7,20 +7,9 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 
-using com.peltatec.csvreader;
-using com.peltatec.dynamics;
-using com.peltatec.inaport.coldefs;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.exception;
-using com.peltatec.inaport.gui;
-using com.peltatec.inaport.macro;
 using com.peltatec.inaport.mapper;
-using com.peltatec.inaport.process;
-using com.peltatec.inaport.system;
-using com.peltatec.inaport.todo;
-using com.peltatec.inaport.transform;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.profile;
 using log4net;
 

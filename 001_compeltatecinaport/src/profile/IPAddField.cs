@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using com.peltatec.inaport.parser;
-using com.peltatec.inaport.record;
 using com.peltatec.utils.config;
 
 namespace com.peltatec.inaport.profile

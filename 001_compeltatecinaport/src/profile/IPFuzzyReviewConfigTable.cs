@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections;
 using com.peltatec.utils.config;
-using com.peltatec.utils.validation;
 
 namespace com.peltatec.inaport.profile
 {

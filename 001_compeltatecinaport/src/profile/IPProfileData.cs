@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.Collections;
-using com.peltatec.inaport.convert;
 using com.peltatec.inaport.db;
-using inaportWin.com.peltatec.ingres.connector;
 using com.peltatec.inaport.parser;
-using inaportWin.com.peltatec.mscrmdyn.connector;
 using com.peltatec.utils;
-using com.peltatec.inaport.profanal;
 using com.peltatec.utils.config;
 using System.Timers;
 
@@ -677,14 +673,14 @@ namespace com.peltatec.inaport.profile
 		public static void addLogVfFields(ITRecordSchema recSchema) {
 			int maxId = recSchema.getMaxFieldId() +1;
 			int curId = maxId;
-			ITFieldSchema field = new ITFieldSchema(curId, curId, LE_FLD_RECNO, LE_FLD_RECNO, DBEnums.DataType.LONG_INT, 1);
+			ITFieldSchema field = new ITFieldSchema(curId, curId, LE_FLD_RECNO, LE_FLD_RECNO, DBEnums.DataType.INT32, 1);
 			recSchema.addFieldSchema(field);
 
 			curId = maxId + 1;
-			field = new ITFieldSchema(curId, curId, LE_FLD_CODE, LE_FLD_CODE, DBEnums.DataType.LONG_INT, 1);
+			field = new ITFieldSchema(curId, curId, LE_FLD_CODE, LE_FLD_CODE, DBEnums.DataType.INT32, 1);
 			curId = maxId + 2;
 			recSchema.addFieldSchema(field);
-			field = new ITFieldSchema(curId, curId, LE_FLD_MSG, LE_FLD_MSG, DBEnums.DataType.STRING, 1);
+			field = new ITFieldSchema(curId, curId, LE_FLD_MSG, LE_FLD_MSG, DBEnums.DataType.VARCHAR, 1);
 			recSchema.addFieldSchema(field);
 		}
 

@@ -6,7 +6,6 @@ using log4net;
 using com.peltatec.utils;
 using com.peltatec.utils.config;
 using com.peltatec.inaport.parser;
-using com.peltatec.inaport.dataobjs;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.datadict;

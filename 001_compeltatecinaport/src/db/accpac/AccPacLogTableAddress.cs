@@ -55,17 +55,17 @@ namespace com.peltatec.inaport.db.accpac
         /// vf_City. The Type row maps to the link table, not the address.
         /// </summary>
         public static object[][] mapStdFields = new object[][]{ 
-            new object[] {"Address1", F_ADDR_ADDRESS1, DBEnums.DataType.String, 40},
-            new object[] {"Address2", F_ADDR_ADDRESS2, DBEnums.DataType.String, 40},
-            new object[] {"Address3", F_ADDR_ADDRESS3, DBEnums.DataType.String, 40},
-            new object[] {"Address4", F_ADDR_ADDRESS4, DBEnums.DataType.String, 40},
-            new object[] {"Address5", F_ADDR_ADDRESS5, DBEnums.DataType.String, 40},
-            new object[] {"City",     F_ADDR_CITY , DBEnums.DataType.String, 30},
-            new object[] {"State",    F_ADDR_STATE, DBEnums.DataType.String, 30},
-            new object[] {"Country",  F_ADDR_COUNTRY, DBEnums.DataType.String, 30},
-            new object[] {"PostalCode", F_ADDR_POSTCODE, DBEnums.DataType.String, 10},
-            new object[] {"USZipPlusFour", F_ADDR_USZIP, DBEnums.DataType.String, 4},
-            new object[] {"Type",     F_ADLI_TYPE, DBEnums.DataType.String, 10}
+            new object[] {"Address1", F_ADDR_ADDRESS1, DBEnums.DataType.VARCHAR, 40},
+            new object[] {"Address2", F_ADDR_ADDRESS2, DBEnums.DataType.VARCHAR, 40},
+            new object[] {"Address3", F_ADDR_ADDRESS3, DBEnums.DataType.VARCHAR, 40},
+            new object[] {"Address4", F_ADDR_ADDRESS4, DBEnums.DataType.VARCHAR, 40},
+            new object[] {"Address5", F_ADDR_ADDRESS5, DBEnums.DataType.VARCHAR, 40},
+            new object[] {"City",     F_ADDR_CITY , DBEnums.DataType.VARCHAR, 30},
+            new object[] {"State",    F_ADDR_STATE, DBEnums.DataType.VARCHAR, 30},
+            new object[] {"Country",  F_ADDR_COUNTRY, DBEnums.DataType.VARCHAR, 30},
+            new object[] {"PostalCode", F_ADDR_POSTCODE, DBEnums.DataType.VARCHAR, 10},
+            new object[] {"USZipPlusFour", F_ADDR_USZIP, DBEnums.DataType.VARCHAR, 4},
+            new object[] {"Type",     F_ADLI_TYPE, DBEnums.DataType.VARCHAR, 10}
         };
 
         private PhysDB myPhysDB;

@@ -333,11 +333,11 @@ namespace com.peltatec.inaport.db.accpac
                 // physical schema ending at id 40 gives the MIME field id 41 and the single-link
                 // MIME field id 42. The order of these blocks therefore fixes each field's id.
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                ITFieldSchema f = new ITFieldSchema(i, 64000, i, F_COMM_VF_MIME, F_COMM_VF_MIME, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                ITFieldSchema f = new ITFieldSchema(i, 64000, i, F_COMM_VF_MIME, F_COMM_VF_MIME, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_MIMESINGLE, F_COMM_VF_MIMESINGLE, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_MIMESINGLE, F_COMM_VF_MIMESINGLE, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 // The field is also registered in the COMMUNICATION definition when it is missing,
@@ -348,12 +348,12 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_MIME, AccPacLogTableCommunication.F_COMM_VF_MIME,
-                            "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                            "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_TO, F_COMM_VF_TO, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_TO, F_COMM_VF_TO, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -362,12 +362,12 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_TO, AccPacLogTableCommunication.F_COMM_VF_TO,
-                            "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                            "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_FROM, F_COMM_VF_FROM, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_FROM, F_COMM_VF_FROM, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -376,12 +376,12 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_FROM, AccPacLogTableCommunication.F_COMM_VF_FROM,
-                            "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                            "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_CC, F_COMM_VF_CC, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_CC, F_COMM_VF_CC, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -390,12 +390,12 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_CC, AccPacLogTableCommunication.F_COMM_VF_CC,
-                           "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                           "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_BCC, F_COMM_VF_BCC, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_BCC, F_COMM_VF_BCC, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -404,12 +404,12 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_BCC, AccPacLogTableCommunication.F_COMM_VF_BCC,
-                           "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                           "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_BCC, F_COMM_VF_ATTACH, DBEnums.DataType.DB_TYPE_BLOB, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_BCC, F_COMM_VF_ATTACH, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -418,7 +418,7 @@ namespace com.peltatec.inaport.db.accpac
                 if (dd == null)
                 {
                     dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_BCC, AccPacLogTableCommunication.F_COMM_VF_BCC,
-                           "", DBEnums.DataType.DB_TYPE_BLOB, 64000);
+                           "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
 
@@ -428,7 +428,7 @@ namespace com.peltatec.inaport.db.accpac
                 if (!m_conIsWS)
                 {
                     i = this.myRecSchema.getMaxFieldId() + 1;
-                    f = new ITFieldSchema(i, 64006, i, F_COMM_VF_USERID, F_COMM_VF_USERID, DBEnums.DataType.DB_TYPE_AUTONUM, 1);
+                    f = new ITFieldSchema(i, 64006, i, F_COMM_VF_USERID, F_COMM_VF_USERID, DBEnums.DataType.INT32, 1);
                     this.myRecSchema.addFieldSchema(f);
 
                     tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -437,7 +437,7 @@ namespace com.peltatec.inaport.db.accpac
                     if (dd == null)
                     {
                         dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_USERID, AccPacLogTableCommunication.F_COMM_VF_USERID,
-                                "", DBEnums.DataType.DB_TYPE_AUTONUM, 8);
+                                "", DBEnums.DataType.INT32, 8);
                         tbl.addField(dd);
                     }
                 }
@@ -445,7 +445,7 @@ namespace com.peltatec.inaport.db.accpac
                 if (m_conIsWS)
                 {
                     i = this.myRecSchema.getMaxFieldId() + 1;
-                    f = new ITFieldSchema(i, 64002, i, F_COMM_WS_COMPID, F_COMM_WS_COMPID, DBEnums.DataType.DB_TYPE_AUTONUM, 1);
+                    f = new ITFieldSchema(i, 64002, i, F_COMM_WS_COMPID, F_COMM_WS_COMPID, DBEnums.DataType.INT32, 1);
                     this.myRecSchema.addFieldSchema(f);
 
                     tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -454,12 +454,12 @@ namespace com.peltatec.inaport.db.accpac
                     if (dd == null)
                     {
                         dd = new DDField(AccPacLogTableCommunication.F_COMM_WS_COMPID, AccPacLogTableCommunication.F_COMM_WS_COMPID,
-                                "", DBEnums.DataType.DB_TYPE_AUTONUM, 8);
+                                "", DBEnums.DataType.INT32, 8);
                         tbl.addField(dd);
                     }
 
                     i = this.myRecSchema.getMaxFieldId() + 1;
-                    f = new ITFieldSchema(i, 64004, i, F_COMM_WS_PERSID, F_COMM_WS_PERSID, DBEnums.DataType.DB_TYPE_AUTONUM, 1);
+                    f = new ITFieldSchema(i, 64004, i, F_COMM_WS_PERSID, F_COMM_WS_PERSID, DBEnums.DataType.INT32, 1);
                     this.myRecSchema.addFieldSchema(f);
 
                     tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -468,12 +468,12 @@ namespace com.peltatec.inaport.db.accpac
                     if (dd == null)
                     {
                         dd = new DDField(AccPacLogTableCommunication.F_COMM_WS_PERSID, AccPacLogTableCommunication.F_COMM_WS_PERSID,
-                                "", DBEnums.DataType.DB_TYPE_AUTONUM, 8);
+                                "", DBEnums.DataType.INT32, 8);
                         tbl.addField(dd);
                     }
 
                     i = this.myRecSchema.getMaxFieldId() + 1;
-                    f = new ITFieldSchema(i, 64006, i, F_COMM_WS_USERID, F_COMM_WS_USERID, DBEnums.DataType.DB_TYPE_AUTONUM, 1);
+                    f = new ITFieldSchema(i, 64006, i, F_COMM_WS_USERID, F_COMM_WS_USERID, DBEnums.DataType.INT32, 1);
                     this.myRecSchema.addFieldSchema(f);
 
                     tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -482,7 +482,7 @@ namespace com.peltatec.inaport.db.accpac
                     if (dd == null)
                     {
                         dd = new DDField(AccPacLogTableCommunication.F_COMM_WS_USERID, AccPacLogTableCommunication.F_COMM_WS_USERID,
-                                "", DBEnums.DataType.DB_TYPE_AUTONUM, 8);
+                                "", DBEnums.DataType.INT32, 8);
                         tbl.addField(dd);
                     }
                 }

@@ -169,7 +169,7 @@ public class AccPacLogTableEmail : AccPacLogTable
 	                id,
 	                F_EMAI_VF_EMAILTYPE,
 	                F_EMAI_VF_EMAILTYPE,
-	                DBEnums.DataType.eChar,
+	                DBEnums.DataType.VARCHAR,
 	                Validation.VALTYPE.stringLike );
 	            
 	            myRecSchema.addFieldSchema( vf );

@@ -99,7 +99,7 @@ public class AccPacLogTableLibrary : AccPacLogTable
 							id,
 							F_LIBR_VF_SRCPATH,
 							F_LIBR_VF_SRCPATH,
-							DBEnums.DataType.eChar,
+							DBEnums.DataType.VARCHAR,
 							Validation.VALTYPE.stringLike );
 
 			myRecSchema.addFieldSchema( vfSchema );  // to myRecSchema need to contain extended fields
@@ -109,7 +109,7 @@ public class AccPacLogTableLibrary : AccPacLogTable
 			if ( vfLibraryField == null ) {
 
 				vfLibraryField =  new DDField(F_LIBR_VF_SRCPATH, F_LIBR_VF_SRCPATH,
-							"", DBEnums.DataType.eChar, 65000 );
+							"", DBEnums.DataType.VARCHAR, 65000 );
 
 				vfLibraryTable.addField( vfLibraryField );
 			}

@@ -157,14 +157,14 @@ namespace com.peltatec.inaport.db.accpac
 				// The virtual phone type field takes the next free id, for example a maximum id of
 				// 12 gives field 13, with a length of 40.
 				int maxFieldId = myRecSchema.getMaxFieldId() + 1;
-				profile.ITFieldSchema fs = new profile.ITFieldSchema(maxFieldId, 40, maxFieldId, VF_PHONETYPE, VF_PHONETYPE, DBEnums.DataType.String, 1);
+				profile.ITFieldSchema fs = new profile.ITFieldSchema(maxFieldId, 40, maxFieldId, VF_PHONETYPE, VF_PHONETYPE, DBEnums.DataType.VARCHAR, 1);
 				myRecSchema.addFieldSchema(fs);
 				datadict.DDTable ddT = this.conBase.getDatabaseDef().getTable("PHONE");
 				datadict.DDField ddF = ddT.getField(VF_PHONETYPE);
 				// The field is added to the data dictionary only once, so repeated schema builds
 				// do not add it twice.
 				if (ddF == null) {
-					ddF = new datadict.DDField(VF_PHONETYPE, VF_PHONETYPE, "", DBEnums.DataType.String, 40);
+					ddF = new datadict.DDField(VF_PHONETYPE, VF_PHONETYPE, "", DBEnums.DataType.VARCHAR, 40);
 					ddT.addField(ddF);
 				}
             }

@@ -172,14 +172,14 @@ namespace com.peltatec.inaport.db.accpac
                 foreach (string fld in VF_EMFIELDS)
                 {
                     fldName = phn + fld;
-                    fldSchma = new ITFieldSchema(fldId, 1000, fldId, fldName, fldName, DBEnums.DataType.StringType, 1);
+                    fldSchma = new ITFieldSchema(fldId, 1000, fldId, fldName, fldName, DBEnums.DataType.VARCHAR, 1);
                     recSchema.addFieldSchema(fldSchma);
 
                     // add if not yet included in dd
                     targetDDField = ddTable.getField(fldName);
                     if (targetDDField == null)
                     {
-                        targetDDField = new DDField(fldName, fldName, "", DBEnums.DataType.StringType, 1000);
+                        targetDDField = new DDField(fldName, fldName, "", DBEnums.DataType.VARCHAR, 1000);
                         ddTable.addField(targetDDField);
                     }
 
@@ -202,7 +202,7 @@ namespace com.peltatec.inaport.db.accpac
                 // email type specifyer
                 ITFieldSchema fldSchma;
                 int fldId = myRecSchema.getMaxFieldId() + 1;
-                fldSchma = new ITFieldSchema(fldId, 64000, fldId, VF_EMAILTYPE, VF_EMAILTYPE, DBEnums.DataType.StringType, 1);
+                fldSchma = new ITFieldSchema(fldId, 64000, fldId, VF_EMAILTYPE, VF_EMAILTYPE, DBEnums.DataType.VARCHAR, 1);
                 myRecSchema.addFieldSchema(fldSchma);
             }
             return myRecSchema;

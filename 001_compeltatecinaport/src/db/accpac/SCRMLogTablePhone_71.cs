@@ -153,14 +153,14 @@ namespace com.peltatec.inaport.db.accpac
                 foreach (string fld in VF_PHFIELDS)
                 {
                     fldName = phn + fld;
-                    fldSchma = new ITFieldSchema(fldId, 1000, fldId, fldName, fldName, DBEnums.DataType.StringType, 1);
+                    fldSchma = new ITFieldSchema(fldId, 1000, fldId, fldName, fldName, DBEnums.DataType.VARCHAR, 1);
                     recSchema.addFieldSchema(fldSchma);
 
                     // add if not yet included in dd
                     targetDDField = ddTable.getField(fldName);
                     if (targetDDField == null)
                     {
-                        targetDDField = new DDField(fldName, fldName, "", DBEnums.DataType.StringType, 1000);
+                        targetDDField = new DDField(fldName, fldName, "", DBEnums.DataType.VARCHAR, 1000);
                         ddTable.addField(targetDDField);
                     }
 
@@ -185,7 +185,7 @@ namespace com.peltatec.inaport.db.accpac
                 // add field to logical schema
                 ITFieldSchema fldSchma;
                 int fldId = myRecSchema.getMaxFieldId() + 1;
-                fldSchma = new ITFieldSchema(fldId, 40, fldId, VF_PHONETYPE, VF_PHONETYPE, DBEnums.DataType.StringType, 1);
+                fldSchma = new ITFieldSchema(fldId, 40, fldId, VF_PHONETYPE, VF_PHONETYPE, DBEnums.DataType.VARCHAR, 1);
                 myRecSchema.addFieldSchema(fldSchma);
 
                 // add field to Accpac table schema
@@ -195,7 +195,7 @@ namespace com.peltatec.inaport.db.accpac
                 if( targetDDField == null )
                 {
                     // not yet included in dd
-                    targetDDField = new DDField(VF_PHONETYPE, VF_PHONETYPE, "", DBEnums.DataType.StringType, 40);
+                    targetDDField = new DDField(VF_PHONETYPE, VF_PHONETYPE, "", DBEnums.DataType.VARCHAR, 40);
                     ddTable.addField(targetDDField);
                 }
             }

@@ -215,7 +215,7 @@ namespace com.peltatec.inaport.db.act_7_8
 
                             // Every field is exposed as a string; values are converted to and from
                             // the CRM type in getDataFor and setDataFor.
-                            DBEnums.DataType ipType = DBEnums.DataType.STRING;
+                            DBEnums.DataType ipType = DBEnums.DataType.VARCHAR;
                             try
                             {
                                 fldSchema = new ITFieldSchema(fieldId, 0, fieldNums++,

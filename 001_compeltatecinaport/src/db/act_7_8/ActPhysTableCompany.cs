@@ -48,13 +48,13 @@ namespace com.peltatec.inaport.db.act_7_8
 
                 fieldId++;
                 fldSchema = new ITFieldSchema(fieldId, 0, fieldId,
-                        ACT_COMPANYID, ACT_COMPANYID, DBEnums.DataType.STRING,
+                        ACT_COMPANYID, ACT_COMPANYID, DBEnums.DataType.VARCHAR,
                        17);
                 recSchema.addFieldSchema(fldSchema);
 
                 fieldId++;
                 fldSchema = new ITFieldSchema(fieldId, 0, fieldId,
-                        ACT_PARENTID, ACT_PARENTID, DBEnums.DataType.STRING,
+                        ACT_PARENTID, ACT_PARENTID, DBEnums.DataType.VARCHAR,
                        17);
                 recSchema.addFieldSchema(fldSchema);
 

@@ -81,15 +81,15 @@ namespace com.peltatec.inaport.db.act_7_8
 
                 maxFieldId++;
                 // Width 17 is used for every ID field added here.
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_CONTACTID, ACT_CONTACTID, DBEnums.DataType.eSTRING, 17);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_CONTACTID, ACT_CONTACTID, DBEnums.DataType.VARCHAR, 17);
                 schema.addFieldSchema(fs);
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYID, ACT_COMPANYID, DBEnums.DataType.eSTRING, 17);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYID, ACT_COMPANYID, DBEnums.DataType.VARCHAR, 17);
                 schema.addFieldSchema(fs);
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYNAME, ACT_COMPANYNAME, DBEnums.DataType.eSTRING, 17);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYNAME, ACT_COMPANYNAME, DBEnums.DataType.VARCHAR, 17);
                 schema.addFieldSchema(fs);
 
 

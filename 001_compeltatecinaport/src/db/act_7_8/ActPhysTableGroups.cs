@@ -69,7 +69,7 @@ namespace com.peltatec.inaport.db.act_7_8
                 maxFieldId = schema.getMaxFieldId();
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_GroupID, ACT_GroupID, DBEnums.DataType.eSTRING, 17);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_GroupID, ACT_GroupID, DBEnums.DataType.VARCHAR, 17);
                 schema.addFieldSchema(fs);
 
                 m_recSchema = schema;

@@ -110,21 +110,21 @@ namespace com.peltatec.inaport.db.act_7_8
                 maxFieldId = schema.getMaxFieldId();
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_HISTORYID, ACT_HISTORYID, DBEnums.DataType.eSTRING, 17);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_HISTORYID, ACT_HISTORYID, DBEnums.DataType.VARCHAR, 17);
                 schema.addFieldSchema(fs);
 
                 maxFieldId++;
                 // The list fields are declared with width 1 though they hold joined IDs of any
                 // length.
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYLIST, ACT_COMPANYLIST, DBEnums.DataType.eSTRING, 1);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_COMPANYLIST, ACT_COMPANYLIST, DBEnums.DataType.VARCHAR, 1);
                 schema.addFieldSchema(fs);
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_CONTACTLIST, ACT_CONTACTLIST, DBEnums.DataType.eSTRING, 1);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_CONTACTLIST, ACT_CONTACTLIST, DBEnums.DataType.VARCHAR, 1);
                 schema.addFieldSchema(fs);
 
                 maxFieldId++;
-                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_OPPLIST, ACT_OPPLIST, DBEnums.DataType.eSTRING, 1);
+                fs = new ITFieldSchema(maxFieldId, 0, maxFieldId, ACT_OPPLIST, ACT_OPPLIST, DBEnums.DataType.VARCHAR, 1);
                 schema.addFieldSchema(fs);
 
                 m_recSchema = schema;

@@ -1,3 +1,4 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Data.OleDb;
 using System.Data.OracleClient;
@@ -25,7 +26,7 @@ namespace com.peltatec.inaport.db.connectors
         /// </summary>
             private ConnectorParam[] initParams = 
         {
-            new ConnectorParam(ConnectorParam.STRING, "providerName",
+            new ConnectorParam(ConnectorParam.TYPE_STR, "providerName",
                 "Provider Name",
                 "Provider Name (e.g. MSDAORA, OraOLEDB.Oracle)"),
 		};
@@ -160,7 +161,7 @@ namespace com.peltatec.inaport.db.connectors
             switch (adoFieldType)
             {
                 case DBEnums.DataType.DATE:
-                case DBEnums.DataType.TIMESTAMP:
+                case DBEnums.DataType.DBTIMESTAMP:
                 case DBEnums.DataType.DATETIME:
                 case DBEnums.DataType.TIME:
                     {

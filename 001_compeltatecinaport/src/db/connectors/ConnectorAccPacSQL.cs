@@ -30,16 +30,16 @@ namespace com.peltatec.inaport.db.connectors
         /// </summary>
         private ConnectorParam[] initParams = 
         {
-            new ConnectorParam(DBEnums.ConParamTypes.INTEGER, "defAccPacUser",
+            new ConnectorParam(ConnectorParam.TYPE_INT, "defAccPacUser",
                 "Default ACCPAC User Name",
                 "Default user name to use during an import."),
-            new ConnectorParam(DBEnums.ConParamTypes.STRING, "CRMDir",
+            new ConnectorParam(ConnectorParam.TYPE_STR, "CRMDir",
                 "CRM Home Directory",
                 "CRM Home Directory for storing attached documents"),
-            new ConnectorParam(ConnectorParam.STRING, "defTerritoryID",
+            new ConnectorParam(ConnectorParam.TYPE_STR, "defTerritoryID",
                 "Default Territory ID",
                 "Default territory ID for use in creating rows."),
-                new ConnectorParam(ConnectorParam.LOGIC_TYPE, "MASSync",
+                new ConnectorParam(ConnectorParam.TYPE_BOOL, "MASSync",
                 "Trigger MAS Sync",
                 "Trigger MAS Sync.")
         };
@@ -72,7 +72,7 @@ namespace com.peltatec.inaport.db.connectors
             ConnectorParam cp = (ConnectorParam)m_conParams.get("CRMDir");
             if (cp == null)
             {
-                cp = new ConnectorParam(ConnectorParam.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "CRMDir",
                     "CRM Home Directory",
                     "CRM Home Directory for storing attached documents");
@@ -88,7 +88,7 @@ namespace com.peltatec.inaport.db.connectors
             {
                 // A param missing from an older profile is registered here, and the getter returns
                 // an empty string for it.
-                cp = new ConnectorParam(ConnectorParam.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "CRMDir",
                     "CRM Home Directory",
                     "CRM Home Directory for storing attached documents");
@@ -106,7 +106,7 @@ namespace com.peltatec.inaport.db.connectors
             ConnectorParam cp = (ConnectorParam)m_conParams.get("MASSync");
             if (cp == null)
             {
-                cp = new ConnectorParam(ConnectorParam.LOGIC_TYPE,
+                cp = new ConnectorParam(ConnectorParam.TYPE_BOOL,
                     "MASSync",
                     "Trigger MAS Sync",
                     "Trigger MAS Sync.");
@@ -125,7 +125,7 @@ namespace com.peltatec.inaport.db.connectors
             {
                 // A param missing from an older profile is registered here, and the flag reads as
                 // false.
-                cp = new ConnectorParam(ConnectorParam.LOGIC_TYPE,
+                cp = new ConnectorParam(ConnectorParam.TYPE_BOOL,
                     "MASSync",
                     "Trigger MAS Sync",
                     "Trigger MAS Sync.");
@@ -144,7 +144,7 @@ namespace com.peltatec.inaport.db.connectors
             ConnectorParam cp = (ConnectorParam)m_conParams.get("defTerritoryID");
             if (cp == null)
             {
-                cp = new ConnectorParam(ConnectorParam.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "defTerritoryID",
                     "Default Territory ID",
                     "Default territory ID for use in creating rows.");
@@ -158,7 +158,7 @@ namespace com.peltatec.inaport.db.connectors
             ConnectorParam cp = (ConnectorParam)m_conParams.get("defTerritoryID");
             if (cp == null)
             {
-                cp = new ConnectorParam(ConnectorParam.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "defTerritoryID",
                     "Default Territory ID",
                     "Default territory ID for use in creating rows.");

@@ -1,3 +1,4 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Data.Common;
 using System.Data.OleDb;
@@ -20,7 +21,7 @@ namespace com.peltatec.inaport.db.connectors
 
         private ConnectorParam[] initParams = 
 		{
-            new ConnectorParam(DBEnums.ConParamTypes.STRING,
+            new ConnectorParam(ConnectorParam.TYPE_STR,
                         "accessVersion",
                         "Access Version",
                         "Which version of Access is being used")
@@ -67,7 +68,7 @@ namespace com.peltatec.inaport.db.connectors
             {
                 // The constructor does not register accessVersion, so it is added here on first
                 // read and defaults to the 2000/2003 format.
-                cp = new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "accessVersion",
                     "Access Version",
                     "Which version of Access is being used");
@@ -82,7 +83,7 @@ namespace com.peltatec.inaport.db.connectors
             ConnectorParam cp = (ConnectorParam)m_conParams.get("accessVersion");
             if (cp == null)
             {
-                cp = new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                cp = new ConnectorParam(ConnectorParam.TYPE_STR,
                     "accessVersion",
                     "Access Version",
                     "Which version of Access is being used");
@@ -236,7 +237,7 @@ namespace com.peltatec.inaport.db.connectors
                 case DBEnums.DataType.DATE:
                 case DBEnums.DataType.DATETIME:
                 case DBEnums.DataType.TIME:
-                case DBEnums.DataType.TIMESTAMP:
+                case DBEnums.DataType.DBTIMESTAMP:
                     val = fld2Format.getVal();
                     // Access date literals must be wrapped in '#'. 5 Mar 2024 14:07:09 is written
                     // as #20240305 14:07:09#.

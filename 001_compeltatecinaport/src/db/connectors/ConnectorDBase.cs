@@ -7,9 +7,7 @@ using Cursor=System.Windows.Forms.Cursor;
 using Cursors=System.Windows.Forms.Cursors;
 
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datadict.sql;
 using com.peltatec.inaport.license;
 
 namespace com.peltatec.inaport.db.connectors
@@ -40,7 +38,7 @@ namespace com.peltatec.inaport.db.connectors
 		
 		DDDatabase myDataDic;
 		//will hold other general params beyond the ConfigParams in baseClass
-		private ConnectorParam[] initParams = new ConnectorParam[]{ new ConnectorParam(ConnectorParam.CP_STRING, 
+		private ConnectorParam[] initParams = new ConnectorParam[]{ new ConnectorParam(ConnectorParam.TYPE_STR, 
 																	"dbaseVersion", 
 																	"dBase Version", 
 																	"Which version of dBase is being used")
@@ -70,7 +68,7 @@ namespace com.peltatec.inaport.db.connectors
 		//#### Connector type parameter methods - to be overridden by subclasses ####
 		public override int getID()
 		{
-			return TYPE_DBASE;
+			return Connector.TYPE_DBASE;
 		}
 
 		public override string getTypeDesc()

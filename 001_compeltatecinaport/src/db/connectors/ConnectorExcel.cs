@@ -1,3 +1,4 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Text;
 using System.Data.Common;
@@ -6,13 +7,10 @@ using System.Xml;
 using Cursor=System.Windows.Forms.Cursor;
 using Cursors=System.Windows.Forms.Cursors;
 
-using PeltaTec.ZDecimal;
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datadict.sql;
 using com.peltatec.inaport.license;
 //This class connects Excel database files 
 namespace com.peltatec.inaport.db.connectors
@@ -83,9 +81,9 @@ namespace com.peltatec.inaport.db.connectors
 		DDDatabase myDataDic;
 		//will hold other general params beyond the ConfigParams in baseClass
 		private ConnectorParam[] initParams = new ConnectorParam[]{ 
-		    new ConnectorParam(ConnectorParam.CP_INTLIST, "xclVersion", "Excel Version", "Which version of Excel is being used"),
-		    new ConnectorParam(ConnectorParam.CP_INTLIST, "oledbXclVersion", "Excel Version", "Which version of Excel is being used"),
-			new ConnectorParam(ConnectorParam.CP_INTLIST, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns")
+		    new ConnectorParam(ConnectorParam.TYPE_INT, "xclVersion", "Excel Version", "Which version of Excel is being used"),
+		    new ConnectorParam(ConnectorParam.TYPE_INT, "oledbXclVersion", "Excel Version", "Which version of Excel is being used"),
+			new ConnectorParam(ConnectorParam.TYPE_INT, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns")
 		};
 		public ConnectorExcel()
 		{
@@ -110,7 +108,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbXclVersion");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.CP_INTLIST, "xclVersion", "Excel Version", "Which version of Excel is being used");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "xclVersion", "Excel Version", "Which version of Excel is being used");
 				cp.setValue(OLEDB_V8);
 				m_conParams.put(cp.getKey(), cp);	
 			}
@@ -122,7 +120,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbXclVersion");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.CP_INTLIST, "xclVersion", "Excel Version", "Which version of Excel is being used");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "xclVersion", "Excel Version", "Which version of Excel is being used");
 				m_conParams.put(cp.getKey(), cp);	
 			}
 
@@ -134,7 +132,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbIMEX");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.CP_INTLIST, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns");
 				m_conParams.put(cp.getKey(), cp);	
 				cp.setValue(IMEX_0);
 			}
@@ -146,7 +144,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbIMEX");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.CP_INTLIST, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "oledbIMEX", "Mixed Data mode", "How to handle mixed data types in Excel columns");
 				m_conParams.put(cp.getKey(), cp);	
 			}
 
@@ -163,7 +161,7 @@ namespace com.peltatec.inaport.db.connectors
 		//#### Connector type parameter methods - to be overridden by subclasses ####
 		public override int getID()
 		{
-			return TYPE_EXCEL;
+			return Connector.TYPE_EXCEL;
 		}
 
 		public override string getTypeDesc()
@@ -312,7 +310,7 @@ namespace com.peltatec.inaport.db.connectors
 					else 
 					{
 						int fieldLength = fs.getFldLength();
-						if (val.Length > fieldLength && !val.Equals("NULL_VALUE") && fldType != DBEnums.DataType.MEMO){
+						if (val.Length > fieldLength && !val.Equals("NULL_VALUE") && fldType != DBEnums.DataType.LONGVARCHAR){
 							if (truncate)
 								val = val.Substring(0, fieldLength);
 							else{

@@ -8,7 +8,6 @@ using log4net;
 
 using com.peltatec.utils.config;
 using com.peltatec.utils;
-using com.peltatec.utils.chars;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.goldmine;
@@ -26,19 +25,19 @@ namespace com.peltatec.inaport.db.connectors{
 		private System.Data.Common.DbProviderFactory m_providerFactoryGMSys = null;
 
 		private ConnectorParam[] initParams = new ConnectorParam[]{
-			new ConnectorParam(ConnectorParam.CP_STRING, "bdeLoginName", "GoldMine User ID", "User login name"), 
-			new ConnectorParam(ConnectorParam.CP_PASSWORD, "bdePassword", "GoldMine User Password", "User login password"), 
-			new ConnectorParam(ConnectorParam.CP_STRING, "bdeGMBase", "GMBase directory/database", "Name or path for data source"), 
-			new ConnectorParam(ConnectorParam.CP_STRING, "bdeContactSet", "Contact set directory/database", "Name of database in data source"), 
-			new ConnectorParam(ConnectorParam.CP_STRING, "bdeContactSetShort", "Contact set name short form", "Name of database in data source"), 
+			new ConnectorParam(ConnectorParam.TYPE_STR, "bdeLoginName", "GoldMine User ID", "User login name"), 
+			new ConnectorParam(ConnectorParam.TYPE_CRYPTSTR, "bdePassword", "GoldMine User Password", "User login password"), 
+			new ConnectorParam(ConnectorParam.TYPE_STR, "bdeGMBase", "GMBase directory/database", "Name or path for data source"), 
+			new ConnectorParam(ConnectorParam.TYPE_STR, "bdeContactSet", "Contact set directory/database", "Name of database in data source"), 
+			new ConnectorParam(ConnectorParam.TYPE_STR, "bdeContactSetShort", "Contact set name short form", "Name of database in data source"), 
 
-			new ConnectorParam(ConnectorParam.CP_STRING, "gmbaseDatabaseName", "GM Base Database name", "Name of database in for GM Base data source"),
-			new ConnectorParam(ConnectorParam.CP_STRING, "csDatabaseName", "Database name", "Name of database in data source"),
-			new ConnectorParam(ConnectorParam.CP_INTLIST, "csTimeout", "Connection Timeout", "Timeout in seconds when attempting to open connection"),
-			new ConnectorParam(ConnectorParam.CP_STRING, "csUserNotes", "User notes", "Notes entered by the user"),
+			new ConnectorParam(ConnectorParam.TYPE_STR, "gmbaseDatabaseName", "GM Base Database name", "Name of database in for GM Base data source"),
+			new ConnectorParam(ConnectorParam.TYPE_STR, "csDatabaseName", "Database name", "Name of database in data source"),
+			new ConnectorParam(ConnectorParam.TYPE_INT, "csTimeout", "Connection Timeout", "Timeout in seconds when attempting to open connection"),
+			new ConnectorParam(ConnectorParam.TYPE_STR, "csUserNotes", "User notes", "Notes entered by the user"),
 		
-			new ConnectorParam(ConnectorParam.CP_BOOLEAN, "isGMBaseSQL", "GM Base Is SQL", "Is the GMBase database held in SQL Server"),
-			new ConnectorParam(ConnectorParam.CP_BOOLEAN, "isContactSetSQL", "ContactSet is SQL", "Is the Contact Set database held in SQL Server")
+			new ConnectorParam(ConnectorParam.TYPE_BOOL, "isGMBaseSQL", "GM Base Is SQL", "Is the GMBase database held in SQL Server"),
+			new ConnectorParam(ConnectorParam.TYPE_BOOL, "isContactSetSQL", "ContactSet is SQL", "Is the Contact Set database held in SQL Server")
 		};
 		private DDDatabase m_DDDatabase;
 		GMTableFactory m_tblFactory;

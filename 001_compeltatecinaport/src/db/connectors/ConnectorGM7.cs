@@ -8,7 +8,7 @@ namespace com.peltatec.inaport.db.connectors{
         public void setUseXML(bool val){
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("useXML");
 			if (cp == null){
-				cp = new ConnectorParam(ConnectorParam.CP_BOOLEAN, "useXML", "Use XML for source", "Use XML API");
+				cp = new ConnectorParam(ConnectorParam.TYPE_BOOL, "useXML", "Use XML for source", "Use XML API");
 				m_conParams.put(cp.getKey(), cp);	
 			}
 
@@ -20,7 +20,7 @@ namespace com.peltatec.inaport.db.connectors{
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("useXML");
 
 			if (cp == null){
-				cp = new ConnectorParam(ConnectorParam.CP_BOOLEAN, "useXML", "Use XML for source", "Use XML API");
+				cp = new ConnectorParam(ConnectorParam.TYPE_BOOL, "useXML", "Use XML for source", "Use XML API");
 				cp.setValue(false);
 				m_conParams.put((ConfigBaseKeyed)cp);	
 			}

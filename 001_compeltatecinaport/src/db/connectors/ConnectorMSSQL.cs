@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using com.peltatec.utils.config;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.util;
 using com.peltatec.utils;
 using com.peltatec.inaport.db.datadict;
 

@@ -1,11 +1,10 @@
+using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.oracle;
 using System;
 using System.Text;
 using System.Data.Common;
 
 using com.peltatec.utils;
-using com.peltatec.utils.logging;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
 
@@ -286,10 +285,10 @@ namespace com.peltatec.inaport.db.connectors
             {
                 // for date stuff on Oracle, we mustn't put '' marks around the
                 // value. And we need to format it suitably
-                case DBEnums.DataType.DT_DATE:
-                case DBEnums.DataType.DT_TIME:
-                case DBEnums.DataType.DT_DATETIME:
-                case DBEnums.DataType.DT_GMTDATETIME:
+                case DBEnums.DataType.DATE:
+                case DBEnums.DataType.TIME:
+                case DBEnums.DataType.DATETIME:
+                case DBEnums.DataType.DATETIMEOFFSET:
                     object o = fld2Format.getVal();
                     // A null value becomes the SQL literal NULL, without quotes or to_date.
                     if (o == null) return sb.Append("NULL");

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using com.peltatec.utils.config;
-using com.peltatec.utils.logging;
 
 namespace com.peltatec.inaport.db.connectors
 {

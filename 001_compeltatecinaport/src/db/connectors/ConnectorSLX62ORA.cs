@@ -1,14 +1,13 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Data.Common;
 using System.Text;
 
 using com.peltatec.inaport;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.util;
 using com.peltatec.inaport.db.datadict;
 
 using com.peltatec.utils;
-using com.peltatec.utils.logging;
 using Oracle.ManagedDataAccess.Client;
 
 namespace com.peltatec.inaport.db.connectors
@@ -172,10 +171,10 @@ namespace com.peltatec.inaport.db.connectors
             switch (dataType)
             {
                 // for date stuff on SLX, we need to use the Oracle-format strings
-                case DBEnums.DataType.DT_DATE:
-                case DBEnums.DataType.DT_TIME:				    // fall-through
-                case DBEnums.DataType.DT_DATETIME:			    // fall-through
-                case DBEnums.DataType.DT_GMTDATETIME:		    // fall-through
+                case DBEnums.DataType.DATE:
+                case DBEnums.DataType.TIME:				    // fall-through
+                case DBEnums.DataType.DATETIME:			    // fall-through
+                case DBEnums.DataType.DATETIMEOFFSET:		    // fall-through
                     object o = fld2Format.getVal();
                     if (o == null)
                         return sb.Append("NULL");

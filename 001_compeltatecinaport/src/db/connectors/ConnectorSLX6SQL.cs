@@ -1,10 +1,10 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Data.Common;
 using com.peltatec.utils;
 using System.Xml;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datainfo;
 using com.peltatec.inaport.db.saleslogix;
 using log4net;
 using System.Text;

@@ -5,7 +5,6 @@ using com.peltatec.utils;
 using System.Xml;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.db.datainfo;
 using com.peltatec.inaport.exceptions;
 using log4net;
 using System.Data.OleDb;

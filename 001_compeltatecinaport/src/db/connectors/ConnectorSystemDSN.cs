@@ -3,7 +3,6 @@ using System.Data.Common;
 using com.peltatec.utils;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.db.datainfo;
 using com.peltatec.inaport.db.datadict;
 using log4net;
 

@@ -28,27 +28,27 @@ namespace com.peltatec.inaport.db.connectors
         /// </summary>
         private ConnectorParam[] initParams = 
             {
-                new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                new ConnectorParam(ConnectorParam.TYPE_STR,
                     "http:",
                     "protocol",
                     "Protocol - default http:",
                     "Protocol - default http:"),
-                new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                new ConnectorParam(ConnectorParam.TYPE_STR,
                     "",
                     "servername",
                     "Server name - base url",
                     "Server name - base url"),
-                new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                new ConnectorParam(ConnectorParam.TYPE_STR,
                     "slx",
                     "appname",
                     "Application Name",
                     "Application Name"),
-                new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                new ConnectorParam(ConnectorParam.TYPE_STR,
                     "dynamic",
                     "contract",
                     "Contract Name",
                     "Contract Name"),
-                new ConnectorParam(DBEnums.ConParamTypes.STRING,
+                new ConnectorParam(ConnectorParam.TYPE_STR,
                     "-",
                     "dataset",
                     "DataSet",
@@ -181,7 +181,7 @@ namespace com.peltatec.inaport.db.connectors
                 {
                     // A param missing from an older profile is created here so the setter never
                     // works on null.
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "protocol", "Protocol - default http:", "Protocol - default http:");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "protocol", "Protocol - default http:", "Protocol - default http:");
                     m_conParams.put(cp);
                 }
                 // A null value throws NullReferenceException on the ToString call.
@@ -196,7 +196,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("protocol");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "protocol", "Protocol - default http:", "Protocol - default http:");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "protocol", "Protocol - default http:", "Protocol - default http:");
                     // The default "http:" matches the one in initParams, so a missing param reads
                     // the same as a new connector.
                     cp.setValue("http:");
@@ -215,7 +215,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("servername");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "servername", "Server name - base url", "Server name - base url");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "servername", "Server name - base url", "Server name - base url");
                     m_conParams.put(cp);
                 }
                 if (value.StartsWith("http://", StringComparison.InvariantCultureIgnoreCase))
@@ -237,7 +237,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("servername");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "servername", "Server name - base url", "Server name - base url");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "servername", "Server name - base url", "Server name - base url");
                     cp.setValue("");
                     m_conParams.put(cp);
                 }
@@ -254,7 +254,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("appname");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "appname", "Application Name", "Application Name");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "appname", "Application Name", "Application Name");
                     m_conParams.put(cp);
                 }
                 cp.setValue(value.ToString());
@@ -267,7 +267,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("appname");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "appname", "Application Name", "Application Name");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "appname", "Application Name", "Application Name");
                     // The default "slx" matches the one in initParams.
                     cp.setValue("slx");
                     m_conParams.put(cp);
@@ -285,7 +285,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("contract");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "contract", "Contract Name", "Contract Name");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "contract", "Contract Name", "Contract Name");
                     m_conParams.put(cp);
                 }
                 cp.setValue(value.ToString());
@@ -298,7 +298,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("contract");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "contract", "Contract Name", "Contract Name");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "contract", "Contract Name", "Contract Name");
                     // The default "dynamic" matches the one in initParams.
                     cp.setValue("dynamic");
                     m_conParams.put(cp);
@@ -316,7 +316,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("dataset");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "dataset", "DataSet", "DataSet");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "dataset", "DataSet", "DataSet");
                     m_conParams.put(cp);
                 }
                 cp.setValue(value.ToString());
@@ -329,7 +329,7 @@ namespace com.peltatec.inaport.db.connectors
                 ConnectorParam cp = (ConnectorParam)m_conParams.get("dataset");
                 if (cp == null)
                 {
-                    cp = new ConnectorParam(DBEnums.ConParamTypes.STRING, "dataset", "DataSet", "DataSet");
+                    cp = new ConnectorParam(ConnectorParam.TYPE_STR, "dataset", "DataSet", "DataSet");
                     // The default "-" matches the one in initParams.
                     cp.setValue("-");
                     m_conParams.put(cp);

@@ -175,7 +175,7 @@ namespace com.peltatec.inaport.db.goldmine
 			// EXT is added only when the physical CONTHIST table has that column.
 			if(csDBHisSchema.getFieldSchema(CONTHIST.EXT) != null)
 			{
-				fieldSchema = new ITFieldSchema(fldIdx, flbIdx, CONTHIST.EXT, CONTHIST.EXT, com.peltatec.inaport.db.DBEnums.DataType.STRING, (long)(ITRecord.FldFlags.PKEY | ITRecord.FldFlags.NULLABLE));
+				fieldSchema = new ITFieldSchema(fldIdx, flbIdx, CONTHIST.EXT, CONTHIST.EXT, com.peltatec.inaport.db.DBEnums.DataType.VARCHAR, (long)(ITRecord.FldFlags.PKEY | ITRecord.FldFlags.NULLABLE));
 				hisRecSchema.addFieldSchema(fieldSchema);
 			}
 

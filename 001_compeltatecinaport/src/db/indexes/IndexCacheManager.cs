@@ -59,7 +59,7 @@ namespace com.peltatec.inaport.db.indexes
 			}
 			// Foreign matching with an FK map builds its own index for the manager and does not
 			// cache it; without a map it is handled in the switch below.
-			if(matchType == IPTableIndexes.IPIND_MTYPE_FOREIGN){
+			if(matchType == IPTableIndexes.MATCHTYPE_SQL){
 				if(ti.getFKMap() != null){
 					string targExpr;
 					if (manager.getDDTable() != null) {
@@ -86,7 +86,7 @@ namespace com.peltatec.inaport.db.indexes
 			}
 
 			switch(matchType){
-				case IPTableIndexes.IPIND_MTYPE_FOREIGN:{
+				case IPTableIndexes.MATCHTYPE_SQL:{
 					if(ti.getFKMap() == null){
 						string key = ti.getSql();
 						ITableIndex newIndex = (ITableIndex)cacheObj.indexes[key];
@@ -100,7 +100,7 @@ namespace com.peltatec.inaport.db.indexes
 					}
 					break;
 				}
-				case IPTableIndexes.IPIND_MTYPE_FUZZY:{
+				case IPTableIndexes.MATCHTYPE_FUZZY:{
 					IPIndexMap map = ti.getClusterMap();
 					string targExpr = map.getTargExpr();
 					// getTargExpr is called before the null check on map, so a missing cluster or
@@ -118,7 +118,7 @@ namespace com.peltatec.inaport.db.indexes
 					// The cache key is the source and target text run together, so "ab"+"c" and
 					// "a"+"bc" share one key.
 					string key = map.getSrcExpr() + targExpr;
-					TableIndex newIndex = (TableIndex)cacheObj.indexes[key];
+					ITableIndex newIndex = (ITableIndex)cacheObj.indexes[key];
 					if(newIndex == null){
 						newIndex = new TableIndexFuzzy(ti, manager, targPhysDb);
 						ArrayList vector = new ArrayList();
@@ -128,7 +128,7 @@ namespace com.peltatec.inaport.db.indexes
 					}
 					break;
 				}
-				case IPTableIndexes.IPIND_MTYPE_XMLFILE:{
+				case IPTableIndexes.MATCHTYPE_EXT:{
 				// Indexes of one XML match file are shared per table through the file name key.
 				string key = ti.getExtMatchFileName();
 				ITableIndex index = (ITableIndex)cacheObj.indexes[key];
@@ -181,7 +181,7 @@ namespace com.peltatec.inaport.db.indexes
 		/// </summary>
 		private void addFields(TableIndexManager manager, ArrayList fields, string logExpr)
 		{
-			if (manager.getTableNode().getOp() == IPTableNode.OP_NEW_RECORD)
+			if (manager.getTableNode().getOp() == DBEnums.ROW_INSERT)
 				return;
 			string physExpr = "";
 			Stack stack;

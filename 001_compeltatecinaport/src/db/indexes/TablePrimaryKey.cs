@@ -1,3 +1,4 @@
+using com.peltatec.inaport.profile;
 using System;
 using System.Text;
 

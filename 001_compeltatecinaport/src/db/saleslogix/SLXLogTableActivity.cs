@@ -210,7 +210,7 @@ namespace com.peltatec.inaport.db.saleslogix {
                 int nextFldId = myRecSchema.getMaxFieldId() + 1;
                 String nextFldName = "vfCONFIRMED";
                 int nextFldLen = 1;
-                ITFieldSchema confirmFld = new ITFieldSchema(nextFldId, nextFldLen, nextFldId, nextFldName, nextFldName, DBEnums.DataType.INT, 17);
+                ITFieldSchema confirmFld = new ITFieldSchema(nextFldId, nextFldLen, nextFldId, nextFldName, nextFldName, DBEnums.DataType.INT32, 17);
                 myRecSchema.addFieldSchema(confirmFld);
             }
 

@@ -104,21 +104,21 @@ namespace com.peltatec.inaport.db.saleslogix
 				int new_fld_id = myRecSchema.getMaxFieldId() + 1;
 				string new_fieldName = "vf_NEWFILENAME";
 				int fld_len = 255;
-				DBEnums.DataType type = DBEnums.DataType.DB_CHAR;
+				DBEnums.DataType type = DBEnums.DataType.VARCHAR;
 				ITFieldSchema fieldSchema = new ITFieldSchema(new_fld_id, fld_len, new_fld_id, new_fieldName, new_fieldName, type, 17);
 				myRecSchema.addFieldSchema(fieldSchema);
 
 				new_fld_id++;
 				new_fieldName = "vf_NEWFILEDATA";
 				fld_len = 0;
-				type = DBEnums.DataType.DB_CHAR;
+				type = DBEnums.DataType.VARCHAR;
 				fieldSchema = new ITFieldSchema(new_fld_id, fld_len, new_fld_id, new_fieldName, new_fieldName, type, 17);
 				myRecSchema.addFieldSchema(fieldSchema);
 
 				new_fld_id++;
 				new_fieldName = "vf_USEMAILMERGE";
 				fld_len = 0;
-				type = DBEnums.DataType.DB_CHAR;
+				type = DBEnums.DataType.VARCHAR;
 				fieldSchema = new ITFieldSchema(new_fld_id, fld_len, new_fld_id, new_fieldName, new_fieldName, type, 17);
 				myRecSchema.addFieldSchema(fieldSchema);
 			}

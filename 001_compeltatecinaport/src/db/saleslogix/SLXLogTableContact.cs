@@ -160,7 +160,7 @@ namespace com.peltatec.inaport.db.saleslogix
 				this.myRecSchema.addFieldSchema(fieldSchema);
 				curFieldId++;
 				fld_len = 64;
-				type = DBEnums.DataType.DB_CHAR;
+				type = DBEnums.DataType.VARCHAR;
 				fieldSchema = new ITFieldSchema(curFieldId, fld_len, curFieldId, F_VFLEADSOURCEDESC, F_VFLEADSOURCEDESC, type, 1);
 				this.myRecSchema.addFieldSchema(fieldSchema);
 			}

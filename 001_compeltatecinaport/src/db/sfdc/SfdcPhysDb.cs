@@ -562,7 +562,7 @@ namespace com.peltatec.inaport.db.sfdc
             // these names, so this must run before getRecord.
             foreach (var f in m_srcQueryRes.FieldSchemas)
             {
-                afs = new ITFieldSchema(fpos, fpos, f.name, f.name, DBEnums.DataType.STRING, DBEnums.DataDirection.DIRECTION_READ_ONLY);
+                afs = new ITFieldSchema(fpos, fpos, f.name, f.name, DBEnums.DataType.VARCHAR, DBEnums.DataDirection.DIRECTION_READ_ONLY);
                 rs.addFieldSchema(afs);
                 fpos++;
             }
