@@ -70,8 +70,14 @@ namespace com.peltatec.inaport.db
 			return indexManager;
 		}
 
+		/// <summary>
+		/// A table without a primary-key expression (a text file, say) has nothing to index and
+		/// keeps no index manager.
+		/// </summary>
 		public virtual void initIndexes(IUpdateCallback caller)
 		{
+			if (string.IsNullOrEmpty(myTblNode.getIndexSetup().getPKExpr()))
+				return;
 			if (IndexCache == null)
 				IndexCache = new IndexCacheManager();
 			indexManager = IndexCache.makeTableIndexManager(myTblNode, myPhysDB, caller);
@@ -139,7 +145,7 @@ namespace com.peltatec.inaport.db
 		{
 			checkPKFields(rec, parentKey);
 			myPhysDB.insert(buildSqlInsert(rec));
-			return indexManager.add(rec);
+			return indexManager == null ? null : indexManager.add(rec);
 		}
 
 		/// <summary>
@@ -187,7 +193,7 @@ namespace com.peltatec.inaport.db
 			sql.Append(" WHERE ");
 			sql.Append(recPK.buildWhere());
 			myPhysDB.update(sql.ToString());
-			return indexManager.update(rec, recPK, parentKey);
+			return indexManager == null ? recPK : indexManager.update(rec, recPK, parentKey);
 		}
 
 		private static bool hasSkipTargNotBlank(ITRecord rec)
@@ -203,7 +209,8 @@ namespace com.peltatec.inaport.db
 		public virtual TablePrimaryKey delRec(TablePrimaryKey recPK)
 		{
 			myPhysDB.delete("DELETE FROM " + myConnector.formatTableName(myName) + " WHERE " + recPK.buildWhere());
-			indexManager.del(recPK);
+			if (indexManager != null)
+				indexManager.del(recPK);
 			return recPK;
 		}
 
