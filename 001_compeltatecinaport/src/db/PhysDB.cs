@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
@@ -15,6 +14,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using System.Threading.Tasks;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db
 {

@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using System;
 using System.Text;
 using System.Data.Common;
@@ -12,6 +11,7 @@ using com.peltatec.utils;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.license;
+using com.peltatec.inaport.profile;
 //This class connects Excel database files 
 namespace com.peltatec.inaport.db.connectors
 {

@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.oracle;
 using System;
 using System.Text;
@@ -7,6 +6,7 @@ using System.Data.Common;
 using com.peltatec.utils;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.datadict;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

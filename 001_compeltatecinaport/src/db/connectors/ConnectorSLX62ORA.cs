@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using System;
 using System.Data.Common;
 using System.Text;
@@ -9,6 +8,7 @@ using com.peltatec.inaport.db.datadict;
 
 using com.peltatec.utils;
 using Oracle.ManagedDataAccess.Client;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using System;
 using System.Data.Common;
 using com.peltatec.utils;
@@ -8,6 +7,7 @@ using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.saleslogix;
 using log4net;
 using System.Text;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.connectors
 {

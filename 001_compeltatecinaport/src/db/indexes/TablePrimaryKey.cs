@@ -1,4 +1,3 @@
-using com.peltatec.inaport.profile;
 using System;
 using System.Text;
 
@@ -6,6 +5,7 @@ using com.peltatec.utils;
 
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db.indexes
 {
