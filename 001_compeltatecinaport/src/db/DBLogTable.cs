@@ -373,7 +373,7 @@ namespace com.peltatec.inaport.db
 			{
 				ITRecord row = physTable.readRec(m_currentPrimaryKey);
 				if (row == null)
-					throw new MVException(MVErrors.DB_FAILREADINGROWCACHE, m_currentPrimaryKey.ToString(), myTblNode.getTableName());
+					throw new MVException(MVErrors.DB_FAILREADINGROWCACHE, m_currentPrimaryKey.getMatchVal(), myTblNode.getTableName());
 				updateRowCache(row);
 			}
 			return entry.getVal() == null ? null : entry.getVal().ToString();
