@@ -124,8 +124,8 @@ namespace com.peltatec.inaport.db
 
 		/// <summary>
 		/// Copies each map pair's value into the target record: the value of the source
-		/// expression, or else of the named source field. A blank value is not copied when the
-		/// pair says to skip blank sources. Copied fields are marked as mapped, with the pair's
+		/// expression, or else of the named source field. A blank value (empty, null or NULL_VALUE)
+		/// is not copied when the pair says to skip blank sources. Copied fields are marked as mapped, with the pair's
 		/// "skip if target not blank" option.
 		/// </summary>
 		public virtual ITRecord doMap(ITRecord srcRec, ITRecord targRec, IPMapVec map)
@@ -150,7 +150,7 @@ namespace com.peltatec.inaport.db
 						throw new MVException(MVErrors.MAP_BADINFLDSCHEMA, pair.getInRecFldName());
 					val = inFld.getVal();
 				}
-				if (pair.getSkipSrcBlank() && (val == null || val.ToString().Length == 0))
+				if (pair.getSkipSrcBlank() && (val == null || val.ToString().Length == 0 || "NULL_VALUE".Equals(val)))
 					continue;
 				if (targRec.getRecSchema().getFieldSchema(pair.getOutRecFldName()) == null)
 					throw new MVException(MVErrors.MAP_BADOUTFLDSCHEMA, pair.getOutRecFldName());
