@@ -24,12 +24,6 @@ namespace com.peltatec.inaport.db
 	{
 		private static ILog dlog = LogManager.GetLogger("debug." + typeof(DBPhysTable).FullName);
 
-		/// <summary>
-		/// Index cache shared by all tables of a run. The run sets a fresh one before building its
-		/// tables and builds the indexes with it after every table's initIndexes.
-		/// </summary>
-		public static IndexCacheManager IndexCache;
-
 		protected string myName;
 		protected PhysDB myPhysDB;
 		protected IPTableNode myTblNode;
@@ -71,16 +65,14 @@ namespace com.peltatec.inaport.db
 		}
 
 		/// <summary>
-		/// A table without a primary-key expression (a text file, say) has nothing to index and
-		/// keeps no index manager.
+		/// The index manager is made in the run's index cache, which the run then builds. A table
+		/// without a primary-key expression (a text file, say) has nothing to index and keeps none.
 		/// </summary>
 		public virtual void initIndexes(IUpdateCallback caller)
 		{
 			if (string.IsNullOrEmpty(myTblNode.getIndexSetup().getPKExpr()))
 				return;
-			if (IndexCache == null)
-				IndexCache = new IndexCacheManager();
-			indexManager = IndexCache.makeTableIndexManager(myTblNode, myPhysDB, caller);
+			indexManager = IPRun_Profile.getIndexCacheManager().makeTableIndexManager(myTblNode, myPhysDB, caller);
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
-using com.peltatec.utils;
 using System;
+using com.peltatec.utils;
 using com.peltatec.inaport.db.xml;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.exceptions;
