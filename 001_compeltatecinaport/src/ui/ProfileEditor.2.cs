@@ -4,12 +4,9 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using com.peltatec.inaport.beans;
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.db.sql;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
-using com.peltatec.inaport.util;
 using Nito.AsyncEx.Synchronous;
 using log4net;
 
