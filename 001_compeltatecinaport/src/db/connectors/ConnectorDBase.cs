@@ -38,7 +38,7 @@ namespace com.peltatec.inaport.db.connectors
 		
 		DDDatabase myDataDic;
 		//will hold other general params beyond the ConfigParams in baseClass
-		private ConnectorParam[] initParams = new ConnectorParam[]{ new ConnectorParam(ConnectorParam.CP_STRING, 
+		private ConnectorParam[] initParams = new ConnectorParam[]{ new ConnectorParam(ConnectorParam.TYPE_STR, 
 																	"dbaseVersion", 
 																	"dBase Version", 
 																	"Which version of dBase is being used")
@@ -68,7 +68,7 @@ namespace com.peltatec.inaport.db.connectors
 		//#### Connector type parameter methods - to be overridden by subclasses ####
 		public override int getID()
 		{
-			return TYPE_DBASE;
+			return Connector.TYPE_DBASE;
 		}
 
 		public override string getTypeDesc()
