@@ -9,6 +9,7 @@ using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.saleslogix;
 using com.peltatec.inaport.mapper;
+using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.utils;
 using com.peltatec.utils.config;
@@ -1055,9 +1056,52 @@ namespace com.peltatec.inaport.parser
             return realNotYet(stack, myName);
         }
 
+        /// <summary>
+        /// The state the run left in a table node of the profile, named by its alias (or table
+        /// name); error 2626 for an unknown one. pk and parentpk give the key values written or
+        /// matched last (NULL_VALUE before), matchResult the name of the match result.
+        /// </summary>
         private static object realRunState(Stack stack, string myName)
         {
-            return realNotYet(stack, myName);
+            string alias = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            IPTableNode node = findNode(m_runProfile.getProfileData().getRootNode(), alias);
+            if (node == null)
+            {
+                throw new MVException(2626, new object[] { alias });
+            }
+            switch (myName)
+            {
+                case "pk": return node.CurrentPK == null ? "NULL_VALUE" : node.CurrentPK.getMatchVal();
+                case "parentpk": return node.ParentPK == null ? "NULL_VALUE" : node.ParentPK.getMatchVal();
+                case "isNoMatch": return node.MatchResult == DBEnums.MatchResult.NoMatch;
+                case "isSingleMatch": return node.MatchResult == DBEnums.MatchResult.SingleMatch;
+                case "isMultipleMatch": return node.MatchResult == DBEnums.MatchResult.MultipleMatch;
+                case "wasInserted": return node.TableOpResult == DBEnums.TableOpResult.Inserted;
+                case "wasUpdated": return node.TableOpResult == DBEnums.TableOpResult.Updated;
+                case "wasDeleted": return node.TableOpResult == DBEnums.TableOpResult.Deleted;
+                case "wasNotModified": return node.TableOpResult == DBEnums.TableOpResult.NotModified;
+                case "wasDataError": return node.TableOpResult == DBEnums.TableOpResult.DataError;
+                default: return node.MatchResult.ToString();
+            }
+        }
+
+        private static IPTableNode findNode(IPTableNode node, string alias)
+        {
+            if (alias.Equals(node.TableAlias, StringComparison.OrdinalIgnoreCase)
+                || alias.Equals(node.getTableName(), StringComparison.OrdinalIgnoreCase))
+            {
+                return node;
+            }
+            IEnumerator kids = node.getKids();
+            while (kids.MoveNext())
+            {
+                IPTableNode found = findNode((IPTableNode)kids.Current, alias);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
     }
 }
