@@ -1020,9 +1020,10 @@ namespace com.peltatec.inaport.parser
         }
 
         /// <summary>
-        /// Not written: these need members of connectors and of the run engine that do not exist
-        /// yet (see the note h3-expressions.md). The connector is looked up first, so without it
-        /// the connector's own error comes.
+        /// Not written: these need members of connectors that do not exist yet (ConnectorMSCRM,
+        /// the Salesforce describe, PickListManager) or have no known meaning (calcol, createon);
+        /// see the note h3-expressions.md. The connector is looked up first, so without it the
+        /// connector's own error comes.
         /// </summary>
         private static object realNotYet(Stack stack, string myName)
         {
