@@ -208,7 +208,7 @@ namespace com.peltatec.inaport.parser
 						default: return Math.Pow(l, r);
 					}
 				case MathOperator.STRCAT:
-					return Convert.ToString(left, CultureInfo.InvariantCulture) + Convert.ToString(right, CultureInfo.InvariantCulture);
+					return Func.toStr(left) + Func.toStr(right);
 				case MathOperator.AND:
 					return toBool(left) & toBool(right);
 				case MathOperator.OR:
