@@ -10,10 +10,8 @@ using com.peltatec.inaport.db.goldmine;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.ui;
-using com.peltatec.inaport.utils;
+using com.peltatec.inaport.profile;
 using com.peltatec.inaport.license;
-using com.peltatec.inaport.channel;
-using com.peltatec.inaport.messages;
 
 using com.peltatec.inaport.config;
 
@@ -222,7 +220,7 @@ namespace com.peltatec.inaport.orgchart {
 			}
 
 			// get these done first because the call to the license manager needs the connectors
-			Funcs.startSession(srcCon, targCon, false);
+			Funcs.startSession(srcCon, targCon, false, null);
 
 			if (dlog.IsDebugEnabled) {
 				dlog.Debug("priv_doIt:  Source intialisation  starting  =============================================================================");

@@ -237,10 +237,7 @@ namespace com.peltatec.inaport.db.indexes
 			return newIndex;
 		}
 
-		/// <summary>
-		/// As async void, callers cannot await completion or catch exceptions from this method.
-		/// </summary>
-		public async void buildIndexes(IUpdateCallback caller)
+		public async System.Threading.Tasks.Task buildIndexes(IUpdateCallback caller)
 		{
 			if (dlog.IsDebugEnabled) {
 				dlog.Debug("buildIndexes");
