@@ -1,0 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using com.peltatec.inaport.config;
+using com.peltatec.inaport.parser;
+using com.peltatec.inaport.profile;
+using com.peltatec.utils.config;
+using Xunit;
+
+namespace InaPort.Tests
+{
+    /// <summary>
+    /// The program's start (Main, run as a process) and the unattended profile run.
+    /// </summary>
+    public class StartAndRunTests
+    {
+        static readonly string Data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/start"));
+        static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InaPort.exe");
+
+        static string NewDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ip-start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(Data, "IPConfigData.xml"), Path.Combine(dir, "IPConfigData.xml"));
+            return dir;
+        }
+
+        /// <summary>
+        /// A profile that logs its run to name.log beside it and chains to next, if given.
+        /// </summary>
+        static string WriteProfile(string dir, string name, string next, bool noChainOnError)
+        {
+            var p = new IPProfileData();
+            p.setLoggingEnabled(true);
+            p.setLogFileOp(IPProfileData.LOGOP_RUNDATA);
+            p.setLogFileName(Path.Combine(dir, name + ".log"));
+            p.setSrcConnectorName("src");
+            p.setTargConnectorName("targ");
+            if (next != null)
+            {
+                p.setRunAnotherTransform(true);
+                p.setNextTransform(Path.Combine(dir, next + ".ipp"));
+            }
+            p.setNoChainOnError(noChainOnError);
+            string file = Path.Combine(dir, name + ".ipp");
+            ConfigManager.save(p, "IPProfileData", file);
+            return file;
+        }
+
+        /// <summary>
+        /// Runs InaPort.exe on the configuration in dir (through the pointer file beside the exe)
+        /// and returns its exit code.
+        /// </summary>
+        static int RunMain(string dir, params string[] args)
+        {
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IPConfigDataFilePath.txt"),
+                Path.Combine(dir, "IPConfigData.xml"), new UTF8Encoding(false));
+            var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args));
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.WorkingDirectory = dir;
+            using (var proc = Process.Start(psi))
+            {
+                Assert.True(proc.WaitForExit(120000), "InaPort.exe did not end");
+                return proc.ExitCode & 0xFF;
+            }
+        }
+
+        [Fact]
+        public void AnUnlicensedRunStopsAtTheLicenceCheck()
+        {
+            string dir = NewDir();
+            string prof = WriteProfile(dir, "p1", null, false);
+
+            Assert.Equal(255, RunMain(dir, prof));
+            string log = File.ReadAllText(Path.Combine(dir, "p1.log"));
+            Assert.Contains("Operation stopped with an error", log);
+            Assert.Contains("No license file specified", log);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AFailedProfileChainsOnUnlessNoChainOnError(bool noChainOnError)
+        {
+            string dir = NewDir();
+            string prof = WriteProfile(dir, "p1", "p2", noChainOnError);
+            WriteProfile(dir, "p2", null, false);
+
+            Assert.Equal(255, RunMain(dir, prof));
+            Assert.Equal(!noChainOnError, File.Exists(Path.Combine(dir, "p2.log")));
+        }
+
+        [Fact]
+        public void CommandLineVariablesReachAnExpression()
+        {
+            string dir = NewDir();
+            string prof = WriteProfile(dir, "p1", null, false);
+            RunMain(dir, prof, "-sCity:Paris", "-nLimit:2", "-bFlag:true");
+
+            // Main saves the configuration, with the variables, after the profile
+            IPConfigData.getIPConfigData(Path.Combine(dir, "IPConfigData.xml"));
+            var eval = new MathEvaluator();
+            Assert.Equal("Paris", eval.evaluate(Parser.getParser().parse("glostr(\"City\")"), null));
+            Assert.Equal(3.0, eval.evaluate(Parser.getParser().parse("glonum(\"Limit\") + 1"), null));
+            Assert.Equal(true, eval.evaluate(Parser.getParser().parse("globool(\"Flag\")"), null));
+        }
+    }
+}
