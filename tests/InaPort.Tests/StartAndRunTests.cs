@@ -2,7 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
+using com.peltatec.inaport.common;
 using com.peltatec.inaport.config;
+using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils.config;
@@ -92,6 +96,17 @@ namespace InaPort.Tests
             Assert.Equal(!noChainOnError, File.Exists(Path.Combine(dir, "p2.log")));
         }
 
+        /// <summary>
+        /// Points the program (in this process and in InaPort.exe beside the tests) at the
+        /// configuration in dir.
+        /// </summary>
+        static void UseConfig(string dir)
+        {
+            string config = Path.Combine(dir, "IPConfigData.xml");
+            File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
+            IPConfigData.getIPConfigData(config);
+        }
+
         [Fact]
         public void CommandLineVariablesReachAnExpression()
         {
@@ -100,11 +115,43 @@ namespace InaPort.Tests
             RunMain(dir, prof, "-sCity:Paris", "-nLimit:2", "-bFlag:true");
 
             // Main saves the configuration, with the variables, after the profile
-            IPConfigData.getIPConfigData(Path.Combine(dir, "IPConfigData.xml"));
+            UseConfig(dir);
             var eval = new MathEvaluator();
             Assert.Equal("Paris", eval.evaluate(Parser.getParser().parse("glostr(\"City\")"), null));
             Assert.Equal(3.0, eval.evaluate(Parser.getParser().parse("glonum(\"Limit\") + 1"), null));
             Assert.Equal(true, eval.evaluate(Parser.getParser().parse("globool(\"Flag\")"), null));
+        }
+
+        /// <summary>
+        /// Behind the licence check: people.csv (Ann/Paris, Bob/Lyon) copied to out.csv through
+        /// one text table node with the given filter and insert map.
+        /// </summary>
+        [Theory]
+        [InlineData("", "name", "Completed successfully")]
+        [InlineData("#city == \"Paris\"", "name", "Completed - some records excluded")]
+        [InlineData("", "nosuchfield", "Completed - with errors")]
+        public void ARunReturnsItsResult(string filter, string mapFrom, string expected)
+        {
+            string dir = NewDir();
+            UseConfig(dir);
+            var src = new ConnectorText();
+            src.setBaseServerName(Path.Combine(Data, "people.csv"));
+            var targ = new ConnectorText();
+            targ.setBaseServerName(Path.Combine(dir, "out.csv"));
+
+            var node = new IPTableNode("out", null);
+            node.setOp(DBEnums.ROW_INSERT);
+            var map = new IPMapVec();
+            map.addMap("", mapFrom, "name", 0, false, false, "");
+            node.setInsertMap(map);
+            var p = new IPProfileData();
+            p.setRootNode(node);
+            if (filter != "")
+                p.getFilters().Add(new IPFieldFilter(filter, ""));
+            var run = new IPRun_Profile();
+            run.setProfileData(p, Path.Combine(dir, "p.ipp"));
+
+            Assert.Equal(expected, run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
         }
     }
 }
