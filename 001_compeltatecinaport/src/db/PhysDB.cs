@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using System.Threading.Tasks;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.db
 {
@@ -1027,12 +1028,12 @@ namespace com.peltatec.inaport.db
                             if ((!(row["TYPE_NAME"] is DBNull)) &&
                                 ((string)row["TYPE_NAME"]).Equals("Memo", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                fldType = DBEnums.DataType.String_FT;
+                                fldType = DBEnums.DataType.LONGVARCHAR;
                             }
                             else if ((short)row["DATA_TYPE"] == 91)
                             {
                                 // dBase Date
-                                fldType = DBEnums.DataType.Date_FT;
+                                fldType = DBEnums.DataType.DATE;
                             }
                             else
                             {

@@ -2,8 +2,6 @@ using System;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.goldmine;
-using com.peltatec.inaport.db.mem;
-using com.peltatec.inaport.db.sqlstmt;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.db.connectors;
 using log4net;
@@ -175,7 +173,7 @@ namespace com.peltatec.inaport.db.goldmine
 			// EXT is added only when the physical CONTHIST table has that column.
 			if(csDBHisSchema.getFieldSchema(CONTHIST.EXT) != null)
 			{
-				fieldSchema = new ITFieldSchema(fldIdx, flbIdx, CONTHIST.EXT, CONTHIST.EXT, com.peltatec.inaport.db.DBEnums.DataType.STRING, (long)(ITRecord.FldFlags.PKEY | ITRecord.FldFlags.NULLABLE));
+				fieldSchema = new ITFieldSchema(fldIdx, flbIdx, CONTHIST.EXT, CONTHIST.EXT, com.peltatec.inaport.db.DBEnums.DataType.VARCHAR, (long)(ITRecord.FldFlags.PKEY | ITRecord.FldFlags.NULLABLE));
 				hisRecSchema.addFieldSchema(fieldSchema);
 			}
 
