@@ -437,6 +437,8 @@ namespace com.peltatec.inaport
                 Process proc = Process.GetCurrentProcess();
                 foreach (ProcessThread t in proc.Threads)
                 {
+                    // Mono lists the threads without their details (null entries)
+                    if (t != null)
                     dlog.DebugFormat("ProcessThread id: {0}  State: {1}  BasePri: {2}  CurrentPri: {3}", 
                         t.Id, t.ThreadState, t.BasePriority, t.CurrentPriority);
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using com.peltatec.inaport.common;
@@ -19,8 +20,13 @@ namespace InaPort.Tests
     /// </summary>
     public class StartAndRunTests
     {
-        static readonly string Data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/start"));
-        static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InaPort.exe");
+        static readonly string Data = DataDir();
+        static readonly string Exe = Path.Combine(Path.GetDirectoryName(typeof(StartAndRunTests).Assembly.Location), "InaPort.exe");
+
+        static string DataDir([CallerFilePath] string src = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(src), "data", "start");
+        }
 
         static string NewDir()
         {
@@ -58,7 +64,7 @@ namespace InaPort.Tests
         /// </summary>
         static int RunMain(string dir, params string[] args)
         {
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IPConfigDataFilePath.txt"),
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Exe), "IPConfigDataFilePath.txt"),
                 Path.Combine(dir, "IPConfigData.xml"), new UTF8Encoding(false));
             var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args));
             psi.UseShellExecute = false;

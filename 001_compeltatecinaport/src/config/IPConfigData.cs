@@ -103,9 +103,12 @@ namespace com.peltatec.inaport.config
 								IPLicenseMgr.getLicenseMgr(null);
 							}
 							catch (MVException) {
-								LicenseManager licDialog = new LicenseManager();
-								licDialog.ShowDialog();
-
+								// only where a window can be shown: an unattended run goes on
+								// and stops at its own licence check
+								if (Environment.UserInteractive) {
+									LicenseManager licDialog = new LicenseManager();
+									licDialog.ShowDialog();
+								}
 							}
 						}
 					} else {

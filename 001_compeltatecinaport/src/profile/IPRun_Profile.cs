@@ -256,6 +256,7 @@ namespace com.peltatec.inaport.profile
 				else
 					await m_srcPhysDB.openSource(m_profile.getSourceTableName());
 				ITRecordSchema srcSchema = await m_srcPhysDB.getSourceRecSchema();
+				Globals.SourcePhysDB = m_srcPhysDB;
 
 				// the records carry the new fields, and the log fields if they are logged to a table
 				ITRecordSchema runSchema = new ITRecordSchema();
@@ -375,8 +376,7 @@ namespace com.peltatec.inaport.profile
 			TableNodeCache.Cache.AddNode(node);
 			ITableLogical logTable = m_targCon.getTableFactory().getLogicalTable(node, m_targCon);
 			node.setLogTable(logTable);
-			logTable.init(caller);
-			logTable.getPhysTable().initIndexes(caller);
+			logTable.init(caller);	// makes the table's index manager in the run's index cache
 			IEnumerator kids = node.getKids();
 			while (kids.MoveNext())
 				initNode((IPTableNode)kids.Current, caller);
@@ -483,8 +483,10 @@ namespace com.peltatec.inaport.profile
 			{
 				pks = node.getLogTable().doOp(srcRec, parentPK, node.CurrentPK);
 			}
-			catch (DBRowException dre)
+			catch (MVException dre)
 			{
+				// no match and several matches are raised by the node's error action; any other
+				// error of the operation is a data error of this record
 				int errKind, colAct;
 				if (dre.getErrNo() == 84015)
 				{
@@ -751,10 +753,10 @@ namespace com.peltatec.inaport.profile
 		/// </summary>
 		private class RunStopException : Exception
 		{
-			internal DBRowException m_cause;
+			internal MVException m_cause;
 			internal bool m_rollback;
 
-			internal RunStopException(DBRowException cause, bool rollback)
+			internal RunStopException(MVException cause, bool rollback)
 			{
 				m_cause = cause;
 				m_rollback = rollback;
