@@ -4,7 +4,6 @@ using System.IO;
 using System.Data.Common;
 using com.peltatec.utils;
 using com.peltatec.inaport.exceptions;
-using com.peltatec.inaport.db.datainfo;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.text;
 using com.peltatec.inaport.profile;

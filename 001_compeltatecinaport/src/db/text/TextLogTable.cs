@@ -15,7 +15,7 @@ namespace com.peltatec.inaport.db.text
 		private static ILog dlog = LogManager.GetLogger( "debug." + typeof(TextLogTable).FullName);
 
 		public static readonly IntToStr[] TEXT_TABLEOPS = new IntToStr[]{
-													new IntToStr(IPTableNode.OP_NEW_RECORD, "Create new record always")};
+													new IntToStr(DBEnums.ROW_INSERT, "Create new record always")};
 
 		public ITRecordSchema myTextRecSchema;
 
@@ -46,7 +46,7 @@ namespace com.peltatec.inaport.db.text
 			ITRecord targRec = newRecord();
 			TablePrimaryKey[] returnVal = null;
 			// For any other operation no row is written and null is returned.
-			if(myTblNode.getOp() == IPTableNode.OP_NEW_RECORD){
+			if(myTblNode.getOp() == DBEnums.ROW_INSERT){
 				returnVal = new TablePrimaryKey[1];
 				doMap(srcRec, targRec, myTblNode.getInsertMap());
 				returnVal[0] = insertRec(srcRec, targRec, parentKey);
