@@ -59,11 +59,11 @@ namespace com.peltatec.inaport.db.text
 		public static readonly CharEncoding CE_UTF16 = new CharEncoding(ENC_UTF16, 2, "UTF-16", 1200, "Unicode UTF-16 normal");
 		public static readonly CharEncoding CE_UTF8 = new CharEncoding(ENC_UTF8, 2, "UTF-8", 65001, "Unicode UTF-8");
 		public static readonly CharEncoding CE_UTF7 = new CharEncoding(ENC_UTF7, 2, "UTF-7", 65000, "Unicode UTF-7");
-		public static readonly CharEncoding CE_UTF32 = new CharEncoding(ENC_UTF32, 2, "UTF-32", 65005, "Unicode UTF-32 normal");
+		public static readonly CharEncoding CE_UTF32 = new CharEncoding(ENC_UTF32, 2, "UTF-32", 12000, "Unicode UTF-32 normal");
 		/// <summary>
 		/// CE_UTF32BE is the only entry with width 4; the other Unicode entries use 2.
 		/// </summary>
-		public static readonly CharEncoding CE_UTF32BE = new CharEncoding(ENC_UTF32BE, 4, "UTF-32BE", 65006, "Unicode UTF-32 Big Endian");
+		public static readonly CharEncoding CE_UTF32BE = new CharEncoding(ENC_UTF32BE, 4, "UTF-32BE", 12001, "Unicode UTF-32 Big Endian");
 				
 		/// <summary>
 		/// Array order sets the indexes that findIndex returns. CE_CP1258 is declared but not in
