@@ -139,14 +139,16 @@ namespace com.peltatec.inaport.db.xml
                 return -1;
             }
             fk = requestedRecNo;
-            XmlNode recNode = m_srcRecs[requestedRecNo];
+            Hashtable vals = new Hashtable();
+            foreach (XmlNode node in m_srcRecs[requestedRecNo].SelectNodes("*"))
+                vals[XmlConvert.DecodeName(node.LocalName)] = node.InnerText;
             rec.removeAllFields();
             foreach (ITFieldSchema fs in m_fldSchemas)
             {
-                XmlNode node = recNode.SelectSingleNode(XmlConvert.EncodeLocalName(fs.getProgFieldName()));
-                if (node == null && !m_con.getAllowMissingNodes())
+                string val = (string)vals[fs.getProgFieldName()];
+                if (val == null && !m_con.getAllowMissingNodes())
                     throw new DBRowException(MVErrors.SRCF_INCORRECT_NUM_FLDS, (requestedRecNo + 1).ToString());
-                rec.addField(fs.getFieldId(), node == null ? "" : node.InnerText, fs);
+                rec.addField(fs.getFieldId(), val ?? "", fs);
             }
             return fk;
         }
