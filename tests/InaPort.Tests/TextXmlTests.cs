@@ -85,16 +85,17 @@ namespace InaPort.Tests
             db.close();
         }
 
+        /// <summary>
+        /// Thrown at the call, not from the task: Main only catches MVException around the run.
+        /// </summary>
         [Fact]
-        public async Task MissingSourceFileGives3005()
+        public void MissingSourceFileGives3005AtTheCall()
         {
             ConnectorText txt = CsvCon(TempFile("none.csv"), Record.FD_COMMA, CharEncoding.ENC_UTF8);
-            MVException ex = await Assert.ThrowsAsync<MVException>(() => txt.getPhysDB().getSourceRecSchema());
-            Assert.Equal(3005, ex.getErrNo());
+            Assert.Equal(3005, Assert.Throws<MVException>(() => txt.getPhysDB().getSourceRecSchema()).getErrNo());
             ConnectorXML xml = new ConnectorXML();
             xml.setBaseServerName(TempFile("none.xml"));
-            ex = await Assert.ThrowsAsync<MVException>(() => xml.getPhysDB().getSourceRecSchema());
-            Assert.Equal(3005, ex.getErrNo());
+            Assert.Equal(3005, Assert.Throws<MVException>(() => xml.getPhysDB().getSourceRecSchema()).getErrNo());
         }
 
         [Fact]

@@ -68,9 +68,10 @@ namespace com.peltatec.inaport.db.text
 		/// <summary>
 		/// Finds the source files and reads the field names from the first one. No matching file
 		/// gives SRCF_NOFILESFOUND (3005). Wildcards and moving or renaming the files after use
-		/// need a Pro licence.
+		/// need a Pro licence. Not async: errors come at the call, not later from the task, so
+		/// Main can pass over a missing source file (3005).
 		/// </summary>
-		public override async Task<int> openSource()
+		public override Task<int> openSource()
 		{
 			string path = m_con.getBaseServerName();
 			string dir = Path.GetDirectoryName(path);
@@ -105,22 +106,22 @@ namespace com.peltatec.inaport.db.text
 				openFile(0);
 			m_recNo = -1;
 			fk = -1;
-			return 0;
+			return Task.FromResult(0);
 		}
 
 		/// <summary>
 		/// A text source has no SQL; the text is ignored and the files are opened as above.
 		/// </summary>
-		public override async Task<int> openSource(string sql)
+		public override Task<int> openSource(string sql)
 		{
-			return await openSource();
+			return openSource();
 		}
 
-		public override async Task<ITRecordSchema> getSourceRecSchema()
+		public override Task<ITRecordSchema> getSourceRecSchema()
 		{
 			if (m_srcRecSchema == null)
-				await openSource();
-			return m_srcRecSchema;
+				openSource();
+			return Task.FromResult(m_srcRecSchema);
 		}
 
 		/// <summary>

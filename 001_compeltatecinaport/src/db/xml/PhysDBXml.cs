@@ -51,9 +51,10 @@ namespace com.peltatec.inaport.db.xml
 
         /// <summary>
         /// Loads the file and builds the schema from the field elements of all records, in the
-        /// order they first appear. A missing file gives SRCF_NOFILESFOUND (3005).
+        /// order they first appear. A missing file gives SRCF_NOFILESFOUND (3005), at the call as
+        /// for text files.
         /// </summary>
-        public override async Task<int> openSource()
+        public override Task<int> openSource()
         {
             m_srcFile = m_con.getBaseServerName();
             if (!File.Exists(m_srcFile))
@@ -104,22 +105,22 @@ namespace com.peltatec.inaport.db.xml
             m_fldSchemas = (ITFieldSchema[])flds.ToArray(typeof(ITFieldSchema));
             m_readToEnd = false;
             fk = -1;
-            return 0;
+            return Task.FromResult(0);
         }
 
         /// <summary>
         /// An XML source has no SQL; the text is ignored and the file is opened as above.
         /// </summary>
-        public override async Task<int> openSource(string sql)
+        public override Task<int> openSource(string sql)
         {
-            return await openSource();
+            return openSource();
         }
 
-        public override async Task<ITRecordSchema> getSourceRecSchema()
+        public override Task<ITRecordSchema> getSourceRecSchema()
         {
             if (m_srcRecSchema == null)
-                await openSource();
-            return m_srcRecSchema;
+                openSource();
+            return Task.FromResult(m_srcRecSchema);
         }
 
         /// <summary>
