@@ -88,14 +88,27 @@ namespace InaPort.Tests
         /// <summary>
         /// Thrown at the call, not from the task: Main only catches MVException around the run.
         /// </summary>
+        static int ThrownAtCall(System.Func<Task> call)
+        {
+            try
+            {
+                call();
+            }
+            catch (MVException ex)
+            {
+                return ex.getErrNo();
+            }
+            return 0;
+        }
+
         [Fact]
         public void MissingSourceFileGives3005AtTheCall()
         {
             ConnectorText txt = CsvCon(TempFile("none.csv"), Record.FD_COMMA, CharEncoding.ENC_UTF8);
-            Assert.Equal(3005, Assert.Throws<MVException>(() => txt.getPhysDB().getSourceRecSchema()).getErrNo());
+            Assert.Equal(3005, ThrownAtCall(() => txt.getPhysDB().getSourceRecSchema()));
             ConnectorXML xml = new ConnectorXML();
             xml.setBaseServerName(TempFile("none.xml"));
-            Assert.Equal(3005, Assert.Throws<MVException>(() => xml.getPhysDB().getSourceRecSchema()).getErrNo());
+            Assert.Equal(3005, ThrownAtCall(() => xml.getPhysDB().getSourceRecSchema()));
         }
 
         [Fact]
