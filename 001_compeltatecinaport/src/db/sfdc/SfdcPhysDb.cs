@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.db.database;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.tables;
 using com.peltatec.inaport.db;
 using com.peltatec.utils;
 using log4net;
@@ -25,6 +23,7 @@ using System.Diagnostics.Eventing.Reader;
 using com.peltatec.inaport.db.datadict;
 using System.Web.Services.Description;
 using com.peltatec.IP_Sfdc.Exceptions;
+using com.peltatec.inaport.profile;
 
 
 namespace com.peltatec.inaport.db.sfdc
