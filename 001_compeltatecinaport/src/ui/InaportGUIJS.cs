@@ -1,13 +1,20 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using log4net;
+
+using com.peltatec.inaport.config;
+using com.peltatec.inaport.profile;
+using com.peltatec.utils.config;
 
 namespace com.peltatec.inaport.ui
 {
 	/// <summary>
-	/// The main window, opened by Main when no profile is given. One instance serves the whole
-	/// program (getHandle); the other forms take their icon from it and use its file dialogs.
+	/// The main window, opened by Main when no profile is given: new, open, save and run a
+	/// profile, choose the licence and configuration files. One instance serves the whole program
+	/// (getHandle); the other forms take their icon from it and use its file dialogs. Errors in
+	/// the menu actions reach the thread exception handler Main installs, which shows them.
 	/// </summary>
 	public class InaportGUIJS : System.Windows.Forms.Form
 	{
@@ -15,11 +22,18 @@ namespace com.peltatec.inaport.ui
 
 		private static InaportGUIJS m_handle;
 
+		private const string PROFILE_FILTER = "Profile files (*.ipp)|*.ipp|All files (*.*)|*.*";
+
 		private MenuStrip menuMain;
 		private ToolStripMenuItem mnuFile;
-		private ToolStripMenuItem mnuFileExit;
+		private ToolStripMenuItem mnuProfile;
+		private ToolStripMenuItem mnuHelp;
 		private StatusStrip statusMain;
 		private ToolStripStatusLabel lblStatus;
+
+		// The profile being worked on, and its file (null until it is saved or opened).
+		private IPProfileData m_profile;
+		private string m_fileName;
 
 		public static InaportGUIJS getHandle()
 		{
@@ -32,20 +46,31 @@ namespace com.peltatec.inaport.ui
 		{
 			menuMain = new MenuStrip();
 			mnuFile = new ToolStripMenuItem("&File");
-			mnuFileExit = new ToolStripMenuItem("E&xit", null, new EventHandler(mnuFileExit_Click));
-			mnuFile.DropDownItems.Add(mnuFileExit);
-			menuMain.Items.Add(mnuFile);
+			mnuFile.DropDownItems.Add("&New", null, new EventHandler(mnuFileNew_Click));
+			mnuFile.DropDownItems.Add("&Open...", null, new EventHandler(mnuFileOpen_Click));
+			mnuFile.DropDownItems.Add("&Save", null, new EventHandler(mnuFileSave_Click));
+			mnuFile.DropDownItems.Add("Save &As...", null, new EventHandler(mnuFileSaveAs_Click));
+			mnuFile.DropDownItems.Add(new ToolStripSeparator());
+			mnuFile.DropDownItems.Add("E&xit", null, new EventHandler(mnuFileExit_Click));
+			mnuProfile = new ToolStripMenuItem("&Profile");
+			mnuProfile.DropDownItems.Add("&Run...", null, new EventHandler(mnuProfileRun_Click));
+			mnuHelp = new ToolStripMenuItem("&Help");
+			mnuHelp.DropDownItems.Add("&License...", null, new EventHandler(mnuHelpLicense_Click));
+			mnuHelp.DropDownItems.Add("&Configuration file...", null, new EventHandler(mnuHelpConfigFile_Click));
+			menuMain.Items.AddRange(new ToolStripItem[] { mnuFile, mnuProfile, mnuHelp });
 
 			statusMain = new StatusStrip();
-			lblStatus = new ToolStripStatusLabel("Ready");
+			lblStatus = new ToolStripStatusLabel();
 			statusMain.Items.Add(lblStatus);
 
 			Controls.Add(statusMain);
 			Controls.Add(menuMain);
 			MainMenuStrip = menuMain;
-			Text = "Inaport";
 			ClientSize = new Size(640, 400);
 			StartPosition = FormStartPosition.CenterScreen;
+			FormClosed += new FormClosedEventHandler(InaportGUIJS_FormClosed);
+
+			setProfile(new IPProfileData(), null, "New profile");
 		}
 
 		public Icon getIcon()
@@ -113,6 +138,109 @@ namespace com.peltatec.inaport.ui
 		public static string BrowseForLicFile()
 		{
 			return openFile("License file", null, "xml", "License files (*.xml)|*.xml|All files (*.*)|*.*");
+		}
+
+		/// <summary>
+		/// Makes profile the one being worked on and shows its file in the title.
+		/// </summary>
+		private void setProfile(IPProfileData profile, string fileName, string status)
+		{
+			m_profile = profile;
+			m_fileName = fileName;
+			Text = "Inaport - " + (fileName == null ? "(new profile)" : fileName);
+			lblStatus.Text = status;
+		}
+
+		private void mnuFileNew_Click(object sender, EventArgs e)
+		{
+			setProfile(new IPProfileData(), null, "New profile");
+		}
+
+		private void mnuFileOpen_Click(object sender, EventArgs e)
+		{
+			UIData uiData = IPConfigData.getIPConfigData().getUIData();
+			string fileName = openFile("Open profile", uiData.getLastIPIDir(), "ipp", PROFILE_FILTER);
+			if (fileName == null)
+				return;
+			uiData.setLastIPIDir(Path.GetDirectoryName(fileName));
+
+			// An org-chart profile is run from the command line only.
+			IPProfileData profile = ConfigManager.load(fileName, typeof(IPProfileData)) as IPProfileData;
+			if (profile == null)
+			{
+				lblStatus.Text = fileName + " is not a transfer profile";
+				return;
+			}
+			setProfile(profile, fileName, "Profile opened");
+		}
+
+		private void mnuFileSave_Click(object sender, EventArgs e)
+		{
+			if (m_fileName == null)
+				saveAs();
+			else
+			{
+				ConfigManager.save(m_profile, m_fileName);
+				lblStatus.Text = "Profile saved";
+			}
+		}
+
+		private void mnuFileSaveAs_Click(object sender, EventArgs e)
+		{
+			saveAs();
+		}
+
+		/// <summary>
+		/// Asks for a file name and saves the profile there; false when the user cancels.
+		/// </summary>
+		private bool saveAs()
+		{
+			UIData uiData = IPConfigData.getIPConfigData().getUIData();
+			string fileName = saveFile("Save profile as", uiData.getLastIPIDir(), "ipp", PROFILE_FILTER,
+				m_fileName == null ? "" : Path.GetFileName(m_fileName));
+			if (fileName == null)
+				return false;
+			uiData.setLastIPIDir(Path.GetDirectoryName(fileName));
+			ConfigManager.save(m_profile, fileName);
+			setProfile(m_profile, fileName, "Profile saved");
+			return true;
+		}
+
+		/// <summary>
+		/// The run names the profile by its file (log file names, run log), so a new profile is
+		/// saved first.
+		/// </summary>
+		private void mnuProfileRun_Click(object sender, EventArgs e)
+		{
+			if (m_fileName == null && !saveAs())
+				return;
+			RunDialog runDialog = new RunDialog(new IPRun_Profile(), m_profile, m_fileName);
+			runDialog.ShowDialog(this);
+		}
+
+		private void mnuHelpLicense_Click(object sender, EventArgs e)
+		{
+			new LicenseManager().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// On OK the configuration is loaded from the chosen file.
+		/// </summary>
+		private void mnuHelpConfigFile_Click(object sender, EventArgs e)
+		{
+			if (new ConfigFileLocator().ShowDialog(this) == DialogResult.OK)
+			{
+				IPConfigData.getIPConfigData();
+				lblStatus.Text = "Configuration: " + IPConfigData.getConfigFilePath();
+			}
+		}
+
+		/// <summary>
+		/// The configuration keeps the folders last used (UIData) and the global variables.
+		/// </summary>
+		private void InaportGUIJS_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			IPConfigData.getIPConfigData().persistIPConfigData();
 		}
 
 		private void mnuFileExit_Click(object sender, EventArgs e)
