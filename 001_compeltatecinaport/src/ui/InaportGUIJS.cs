@@ -5,16 +5,18 @@ using System.Windows.Forms;
 using log4net;
 
 using com.peltatec.inaport.config;
+using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils.config;
 
 namespace com.peltatec.inaport.ui
 {
 	/// <summary>
-	/// The main window, opened by Main when no profile is given: new, open, save and run a
-	/// profile, choose the licence and configuration files. One instance serves the whole program
-	/// (getHandle); the other forms take their icon from it and use its file dialogs. Errors in
-	/// the menu actions reach the thread exception handler Main installs, which shows them.
+	/// The main window, opened by Main when no profile is given: new, open, save, edit and run a
+	/// profile, edit its connectors, choose the licence and configuration files. One instance
+	/// serves the whole program (getHandle); the other forms take their icon from it and use its
+	/// file dialogs. Errors in the menu actions reach the thread exception handler Main installs,
+	/// which shows them.
 	/// </summary>
 	public class InaportGUIJS : System.Windows.Forms.Form
 	{
@@ -27,6 +29,7 @@ namespace com.peltatec.inaport.ui
 		private MenuStrip menuMain;
 		private ToolStripMenuItem mnuFile;
 		private ToolStripMenuItem mnuProfile;
+		private ToolStripMenuItem mnuConnectors;
 		private ToolStripMenuItem mnuHelp;
 		private StatusStrip statusMain;
 		private ToolStripStatusLabel lblStatus;
@@ -53,11 +56,13 @@ namespace com.peltatec.inaport.ui
 			mnuFile.DropDownItems.Add(new ToolStripSeparator());
 			mnuFile.DropDownItems.Add("E&xit", null, new EventHandler(mnuFileExit_Click));
 			mnuProfile = new ToolStripMenuItem("&Profile");
+			mnuProfile.DropDownItems.Add("&Edit...", null, new EventHandler(mnuProfileEdit_Click));
 			mnuProfile.DropDownItems.Add("&Run...", null, new EventHandler(mnuProfileRun_Click));
+			mnuConnectors = new ToolStripMenuItem("&Connectors");
 			mnuHelp = new ToolStripMenuItem("&Help");
 			mnuHelp.DropDownItems.Add("&License...", null, new EventHandler(mnuHelpLicense_Click));
 			mnuHelp.DropDownItems.Add("&Configuration file...", null, new EventHandler(mnuHelpConfigFile_Click));
-			menuMain.Items.AddRange(new ToolStripItem[] { mnuFile, mnuProfile, mnuHelp });
+			menuMain.Items.AddRange(new ToolStripItem[] { mnuFile, mnuProfile, mnuConnectors, mnuHelp });
 
 			statusMain = new StatusStrip();
 			lblStatus = new ToolStripStatusLabel();
@@ -141,7 +146,8 @@ namespace com.peltatec.inaport.ui
 		}
 
 		/// <summary>
-		/// Makes profile the one being worked on and shows its file in the title.
+		/// Makes profile the one being worked on, shows its file in the title and lists its
+		/// connectors.
 		/// </summary>
 		private void setProfile(IPProfileData profile, string fileName, string status)
 		{
@@ -149,6 +155,46 @@ namespace com.peltatec.inaport.ui
 			m_fileName = fileName;
 			Text = "Inaport - " + (fileName == null ? "(new profile)" : fileName);
 			lblStatus.Text = status;
+			loadConnectorMenu();
+		}
+
+		/// <summary>
+		/// One item for each of the profile's connectors that the connector library holds.
+		/// </summary>
+		private void loadConnectorMenu()
+		{
+			mnuConnectors.DropDownItems.Clear();
+			addConnectorItem("Source: ", m_profile.getSrcConnectorName());
+			addConnectorItem("Target: ", m_profile.getTargConnectorName());
+			mnuConnectors.Enabled = mnuConnectors.DropDownItems.Count > 0;
+		}
+
+		private void addConnectorItem(string role, string name)
+		{
+			if (String.IsNullOrEmpty(name)
+				|| IPConfigData.getIPConfigData().getConnectorLibrary().getConnectorByName(name) == null)
+				return;
+			ToolStripItem item = mnuConnectors.DropDownItems.Add(role + name + "...", null,
+				new EventHandler(mnuConnector_Click));
+			item.Tag = name;
+		}
+
+		/// <summary>
+		/// The editor form for the connector's type (the types each editor's setConnectorBase
+		/// takes), or null when there is none. Subclasses come before their bases: the Sage CRM
+		/// connectors derive from ConnectorMSSQL.
+		/// </summary>
+		private static ConnectorEditorBase newConnectorEditor(ConnectorBase con)
+		{
+			if (con is ConnectorAccPac57Oracle)
+				return new ConnectorEditorACCPACOracle();
+			if (con is ConnectorAccPacSQL)
+				return new ConnectorEditorACCPAC();
+			if (con is ConnectorMSSQL)
+				return new ConnectorEditorMSSQL();
+			if (con is ConnectorOracle)
+				return new ConnectorEditorOracle();
+			return null;
 		}
 
 		private void mnuFileNew_Click(object sender, EventArgs e)
@@ -206,6 +252,13 @@ namespace com.peltatec.inaport.ui
 			return true;
 		}
 
+		private void mnuProfileEdit_Click(object sender, EventArgs e)
+		{
+			ProfileEditor editor = new ProfileEditor(m_profile);
+			editor.ShowDialog(this);
+			loadConnectorMenu();
+		}
+
 		/// <summary>
 		/// The run names the profile by its file (log file names, run log), so a new profile is
 		/// saved first.
@@ -216,6 +269,29 @@ namespace com.peltatec.inaport.ui
 				return;
 			RunDialog runDialog = new RunDialog(new IPRun_Profile(), m_profile, m_fileName);
 			runDialog.ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The configuration is saved when the editor closes with OK. The Sage CRM and Oracle
+		/// editors change the library's connector itself; ConnectorEditorMSSQL edits a copy,
+		/// which ConnectorLibrary has no member yet to take back.
+		/// </summary>
+		private void mnuConnector_Click(object sender, EventArgs e)
+		{
+			string name = (string)((ToolStripItem)sender).Tag;
+			ConnectorBase con = IPConfigData.getIPConfigData().getConnectorLibrary().getConnectorByName(name);
+			ConnectorEditorBase editor = newConnectorEditor(con);
+			if (editor == null)
+			{
+				lblStatus.Text = "No editor for the connector type " + con.getTypeDesc();
+				return;
+			}
+			editor.setConnectorBase(con);
+			if (editor.ShowDialog(this) == DialogResult.OK)
+			{
+				IPConfigData.getIPConfigData().persistIPConfigData();
+				lblStatus.Text = "Connector " + name + " saved";
+			}
 		}
 
 		private void mnuHelpLicense_Click(object sender, EventArgs e)
@@ -232,6 +308,7 @@ namespace com.peltatec.inaport.ui
 			{
 				IPConfigData.getIPConfigData();
 				lblStatus.Text = "Configuration: " + IPConfigData.getConfigFilePath();
+				loadConnectorMenu();
 			}
 		}
 
