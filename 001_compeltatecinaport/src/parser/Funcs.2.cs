@@ -9,7 +9,6 @@ using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.accpac;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.saleslogix;
-using com.peltatec.inaport.db.sdata;
 using com.peltatec.inaport.mapper;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
@@ -1042,54 +1041,11 @@ namespace com.peltatec.inaport.parser
             return realNotYet(stack, myName);
         }
 
-        /// <summary>
-        /// SData through an SData connector (error 2602 for another): sdquery gives the field of
-        /// the first resource the where clause finds (NULL_VALUE for none), sdquerycache keeps
-        /// each answer for the run, sdInsert returns the new key, sdUpdate writes the resource of
-        /// the key. The fields and values follow in pairs.
-        /// </summary>
         private static object realSData(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, myName.StartsWith("sdquery") ? 4 : 3, myName.StartsWith("sdquery") ? 4 : int.MaxValue);
-            PhysDB_SData db = getConPhysDB(a[0], myName) as PhysDB_SData;
-            if (db == null)
-            {
-                throw new MVException(2602, new object[] { Func.toStr(a[0]), myName });
-            }
-            string entity = Func.toStr(a[1]);
-            if (myName.StartsWith("sdquery"))
-            {
-                string key = "sdquery(" + Func.toStr(a[0]) + "(" + entity + "(" + Func.toStr(a[2]) + "(" + Func.toStr(a[3]);
-                if (myName == "sdquerycache" && sessVars != null && sessVars.ContainsKey(key))
-                {
-                    return sessVars[key];
-                }
-                ArrayList rows = db.queryUrl(entity, new string[] { Func.toStr(a[3]) }, Func.toStr(a[2]), 1);
-                object result = rows == null || rows.Count == 0 ? "NULL_VALUE" : ((string[])rows[0])[0];
-                if (myName == "sdquerycache")
-                {
-                    if (sessVars == null)
-                    {
-                        sessVars = new SortedList();
-                    }
-                    sessVars[key] = result;
-                }
-                return result;
-            }
-            int first = myName == "sdInsert" ? 2 : 3;
-            string[] fields = new string[(a.Length - first) / 2];
-            string[] vals = new string[fields.Length];
-            for (int n = 0; n < fields.Length; n++)
-            {
-                fields[n] = Func.toStr(a[first + 2 * n]);
-                vals[n] = Func.toStr(a[first + 2 * n + 1]);
-            }
-            if (myName == "sdInsert")
-            {
-                return db.sdInsert(entity, fields, vals);
-            }
-            db.sdUpdate(entity, Func.toStr(a[2]), fields, vals);
-            return true;
+            object[] a = popArgs(stack, myName, 3, 3);
+            GetConnector(Func.toStr(a[0]), myName);
+            return realNotYet(stack, myName);
         }
 
         /// <summary>
