@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.db.accpac;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.saleslogix;
 using com.peltatec.inaport.mapper;
@@ -1048,21 +1047,9 @@ namespace com.peltatec.inaport.parser
             return realNotYet(stack, myName);
         }
 
-        /// <summary>
-        /// Id of a Sage CRM territory through the target or else the source connector when it
-        /// is Sage CRM (error 2602 otherwise); NULL_VALUE for an unknown territory.
-        /// </summary>
         private static object realSageLookup(Stack stack, string myName)
         {
-            string territory = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
-            foreach (ConnectorBase con in new ConnectorBase[] { targConnector, sourceConnector })
-            {
-                if (con != null && con.getPhysDB() is SageCRMPhysDB_Base)
-                {
-                    return MathEvaluator.norm(((SageCRMPhysDB_Base)con.getPhysDB()).getTerritoryId(territory));
-                }
-            }
-            throw new MVException(2602, new object[] { "Sage CRM", myName });
+            return realNotYet(stack, myName);
         }
 
         private static object realGmOut(Stack stack, string myName)
