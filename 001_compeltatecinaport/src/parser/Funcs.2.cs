@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.db.saleslogix;
 using com.peltatec.inaport.mapper;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
@@ -849,12 +848,6 @@ namespace com.peltatec.inaport.parser
                 case "setGlobId": return new ProcInst(ProcInst.PI_SLXGLOBID, new object[] { arg }, arg);
                 case "slxSetOwner": return new ProcInst(ProcInst.PI_SLXSETOWNER, new object[] { arg }, arg);
                 case "slxSetAcntMgr": return new ProcInst(ProcInst.PI_SLXSETUSER, new object[] { arg }, arg);
-                case "slxGetTableId":
-                    {
-                        ArrayList ids = new ArrayList();
-                        ((ISLXPhysDB)con.getPhysDB()).buildIdList(ids, arg, 1);
-                        return ids[0];
-                    }
                 case "slxGetOwner": return SLUserInfo.findSecCode(arg, con.getPhysDB().getUserInfo());
                 case "slxGetAcntMgr": return SLUserInfo.findUserId(arg, con.getPhysDB().getUserInfo());
                 case "slxUserMapOwner":
@@ -1019,8 +1012,8 @@ namespace com.peltatec.inaport.parser
 
         /// <summary>
         /// Not written: these need members of connectors that do not exist yet (ConnectorMSCRM,
-        /// the Salesforce describe, PickListManager) or have no known meaning (calcol, createon);
-        /// see the note h3-expressions.md. The connector is looked up first, so without it the
+        /// the Salesforce describe, ISLXPhysDB and PickListManager, the SData client, the Sage CRM
+        /// PhysDB) or have no known meaning (calcol, createon); see the note h3-expressions.md. The connector is looked up first, so without it the
         /// connector's own error comes.
         /// </summary>
         private static object realNotYet(Stack stack, string myName)
