@@ -7,6 +7,8 @@ using Xunit;
 
 namespace InaPort.Tests
 {
+    // Parser.getParser() is one shared instance that is not thread-safe: tests that parse share this collection
+    [Collection("Parser")]
     public class ExpressionTests
     {
         private static object Eval(string expr, ITRecord rec = null)
