@@ -597,39 +597,88 @@ namespace com.peltatec.inaport.parser
             return (double)p.ExitCode;
         }
 
+        // processes started by execasync, by id, for waitfor and stop
+        private static readonly Hashtable m_asyncProcs = new Hashtable();
+
         private static object realExecAsync(Stack stack, string myName)
         {
             object[] a = popArgs(stack, myName, 1, 2);
+            System.Diagnostics.Process p;
             try
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Func.toStr(a[0]), a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
+                p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Func.toStr(a[0]), a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
             }
             catch (Exception e)
             {
                 throw new MVException(2632, new object[] { Func.toStr(a[0]), e.Message });
             }
-            return true;
-        }
-
-        private static object realWaitFor(Stack stack, string myName)
-        {
-            object[] a = popArgs(stack, myName, 1, 2);
-            string file = Func.toStr(a[0]);
-            DateTime until = DateTime.Now.AddSeconds(a.Length > 1 ? Func.toDouble(a[1]) : 60);
-            while (!System.IO.File.Exists(file) && DateTime.Now < until)
+            lock (m_asyncProcs)
             {
-                System.Threading.Thread.Sleep(250);
+                m_asyncProcs[p.Id] = p;
             }
-            return System.IO.File.Exists(file);
+            return (double)p.Id;
         }
 
         /// <summary>
-        /// Stops the run by raising error 2632 with the message.
+        /// The process of an id execasync returned, or null when it is no longer there.
+        /// </summary>
+        private static System.Diagnostics.Process getAsyncProc(object id)
+        {
+            int pid = Func.toInt(id);
+            lock (m_asyncProcs)
+            {
+                if (m_asyncProcs.ContainsKey(pid))
+                {
+                    return (System.Diagnostics.Process)m_asyncProcs[pid];
+                }
+            }
+            try
+            {
+                return System.Diagnostics.Process.GetProcessById(pid);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Waits for a process execasync started (error 2630 when it has not ended in time);
+        /// returns its exit code.
+        /// </summary>
+        private static object realWaitFor(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            int secs = a.Length > 1 ? Func.toInt(a[1]) : -1;
+            System.Diagnostics.Process p = getAsyncProc(a[0]);
+            if (p == null)
+            {
+                return 0.0;
+            }
+            if (!p.WaitForExit(secs < 0 ? -1 : secs * 1000))
+            {
+                throw new MVException(2630, new object[] { Func.toStr(a[0]), secs });
+            }
+            lock (m_asyncProcs)
+            {
+                m_asyncProcs.Remove(p.Id);
+            }
+            return (double)p.ExitCode;
+        }
+
+        /// <summary>
+        /// Ends a process execasync started; FALSE if it had already ended.
         /// </summary>
         private static object realStop(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, 0, 1);
-            throw new MVException(2632, new object[] { myName, a.Length > 0 ? Func.toStr(a[0]) : "" });
+            object[] a = popArgs(stack, myName, 1, 1);
+            System.Diagnostics.Process p = getAsyncProc(a[0]);
+            if (p == null || p.HasExited)
+            {
+                return false;
+            }
+            p.Kill();
+            return true;
         }
 
         private static object realFileOp(Stack stack, string myName)

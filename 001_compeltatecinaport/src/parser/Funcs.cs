@@ -349,9 +349,9 @@ namespace com.peltatec.inaport.parser {
 			// files and processes
 			doAll = reg("doAll", CAT_LOGIC, "doAll(expr1, expr2, ...)", "Evaluates every argument and returns the last", realDoAll);
 			exec = reg("exec", CAT_FILE, "exec(command [, arguments [, timeoutSecs]])", "Runs a program, waits for it and returns its exit code", realExec);
-			execasync = reg("execasync", CAT_FILE, "execasync(command [, arguments])", "Starts a program without waiting for it", realExecAsync);
-			waitfor = reg("waitfor", CAT_FILE, "waitfor(fileName [, timeoutSecs])", "Waits until a file exists: TRUE if it appeared", realWaitFor);
-			stop = reg("stop", CAT_FILE, "stop([message])", "Stops the run with an error giving the message", realStop);
+			execasync = reg("execasync", CAT_FILE, "execasync(command [, arguments])", "Starts a program without waiting for it; returns its process id", realExecAsync);
+			waitfor = reg("waitfor", CAT_FILE, "waitfor(processId [, timeoutSecs])", "Waits for a program execasync started; returns its exit code", realWaitFor);
+			stop = reg("stop", CAT_FILE, "stop(processId)", "Ends a program execasync started", realStop);
 			sleep = reg("sleep", CAT_FILE, "sleep(milliseconds)", "Pauses the run", realSleep);
 			movefile = reg("movefile", CAT_FILE, "movefile(from, to)", "Moves a file", realFileOp);
 			copyfile = reg("copyfile", CAT_FILE, "copyfile(from, to)", "Copies a file, overwriting the target", realFileOp);
