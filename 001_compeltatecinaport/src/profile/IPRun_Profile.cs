@@ -10,7 +10,6 @@ using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.license;
 using com.peltatec.inaport.parser;
-using com.peltatec.inaport.ui;
 using com.peltatec.utils;
 
 using log4net;
@@ -96,7 +95,7 @@ namespace com.peltatec.inaport.profile
 		private async Task<string> run(IUpdateCallback caller)
 		{
 			m_caller = caller;
-			m_uiActive = caller is RunDialog;
+			m_uiActive = caller is System.Windows.Forms.Form;	// the run dialog
 			string retMsg = "";
 			m_start = DateTime.Now;
 			if (dlog.IsDebugEnabled)
