@@ -72,6 +72,11 @@ namespace com.peltatec.inaport.profile
 			m_profileFileName = fileName;
 		}
 
+		public IPProfileData getProfileData()
+		{
+			return m_profile;
+		}
+
 		/// <summary>
 		/// The index cache of the current run; the physical tables build their index managers
 		/// through it (TableIndexManager) when the run initialises them.
