@@ -2,7 +2,10 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using System.Xml;
+using com.peltatec.inaport.common;
+using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.text;
@@ -202,6 +205,56 @@ namespace InaPort.Tests
             ITRecord rec = new ITRecord(await db.getSourceRecSchema());
             Assert.Equal(1, await db.getRecord(1, rec));
             Assert.Equal("Say \"hi\"", Val(rec, "Name"));
+            db.close();
+        }
+
+        /// <summary>
+        /// A profile run behind the licence check: the cp1252 CSV through one table node with a
+        /// field map and a computed field, into a text or an XML target, read back through the
+        /// connector of the same kind.
+        /// </summary>
+        [Theory]
+        [InlineData("out.csv")]
+        [InlineData("out.xml")]
+        public async Task AProfileRunWritesMappedAndComputedFields(string outName)
+        {
+            string outFile = TempFile(outName);
+            string config = Path.Combine(Path.GetDirectoryName(outFile), "IPConfigData.xml");
+            File.Copy(Path.Combine(Data(""), "..", "start", "IPConfigData.xml"), config);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
+            IPConfigData.getIPConfigData(config);
+            ConnectorBase targ, back;
+            if (outName.EndsWith(".csv"))
+            {
+                targ = CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8);
+                back = CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8);
+            }
+            else
+            {
+                targ = new ConnectorXML();
+                targ.setBaseServerName(outFile);
+                back = new ConnectorXML();
+                back.setBaseServerName(outFile);
+            }
+            IPTableNode node = new IPTableNode("Contacts", null);
+            node.setOp(DBEnums.ROW_INSERT);
+            IPMapVec map = new IPMapVec();
+            map.addMap("", "Name", "Name", 0, false, false, "");
+            map.addMap("", "Greeting", "Greeting", 0, false, false, "");
+            node.setInsertMap(map);
+            IPProfileData p = new IPProfileData();
+            p.setRootNode(node);
+            p.getNewFields().Add(new IPAddField("Greeting", "\"Hello \" & #City", ""));
+            IPRun_Profile run = new IPRun_Profile();
+            run.setProfileData(p, Path.ChangeExtension(config, "ipp"));
+            ConnectorText src = CsvCon(Data("contacts_cp1252.csv"), Record.FD_SEMICOLON, CharEncoding.ENC_CP1252);
+            Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+
+            PhysDB db = back.getPhysDB();
+            ITRecord rec = new ITRecord(await db.getSourceRecSchema());
+            Assert.Equal(1, await db.getRecord(1, rec));
+            Assert.Equal("Say \"hi\"", Val(rec, "Name"));
+            Assert.Equal("Hello Zürich", Val(rec, "Greeting"));
             db.close();
         }
     }
