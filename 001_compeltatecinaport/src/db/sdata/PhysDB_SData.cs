@@ -10,6 +10,7 @@ using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.profile;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System;
 using System.Threading.Tasks;
@@ -369,7 +370,7 @@ namespace com.peltatec.inaport.db.sdata
                     // Position 0 is always "Key", a 50-character text field that holds the
                     // resource key. queryUrl and buildSDataRes both treat the name "Key"
                     // specially.
-                    field = new ITFieldSchema(iFldPos, 50, iFldPos, "Key", "Key", DBEnums.DataType.TEXT, DbType.String);
+                    field = new ITFieldSchema(iFldPos, 50, iFldPos, "Key", "Key", DBEnums.DataType.TEXT, (long)DbType.String);
                     recSchema.addFieldSchema(field);
                     iFldPos++;
 
@@ -414,7 +415,7 @@ namespace com.peltatec.inaport.db.sdata
                         }
 
                         field = new ITFieldSchema(iFldPos, iMaxLen, iFldPos, AValueProperty.Label,
-                                            sPhysFieldName, iColType, DbType.Int32);
+                                            sPhysFieldName, iColType, (long)DbType.Int32);
                         recSchema.addFieldSchema(field);
                         iFldPos++;
                     }
@@ -462,7 +463,7 @@ namespace com.peltatec.inaport.db.sdata
                         }
 
                         field = new ITFieldSchema(iFldPos, iMaxLen, iFldPos, sPhysFieldName,
-                                            sPhysFieldName, iColType, DbType.Int32);
+                                            sPhysFieldName, iColType, (long)DbType.Int32);
                         recSchema.addFieldSchema(field);
                         iFldPos++;
                     }
