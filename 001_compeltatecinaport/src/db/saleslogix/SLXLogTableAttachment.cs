@@ -64,22 +64,22 @@ namespace com.peltatec.inaport.db.saleslogix
 			ancestor = tblNode.getAncestor("HISTORY");
 			if (ancestor != null)
 			{
-				parentHistTbl = ancestor.getLogTable();
+				parentHistTbl = (DBLogTable)ancestor.getLogTable();
 			}
 			ancestor = tblNode.getAncestor("ACCOUNT");
 			if (ancestor != null)
 			{
-				parentAcntTbl = ancestor.getLogTable();
+				parentAcntTbl = (DBLogTable)ancestor.getLogTable();
 			}
 			ancestor = tblNode.getAncestor("CONTACT");
 			if (ancestor != null)
 			{
-				parentContTbl = ancestor.getLogTable();
+				parentContTbl = (DBLogTable)ancestor.getLogTable();
 			}
 			ancestor = tblNode.getAncestor("LEAD");
 			if (ancestor != null)
 			{
-				parentLeadTbl = ancestor.getLogTable();
+				parentLeadTbl = (DBLogTable)ancestor.getLogTable();
 			}
 		}
 

@@ -100,7 +100,7 @@ namespace com.peltatec.inaport.db.saleslogix
 			IPTableNode current = tblNode.getAncestor(@"LEADSOURCE");
 			if (current != null)
 			{
-				parentLeadSourceTbl = current.getLogTable();
+				parentLeadSourceTbl = (DBLogTable)current.getLogTable();
 			}
 
 			IPTableNode leadSourceNode = tblNode.getDescendent(@"CONTACT_LEADSOURCE");

@@ -38,7 +38,7 @@ namespace com.peltatec.inaport.db.saleslogix
 
             // The last six characters of the new ID are read as base 36 and written as a six-digit
             // decimal suffix. A value of 1,000,000 or more produces more than six digits.
-            uint nbr7Digit = com.peltatec.utils.Utils.ConvertToBase10(sTargPk.Substring(sTargPk.Length - 6), 36);
+            uint nbr7Digit = (uint)com.peltatec.utils.Utils.ConvertToBase10(sTargPk.Substring(sTargPk.Length - 6), 36);
             
             chkFld(targRec, "ALTERNATEKEYPREFIX", m_keyprefix);
             chkFld(targRec, "ALTERNATEKEYSUFFIX", ((int)nbr7Digit).ToString("000000"));
