@@ -143,11 +143,11 @@ namespace com.peltatec.inaport.db.connectors
 		}
 
 		/// <summary>
-		/// The physical database caches its connection by portal and needs an OAuth code.
+		/// HSPhysDB refuses to open without an OAuth code (HS_HAS_NO_CODE).
 		/// </summary>
 		public override bool readyToConnect()
 		{
-			return !String.IsNullOrEmpty(PortalId) && !String.IsNullOrEmpty(OAuthCode);
+			return !String.IsNullOrEmpty(OAuthCode);
 		}
 
 		public override bool supportsGetUserInfo()
@@ -156,11 +156,6 @@ namespace com.peltatec.inaport.db.connectors
 		}
 
 		public override bool supportsTransactions()
-		{
-			return false;
-		}
-
-		public override bool supportsSQLInterface()
 		{
 			return false;
 		}

@@ -71,10 +71,5 @@ namespace com.peltatec.inaport.db.connectors
 		{
 			return false;
 		}
-
-		public override bool supportsSQLInterface()
-		{
-			return false;
-		}
 	}
 }

@@ -195,10 +195,5 @@ namespace com.peltatec.inaport.db.connectors
 		{
 			return false;
 		}
-
-		public override bool supportsSQLInterface()
-		{
-			return false;
-		}
 	}
 }
