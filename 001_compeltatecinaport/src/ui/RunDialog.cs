@@ -53,7 +53,8 @@ namespace com.peltatec.inaport.ui {
 			/// </summary>
 			internal async void run()
 			{
-                Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
+				// The thread is made STA before butStart_Click starts it; setting it here, on the
+				// running thread, throws ThreadStateException.
 				if(dlog.IsDebugEnabled) dlog.Debug("RunProfile - about to await");
 				status = await m_profile.doIt(m_cb);
                 if(dlog.IsDebugEnabled)dlog.Debug("RunProfile - back from await");
