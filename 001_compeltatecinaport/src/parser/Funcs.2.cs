@@ -6,10 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.db.accpac;
 using com.peltatec.inaport.db.connectors;
-using com.peltatec.inaport.db.saleslogix;
-using com.peltatec.inaport.db.sdata;
 using com.peltatec.inaport.mapper;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
@@ -600,39 +597,88 @@ namespace com.peltatec.inaport.parser
             return (double)p.ExitCode;
         }
 
+        // processes started by execasync, by id, for waitfor and stop
+        private static readonly Hashtable m_asyncProcs = new Hashtable();
+
         private static object realExecAsync(Stack stack, string myName)
         {
             object[] a = popArgs(stack, myName, 1, 2);
+            System.Diagnostics.Process p;
             try
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Func.toStr(a[0]), a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
+                p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Func.toStr(a[0]), a.Length > 1 ? Func.toStr(a[1]) : "") { UseShellExecute = false });
             }
             catch (Exception e)
             {
                 throw new MVException(2632, new object[] { Func.toStr(a[0]), e.Message });
             }
-            return true;
-        }
-
-        private static object realWaitFor(Stack stack, string myName)
-        {
-            object[] a = popArgs(stack, myName, 1, 2);
-            string file = Func.toStr(a[0]);
-            DateTime until = DateTime.Now.AddSeconds(a.Length > 1 ? Func.toDouble(a[1]) : 60);
-            while (!System.IO.File.Exists(file) && DateTime.Now < until)
+            lock (m_asyncProcs)
             {
-                System.Threading.Thread.Sleep(250);
+                m_asyncProcs[p.Id] = p;
             }
-            return System.IO.File.Exists(file);
+            return (double)p.Id;
         }
 
         /// <summary>
-        /// Stops the run by raising error 2632 with the message.
+        /// The process of an id execasync returned, or null when it is no longer there.
+        /// </summary>
+        private static System.Diagnostics.Process getAsyncProc(object id)
+        {
+            int pid = Func.toInt(id);
+            lock (m_asyncProcs)
+            {
+                if (m_asyncProcs.ContainsKey(pid))
+                {
+                    return (System.Diagnostics.Process)m_asyncProcs[pid];
+                }
+            }
+            try
+            {
+                return System.Diagnostics.Process.GetProcessById(pid);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Waits for a process execasync started (error 2630 when it has not ended in time);
+        /// returns its exit code.
+        /// </summary>
+        private static object realWaitFor(Stack stack, string myName)
+        {
+            object[] a = popArgs(stack, myName, 1, 2);
+            int secs = a.Length > 1 ? Func.toInt(a[1]) : -1;
+            System.Diagnostics.Process p = getAsyncProc(a[0]);
+            if (p == null)
+            {
+                return 0.0;
+            }
+            if (!p.WaitForExit(secs < 0 ? -1 : secs * 1000))
+            {
+                throw new MVException(2630, new object[] { Func.toStr(a[0]), secs });
+            }
+            lock (m_asyncProcs)
+            {
+                m_asyncProcs.Remove(p.Id);
+            }
+            return (double)p.ExitCode;
+        }
+
+        /// <summary>
+        /// Ends a process execasync started; FALSE if it had already ended.
         /// </summary>
         private static object realStop(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, 0, 1);
-            throw new MVException(2632, new object[] { myName, a.Length > 0 ? Func.toStr(a[0]) : "" });
+            object[] a = popArgs(stack, myName, 1, 1);
+            System.Diagnostics.Process p = getAsyncProc(a[0]);
+            if (p == null || p.HasExited)
+            {
+                return false;
+            }
+            p.Kill();
+            return true;
         }
 
         private static object realFileOp(Stack stack, string myName)
@@ -851,12 +897,6 @@ namespace com.peltatec.inaport.parser
                 case "setGlobId": return new ProcInst(ProcInst.PI_SLXGLOBID, new object[] { arg }, arg);
                 case "slxSetOwner": return new ProcInst(ProcInst.PI_SLXSETOWNER, new object[] { arg }, arg);
                 case "slxSetAcntMgr": return new ProcInst(ProcInst.PI_SLXSETUSER, new object[] { arg }, arg);
-                case "slxGetTableId":
-                    {
-                        ArrayList ids = new ArrayList();
-                        ((ISLXPhysDB)con.getPhysDB()).buildIdList(ids, arg, 1);
-                        return ids[0];
-                    }
                 case "slxGetOwner": return SLUserInfo.findSecCode(arg, con.getPhysDB().getUserInfo());
                 case "slxGetAcntMgr": return SLUserInfo.findUserId(arg, con.getPhysDB().getUserInfo());
                 case "slxUserMapOwner":
@@ -1021,8 +1061,8 @@ namespace com.peltatec.inaport.parser
 
         /// <summary>
         /// Not written: these need members of connectors that do not exist yet (ConnectorMSCRM,
-        /// the Salesforce describe, PickListManager) or have no known meaning (calcol, createon);
-        /// see the note h3-expressions.md. The connector is looked up first, so without it the
+        /// the Salesforce describe, ISLXPhysDB and PickListManager, the SData client, the Sage CRM
+        /// PhysDB) or have no known meaning (calcol, createon); see the note h3-expressions.md. The connector is looked up first, so without it the
         /// connector's own error comes.
         /// </summary>
         private static object realNotYet(Stack stack, string myName)
@@ -1042,71 +1082,16 @@ namespace com.peltatec.inaport.parser
             return realNotYet(stack, myName);
         }
 
-        /// <summary>
-        /// SData through an SData connector (error 2602 for another): sdquery gives the field of
-        /// the first resource the where clause finds (NULL_VALUE for none), sdquerycache keeps
-        /// each answer for the run, sdInsert returns the new key, sdUpdate writes the resource of
-        /// the key. The fields and values follow in pairs.
-        /// </summary>
         private static object realSData(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, myName.StartsWith("sdquery") ? 4 : 3, myName.StartsWith("sdquery") ? 4 : int.MaxValue);
-            PhysDB_SData db = getConPhysDB(a[0], myName) as PhysDB_SData;
-            if (db == null)
-            {
-                throw new MVException(2602, new object[] { Func.toStr(a[0]), myName });
-            }
-            string entity = Func.toStr(a[1]);
-            if (myName.StartsWith("sdquery"))
-            {
-                string key = "sdquery(" + Func.toStr(a[0]) + "(" + entity + "(" + Func.toStr(a[2]) + "(" + Func.toStr(a[3]);
-                if (myName == "sdquerycache" && sessVars != null && sessVars.ContainsKey(key))
-                {
-                    return sessVars[key];
-                }
-                ArrayList rows = db.queryUrl(entity, new string[] { Func.toStr(a[3]) }, Func.toStr(a[2]), 1);
-                object result = rows == null || rows.Count == 0 ? "NULL_VALUE" : ((string[])rows[0])[0];
-                if (myName == "sdquerycache")
-                {
-                    if (sessVars == null)
-                    {
-                        sessVars = new SortedList();
-                    }
-                    sessVars[key] = result;
-                }
-                return result;
-            }
-            int first = myName == "sdInsert" ? 2 : 3;
-            string[] fields = new string[(a.Length - first) / 2];
-            string[] vals = new string[fields.Length];
-            for (int n = 0; n < fields.Length; n++)
-            {
-                fields[n] = Func.toStr(a[first + 2 * n]);
-                vals[n] = Func.toStr(a[first + 2 * n + 1]);
-            }
-            if (myName == "sdInsert")
-            {
-                return db.sdInsert(entity, fields, vals);
-            }
-            db.sdUpdate(entity, Func.toStr(a[2]), fields, vals);
-            return true;
+            object[] a = popArgs(stack, myName, 3, 3);
+            GetConnector(Func.toStr(a[0]), myName);
+            return realNotYet(stack, myName);
         }
 
-        /// <summary>
-        /// Id of a Sage CRM territory through the target or else the source connector when it
-        /// is Sage CRM (error 2602 otherwise); NULL_VALUE for an unknown territory.
-        /// </summary>
         private static object realSageLookup(Stack stack, string myName)
         {
-            string territory = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
-            foreach (ConnectorBase con in new ConnectorBase[] { targConnector, sourceConnector })
-            {
-                if (con != null && con.getPhysDB() is SageCRMPhysDB_Base)
-                {
-                    return MathEvaluator.norm(((SageCRMPhysDB_Base)con.getPhysDB()).getTerritoryId(territory));
-                }
-            }
-            throw new MVException(2602, new object[] { "Sage CRM", myName });
+            return realNotYet(stack, myName);
         }
 
         private static object realGmOut(Stack stack, string myName)
