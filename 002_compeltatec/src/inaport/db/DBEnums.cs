@@ -457,8 +457,8 @@ namespace com.peltatec.inaport.db
     
 		/// <summary>
 		/// Values from the tables below are cast to and from int, so each member's number is what
-		/// those tables and callers store. Members from 10100 upward hold MS_ types and members
-		/// from 10300 upward hold SF_ types, keeping them clear of the core range 0 to 49.
+		/// those tables and callers store. Members from 10100 upward hold MS_ types, members
+		/// from 10300 upward hold SF_ types and members from 10400 upward the SalesLogix provider's ADAPI_ types, keeping them clear of the core range 0 to 49.
 		/// </summary>
 		public enum DataType
 		{
@@ -540,6 +540,17 @@ namespace com.peltatec.inaport.db
       SF_LOCATION = 10350,
       SF_ADDRESS = 10355,
       SF_COMBOBOX = 10360,      
+      ADAPI_BOOL_T = 10400,
+      ADAPI_CHAR_T = 10405,
+      ADAPI_COLUMN_NAME_T = 10410,
+      ADAPI_DATE_T = 10415,
+      ADAPI_DATETIME_T = 10420,
+      ADAPI_INT_T = 10425,
+      ADAPI_LONGCHAR_T = 10430,
+      ADAPI_LONGVARCHAR_T = 10435,
+      ADAPI_MONEY_T = 10440,
+      ADAPI_NUMBER_T = 10445,
+      ADAPI_TIME_T = 10450,
       /// <summary>
       /// UNKNOWN has the same value, -1, that StringToDataType treats as "not found".
       /// </summary>
