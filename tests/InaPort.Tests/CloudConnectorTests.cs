@@ -27,7 +27,7 @@ namespace InaPort.Tests
 			Assert.Equal("", con.Tok_Access);			// no token: SfdcPhysDb refuses a token login
 			con.UseSandbox = true;
 			Assert.Equal(ConnectorSfdc.URL_SANDBOX, con.getURL());
-			con.setURL("http://127.0.0.1:8701");
+			con.setBaseServerName("http://127.0.0.1:8701");
 			con.ConsumerKey = "key1";
 			con.ConsumerSecret = "secret-c";
 			con.SecurityToken = "secret-t";

@@ -41,12 +41,6 @@ namespace com.peltatec.inaport.db.connectors
 			myDataDic = new DDDatabase();
 		}
 
-		public override Object deepCopy()
-		{
-			ConnectorHubspot version = (ConnectorHubspot)base.deepCopy();
-			return version;
-		}
-
 		private ConnectorParam getParam(string key)
 		{
 			return (ConnectorParam)m_conParams.get(key);
@@ -99,11 +93,6 @@ namespace com.peltatec.inaport.db.connectors
 			if (!String.IsNullOrEmpty(url))
 				return url;
 			return URL_API;
-		}
-
-		public void setURL(string val)
-		{
-			setBaseServerName(val);
 		}
 
 		// ---------------- ConnectorBase ----------------

@@ -18,22 +18,6 @@ namespace com.peltatec.inaport.db.connectors
 			myDataDic = new DDDatabase();
 		}
 
-		public override Object deepCopy()
-		{
-			ConnectorMSCRM version = (ConnectorMSCRM)base.deepCopy();
-			return version;
-		}
-
-		public string getURL()
-		{
-			return getBaseServerName();
-		}
-
-		public void setURL(string val)
-		{
-			setBaseServerName(val);
-		}
-
 		public override int getID()
 		{
 			return 1420;

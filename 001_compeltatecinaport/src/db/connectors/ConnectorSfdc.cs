@@ -55,12 +55,6 @@ namespace com.peltatec.inaport.db.connectors
 			myDataDic = new SfdcDataDic();
 		}
 
-		public override Object deepCopy()
-		{
-			ConnectorSfdc version = (ConnectorSfdc)base.deepCopy();
-			return version;
-		}
-
 		private ConnectorParam getParam(string key)
 		{
 			return (ConnectorParam)m_conParams.get(key);
@@ -135,11 +129,6 @@ namespace com.peltatec.inaport.db.connectors
 			if (!String.IsNullOrEmpty(url))
 				return url;
 			return UseSandbox ? URL_SANDBOX : URL_LOGIN;
-		}
-
-		public void setURL(string val)
-		{
-			setBaseServerName(val);
 		}
 
 		// ---------------- ConnectorBase ----------------
