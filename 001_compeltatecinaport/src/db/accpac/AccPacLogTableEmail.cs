@@ -6,10 +6,7 @@ using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.validation;
 
-using LGSfdc;
-using LGINGRESSDK;
 
 namespace com.peltatec.inaport.db.accpac
 {
@@ -170,7 +167,7 @@ public class AccPacLogTableEmail : AccPacLogTable
 	                F_EMAI_VF_EMAILTYPE,
 	                F_EMAI_VF_EMAILTYPE,
 	                DBEnums.DataType.VARCHAR,
-	                Validation.VALTYPE.stringLike );
+	                1 );
 	            
 	            myRecSchema.addFieldSchema( vf );
 			}

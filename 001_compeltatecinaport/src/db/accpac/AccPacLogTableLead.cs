@@ -6,10 +6,7 @@ using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.validation;
 
-using LGSfdc;
-using LGINGRESSDK;
 
 namespace com.peltatec.inaport.db.accpac
 {

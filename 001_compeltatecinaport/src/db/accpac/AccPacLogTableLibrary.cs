@@ -5,14 +5,9 @@ using log4net;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
-using com.peltatec.inaport.db.validation;
 using com.peltatec.inaport.profile;
 
-using BlueCrystal;
-using DTOLibrary;
 
-using LGSfdc;
-using LGINGRESSDK;
 
 namespace com.peltatec.inaport.db.accpac
 {
@@ -99,7 +94,7 @@ public class AccPacLogTableLibrary : AccPacLogTable
 							F_LIBR_VF_SRCPATH,
 							F_LIBR_VF_SRCPATH,
 							DBEnums.DataType.VARCHAR,
-							Validation.VALTYPE.stringLike );
+							1 );
 
 			myRecSchema.addFieldSchema( vfSchema );  // to myRecSchema need to contain extended fields
 

@@ -96,7 +96,8 @@ namespace com.peltatec.inaport.db.accpac
                     defuser = ((ConnectorAccPacSQL)conBase).getDefAccPacUser().ToString();
                 }
                 linkTblNode.setDefaultUserId(defuser);
-                linkTblNode.setOp((int)DBEnums.INAPORT_OP.REPLACE | (int)DBEnums.INAPORT_OP.OUTPUT_IF_CHILD_UPDATED);
+                // the link rows are only inserted (through the physical table)
+                linkTblNode.setOp(10);
 
                 DDTable ddLink = conn.getDatabaseDef().getTable("PhoneLink");
 
