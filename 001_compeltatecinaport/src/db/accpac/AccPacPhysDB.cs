@@ -131,11 +131,32 @@ namespace com.peltatec.inaport.db.accpac
 
 		// ---------------- documents ----------------
 
+		public override string getCompanyLibDir(string compName, string lastName, string firstName)
+		{
+			return companyLibDir(compName, lastName, firstName);
+		}
+
+		public override string[] getDocumentPath(string sourcePath, string sourceName,
+			string compName, string lastName, string firstName)
+		{
+			return documentPath(sourcePath, sourceName, compName, lastName, firstName);
+		}
+
+		public override string[] getLibAttachPaths(string sourcePath, string userId)
+		{
+			return attachPaths(sourcePath, getUserName(userId) + "\\", 89030);
+		}
+
+		public override string[] getCommAttachPaths(string sourcePath, string userId, string commId)
+		{
+			return attachPaths(sourcePath, getUserName(userId) + "\\" + commId + "\\", 89028);
+		}
+
 		/// <summary>
 		/// The Library sub-directory of a company ("Acme Ltd\"), or, without a company, of a person
 		/// ("Smith, Ann\").
 		/// </summary>
-		public override string getCompanyLibDir(string compName, string lastName, string firstName)
+		internal static string companyLibDir(string compName, string lastName, string firstName)
 		{
 			string dir;
 			if (!String.IsNullOrEmpty(compName))
@@ -153,29 +174,23 @@ namespace com.peltatec.inaport.db.accpac
 		/// { directory relative to the Library, file name }; the name is sourceName, or else the
 		/// name of the source file.
 		/// </summary>
-		public override string[] getDocumentPath(string sourcePath, string sourceName,
+		internal static string[] documentPath(string sourcePath, string sourceName,
 			string compName, string lastName, string firstName)
 		{
 			if (String.IsNullOrEmpty(sourcePath))
 				throw new MVException(89034);
 			string name = String.IsNullOrEmpty(sourceName) ? Path.GetFileName(sourcePath) : sourceName;
-			return new string[] { getCompanyLibDir(compName, lastName, firstName), name };
+			return new string[] { companyLibDir(compName, lastName, firstName), name };
 		}
 
-		/// <summary>Library attachments of a user go under the user's logon.</summary>
-		public override string[] getLibAttachPaths(string sourcePath, string userId)
+		/// <summary>
+		/// Attachments of a user go under the user's logon (and, for a communication, its id).
+		/// </summary>
+		internal static string[] attachPaths(string sourcePath, string dir, int errNo)
 		{
 			if (String.IsNullOrEmpty(sourcePath))
-				throw new MVException(89030, new string[] { sourcePath });
-			return new string[] { getUserName(userId) + "\\", Path.GetFileName(sourcePath) };
-		}
-
-		/// <summary>Communication attachments go under the user's logon and the communication id.</summary>
-		public override string[] getCommAttachPaths(string sourcePath, string userId, string commId)
-		{
-			if (String.IsNullOrEmpty(sourcePath))
-				throw new MVException(89028, new string[] { sourcePath });
-			return new string[] { getUserName(userId) + "\\" + commId + "\\", Path.GetFileName(sourcePath) };
+				throw new MVException(errNo, new string[] { sourcePath });
+			return new string[] { dir, Path.GetFileName(sourcePath) };
 		}
 
 		/// <summary>
