@@ -449,6 +449,8 @@ namespace com.peltatec.inaport.db.act_7_8
 			
 			updateEntity(newAct, rec);
 			newAct.Update();
+			// The new id is written into the record so the index entry carries the real key.
+			chkFld(rec, "ActivityId", newActId);
 			// The index entry is added only after both saves succeed, so a failure leaves no index
 			// record.
 			return indexManager.add(rec);
