@@ -112,6 +112,7 @@ namespace InaPort.Tests
 				Assert.Equal("Business", server.Rows("email")[0]["Emai_Type"]);
 				Assert.Equal("logon", server.Calls[0]);
 				Assert.Contains("updaterecord person", server.Calls);
+				Assert.Equal("logoff", server.Calls.Last());
 			}
 		}
 
