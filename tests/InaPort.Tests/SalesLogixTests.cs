@@ -8,6 +8,7 @@ using com.peltatec.inaport.common;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.saleslogix;
+using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils;
 using Newtonsoft.Json;
@@ -118,6 +119,23 @@ namespace InaPort.Tests
 				Assert.Equal(contacts.Select(c => (string)c["$key"]), server.Data["addresses"].Select(a => (string)a["EntityId"]));
 				Assert.Equal(new[] { "Paris", "Lyon" }, server.Data["addresses"].Select(a => (string)a["City"]));
 				Assert.Contains(server.Requests, r => r.StartsWith("PUT accounts('" + account["$key"] + "')"));
+			}
+		}
+
+		/// <summary>
+		/// A service whose schema can't be read stops the target's opening with error 50201,
+		/// naming the service.
+		/// </summary>
+		[Fact]
+		public void AnUnreadableSchemaFailsTheOpeningWith50201()
+		{
+			using (var server = new SDataServer("<no schema/>"))
+			{
+				var targ = new ConnectorSLX_SData();
+				targ.ServerName = server.Server;
+				var e = Assert.Throws<MVException>(() => targ.getPhysDB().init().GetAwaiter().GetResult());
+				Assert.Equal(50201, e.getErrNo());
+				Assert.Contains(targ.Url, e.Message);
 			}
 		}
 
