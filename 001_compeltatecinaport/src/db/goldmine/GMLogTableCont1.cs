@@ -3,7 +3,6 @@ using System.Collections;
 
 using log4net;
 
-using com.peltatec.inaport.client;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.exceptions;

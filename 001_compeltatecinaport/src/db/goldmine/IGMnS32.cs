@@ -14,10 +14,9 @@ namespace com.peltatec.inaport.db.goldmine
 		int GMW_DS_Range(string table, string index, string minVal, string maxVal, string fields, string filter, string fieldDelim, string recordDelim);
 		int GMW_DS_Query(string sql, string filter, string fieldDelim, string recordDelim);
 		/// <summary>
-		/// pBuffer is a raw address passed as int, so the buffer must stay pinned and hold at least
-		/// bufSize bytes for the call.
+		/// pBuffer must hold at least bufSize characters for the call.
 		/// </summary>
-		int GMW_DS_Fetch(int workArea, int pBuffer, int bufSize, int nGetRecs);
+		int GMW_DS_Fetch(int workArea, StringBuilder pBuffer, int bufSize, int nGetRecs);
 		int GMW_DS_Close(int workArea);
 		int GMW_DB_Open(string tblName);
 		int GMW_DB_Close(int workArea);
@@ -43,6 +42,7 @@ namespace com.peltatec.inaport.db.goldmine
 		void Write(int workArea, string fieldName, StringBuilder fieldBuffer, int addTo);
 		void Append(int workArea, StringBuilder recID);
 		void Delete(int workArea);
+		int GMW_DB_Unlock(int workArea);
 		int GMW_NewRecID(StringBuilder recid, StringBuilder userName);
 	}
 }
