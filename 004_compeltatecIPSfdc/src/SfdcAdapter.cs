@@ -23,7 +23,7 @@ namespace com.peltatec.IP_Sfdc
         /// Sets the TLS 1.2 protocol process-wide through ServicePointManager, so it affects every
         /// connection in the AppDomain and not just this adapter.
         /// </summary>
-        public SfdcAdapter(string consumerKey, string consumerSecret, bool useSandbox = false)
+        public SfdcAdapter(string consumerKey, string consumerSecret, bool useSandbox = false, string loginUrl = null)
         {
             if (dlog.IsDebugEnabled)
                 dlog.DebugFormat("SfdcAdapter: UseSandbox is {0}", useSandbox);
@@ -32,7 +32,7 @@ namespace com.peltatec.IP_Sfdc
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
             // setup a SFDC client
-            m_sfdcClient = new SfdcClient(consumerKey, consumerSecret, useSandbox);
+            m_sfdcClient = new SfdcClient(consumerKey, consumerSecret, useSandbox, loginUrl);
         }
 
         /// <summary>

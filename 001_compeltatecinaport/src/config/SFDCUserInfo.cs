@@ -1,7 +1,6 @@
 using System;
 using System.Web.Services;
 using com.peltatec.inaport.exceptions;
-using com.salesforce;
 using log4net;
 
 namespace com.peltatec.inaport.config {

@@ -5,7 +5,7 @@ using NetCoreForce.Client.Models;
 namespace com.peltatec.IP_Sfdc.Models
 {
     /// <summary>
-    /// Copies only some describe attributes; sortable, filterable, nameField, idLookup and
+    /// Copies only some describe attributes; sortable, filterable, nameField and
     /// restrictedPicklist are never set here and stay false unless assigned later.
     /// </summary>
     public class SfdcFieldMetadata
@@ -25,6 +25,7 @@ namespace com.peltatec.IP_Sfdc.Models
             updateable = sofmd.Updateable;
             nillable = sofmd.Nillable;
             custom = sofmd.Custom;
+            idLookup = sofmd.IdLookup;
 
             picklistValues = new List<PickListEntry>();
             // Throws if the describe carries a null PicklistValues list; non-picklist fields need
@@ -38,7 +39,7 @@ namespace com.peltatec.IP_Sfdc.Models
 
         public override string ToString()
         {
-            // Prints sortable, filterable, restrictedPicklist and idLookup, which this constructor
+            // Prints sortable, filterable and restrictedPicklist, which this constructor
             // leaves false, so they show as N unless set elsewhere.
             return String.Format("{0}  Label: {1}  Type: {2}  Length: {3}  Sortable:{4}  Create:{5}  Update:{6}  Filterable:{7}  Custom:{8}  Nullable:{9} RestrictedPicklist:{10}  IdLookup:{11}", 
              name, label, type, length, sortable ? "Y" : "N", createable ? "Y" : "N", updateable ? "Y" : "N", filterable ? "Y" : "N", custom ? "Y" : "N", nillable ? "Y" : "N", restrictedPicklist ? "Y" : "N", idLookup ? "Y" : "N" );

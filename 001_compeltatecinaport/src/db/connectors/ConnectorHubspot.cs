@@ -1,6 +1,6 @@
 using System;
 using com.peltatec.inaport.db.datadict;
-using com.peltatec.inaport.exceptions;
+using com.peltatec.inaport.db.hubspot;
 
 namespace com.peltatec.inaport.db.connectors
 {
@@ -30,6 +30,7 @@ namespace com.peltatec.inaport.db.connectors
 			};
 
 		private DDDatabase myDataDic;
+		private TableFactory m_tableFac;
 
 		public ConnectorHubspot()
 		{
@@ -118,12 +119,21 @@ namespace com.peltatec.inaport.db.connectors
 		}
 
 		/// <summary>
-		/// HSPhysDB (db/hubspot) talks to HubSpot through Hubspot_Adapter, which is not here
-		/// yet; until it builds there is no physical database.
+		/// The physical database, made once per connector: HSPhysDB talks to HubSpot through
+		/// Hubspot_Adapter.
 		/// </summary>
 		public override PhysDB getPhysDB()
 		{
-			throw new MVException(MVErrors.NOTIMPLEMENTED, "ConnectorHubspot.getPhysDB");
+			if (m_physDB == null)
+				m_physDB = new HSPhysDB(this);
+			return m_physDB;
+		}
+
+		public override TableFactory getTableFactory()
+		{
+			if (m_tableFac == null)
+				m_tableFac = new HSTableFactory();
+			return m_tableFac;
 		}
 
 		public override DDDatabase getDatabaseDef()

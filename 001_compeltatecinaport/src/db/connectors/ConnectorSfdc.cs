@@ -44,6 +44,7 @@ namespace com.peltatec.inaport.db.connectors
 			};
 
 		private DDDatabase myDataDic;
+		private TableFactory m_tableFac;
 
 		public ConnectorSfdc()
 		{
@@ -154,12 +155,20 @@ namespace com.peltatec.inaport.db.connectors
 		}
 
 		/// <summary>
-		/// SfdcPhysDb (db/sfdc) talks to Salesforce through SfdcAdapter, whose REST client
-		/// (SfdcClient) is not here yet; until it builds there is no physical database.
+		/// The physical database, made once per connector: SfdcPhysDb logs in through SfdcAdapter.
 		/// </summary>
 		public override PhysDB getPhysDB()
 		{
-			throw new MVException(MVErrors.NOTIMPLEMENTED, "ConnectorSfdc.getPhysDB");
+			if (m_physDB == null)
+				m_physDB = new SfdcPhysDb(this);
+			return m_physDB;
+		}
+
+		public override TableFactory getTableFactory()
+		{
+			if (m_tableFac == null)
+				m_tableFac = new SfdcTableFactory();
+			return m_tableFac;
 		}
 
 		public override DDDatabase getDatabaseDef()

@@ -88,7 +88,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 				// Without an OAuth code no token can be built, so construction fails here rather
 				// than on the first API call.
-				throw new MVException((int)MVEnums.ERRORCODES.HS_HAS_NO_CODE);
+				throw new MVException(MVErrors.HS_NOTOKEN);
 
 			}
 
@@ -98,7 +98,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 			// The adapter holds the same token object, so a refresh done by the adapter is what
 			// close() later compares against m_originalToken.
-			m_hs = new Hubspot_Adapter (m_token, m_con.APIKey);			
+			m_hs = new Hubspot_Adapter (m_token, m_con.APIKey, m_con.getURL());			
 			
 		}
 		
@@ -166,7 +166,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 			// A local adapter shadows the field, so the test never replaces the adapter used by
 			// this instance.
-			var m_hs = new Hubspot_Adapter (m_token, con.APIKey);			
+			var m_hs = new Hubspot_Adapter (m_token, con.APIKey, con.getURL());			
 
 			var schema = await m_hs.GetContactSchemaAsync("AllContacts");
 
@@ -249,7 +249,7 @@ namespace com.peltatec.inaport.db.hubspot
 					return hsLists;
 				}
 				else {
-					throw new MVException((int)MVEnums.ERRORCODES.NO_TABLES, hex.Message);
+					throw new MVException(MVErrors.HS_ERRROR, hex.Message);
 				}
 			}
 		}
@@ -391,7 +391,7 @@ namespace com.peltatec.inaport.db.hubspot
 					dlog.Debug("GetContactsAsync:  " + msg);
 				}
 
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_PARENT_FIELD;
+				int ret_ec = MVErrors.HS_QUERYFAIL;
 				object[] retArgs = {searchTerm, e.Message};
 					
 				throw new DBRowException(ret_ec, retArgs);			
@@ -428,23 +428,23 @@ namespace com.peltatec.inaport.db.hubspot
 		// ************************************************************
 
 		public override async Task<DataTable> queryDT(string tableName, ArrayList requestedFields, string fkFieldName, ArrayList fkVals) {
-			throw new MVException((int)MVEnums.ERRORCODES.NOT_SUPPORTED, "HSPhysDB.queryDT");
+			throw new MVException(MVErrors.NOTIMPLEMENTED, "HSPhysDB.queryDT");
 		}
 		
 		//Execute a stored procedure
 		public override void execsp(string spName, List<DBEnums.DBParams> plist) {
-			throw new MVException((int)MVEnums.ERRORCODES.NOT_SUPPORTED, "HSPhysDB.execsp");
+			throw new MVException(MVErrors.NOTIMPLEMENTED, "HSPhysDB.execsp");
 		}
 		//Execute a stored procedure with return
 		public override int execspWithRet(string spName, List<DBEnums.DBParams> plist) {
-			throw new MVException((int)MVEnums.ERRORCODES.NOT_SUPPORTED, "HSPhysDB.execspWithRet");
+			throw new MVException(MVErrors.NOTIMPLEMENTED, "HSPhysDB.execspWithRet");
 		}
 		
 		
 		// **************  New Methods for NextGen Add-in ********************
 		
 		public override void insert(string sql) {
-			throw new MVException((int)MVEnums.ERRORCODES.NOT_SUPPORTED, "HSPhysDB.insert(sql)");
+			throw new MVException(MVErrors.NOTIMPLEMENTED, "HSPhysDB.insert(sql)");
 		} 
 
 		internal string LastInsertedID {
@@ -480,7 +480,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 			if (isContacts) {
 				if (string.IsNullOrEmpty(mail)) {
-					int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_INSERTED;
+					int ret_ec = MVErrors.HS_INSERTFAIL;
 					object[] retArgs1 = { tableName, "A new contact must have a valid email address." };
 
 					throw new DBRowException(ret_ec, retArgs1);			
@@ -513,7 +513,7 @@ namespace com.peltatec.inaport.db.hubspot
 							var addRes = m_hs.AddContactToList(null, mail, contactList.ListId).WaitAndUnwrapException();
 						}
 						else {
-							int ret_ec = (int)MVEnums.ERRORCODES.DBROW_CLIENT_LIST;
+							int ret_ec = MVErrors.HS_LISTNOTFOUND;
 							object[] retArgs1 = {addToList};
 
 							throw new DBRowException(ret_ec, retArgs1);	
@@ -542,7 +542,7 @@ namespace com.peltatec.inaport.db.hubspot
 						}
 					}
 					else {
-							int ret_ec = (int)MVEnums.ERRORCODES.DBROW_CLIENT_LIST;
+							int ret_ec = MVErrors.HS_LISTNOTFOUND;
 							object[] retArgs1 = {tableName};
 
 							throw new DBRowException(ret_ec, retArgs1);	
@@ -555,7 +555,7 @@ namespace com.peltatec.inaport.db.hubspot
 					dlog.Debug("Insert:  " + msg);
 				}
 
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_INSERTED;
+				int ret_ec = MVErrors.HS_INSERTFAIL;
 				object[] retArgs = {tableName, ex.Message};
 
 				throw new DBRowException(ret_ec, retArgs);			
@@ -607,7 +607,7 @@ namespace com.peltatec.inaport.db.hubspot
 								var addRes = m_hs.AddContactToList(vid, null, contactList.ListId).WaitAndUnwrapException();
 							}
 							else {
-								int ret_ec = (int)MVEnums.ERRORCODES.DBROW_CLIENT_LIST;
+								int ret_ec = MVErrors.HS_LISTNOTFOUND;
 								object[] retArgs2 = {addToList};
 
 								throw new DBRowException(ret_ec, retArgs2);		
@@ -625,7 +625,7 @@ namespace com.peltatec.inaport.db.hubspot
 								var delRes = m_hs.DelContactFromList(vid, contactList.ListId).WaitAndUnwrapException();
 							}
 							else {
-								int ret_ec = (int)MVEnums.ERRORCODES.DBROW_CLIENT_LIST;
+								int ret_ec = MVErrors.HS_LISTNOTFOUND;
 								object[] retArgs2 = {delFromList};
 
 								throw new DBRowException(ret_ec, retArgs2);		
@@ -668,20 +668,20 @@ namespace com.peltatec.inaport.db.hubspot
 					dlog.Debug("Update:  " + msg);
 				}
 
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_UPDATED;
+				int ret_ec = MVErrors.HS_UPDATEFAIL;
 				object[] retArgs = {tableName, ex.Message};
 
 				throw new DBRowException(ret_ec, retArgs);			
 			}
 
 			if (resStatus == 400) {
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_UPDATED;
+				int ret_ec = MVErrors.HS_UPDATEFAIL;
 				object[] retArgs = {tableName, "Invalid value for select field or Property does not exist"};
 
 				throw new DBRowException(ret_ec, retArgs);			
 			}
 			if (resStatus == 401) {
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_UPDATED;
+				int ret_ec = MVErrors.HS_UPDATEFAIL;
 				object[] retArgs = {tableName, "Invalid token - check security"};
 
 				throw new DBRowException(ret_ec, retArgs);			
@@ -689,7 +689,7 @@ namespace com.peltatec.inaport.db.hubspot
 			// -1 means no contact update ran or it returned nothing; list-only updates leave
 			// resStatus at -1, so they also end here.
 			if (resStatus == -1 || resStatus == 500) {
-				int ret_ec = (int)MVEnums.ERRORCODES.DBROW_NOT_UPDATED;
+				int ret_ec = MVErrors.HS_UPDATEFAIL;
 				object[] retArgs = {tableName, "Hubspot server error"};
 
 				throw new DBRowException(ret_ec, retArgs);			

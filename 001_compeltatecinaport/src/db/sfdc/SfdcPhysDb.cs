@@ -10,7 +10,6 @@ using com.peltatec.utils;
 using log4net;
 using System.Diagnostics;
 using com.peltatec.inaport.exceptions;
-using Act.Shared.Collections;
 using System.Data.OleDb;
 using System.Threading;
 using Nito.AsyncEx;
@@ -81,7 +80,7 @@ namespace com.peltatec.inaport.db.sfdc
             try
             {
                 m_inInit = true;
-                m_sfdc = new SfdcAdapter(m_con.ConsumerKey, m_con.ConsumerSecret, m_con.UseSandbox);
+                m_sfdc = new SfdcAdapter(m_con.ConsumerKey, m_con.ConsumerSecret, m_con.UseSandbox, m_baseURL);
                 if (m_con.AuthType == OAth_Auth_Type.AuthUserPW)
                 {
                     m_sfdc.LoginUserPW(m_con.getBaseLoginName(), m_con.getBasePassword(), m_con.SecurityToken).WaitAndUnwrapException();
@@ -189,7 +188,7 @@ namespace com.peltatec.inaport.db.sfdc
                 dlog.Debug("               DBEnums.DataType:  " + iptype.ToString());
             
 
-                if (iptype == DBEnums.DataType.I_UNKNOWNDT)
+                if (iptype == DBEnums.DataType.UNKNOWN)
                 {
                     dlog.Debug("           UNKNOWN FIELD TYPE ");
                     continue;
@@ -210,7 +209,7 @@ namespace com.peltatec.inaport.db.sfdc
                     ddf.setFldType(iptype);
                 }
 
-                ITFieldSchema afs = new ITFieldSchema(fpos, fpos, f.label, f.name, iptype, DBEnums.DataDirection.DIRECTION_RIGHT);
+                ITFieldSchema afs = new ITFieldSchema(fpos, fpos, f.label, f.name, iptype, 0);
                 fpos++;
                 rs.addFieldSchema(afs);
             }
@@ -388,7 +387,7 @@ namespace com.peltatec.inaport.db.sfdc
                 // null fmd.
                 SfdcFieldMetadata fmd = (SfdcFieldMetadata)tableMetaData.FieldsByName[key.ToLowerInvariant()];
                 object o = itf.getVal();
-                if (itf.isNull() && afs.getType() != DBEnums.DataType.BOOL)
+                if (itf.isNull() && afs.getType() != DBEnums.DataType.BOOLEAN)
                       val = "NULL_VALUE";
                 else {
                     switch (afs.getType())
@@ -409,7 +408,7 @@ namespace com.peltatec.inaport.db.sfdc
                                 val = "NULL_VALUE";
                             break;
 
-                        case DBEnums.DataType.BOOL:
+                        case DBEnums.DataType.BOOLEAN:
                             val = (itf.getBool() ? "true" : "false");
                             break;
 
@@ -418,7 +417,7 @@ namespace com.peltatec.inaport.db.sfdc
                         default:
                             // A picklist value is sent only when the field metadata accepts it;
                             // otherwise NULL_VALUE.
-                            if(afs.getType() == DBEnums.DataType.STRING_LIST)
+                            if(afs.getType() == DBEnums.DataType.SF_PICKLIST)
                             {
                                 val = "NULL_VALUE";
                                 if (o is string && fmd.CheckPicklistVal((string)o))
@@ -561,7 +560,7 @@ namespace com.peltatec.inaport.db.sfdc
             // these names, so this must run before getRecord.
             foreach (var f in m_srcQueryRes.FieldSchemas)
             {
-                afs = new ITFieldSchema(fpos, fpos, f.name, f.name, DBEnums.DataType.VARCHAR, DBEnums.DataDirection.DIRECTION_READ_ONLY);
+                afs = new ITFieldSchema(fpos, fpos, f.name, f.name, DBEnums.DataType.VARCHAR, 0);
                 rs.addFieldSchema(afs);
                 fpos++;
             }
