@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using com.peltatec.inaport.common;
+using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.db.sfdc;
+using com.peltatec.inaport.exceptions;
+using com.peltatec.inaport.profile;
+using com.peltatec.utils;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace InaPort.Tests
+{
+	/// <summary>
+	/// The Salesforce and HubSpot targets: runs against SfdcServer / HubspotServer (CrmServers.cs).
+	/// </summary>
+	[Collection("Parser")]
+	public class SfdcHubspotTests
+	{
+		static readonly string Csv = CsvPath();
+
+		static string CsvPath([CallerFilePath] string src = "")
+		{
+			return Path.Combine(Path.GetDirectoryName(src), "data", "crm", "contacts.csv");
+		}
+
+		static JObject Field(string name, string type, bool write = true, params string[] picks)
+		{
+			return new JObject { ["name"] = name, ["label"] = name, ["type"] = type, ["length"] = 80, ["createable"] = write,
+				["updateable"] = write, ["idLookup"] = type == "id", ["nillable"] = true,
+				["picklistValues"] = new JArray(picks.Select(p => new JObject { ["label"] = p, ["value"] = p, ["active"] = true })) };
+		}
+
+		static JObject Describe(string name, bool write, params JObject[] fields)
+		{
+			return new JObject { ["name"] = name, ["label"] = name, ["createable"] = write, ["updateable"] = write,
+				["queryable"] = true, ["fields"] = new JArray(fields) };
+		}
+
+		static SfdcServer Salesforce()
+		{
+			return new SfdcServer(
+				Describe("Account", true, Field("Id", "id", false), Field("Name", "string"),
+					Field("Industry", "picklist", true, "Banking", "Retail"), Field("Score", "double", false)),
+				Describe("Contact", true, Field("Id", "id", false), Field("FirstName", "string"), Field("LastName", "string"),
+					Field("AccountId", "reference")),
+				Describe("LoginHistory", false, Field("Id", "id", false)));
+		}
+
+		static ConnectorSfdc SfdcConnector(SfdcServer server, string password)
+		{
+			var con = new ConnectorSfdc();
+			con.setBaseServerName(server.Url);
+			con.setBaseLoginName("admin");
+			con.setBasePassword(password);
+			con.ConsumerKey = "ck";
+			con.SecurityToken = "TOK";
+			return con;
+		}
+
+		static IPMapVec Map(params string[] srcTarg)
+		{
+			var map = new IPMapVec();
+			for (int i = 0; i < srcTarg.Length; i += 2)
+				map.addMap("", srcTarg[i], srcTarg[i + 1], 0, false, false, "");
+			return map;
+		}
+
+		static IPTableNode Node(string table, IPTableNode parent, int op, IPMapVec map, string pk, string fkTarg, string srcIdx, string targIdx)
+		{
+			var node = new IPTableNode(table, parent);
+			parent?.addKid(node);
+			node.setOp(op);
+			node.setInsertMap(map);
+			node.setUpdateMap(map);
+			node.getIndexSetup().setPKExpr(pk);
+			if (fkTarg != null)
+				node.getIndexSetup().setFKMap(new IPIndexMap("#[" + pk.Substring(2), fkTarg));
+			if (srcIdx != null)
+			{
+				var and = new IPVector();
+				and.Add(new IPIndexMap(srcIdx, targIdx));
+				var userIdx = new IPVector();
+				userIdx.Add(and);
+				node.getIndexSetup().setUserIndexes(userIdx);
+			}
+			return node;
+		}
+
+		static string Run(IPTableNode root, ConnectorBase targ, string name)
+		{
+			var src = new ConnectorText();
+			src.setBaseServerName(Csv);
+			var p = new IPProfileData();
+			p.setRootNode(root);
+			var run = new IPRun_Profile();
+			run.setProfileData(p, Path.Combine(Path.GetTempPath(), name + ".ipp"));
+			return run.runLicensed(new InaportNoGui(), src, targ, -1).Result;
+		}
+
+		/// <summary>
+		/// Behind the licence check: Acme (Banking) with Ann, then Acme (Mining) with Bob. The
+		/// first row creates the Account, the second finds it by its Name index and updates it;
+		/// Mining is not in the Industry pick list, so the update clears Industry. Both Contacts
+		/// point at the Account.
+		/// </summary>
+		[Fact]
+		public void ASalesforceRunInsertsAccountsAndContactsAndUpdatesByIndex()
+		{
+			using (var server = Salesforce())
+			{
+				var acct = Node("Account", null, DBEnums.ROW_UPDATECREATE, Map("account", "Name", "industry", "Industry"),
+					"#[Id]", null, "#account", "#[Name]");
+				Node("Contact", acct, DBEnums.ROW_INSERT, Map("first", "FirstName", "last", "LastName"), "#[Id]", "#[AccountId]", null, null);
+
+				Assert.StartsWith("Completed", Run(acct, SfdcConnector(server, "pw"), "sfdc"));
+
+				JObject account = server.Data["Account"].Single();
+				Assert.Equal("Acme", (string)account["Name"]);
+				Assert.Equal(JTokenType.Null, account["Industry"].Type);
+				Assert.Contains(server.Requests, r => r == "PATCH /services/data/v59.0/sobjects/Account/" + account["Id"]);
+				List<JObject> contacts = server.Data["Contact"];
+				Assert.Equal(new[] { "Ann", "Bob" }, contacts.Select(c => (string)c["FirstName"]));
+				Assert.All(contacts, c => Assert.Equal((string)account["Id"], (string)c["AccountId"]));
+			}
+		}
+
+		/// <summary>
+		/// Targets are the objects that can be created and updated; an object's fields come from
+		/// its describe, read-only ones left out except the id.
+		/// </summary>
+		[Fact]
+		public void SalesforceTablesAndFieldsComeFromTheDescribe()
+		{
+			using (var server = Salesforce())
+			{
+				var db = (SfdcPhysDb)SfdcConnector(server, "pw").getPhysDB();
+				db.init().Wait();
+				Assert.Equal(new[] { "Account", "Contact" }, db.getTableSet(IPhysDB.RequiredSet.Target).Select(t => t.intStr));
+				Assert.Equal(3, db.getTableSet(IPhysDB.RequiredSet.Source).Length);
+				var types = new List<string>();
+				foreach (ITFieldSchema fs in db.getRecordSchema("Account"))
+					types.Add(fs.getProgFieldName() + ":" + fs.getType());
+				Assert.Equal(new[] { "Id:SF_ID", "Name:NCHAR", "Industry:SF_PICKLIST" }, types);
+			}
+		}
+
+		[Fact]
+		public void ARefusedSalesforceLoginIsError86156()
+		{
+			using (var server = Salesforce())
+			{
+				var db = SfdcConnector(server, "wrong").getPhysDB();
+				var e = Assert.Throws<MVException>(() => db.init().GetAwaiter().GetResult());
+				Assert.Equal(MVErrors.SFDC_LOGINFAIL, e.getErrNo());
+			}
+		}
+
+		/// <summary>
+		/// Behind the licence check: the contact found by its email index is updated, the other
+		/// one created; the OAuth code is exchanged for a token first.
+		/// </summary>
+		[Fact]
+		public void AHubspotRunInsertsAndUpdatesContacts()
+		{
+			using (var server = new HubspotServer())
+			{
+				int ann = server.Add(new Dictionary<string, string> { { "email", "ann@acme.com" }, { "firstname", "Ann" }, { "lastname", "Old" } });
+				var targ = new ConnectorHubspot();
+				targ.setBaseServerName(server.Url);
+				targ.PortalId = "h15-" + Guid.NewGuid();
+				targ.OAuthCode = "hs-code";
+				var node = Node("AllContacts", null, DBEnums.ROW_UPDATECREATE,
+					Map("email", "email", "first", "firstname", "last", "lastname"), "#[vid]", null, "#email", "#[email]");
+
+				Assert.StartsWith("Completed", Run(node, targ, "hubspot"));
+
+				Assert.Equal(2, server.Contacts.Count);
+				Assert.Equal("Lee", server.Contacts[ann]["lastname"]);
+				Assert.Equal("Bob", server.Contacts.Values.Single(c => c["email"] == "bob@acme.com")["firstname"]);
+				Assert.Contains(server.Requests, r => r == "POST /contacts/v1/contact/vid/" + ann + "/profile");
+			}
+		}
+	}
+}
