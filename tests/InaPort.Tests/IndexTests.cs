@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using com.peltatec.inaport.common;
+using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.profile;
+using Xunit;
+
+namespace InaPort.Tests
+{
+	/// <summary>
+	/// Matching by the table node's indexes, behind the licence check: a run from contacts.csv
+	/// into a CONTACT table on SQLite updates what the indexes find and inserts the rest.
+	/// </summary>
+	public class IndexTests
+	{
+		static string Csv(string name, [CallerFilePath] string src = "")
+		{
+			return Path.Combine(Path.GetDirectoryName(src), "data", "indexes", name);
+		}
+
+		/// <summary>
+		/// A generic SQL target on an SQLite file. Mono's SQLite provider has no GetSchema
+		/// ("Restrictions"), so CONTACT's schema is given here.
+		/// </summary>
+		class SqliteDSN : ConnectorSystemDSN
+		{
+			public string File = Path.Combine(Path.GetTempPath(), "inaport-idx-" + Guid.NewGuid().ToString("N") + ".db");
+			PhysDB m_db;
+			public override PhysDB getPhysDB() { return m_db ?? (m_db = new SqlitePhysDB(this)); }
+			public override DbProviderFactory getProviderFactory() { return Mono.Data.Sqlite.SqliteFactory.Instance; }
+			public override string getDataConStrNET() { return "Data Source=" + File; }
+		}
+
+		class SqlitePhysDB : PhysDB
+		{
+			public SqlitePhysDB(ConnectorBase con) : base(con) { }
+			public override ITRecordSchema getRecordSchema(string tableName)
+			{
+				var schema = new ITRecordSchema();
+				foreach (string f in new[] { "ID", "NAME", "CITY", "EMAIL" })
+					schema.addFieldSchema(new ITFieldSchema(schema.getMaxFieldId() + 1, 0, f, f, DBEnums.DataType.VARCHAR, 0));
+				return schema;
+			}
+		}
+
+		/// <summary>CONTACT (ID, NAME, CITY, EMAIL) holding the given rows.</summary>
+		static SqliteDSN Target(params string[] rows)
+		{
+			var targ = new SqliteDSN();
+			PhysDB db = targ.getPhysDB();
+			db.insert("CREATE TABLE CONTACT (ID TEXT, NAME TEXT, CITY TEXT, EMAIL TEXT)");
+			foreach (string row in rows)
+				db.insert("INSERT INTO CONTACT VALUES (" + row + ")");
+			return targ;
+		}
+
+		/// <summary>UPDATECREATE on CONTACT keyed by ID; a new row takes its ID from the source's srcid.</summary>
+		static IPTableNode Node()
+		{
+			var node = new IPTableNode("CONTACT", null);
+			node.setOp(DBEnums.ROW_UPDATECREATE);
+			var ins = new IPMapVec();
+			ins.addMap("", "srcid", "ID", 0, false, false, "");
+			ins.addMap("", "name", "NAME", 0, false, false, "");
+			ins.addMap("", "city", "CITY", 0, false, false, "");
+			ins.addMap("", "email", "EMAIL", 0, false, false, "");
+			node.setInsertMap(ins);
+			var upd = new IPMapVec();
+			upd.addMap("", "city", "CITY", 0, false, false, "");
+			upd.addMap("", "email", "EMAIL", 0, false, false, "");
+			node.setUpdateMap(upd);
+			node.getIndexSetup().setPKExpr("#[ID]");
+			return node;
+		}
+
+		static IPVector Group(params string[] srcTarg)
+		{
+			var and = new IPVector();
+			for (int i = 0; i < srcTarg.Length; i += 2)
+				and.Add(new IPIndexMap(srcTarg[i], srcTarg[i + 1]));
+			return and;
+		}
+
+		/// <summary>An unattended caller that keeps each record's outcome.</summary>
+		class Reasons : IUpdateCallback
+		{
+			public List<string> All = new List<string>();
+			public void init(ITRecordSchema recSchema) { }
+			public bool updateCallback(int recNo, int readCnt, int writeCnt, int skippedCnt, int filteredCnt, int dataErrCnt,
+				int noMatchCnt, int multMatchCnt, string reason, ITRecord srcRec) { All.Add(reason); return false; }
+			public bool updateStatus(string status) { return false; }
+			public int getReadCnt() { return 0; }
+			public int getFilCnt() { return 0; }
+			public int getWriteCnt() { return 0; }
+		}
+
+		/// <summary>Runs the profile of the node to its end; returns each record's outcome.</summary>
+		static string[] Run(IPTableNode node, SqliteDSN targ, string csv = "contacts.csv")
+		{
+			var src = new ConnectorText();
+			src.setBaseServerName(Csv(csv));
+			var p = new IPProfileData();
+			p.setRootNode(node);
+			var run = new IPRun_Profile();
+			run.setProfileData(p, Path.ChangeExtension(targ.File, "ipp"));
+			var caller = new Reasons();
+			Assert.StartsWith("Completed", run.runLicensed(caller, src, targ, -1).Result);
+			return caller.All.ToArray();
+		}
+
+		static string[] Rows(SqliteDSN targ)
+		{
+			return targ.getPhysDB().query("SELECT ID, NAME, CITY, EMAIL FROM CONTACT ORDER BY ID")
+				.Select(r => string.Join("|", r)).ToArray();
+		}
+
+		/// <summary>
+		/// An exact index on the name: Acme is found and updated; Beta is inserted, and its second
+		/// row finds the inserted one (the index is kept in step with what the run writes).
+		/// </summary>
+		[Fact]
+		public void AnExactIndexUpdatesWhatItFindsAndInsertsTheRest()
+		{
+			var targ = Target("'T1', 'Acme', 'Rome', NULL");
+			var node = Node();
+			var idx = new IPVector();
+			idx.Add(Group("#name", "#[NAME]"));
+			node.getIndexSetup().setUserIndexes(idx);
+
+			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ));
+			Assert.Equal(new[] { "2|Beta|Lyon|hi@beta.test", "T1|Acme|Paris|info@acme.test" }, Rows(targ));
+			Assert.Equal(1, node.getInserts());
+			Assert.Equal(2, node.getUpdates());
+		}
+	}
+}
