@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using com.peltatec.inaport.common;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
 using Xunit;
 
@@ -136,6 +137,99 @@ namespace InaPort.Tests
 			Assert.Equal(new[] { "2|Beta|Lyon|hi@beta.test", "T1|Acme|Paris|info@acme.test" }, Rows(targ));
 			Assert.Equal(1, node.getInserts());
 			Assert.Equal(2, node.getUpdates());
+		}
+
+		/// <summary>
+		/// Two index groups, OR-ed: name AND city, else email. Acme's city differs, so the first
+		/// group finds nothing and the e-mail finds T1; Beta in Lyon is T2 by the first group;
+		/// Beta in Nice is found by neither and inserted.
+		/// </summary>
+		[Fact]
+		public void IndexGroupsAreOredAndTheirIndexesAnded()
+		{
+			var targ = Target("'T1', 'Acme', 'Rome', 'info@acme.test'", "'T2', 'Beta', 'Lyon', 'old@beta.test'");
+			var node = Node();
+			var idx = new IPVector();
+			idx.Add(Group("#name", "#[NAME]", "#city", "#[CITY]"));
+			idx.Add(Group("#email", "#[EMAIL]"));
+			node.getIndexSetup().setUserIndexes(idx);
+
+			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ, "or_and.csv"));
+			Assert.Equal(new[] { "3|Beta|Nice|x@beta.test", "T1|Acme|Paris|info@acme.test", "T2|Beta|Lyon|new@beta.test" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// Fuzzy on the name within the city's cluster: "Acme Corp." scores above the upper
+		/// bound against Paris's "Acme Corp" (Rome's is in another cluster) and is updated;
+		/// "Beta Sarl" against "Beta Ltd" is only a possible match, which no review accepts, so it
+		/// is inserted.
+		/// </summary>
+		[Fact]
+		public void AFuzzyIndexUpdatesAboveTheUpperScoreAndInsertsBelowIt()
+		{
+			var targ = Target("'T1', 'Acme Corp', 'Paris', NULL", "'T2', 'Beta Ltd', 'Lyon', NULL", "'T3', 'Acme Corp', 'Rome', NULL");
+			var node = Node();
+			IPTableIndexes ti = node.getIndexSetup();
+			ti.setMatchType(IPTableIndexes.MATCHTYPE_FUZZY);
+			ti.setClusterMap(new IPIndexMap("#city", "#[CITY]"));
+			ti.setFuzzyMap(new IPIndexMap("#name", "#[NAME]"));
+			ti.setUserReview(TableIndexFuzzy.USERREVIEW_NONE);
+
+			Assert.Equal(new[] { "OK", "OK" }, Run(node, targ, "fuzzy.csv"));
+			Assert.Equal(new[] { "2|Beta Sarl|Lyon|b@beta.test", "T1|Acme Corp|Paris|a@acme.test",
+				"T2|Beta Ltd|Lyon|NULL_VALUE", "T3|Acme Corp|Rome|NULL_VALUE" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// An external match file pairs source ids with target keys: srcid 1 is T1 and is
+		/// updated; 2 and 3 are not in the file and are inserted.
+		/// </summary>
+		[Fact]
+		public void AnXmlMatchFileUpdatesTheTargetsItNamesAndTheRestAreInserted()
+		{
+			var targ = Target("'T1', 'Acme', 'Rome', NULL");
+			var node = Node();
+			IPTableIndexes ti = node.getIndexSetup();
+			ti.setPKExpr("#ID");
+			ti.setMatchType(IPTableIndexes.MATCHTYPE_EXT);
+			ti.setExtMatchFileName(Csv("match.xml"));
+
+			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ));
+			Assert.Equal(new[] { "2|Beta|Lyon|hi@beta.test", "3|Beta|Lyon|hi@beta.test", "T1|Acme|Paris|info@acme.test" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// SQL matching with a #field placeholder, run on the target: Acme's e-mail finds T1;
+		/// Beta's finds nothing and is inserted, and the second Beta row then finds that row.
+		/// </summary>
+		[Fact]
+		public void AnSqlIndexFillsItsFieldPlaceholdersAndQueriesTheTarget()
+		{
+			var targ = Target("'T1', 'Acme', 'Rome', 'info@acme.test'");
+			var node = Node();
+			node.getIndexSetup().setMatchType(IPTableIndexes.MATCHTYPE_SQL);
+			node.getIndexSetup().setSql("SELECT ID FROM CONTACT WHERE EMAIL = '#email'");
+
+			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ));
+			Assert.Equal(new[] { "2|Beta|Lyon|hi@beta.test", "T1|Acme|Paris|info@acme.test" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// A key of two fields: the row found is updated through a WHERE on both fields, the
+		/// quote in the name doubled, and O'Hara in Dublin is left alone.
+		/// </summary>
+		[Fact]
+		public void ATwoFieldKeyUpdatesThroughAWhereOnBothFields()
+		{
+			var targ = Target("'A', 'O''Hara', 'Cork', 'a@ohara.test'", "'B', 'O''Hara', 'Dublin', 'b@ohara.test'");
+			var node = Node();
+			node.getIndexSetup().setPKExpr("#[NAME] & #[CITY]");
+			var idx = new IPVector();
+			idx.Add(Group("#srcid", "#[ID]"));
+			node.getIndexSetup().setUserIndexes(idx);
+
+			Assert.Equal(new[] { "OK" }, Run(node, targ, "pk.csv"));
+			Assert.Equal(new[] { "A|O'Hara|Cork|new@ohara.test", "B|O'Hara|Dublin|b@ohara.test" }, Rows(targ));
 		}
 	}
 }

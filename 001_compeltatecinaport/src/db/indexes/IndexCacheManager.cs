@@ -58,9 +58,10 @@ namespace com.peltatec.inaport.db.indexes
 				dlog.Debug("makeIndexManager: indexSetp: " + ti);
 			}
 			// Foreign matching with an FK map builds its own index for the manager and does not
-			// cache it; without a map it is handled in the switch below.
+			// cache it; without a map (or with one that has no target expression, as every node
+			// has from IPTableIndexes' constructor) it is handled in the switch below.
 			if(matchType == IPTableIndexes.MATCHTYPE_SQL){
-				if(ti.getFKMap() != null){
+				if(ti.getFKMap() != null && !ti.getFKMap().getTargExpr().Equals("")){
 					string targExpr;
 					if (manager.getDDTable() != null) {
 						targExpr = manager.getDDTable().logExprToPhys(ti.getFKMap().getTargExpr());
@@ -87,7 +88,7 @@ namespace com.peltatec.inaport.db.indexes
 
 			switch(matchType){
 				case IPTableIndexes.MATCHTYPE_SQL:{
-					if(ti.getFKMap() == null){
+					if(ti.getFKMap() == null || ti.getFKMap().getTargExpr().Equals("")){
 						string key = ti.getSql();
 						ITableIndex newIndex = (ITableIndex)cacheObj.indexes[key];
 						if(newIndex == null){

@@ -163,13 +163,13 @@ namespace com.peltatec.inaport.db.indexes
     }
 
     /// <summary>
-    /// add a row to an XML file based index - not supported
+    /// add a row to an XML file based index - a row the run inserts has no source ID in the
+    /// match file, so there is nothing to add
     /// </summary>
     /// <param name="targRec"></param>
     /// <param name="newRowPK"></param>
     public void addRow(ITRecord targRec, TablePrimaryKey newRowPK)
     {
-      throw new MVException(40, new String[] { "TableIndexXMLFile.addRow" });
     }
 
     /// <summary>
