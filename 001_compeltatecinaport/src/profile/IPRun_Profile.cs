@@ -26,11 +26,11 @@ namespace com.peltatec.inaport.profile
 		private static ILog dlog = LogManager.GetLogger("debug." + typeof(IPRun_Profile).FullName);
 		private static ILog userLog = LogManager.GetLogger("user");
 
-		private const string RETSTR_BAD_STOPPED = "Stopped due to errors";
-		private const string RETSTR_USER_STOPPED = "Stopped by user";
-		private const string RETSTR_GOOD = "Completed successfully";
-		private const string RETSTR_GOOD_EXC = "Completed - some records excluded";
-		private const string RETSTR_GOOD_ERRORS = "Completed - with errors";
+		private const string RETSTR_BAD_STOPPED = InaPort.RETSTR_BAD_STOPPED;
+		private const string RETSTR_USER_STOPPED = InaPort.RETSTR_USER_STOPPED;
+		private const string RETSTR_GOOD = InaPort.RETSTR_GOOD;
+		private const string RETSTR_GOOD_EXC = InaPort.RETSTR_GOOD_EXC;
+		private const string RETSTR_GOOD_ERRORS = InaPort.RETSTR_GOOD_ERRORS;
 
 		private static IndexCacheManager m_indexCacheMgr;
 
