@@ -187,20 +187,9 @@ namespace com.peltatec.inaport.orgchart {
 			if (dlog.IsDebugEnabled) dlog.Debug("privDoIt:");
 
 
-			ITRecordSchema srcSchema;
-			int readRetCode;
-
 			int allowedRecCnt;
-			int filCnt;
 
 			ConnectorLibrary conLib = IPConfigData.getIPConfigData().getConnectorLibrary();
-
-			// opening source ===============================
-			int readCnt = 0;
-			int writeCnt = 0;
-			filCnt = 0;
-
-			bool stopFlg = false;
 
 			caller.updateStatus("Opening source data");
 
@@ -221,25 +210,6 @@ namespace com.peltatec.inaport.orgchart {
 
 			// get these done first because the call to the license manager needs the connectors
 			Funcs.startSession(srcCon, targCon, false, null);
-
-			if (dlog.IsDebugEnabled) {
-				dlog.Debug("priv_doIt:  Source intialisation  starting  =============================================================================");
-			}
-			
-			srcCon.setInUI(false);
-			srcCon.initConForRead();
-
-			m_srcPhysDB = srcCon.getPhysDB();
-			if (srcCon.supportsSQLInterface()){
-				dlog.Debug("Source:  sql: " + m_profile.SQL);
-				await m_srcPhysDB.openSource(m_profile.SQL, true);
-			}
-			srcSchema = await m_srcPhysDB.getSourceRecSchema();
-
-
-			if (dlog.IsDebugEnabled) {
-				dlog.Debug("priv_doIt:  Source intialisation  completed  =============================================================================");
-			}
 
 			// check the license =================================
 
@@ -264,6 +234,40 @@ namespace com.peltatec.inaport.orgchart {
 			m_isLicPro = m_licMgr.isLicPro();
 			if (dlog.IsDebugEnabled) dlog.Debug("priv_doIt:  License checking  completed  -----------------------------------------------");
 
+
+			return await runLicensed(caller, srcCon, targCon, allowedRecCnt);
+		} // end privDoit
+
+		/// <summary>
+		/// Everything after the licence check: the source is read into the chart, which is written
+		/// to the GoldMine system of the target.
+		/// </summary>
+		internal async System.Threading.Tasks.Task<string> runLicensed(IUpdateOrgChartRun caller, ConnectorBase srcCon, ConnectorBase targCon, int allowedRecCnt){
+			ITRecordSchema srcSchema;
+			int readRetCode;
+			int filCnt = 0;
+			int readCnt = 0;
+			int writeCnt = 0;
+			bool stopFlg = false;
+
+			if (dlog.IsDebugEnabled) {
+				dlog.Debug("priv_doIt:  Source intialisation  starting  =============================================================================");
+			}
+			
+			srcCon.setInUI(false);
+			srcCon.initConForRead();
+
+			m_srcPhysDB = srcCon.getPhysDB();
+			if (srcCon.supportsSQLInterface()){
+				dlog.Debug("Source:  sql: " + m_profile.SQL);
+				await m_srcPhysDB.openSource(m_profile.SQL, true);
+			}
+			srcSchema = await m_srcPhysDB.getSourceRecSchema();
+
+
+			if (dlog.IsDebugEnabled) {
+				dlog.Debug("priv_doIt:  Source intialisation  completed  =============================================================================");
+			}
 
 			//================ inits all the databases that are going to be used here. 
 			caller.updateStatus("Initialising target database.");
@@ -358,7 +362,7 @@ namespace com.peltatec.inaport.orgchart {
 				return "Completed successfully";
 			else
 				return "Stopped by user";
-		} // end privDoit
+		} // end runLicensed
 
 
  
