@@ -5,8 +5,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using com.peltatec.inaport.common;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.exceptions;
+using com.peltatec.inaport.profile;
 using com.peltatec.utils;
 using Xunit;
 
@@ -144,6 +147,49 @@ namespace InaPort.Tests
             Assert.Equal("q.pdf", (string)me.getFileNames()[0]);
             Assert.Equal(new byte[] { 37, 80, 68, 70, 0, 255 }, File.ReadAllBytes((string)me.getFilePaths()[0]));
             me.cleanup();
+        }
+
+        [Fact]
+        public void AProfileRunMailsItsLogThroughTheConfiguredServer()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ipmailrun" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string config = Path.Combine(dir, "IPConfigData.xml");
+            File.Copy(Path.Combine(Path.GetDirectoryName(DataFile()), "data", "start", "IPConfigData.xml"), config);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
+            Logging.Init(Path.Combine(Path.GetDirectoryName(typeof(EmailTests).Assembly.Location), "LoggingConfig.xml"));
+            var sink = new SmtpSink();
+            EmailConfig ec = IPConfigData.getIPConfigData(config).getEmailConfig();
+            ec.setServerName("127.0.0.1");
+            ec.setPortNo(sink.Port);
+
+            var p = new IPProfileData();
+            p.setLoggingEnabled(true);
+            p.setLogFileName(Path.Combine(dir, "p.log"));
+            p.setLogEmailEnabled(true);
+            p.setLogEmailOp(IPProfileData.LOGOP_EMAIL_ALWAYS);
+            p.setLogEmailTo("ops@example.com");
+            p.setLogEmailFrom("inaport@example.com");
+            p.setLogEmailSubject("Run of p");
+            p.setLogEmailAttachFile(true);
+            p.setSrcConnectorName("src");
+            p.setTargConnectorName("targ");
+            var run = new IPRun_Profile();
+            run.setProfileData(p, Path.Combine(dir, "p.ipp"));
+
+            // no licence here: the run stops at the check, and its log is mailed all the same
+            Assert.Equal("Stopped due to errors", run.doIt(new InaportNoGui()).Result);
+            Assert.True(sink.Done.Wait(15000));
+            var me = new MimeEmail(sink.Data, false);
+            Assert.Equal("Run of p", me.getSubject());
+            Assert.Contains("Result: Stopped due to errors", me.getMsgBody());
+            Assert.Contains("No license file specified", File.ReadAllText((string)me.getFilePaths()[0]));
+            me.cleanup();
+        }
+
+        private static string DataFile([System.Runtime.CompilerServices.CallerFilePath] string src = "")
+        {
+            return src;
         }
     }
 }
