@@ -181,6 +181,16 @@ namespace InaPort.Tests
 		}
 
 		/// <summary>
+		/// In the similar-character pass an unmatched character pairs only with a similar one
+		/// (strcmp95): JONES / JOHNSON scores 0.874, not 0.849.
+		/// </summary>
+		[Fact]
+		public void JaroWinklerPairsAnUnmatchedCharacterOnlyWithASimilarOne()
+		{
+			Assert.Equal(0.874, new JaroWinkler().Compare("Jones", "Johnson"), 3);
+		}
+
+		/// <summary>
 		/// An external match file pairs source ids with target keys: srcid 1 is T1 and is
 		/// updated; 2 and 3 are not in the file and are inserted.
 		/// </summary>

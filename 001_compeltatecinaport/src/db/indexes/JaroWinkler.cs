@@ -141,7 +141,7 @@ namespace com.peltatec.inaport.db.indexes
                     if (c1[i] == 0 && INRANGE(s1[i]))
                     {
                         for (j = 0; j < sLen2; j++)
-                            if (c2[j] == 0 && INRANGE(s2[j]))
+                            if (c2[j] == 0 && INRANGE(s2[j]) && adjwt[(int)s1[i], (int)s2[j]] > 0)
                             {
                                 adjust += adjwt[(int)s1[i], (int)s2[j]];
                                 c2[j] = '2';
