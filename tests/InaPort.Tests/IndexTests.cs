@@ -142,7 +142,8 @@ namespace InaPort.Tests
 		/// <summary>
 		/// Two index groups, OR-ed: name AND city, else email. Acme's city differs, so the first
 		/// group finds nothing and the e-mail finds T1; Beta in Lyon is T2 by the first group;
-		/// Beta in Nice is found by neither and inserted.
+		/// Beta in Nice is found by neither and inserted. The last Acme row finds T1 by the first
+		/// group through the city the first row wrote.
 		/// </summary>
 		[Fact]
 		public void IndexGroupsAreOredAndTheirIndexesAnded()
@@ -154,8 +155,8 @@ namespace InaPort.Tests
 			idx.Add(Group("#email", "#[EMAIL]"));
 			node.getIndexSetup().setUserIndexes(idx);
 
-			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ, "or_and.csv"));
-			Assert.Equal(new[] { "3|Beta|Nice|x@beta.test", "T1|Acme|Paris|info@acme.test", "T2|Beta|Lyon|new@beta.test" }, Rows(targ));
+			Assert.Equal(new[] { "OK", "OK", "OK", "OK" }, Run(node, targ, "or_and.csv"));
+			Assert.Equal(new[] { "3|Beta|Nice|x@beta.test", "T1|Acme|Paris|sales@acme.test", "T2|Beta|Lyon|new@beta.test" }, Rows(targ));
 		}
 
 		/// <summary>
