@@ -1,5 +1,6 @@
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.profile;
@@ -113,6 +114,65 @@ namespace InaPort.Tests
         {
             Assert.Equal("aht", Eval("metaphone(\"ahead\")"));
             Assert.Equal("hm", Eval("metaphone(\"ham\")"));
+        }
+
+        /// <summary>SalesLogix on an SQLite stand-in for its provider.</summary>
+        class SqliteSLX : ConnectorSLX6SQL
+        {
+            public override System.Data.Common.DbProviderFactory getProviderFactory() { return Mono.Data.Sqlite.SqliteFactory.Instance; }
+            public override string getDataConStr() { return "Data Source=:memory:"; }
+        }
+
+        [Fact]
+        public void SalesLogixLookupsTakeTheirValuesAsParameters()
+        {
+            var con = new SqliteSLX();
+            var db = con.getPhysDB();
+            db.insert("CREATE TABLE PICKLIST (PICKLISTID TEXT, ITEMID TEXT, TEXT TEXT)");
+            db.insert("INSERT INTO PICKLIST VALUES ('PICKLISTLIST', 'L1', 'Title'), ('L1', 'T1', 'Mr'), ('L1', 'T2', 'O''Neil'), ('L2', 'X9', 'Mr')");
+            db.insert("CREATE TABLE CONTACT (CONTACTID TEXT, ACCOUNTID TEXT, LASTNAME TEXT, FIRSTNAME TEXT)");
+            db.insert("INSERT INTO CONTACT VALUES ('C1', 'A1', 'Lee', 'Ann'), ('C2', 'A1', 'Lee', 'Bo')");
+            // startSession asks the licence; the run sets the target connector only behind it
+            var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            targ.SetValue(null, con);
+            try
+            {
+                Assert.Equal("T2", Eval("slxGetPickId(\"Title\", \"o'neil\")"));
+                Assert.Equal("Mr", Eval("slxGetPickText(\"Title\", \"T1\")"));
+                Assert.Equal("NULL_VALUE", Eval("slxGetPickId(\"Title\", \"Dr\")"));
+                Assert.Equal("C2", Eval("slxGetContactID(\"A1\", \"Lee\", \"Bo\")"));
+                Assert.Equal("NULL_VALUE", Eval("slxGetContactID(\"A2\", \"Lee\")"));
+            }
+            finally
+            {
+                targ.SetValue(null, null);
+            }
+        }
+
+        [Fact]
+        public void SfEntFromIdNamesTheObjectByTheKeyPrefixOfTheId()
+        {
+            using (var server = new SfdcServer(new Newtonsoft.Json.Linq.JObject { ["name"] = "Account", ["keyPrefix"] = "001", ["fields"] = new Newtonsoft.Json.Linq.JArray() },
+                new Newtonsoft.Json.Linq.JObject { ["name"] = "Contact", ["keyPrefix"] = "003", ["fields"] = new Newtonsoft.Json.Linq.JArray() }))
+            {
+                var con = new ConnectorSfdc();
+                con.setBaseServerName(server.Url);
+                con.setBaseLoginName("admin");
+                con.setBasePassword("pw");
+                con.ConsumerKey = "ck";
+                con.SecurityToken = "TOK";
+                var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                targ.SetValue(null, con);
+                try
+                {
+                    Assert.Equal("Contact", Eval("sfEntFromID(\"0035g00000AbCdE\")"));
+                    Assert.Equal("NULL_VALUE", Eval("sfEntFromID(\"a0B000000000001\")"));
+                }
+                finally
+                {
+                    targ.SetValue(null, null);
+                }
+            }
         }
     }
 }

@@ -160,7 +160,7 @@ namespace InaPort.Tests
 				}
 			}
 
-			public PickListManager getPickListManager() { return new PickListManager(); }
+			public PickListManager getPickListManager() { return new PickListManager(this); }
 
 			public override string[][] query(string sql)
 			{

@@ -1,12 +1,17 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.accpac;
 using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.db.saleslogix;
+using com.peltatec.inaport.db.sdata;
+using com.peltatec.inaport.db.sfdc;
 using com.peltatec.inaport.mapper;
 using com.peltatec.inaport.profile;
 using com.peltatec.inaport.exceptions;
@@ -882,11 +887,13 @@ namespace com.peltatec.inaport.parser
 
         /// <summary>
         /// The SalesLogix functions need a SalesLogix source or target (error 2600). The set...
-        /// ones hand the value to the SalesLogix tables as a processing instruction.
+        /// ones hand the value to the SalesLogix tables as a processing instruction; the
+        /// slxGet...ID ones give the id of the row with that name (NULL_VALUE for none).
         /// </summary>
         private static object realSlx(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, 1, 1);
+            int max = myName == "slxGetContactID" ? 3 : (myName.StartsWith("slxGetPick") ? 2 : 1);
+            object[] a = popArgs(stack, myName, Math.Min(max, 2), max);
             ConnectorSLXBase con = getSLXConnector(myName);
             string arg = Func.toStr(a[0]);
             switch (myName)
@@ -897,6 +904,21 @@ namespace com.peltatec.inaport.parser
                 case "setGlobId": return new ProcInst(ProcInst.PI_SLXGLOBID, new object[] { arg }, arg);
                 case "slxSetOwner": return new ProcInst(ProcInst.PI_SLXSETOWNER, new object[] { arg }, arg);
                 case "slxSetAcntMgr": return new ProcInst(ProcInst.PI_SLXSETUSER, new object[] { arg }, arg);
+                case "slxGetTableId":
+                    {
+                        ArrayList ids = new ArrayList();
+                        ((ISLXPhysDB)con.getPhysDB()).buildIdList(ids, arg, 1);
+                        return ids[0];
+                    }
+                case "slxGetPickId":
+                    return MathEvaluator.norm(((ISLXPhysDB)con.getPhysDB()).getPickListManager().getPickId(arg, Func.toStr(a[1])));
+                case "slxGetPickText":
+                    return MathEvaluator.norm(((ISLXPhysDB)con.getPhysDB()).getPickListManager().getPickText(arg, Func.toStr(a[1])));
+                case "slxGetLeadSourceID": return slxLookup(con, "SELECT LEADSOURCEID FROM LEADSOURCE WHERE DESCRIPTION = ?", a);
+                case "slxGetCompetitorID": return slxLookup(con, "SELECT COMPETITORID FROM COMPETITOR WHERE COMPETITORNAME = ?", a);
+                case "slxGetProductID": return slxLookup(con, "SELECT PRODUCTID FROM PRODUCT WHERE NAME = ?", a);
+                case "slxGetContactID":
+                    return slxLookup(con, "SELECT CONTACTID FROM CONTACT WHERE ACCOUNTID = ? AND LASTNAME = ?" + (a.Length > 2 ? " AND FIRSTNAME = ?" : ""), a);
                 case "slxGetOwner": return SLUserInfo.findSecCode(arg, con.getPhysDB().getUserInfo());
                 case "slxGetAcntMgr": return SLUserInfo.findUserId(arg, con.getPhysDB().getUserInfo());
                 case "slxUserMapOwner":
@@ -918,6 +940,25 @@ namespace com.peltatec.inaport.parser
                 default:
                     throw new MVException(40, new object[] { myName });
             }
+        }
+
+        /// <summary>
+        /// First column of the first row the SQL finds with the values as its parameters,
+        /// NULL_VALUE for none.
+        /// </summary>
+        private static object slxLookup(ConnectorSLXBase con, string sql, object[] vals)
+        {
+            PhysDB db = con.getPhysDB();
+            DbCommand cmd = db.getDataCon().CreateCommand();
+            cmd.CommandText = sql;
+            foreach (object v in vals)
+            {
+                DbParameter p = cmd.CreateParameter();
+                p.Value = Func.toStr(v);
+                cmd.Parameters.Add(p);
+            }
+            ArrayList rows = db.queryALCmd(cmd);
+            return rows.Count == 0 ? "NULL_VALUE" : ((string[])rows[0])[0];
         }
 
         private static object realSagePI(Stack stack, string myName)
@@ -1060,10 +1101,10 @@ namespace com.peltatec.inaport.parser
         }
 
         /// <summary>
-        /// Not written: these need members of connectors that do not exist yet (ConnectorMSCRM,
-        /// the Salesforce describe, ISLXPhysDB and PickListManager, the SData client, the Sage CRM
-        /// PhysDB) or have no known meaning (calcol, createon); see the note h3-expressions.md. The connector is looked up first, so without it the
-        /// connector's own error comes.
+        /// Not written: ConnectorMSCRM has no PhysDB (its web services are not part of this
+        /// source), and calcol and createon have no known meaning; see the notes
+        /// h3-expressions.md and h19-parser-followups.md. The connector is looked up first, so
+        /// without it the connector's own error comes.
         /// </summary>
         private static object realNotYet(Stack stack, string myName)
         {
@@ -1076,22 +1117,80 @@ namespace com.peltatec.inaport.parser
             return realNotYet(stack, myName);
         }
 
+        /// <summary>
+        /// The Salesforce object whose key prefix starts the id, NULL_VALUE for none.
+        /// </summary>
         private static object realSf(Stack stack, string myName)
         {
-            getSFDCConnector(myName);
-            return realNotYet(stack, myName);
+            string id = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            return MathEvaluator.norm(((SfdcPhysDb)getSFDCConnector(myName).getPhysDB()).getEntityForId(id));
         }
 
+        /// <summary>
+        /// SData through an SData connector (error 2602 for another): sdquery gives the field of
+        /// the first resource the where clause finds (NULL_VALUE for none), sdquerycache keeps
+        /// each answer for the run, sdInsert returns the new key, sdUpdate writes the resource of
+        /// the key. The fields and values follow in pairs.
+        /// </summary>
         private static object realSData(Stack stack, string myName)
         {
-            object[] a = popArgs(stack, myName, 3, 3);
-            GetConnector(Func.toStr(a[0]), myName);
-            return realNotYet(stack, myName);
+            object[] a = popArgs(stack, myName, myName.StartsWith("sdquery") ? 4 : 3, myName.StartsWith("sdquery") ? 4 : int.MaxValue);
+            PhysDB_SData db = getConPhysDB(a[0], myName) as PhysDB_SData;
+            if (db == null)
+            {
+                throw new MVException(2602, new object[] { Func.toStr(a[0]), myName });
+            }
+            string entity = Func.toStr(a[1]);
+            if (myName.StartsWith("sdquery"))
+            {
+                string key = "sdquery(" + Func.toStr(a[0]) + "(" + entity + "(" + Func.toStr(a[2]) + "(" + Func.toStr(a[3]);
+                if (myName == "sdquerycache" && sessVars != null && sessVars.ContainsKey(key))
+                {
+                    return sessVars[key];
+                }
+                ArrayList rows = db.queryUrl(entity, new string[] { Func.toStr(a[3]) }, Func.toStr(a[2]), 1);
+                object result = rows == null || rows.Count == 0 ? "NULL_VALUE" : ((string[])rows[0])[0];
+                if (myName == "sdquerycache")
+                {
+                    if (sessVars == null)
+                    {
+                        sessVars = new SortedList();
+                    }
+                    sessVars[key] = result;
+                }
+                return result;
+            }
+            int first = myName == "sdInsert" ? 2 : 3;
+            string[] fields = new string[(a.Length - first) / 2];
+            string[] vals = new string[fields.Length];
+            for (int n = 0; n < fields.Length; n++)
+            {
+                fields[n] = Func.toStr(a[first + 2 * n]);
+                vals[n] = Func.toStr(a[first + 2 * n + 1]);
+            }
+            if (myName == "sdInsert")
+            {
+                return db.sdInsert(entity, fields, vals);
+            }
+            db.sdUpdate(entity, Func.toStr(a[2]), fields, vals);
+            return true;
         }
 
+        /// <summary>
+        /// Id of a Sage CRM territory through the target or else the source connector when it
+        /// is Sage CRM (error 2602 otherwise); NULL_VALUE for an unknown territory.
+        /// </summary>
         private static object realSageLookup(Stack stack, string myName)
         {
-            return realNotYet(stack, myName);
+            string territory = Func.toStr(popArgs(stack, myName, 1, 1)[0]);
+            foreach (ConnectorBase con in new ConnectorBase[] { targConnector, sourceConnector })
+            {
+                if (con != null && con.getPhysDB() is SageCRMPhysDB_Base)
+                {
+                    return MathEvaluator.norm(((SageCRMPhysDB_Base)con.getPhysDB()).getTerritoryId(territory));
+                }
+            }
+            throw new MVException(2602, new object[] { "Sage CRM", myName });
         }
 
         private static object realGmOut(Stack stack, string myName)

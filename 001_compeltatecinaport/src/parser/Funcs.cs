@@ -514,10 +514,10 @@ namespace com.peltatec.inaport.parser {
 			muldecimal = reg("muldecimal", CAT_NUM, "muldecimal(d1, d2)", "Decimal product", realDecimal2);
 			divdecimal = reg("divdecimal", CAT_NUM, "divdecimal(d1, d2)", "Decimal quotient", realDecimal2);
 			// connectors
-			sdquery = reg("sdquery", CAT_SDATA, "sdquery(connector, query, field)", "Value of field in the single SData record found", realSData);
-			sdquerycache = reg("sdquerycache", CAT_SDATA, "sdquerycache(connector, query, field)", "sdquery, remembering results", realSData);
-			sdInsert = reg("sdInsert", CAT_SDATA, "sdInsert(connector, resource, payload)", "Creates an SData record", realSData);
-			sdUpdate = reg("sdUpdate", CAT_SDATA, "sdUpdate(connector, resource, payload)", "Updates an SData record", realSData);
+			sdquery = reg("sdquery", CAT_SDATA, "sdquery(connector, resource, where, field)", "Value of field in the first SData resource found", realSData);
+			sdquerycache = reg("sdquerycache", CAT_SDATA, "sdquerycache(connector, resource, where, field)", "sdquery, remembering results for the run", realSData);
+			sdInsert = reg("sdInsert", CAT_SDATA, "sdInsert(connector, resource, field1, value1 ...)", "Creates an SData resource, returns its key", realSData);
+			sdUpdate = reg("sdUpdate", CAT_SDATA, "sdUpdate(connector, resource, key, field1, value1 ...)", "Updates an SData resource", realSData);
 			dbLookup = reg("dbLookup", CAT_DB, "dbLookup(connector, sql)", "First column of the single row the SQL returns; error for none or several", realDbLookup);
 			dbSelect = reg("dbSelect", CAT_DB, "dbSelect(connector, sql [, default])", "First column of the first row, or default", realDbSelect);
 			dbSelectp = reg("dbSelectp", CAT_DB, "dbSelectp(connector, sql, param1 ...)", "dbSelect with {0}, {1} ... filled by the parameters", realDbSelect);
@@ -560,7 +560,7 @@ namespace com.peltatec.inaport.parser {
 			slxGetPickText = reg("slxGetPickText", CAT_SLX, "slxGetPickText(pickList, id)", "Text of a pick list item", realSlx);
 			slxGetLeadSourceID = reg("slxGetLeadSourceID", CAT_SLX, "slxGetLeadSourceID(description)", "Id of a lead source", realSlx);
 			slxGetCompetitorID = reg("slxGetCompetitorID", CAT_SLX, "slxGetCompetitorID(name)", "Id of a competitor", realSlx);
-			slxGetContactID = reg("slxGetContactID", CAT_SLX, "slxGetContactID(accountId, name)", "Id of a contact", realSlx);
+			slxGetContactID = reg("slxGetContactID", CAT_SLX, "slxGetContactID(accountId, lastName [, firstName])", "Id of a contact of the account", realSlx);
 			slxGetProductID = reg("slxGetProductID", CAT_SLX, "slxGetProductID(name)", "Id of a product", realSlx);
 			hsGetOwnerId = reg("hsGetOwnerId", CAT_HS, "hsGetOwnerId(email)", "Id of the HubSpot owner with that e-mail", realCrmUserId);
 			actSetOwner = reg("actSetOwner", CAT_ACT, "actSetOwner(userName)", "Sets the ACT record manager", realActSetOwner);

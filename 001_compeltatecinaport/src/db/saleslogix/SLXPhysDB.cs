@@ -86,7 +86,7 @@ namespace com.peltatec.inaport.db.saleslogix
 		public PickListManager getPickListManager()
 		{
 			if (m_pickListMgr == null)
-				m_pickListMgr = new PickListManager();
+				m_pickListMgr = new PickListManager(this);
 			return m_pickListMgr;
 		}
 	}

@@ -156,6 +156,18 @@ namespace com.peltatec.inaport.db.sfdc
         }
 
         /// <summary>
+        /// The entity whose key prefix (the first three characters of a record id) starts the id,
+        /// null for none.
+        /// </summary>
+        public string getEntityForId(string id)
+        {
+            init().WaitAndUnwrapException();
+            SfdcEntityGlobalMetadata entity = m_sfdc.GetAllEntities().WaitAndUnwrapException()
+                .FirstOrDefault(e => !String.IsNullOrEmpty(e.keyPrefix) && id.StartsWith(e.keyPrefix));
+            return entity == null ? null : entity.name;
+        }
+
+        /// <summary>
         /// Adds the table to the connector's database definition when missing and resets length and
         /// type of known fields, so the definition follows the live schema.
         /// </summary>
