@@ -61,11 +61,28 @@ namespace InaPort.Tests
             Assert.Equal(2500, Assert.Throws<MVException>(() => Eval("left(\"abc\")")).getErrNo());
         }
 
-        [Fact]
-        public void GlobalVariableIsSetAndRead()
+        static string TempConfig()
         {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ip-h19-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            string config = System.IO.Path.Combine(dir, "IPConfigData.xml");
+            System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(CallerFile()), "data", "start", "IPConfigData.xml"), config);
+            return config;
+        }
+
+        /// <summary>Global variables live in the configuration's tables and are saved with it.</summary>
+        [Fact]
+        public void GlobalVariableIsSetAndReadThroughTheConfiguration()
+        {
+            string config = TempConfig();
+            IPConfigData.getIPConfigData(config);
             Assert.Equal(3.0, Eval("glonum(\"h3rate\", 1.5) + glonum(\"h3rate\") * 1"));
             Assert.Equal(2570, Assert.Throws<MVException>(() => Eval("glostr(\"h3none\")")).getErrNo());
+            IPConfigData.getIPConfigData().persistIPConfigData();
+            string copy = System.IO.Path.ChangeExtension(config, "copy.xml");
+            System.IO.File.Copy(config, copy);
+            IPConfigData.getIPConfigData(copy);
+            Assert.Equal(1.5, Eval("glonum(\"h3rate\")"));
         }
 
         [Fact]
@@ -174,5 +191,38 @@ namespace InaPort.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// A profile run behind the licence check, people.csv (Ann/Paris, Bob/Lyon) into a text
+        /// file: Ann's city gets recSplit(2), which sends her through twice (split 1 and 2), Bob's
+        /// skipFld(), which leaves the field out.
+        /// </summary>
+        [Fact]
+        public void InstructionsInAFieldMapSkipTheFieldAndSplitTheRecord()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(CallerFile()), "data", "start");
+            string config = TempConfig(), dir = System.IO.Path.GetDirectoryName(config);
+            IPConfigData.getIPConfigData(config);
+            var src = new ConnectorText();
+            src.setBaseServerName(System.IO.Path.Combine(data, "people.csv"));
+            var targ = new ConnectorText();
+            targ.setBaseServerName(System.IO.Path.Combine(dir, "out.csv"));
+            var node = new IPTableNode("out", null);
+            node.setOp(DBEnums.ROW_INSERT);
+            var map = new IPMapVec();
+            map.addMap("", "name", "name", 0, false, false, "");
+            map.addMap("iif(#name == \"Bob\", skipFld(), recSplit(2))", "", "city", 0, false, false, "");
+            node.setInsertMap(map);
+            var p = new IPProfileData();
+            p.setRootNode(node);
+            var run = new IPRun_Profile();
+            run.setProfileData(p, System.IO.Path.Combine(dir, "p.ipp"));
+            Assert.Equal("Completed successfully", run.runLicensed(new com.peltatec.inaport.common.InaportNoGui(), src, targ, -1).Result);
+
+            // the text target writes the fields a record has: Bob's line ends before the city
+            Assert.Equal(new[] { "name,city", "Ann,1.0", "Ann,2.0", "Bob" }, System.IO.File.ReadAllLines(System.IO.Path.Combine(dir, "out.csv")));
+        }
+
+        static string CallerFile([System.Runtime.CompilerServices.CallerFilePath] string src = "") { return src; }
     }
 }

@@ -125,7 +125,8 @@ namespace com.peltatec.inaport.db
 		/// <summary>
 		/// Copies each map pair's value into the target record: the value of the source
 		/// expression, or else of the named source field. A blank value (empty, null or NULL_VALUE)
-		/// is not copied when the pair says to skip blank sources. Copied fields are marked as mapped, with the pair's
+		/// is not copied when the pair says to skip blank sources. A processing instruction (ProcInst)
+		/// is added to the target record's instructions. Copied fields are marked as mapped, with the pair's
 		/// "skip if target not blank" option.
 		/// </summary>
 		public virtual ITRecord doMap(ITRecord srcRec, ITRecord targRec, IPMapVec map)
@@ -149,6 +150,17 @@ namespace com.peltatec.inaport.db
 					if (inFld == null)
 						throw new MVException(MVErrors.MAP_BADINFLDSCHEMA, pair.getInRecFldName());
 					val = inFld.getVal();
+				}
+				if (val is IProcInst)
+				{
+					// the instruction goes with the record; skipFld leaves the field, the others write their value
+					IProcInst pi = (IProcInst)val;
+					targRec.addInstruction(pi);
+					if (pi.getName() == ProcInst.PI_RECSPLIT)
+						IPRun_Profile.RecSplitAgain = true;
+					if (pi.getName() == ProcInst.PI_SKIPFLD)
+						continue;
+					val = pi.getVal();
 				}
 				if (pair.getSkipSrcBlank() && (val == null || val.ToString().Length == 0 || "NULL_VALUE".Equals(val)))
 					continue;

@@ -33,6 +33,8 @@ namespace com.peltatec.inaport.profile
 		private const string RETSTR_GOOD_ERRORS = InaPort.RETSTR_GOOD_ERRORS;
 
 		private static IndexCacheManager m_indexCacheMgr;
+		/// <summary>Set by a field map that gave recSplit: the record goes through the tables again.</summary>
+		internal static bool RecSplitAgain;
 
 		private IPProfileData m_profile;
 		private string m_profileFileName;
@@ -428,7 +430,12 @@ namespace com.peltatec.inaport.profile
 
 			try
 			{
-				processNode(root, srcRec, null);
+				do
+				{
+					RecSplitAgain = false;
+					processNode(root, srcRec, null);
+					Funcs.incRecSplit();
+				} while (RecSplitAgain);
 			}
 			catch (RowStopException)
 			{
