@@ -665,6 +665,37 @@ namespace com.peltatec.inaport.db
             }
             return dt;
         }
+
+        // Mono's OdbcConnection has no schema collections: its GetSchema throws.
+        private static readonly bool m_odbcNoSchema = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Where ODBC has no schema collections: the tables from information_schema (null name),
+        /// or a table's columns from the result schema of a query that returns no row.
+        /// </summary>
+        private DataTable odbcSchema(DbConnection con, string tableName)
+        {
+            DbCommand cmd = con.CreateCommand();
+            if (tableName == null)
+            {
+                cmd.CommandText = "SELECT table_schema, table_name, table_type FROM information_schema.tables"
+                    + " WHERE table_schema NOT IN ('information_schema', 'pg_catalog')";
+            }
+            else
+            {
+                cmd.CommandText = "SELECT * FROM " + m_conBase.formatTableName(tableName) + " WHERE 1=0";
+            }
+            using (DbDataReader rdr = cmd.ExecuteReader())
+            {
+                if (tableName != null)
+                {
+                    return rdr.GetSchemaTable();
+                }
+                DataTable dt = new DataTable();
+                dt.Load(rdr);
+                return dt;
+            }
+        }
         /// <summary>
         /// Lists the server's databases. OLEDB reads the Catalogs collection and every other
         /// provider reads "DATABASES". Only SQL Server, OLEDB, ODBC and PostgreSQL rows are read,
@@ -817,7 +848,7 @@ namespace com.peltatec.inaport.db
             {
                 conType = getConType(con);
 
-                dtSchem = GetSchema(con, "Tables", null);
+                dtSchem = conType == ConType.ODBC && m_odbcNoSchema ? odbcSchema(con, null) : GetSchema(con, "Tables", null);
                 if (dtSchem.Rows.Count == 0)
                 {
                     throw new MVException(ErrDefs.M_DB_SCHEMA_TABLE_NOT_FOUND, new string[] { "TableSet", con.ConnectionString });
@@ -942,9 +973,9 @@ namespace com.peltatec.inaport.db
 
             ConType conType = getConType(con);
             // The Restrictions collection is read only so it can be written to the debug log.
-            dtSchem = GetSchema(con, "Restrictions", null);
-            if (dlog.IsDebugEnabled)
+            if (dlog.IsDebugEnabled && !(conType == ConType.ODBC && m_odbcNoSchema))
             {
+                dtSchem = GetSchema(con, "Restrictions", null);
                 StringBuilder names = new StringBuilder();
                 foreach (DataColumn col in dtSchem.Columns)
                 {
@@ -981,6 +1012,10 @@ namespace com.peltatec.inaport.db
                 {
                     dtSchem = GetSchema(con, "Columns", new string[] { null, tableName, null });
                 }
+                else if (conType == ConType.ODBC && m_odbcNoSchema)
+                {
+                    dtSchem = odbcSchema(con, tableName);
+                }
                 else
                 {
                     dtSchem = GetSchema(con, "Columns", new string[] { null, null, tableName, null });
@@ -999,7 +1034,7 @@ namespace com.peltatec.inaport.db
                     fldType = (DBEnums.DataType)(-1);
                     fldLen = 0;
 
-                    fldName = (string)row["COLUMN_NAME"];
+                    fldName = (string)row[conType == ConType.ODBC && m_odbcNoSchema ? "ColumnName" : "COLUMN_NAME"];
 
                     switch (conType)
                     {
@@ -1055,6 +1090,13 @@ namespace com.peltatec.inaport.db
                             break;
 
                         case ConType.ODBC:
+                            if (m_odbcNoSchema)
+                            {
+                                // the result schema gives the .NET type, as the source schema reads it
+                                fldType = DBEnums.StringToDataType(((Type)row["DataType"]).FullName);
+                                fldLen = (int)row["ColumnSize"];
+                                break;
+                            }
                             if (dlog.IsDebugEnabled)
                             {
                                 dlog.Debug("   colName: " + fldName + "  DataType: " + row["DATA_TYPE"].ToString()
