@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Odbc;
@@ -11,8 +12,10 @@ using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.text;
+using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils;
+using com.peltatec.utils.config;
 using Xunit;
 using Record = com.peltatec.inaport.db.text.Record;
 
@@ -137,6 +140,24 @@ namespace InaPort.Tests
 		}
 
 		/// <summary>
+		/// Stored procedures (dbexecsp, dbexecspres) on ODBC: the parameters are the provider's,
+		/// given in ODBC's call syntax; NULL_VALUE goes in as NULL.
+		/// </summary>
+		[Fact]
+		public void StoredProceduresRunOnOdbc()
+		{
+			Exec("DROP TABLE IF EXISTS ina_sp; CREATE TABLE ina_sp (code varchar(10))");
+			Exec("CREATE OR REPLACE FUNCTION ina_add(p_code varchar) RETURNS integer AS "
+				+ "'INSERT INTO ina_sp VALUES (p_code); SELECT count(*)::integer FROM ina_sp' LANGUAGE sql");
+			PhysDB db = DsnCon().getPhysDB();
+			db.execsp("{call ina_add(?)}", new List<DBEnums.DBParams> { new DBEnums.DBParams("p_code", "Z9") });
+			db.execsp("{call ina_add(?)}", new List<DBEnums.DBParams> { new DBEnums.DBParams("p_code", "NULL_VALUE") });
+			Assert.Equal(3, db.execspWithRet("{? = call ina_add(?)}", new List<DBEnums.DBParams> { new DBEnums.DBParams("p_code", "Y8") }));
+			db.close();
+			Assert.Equal(new[] { "Z9", "", "Y8" }, Rows("SELECT code FROM ina_sp"));
+		}
+
+		/// <summary>
 		/// Behind the licence check: an ODBC source table into an ODBC target table, found by
 		/// the index on code: A1 is there and is updated, B2 and C3 are inserted. The target's
 		/// columns come through PhysDB.getRecordSchema, its rows for the index through queryAL.
@@ -182,6 +203,74 @@ namespace InaPort.Tests
 			var run = Run(Node("ina_csv", DBEnums.ROW_INSERT, "Id", "id", "Name", "name", "City", "city"), null);
 			Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, DsnCon(), -1).Result);
 			Assert.Equal(new[] { "1|Müller; Hans|Köln", "2|Say \"hi\"|Zürich" }, Rows("SELECT id, name, city FROM ina_csv ORDER BY id"));
+		}
+
+		/// <summary>An Excel connector saved before it had the OLE DB version parameter.</summary>
+		class OldExcel : ConnectorExcel
+		{
+			public OldExcel()
+			{
+				var kept = new ConfigHashtable();
+				foreach (DictionaryEntry e in m_conParams)
+				{
+					if (!"oledbXclVersion".Equals(e.Key))
+						kept.put((string)e.Key, (ConfigBase)e.Value);
+				}
+				m_conParams = kept;
+			}
+		}
+
+		/// <summary>
+		/// The connection strings the connectors of servers that can't be had here build from
+		/// their parameters; an Excel connector without the OLE DB version keeps its Excel version.
+		/// </summary>
+		[Fact]
+		public void ConnectorsBuildTheirConnectionStrings()
+		{
+			var sql = new ConnectorMSSQL();
+			sql.setBaseServerName("db1\\SQL2019");
+			sql.setBaseDatabaseName("crm");
+			sql.setBaseLoginName("sa");
+			sql.setBasePassword("p;w");
+			Assert.Equal("Data Source=db1\\SQL2019;Initial Catalog=crm;Integrated Security=False;User ID=sa;Password=\"p;w\";Connect Timeout=15;Application Name=Inaport", sql.getDataConStr());
+			sql.setUseWinAuth(true);
+			Assert.Equal("Data Source=db1\\SQL2019;Initial Catalog=crm;Integrated Security=True;Connect Timeout=15;Application Name=Inaport", sql.getDataConStr());
+			Assert.Equal("Data Source=db1\\SQL2019;Integrated Security=SSPI;Application Name=Inaport;Connect Timeout=15", sql.getServerSchemaConStr());
+
+			var ora = new ConnectorOracle();
+			ora.setBaseServerName("orcl");
+			ora.setBaseLoginName("scott");
+			ora.setBasePassword("tiger");
+			ora.setUseOracle(true);
+			Assert.Equal("Data Source=orcl;User Id=scott;Password=tiger;Connection Timeout=15", ora.getDataConStr());
+
+			var acc = new ConnectorAccess();
+			acc.setBaseServerName("C:\\data\\crm.accdb");
+			Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\data\\crm.accdb;", acc.getDataConStr());
+			acc.setAccessVer(2);
+			Assert.Equal("Provider=Microsoft.ACE.OLEDB.12.0;Data Source=C:\\data\\crm.accdb;", acc.getDataConStr());
+
+			var xcl = new ConnectorExcel();
+			xcl.setBaseServerName("C:\\data\\list.xlsx");
+			Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\data\\list.xlsx;Extended Properties=\"Excel 8.0;HDR=Yes;IMEX=0\"", xcl.getDataConStr());
+			var old = new OldExcel();
+			old.setBaseServerName("C:\\data\\list.xlsx");
+			old.setOledbVer(12);
+			old.setOledbIMEX(1);
+			Assert.Equal("Provider=Microsoft.ACE.OLEDB.12.0;Data Source=C:\\data\\list.xlsx;Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=1\"", old.getDataConStr());
+			Assert.Equal(4, old.getExcelVersion());
+		}
+
+		/// <summary>The SQL the Hubspot source takes apart; SQL it can't read is error 87518.</summary>
+		[Fact]
+		public void SqlIsTakenApartOrRefused()
+		{
+			SqlUtils.SqlElements e = SqlUtils.ParseSQLToElts("SELECT Name, [First Name] FROM [My Contacts] WHERE city = 'O''Hare' and age > 30");
+			Assert.Equal("my contacts", e.TableName);
+			Assert.Equal(new[] { "name", "first name" }, e.Fields);
+			Assert.Equal(new[] { "city=O'Hare", "and", "age>30" }, e.WhereClause.ConvertAll(t => t.LogicalTerm ?? t.ToString()));
+			var ex = Assert.Throws<DBRowException>(() => SqlUtils.ParseSQLToElts("DELETE FROM contacts"));
+			Assert.Equal(87518, ex.getErrNo());
 		}
 	}
 }

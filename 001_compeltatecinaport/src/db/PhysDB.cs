@@ -1947,8 +1947,8 @@ namespace com.peltatec.inaport.db
 
         /// <summary>
         /// Runs a stored procedure on one reused command. Parameters are rebuilt on every call. A
-        /// null value or the string "NULL_VALUE" is sent as DBNull. Parameters are always created
-        /// as SqlParameter, whatever the provider.
+        /// null value or the string "NULL_VALUE" is sent as DBNull. Parameters are made by the
+        /// provider's command.
         /// </summary>
         public override void execsp(string spName, List<DBEnums.DBParams> plist)
         {
@@ -1988,7 +1988,7 @@ namespace com.peltatec.inaport.db
                 m_netExecSpCmd.Parameters.Clear();
                 foreach (DBEnums.DBParams param in plist)
                 {
-                    DbParameter dbParam = new SqlParameter();
+                    DbParameter dbParam = m_netExecSpCmd.CreateParameter();
                     dbParam.ParameterName = param.Name;
                     if (param.Val == null || param.Val.ToString().Equals("NULL_VALUE"))
                     {
@@ -2103,7 +2103,7 @@ namespace com.peltatec.inaport.db
                 }
                 spCmd.CommandText = spName;
 
-                retParam = new SqlParameter();
+                retParam = spCmd.CreateParameter();
                 retParam.Direction = ParameterDirection.ReturnValue;
                 retParam.DbType = DbType.Int32;
                 retParam.ParameterName = "ReturnValue";
@@ -2111,7 +2111,7 @@ namespace com.peltatec.inaport.db
 
                 foreach (DBEnums.DBParams param in plist)
                 {
-                    DbParameter dbParam = new SqlParameter();
+                    DbParameter dbParam = spCmd.CreateParameter();
                     dbParam.ParameterName = param.Name;
                     if (param.Val == null || param.Val.ToString().Equals("NULL_VALUE"))
                     {

@@ -96,7 +96,7 @@ namespace com.peltatec.utils
             string whereClause="";
             /// SQL pat:  `select  val1, val2, ... [..] FROM tableName [WHERE clause[' and '|' or 'cond2 ...]]
             Match m = m_qryRegex.Match(sql);
-            if (m==null)
+            if (!m.Success)
                 throw new DBRowException(87518,sql);
 
             GroupCollection gc = m.Groups;
@@ -130,7 +130,7 @@ namespace com.peltatec.utils
                         whereClauseElts.Add(new WhereTerm {LogicalTerm = val});
                     } else {
                         Match mt = m_whereTerm.Match(val);
-                        if (mt==null)
+                        if (!mt.Success)
                                 throw new DBRowException(87518,whereClause);
                         gc = mt.Groups;
                         WhereTerm wt = new WhereTerm();

@@ -108,7 +108,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbXclVersion");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "xclVersion", "Excel Version", "Which version of Excel is being used");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "oledbXclVersion", "Excel Version", "Which version of Excel is being used");
 				cp.setValue(OLEDB_V8);
 				m_conParams.put(cp.getKey(), cp);	
 			}
@@ -120,7 +120,7 @@ namespace com.peltatec.inaport.db.connectors
 			ConnectorParam cp = (ConnectorParam)m_conParams.get("oledbXclVersion");
 
 			if (cp == null) {
-				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "xclVersion", "Excel Version", "Which version of Excel is being used");
+				cp = new ConnectorParam(ConnectorParam.TYPE_INT, "oledbXclVersion", "Excel Version", "Which version of Excel is being used");
 				m_conParams.put(cp.getKey(), cp);	
 			}
 
