@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 using log4net;
 
 using com.peltatec.inaport.config;
@@ -274,7 +275,7 @@ namespace com.peltatec.inaport.ui
 		/// <summary>
 		/// The configuration is saved when the editor closes with OK. The Sage CRM and Oracle
 		/// editors change the library's connector itself; ConnectorEditorMSSQL edits a copy,
-		/// which ConnectorLibrary has no member yet to take back.
+		/// whose settings are taken back into the library's connector.
 		/// </summary>
 		private void mnuConnector_Click(object sender, EventArgs e)
 		{
@@ -289,6 +290,10 @@ namespace com.peltatec.inaport.ui
 			editor.setConnectorBase(con);
 			if (editor.ShowDialog(this) == DialogResult.OK)
 			{
+				// ConnectorEditorMSSQL edits a copy: its settings are loaded into the library's connector
+				// (resetSaved first: save encrypts the password with that time stamp, as ConfigManager.save does)
+				ConfigBase.resetSaved();
+				con.load(editor.getConnectorBase().save(new XmlDocument(), "connector"));
 				IPConfigData.getIPConfigData().persistIPConfigData();
 				lblStatus.Text = "Connector " + name + " saved";
 			}

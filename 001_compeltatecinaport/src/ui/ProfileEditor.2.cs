@@ -127,19 +127,21 @@ namespace com.peltatec.inaport.ui
         private void butMapAddTable_Click(object sender, EventArgs e)
         {
             IntToStr table = (IntToStr)cboMapTargTables.SelectedItem;
-            if (table == null)
+            // a target that lists no tables (a text or XML file) takes the name typed in
+            string tblName = table != null ? table.intStr : cboMapTargTables.Text.Trim();
+            if (tblName.Length == 0)
                 return;
             TreeNode parent = tvwMap.SelectedNode;
             IPTableNode node;
             if (m_profile.getRootNode() == null)
             {
-                node = new IPTableNode(table.intStr, null);
+                node = new IPTableNode(tblName, null);
                 m_profile.setRootNode(node);
             }
             else if (parent == null)
                 return;
             else
-                node = ((MapNodeData)parent.Tag).getNode().newKid(table.intStr);
+                node = ((MapNodeData)parent.Tag).getNode().newKid(tblName);
             TreeNode tn = newTreeNode(node);
             if (parent == null)
                 tvwMap.Nodes.Add(tn);
@@ -187,18 +189,18 @@ namespace com.peltatec.inaport.ui
                     // on the next entry.
                     m_tabMapTargDB = m_targDB;
                 }
-
-                loadTabMap();
-                TreeNodeCollection tNodeCol = tvwMap.Nodes;
-                // An empty mapping tree has no first node to expand.
-                if(tNodeCol!=null && tNodeCol.Count>0)
-                    initTreeview(tNodeCol[0]);
             }
             catch (MVException exc)
             {
                 UIError ue = new UIError(new MVUIException(6106, exc.getErrMsgStr()));
                 ue.ShowDialog();
             }
+            // The map is shown also when the target cannot list its tables (a text or XML file).
+            loadTabMap();
+            TreeNodeCollection tNodeCol = tvwMap.Nodes;
+            // An empty mapping tree has no first node to expand.
+            if(tNodeCol!=null && tNodeCol.Count>0)
+                initTreeview(tNodeCol[0]);
         }        
     }
 }

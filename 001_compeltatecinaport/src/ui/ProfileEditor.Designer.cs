@@ -245,7 +245,7 @@ namespace com.peltatec.inaport.ui
             this.cboMapTargTables.Name = "cboMapTargTables";
             this.cboMapTargTables.Size = new System.Drawing.Size(240, 21);
             this.cboMapTargTables.TabIndex = 8;
-            this.cboMapTargTables.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cboMapTargTables.DropDownStyle = ComboBoxStyle.DropDown;
             // 
             // butMapAddTable
             // 

@@ -39,6 +39,7 @@ namespace com.peltatec.inaport.db.indexes
         protected double m_upper;
         protected int m_userReview;
         protected com.peltatec.inaport.ui.FuzzyReview m_reviewer;
+        protected bool m_inUI;	// set by buildIndex: the run's caller is a window (the run dialog), so matches may be reviewed
         protected TableIndexManager m_manager;
 
         public static readonly IntToStr[] UserReviewActions =
@@ -155,6 +156,7 @@ namespace com.peltatec.inaport.db.indexes
         /// </summary>
         public void buildIndex( ArrayList fldVals,  com.peltatec.utils.IPStrToInt mapNamesToIndex,  IUpdateCallback caller)
         {
+            m_inUI = caller is System.Windows.Forms.Form;
             if (dlog.IsDebugEnabled)
                 dlog.Debug("buildIndex: table = " + m_manager.getTableNode().getTableName() + "  m_needIndex = " + m_needIndex);
             if (!m_needIndex)
@@ -363,10 +365,10 @@ namespace com.peltatec.inaport.db.indexes
             // create our final list - the items we are going to return
             ArrayList selections = new ArrayList();
 
-            // With USERREVIEW_NONE, only good matches are accepted, with no dialog.
+            // With USERREVIEW_NONE, or in a run without a window, only good matches are accepted, with no dialog.
             // USERREVIEW_PROB also accepts good matches without a dialog whenever at least one
             // exists. Either way, if nothing is good the result is an empty list.
-            if (m_userReview == USERREVIEW_NONE || (m_userReview == USERREVIEW_PROB && goodVals.Count > 0))
+            if (m_userReview == USERREVIEW_NONE || !m_inUI || (m_userReview == USERREVIEW_PROB && goodVals.Count > 0))
             {
                 // we want to accept the goodMatches list
                 if (goodVals.Count > 0)
