@@ -1,5 +1,6 @@
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.parser;
 using com.peltatec.inaport.profile;
@@ -60,11 +61,28 @@ namespace InaPort.Tests
             Assert.Equal(2500, Assert.Throws<MVException>(() => Eval("left(\"abc\")")).getErrNo());
         }
 
-        [Fact]
-        public void GlobalVariableIsSetAndRead()
+        static string TempConfig()
         {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ip-h19-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            string config = System.IO.Path.Combine(dir, "IPConfigData.xml");
+            System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(CallerFile()), "data", "start", "IPConfigData.xml"), config);
+            return config;
+        }
+
+        /// <summary>Global variables live in the configuration's tables and are saved with it.</summary>
+        [Fact]
+        public void GlobalVariableIsSetAndReadThroughTheConfiguration()
+        {
+            string config = TempConfig();
+            IPConfigData.getIPConfigData(config);
             Assert.Equal(3.0, Eval("glonum(\"h3rate\", 1.5) + glonum(\"h3rate\") * 1"));
             Assert.Equal(2570, Assert.Throws<MVException>(() => Eval("glostr(\"h3none\")")).getErrNo());
+            IPConfigData.getIPConfigData().persistIPConfigData();
+            string copy = System.IO.Path.ChangeExtension(config, "copy.xml");
+            System.IO.File.Copy(config, copy);
+            IPConfigData.getIPConfigData(copy);
+            Assert.Equal(1.5, Eval("glonum(\"h3rate\")"));
         }
 
         [Fact]
@@ -114,5 +132,97 @@ namespace InaPort.Tests
             Assert.Equal("aht", Eval("metaphone(\"ahead\")"));
             Assert.Equal("hm", Eval("metaphone(\"ham\")"));
         }
+
+        /// <summary>SalesLogix on an SQLite stand-in for its provider.</summary>
+        class SqliteSLX : ConnectorSLX6SQL
+        {
+            public override System.Data.Common.DbProviderFactory getProviderFactory() { return Mono.Data.Sqlite.SqliteFactory.Instance; }
+            public override string getDataConStr() { return "Data Source=:memory:"; }
+        }
+
+        [Fact]
+        public void SalesLogixLookupsTakeTheirValuesAsParameters()
+        {
+            var con = new SqliteSLX();
+            var db = con.getPhysDB();
+            db.insert("CREATE TABLE PICKLIST (PICKLISTID TEXT, ITEMID TEXT, TEXT TEXT)");
+            db.insert("INSERT INTO PICKLIST VALUES ('PICKLISTLIST', 'L1', 'Title'), ('L1', 'T1', 'Mr'), ('L1', 'T2', 'O''Neil'), ('L2', 'X9', 'Mr')");
+            db.insert("CREATE TABLE CONTACT (CONTACTID TEXT, ACCOUNTID TEXT, LASTNAME TEXT, FIRSTNAME TEXT)");
+            db.insert("INSERT INTO CONTACT VALUES ('C1', 'A1', 'Lee', 'Ann'), ('C2', 'A1', 'Lee', 'Bo')");
+            // startSession asks the licence; the run sets the target connector only behind it
+            var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            targ.SetValue(null, con);
+            try
+            {
+                Assert.Equal("T2", Eval("slxGetPickId(\"Title\", \"o'neil\")"));
+                Assert.Equal("Mr", Eval("slxGetPickText(\"Title\", \"T1\")"));
+                Assert.Equal("NULL_VALUE", Eval("slxGetPickId(\"Title\", \"Dr\")"));
+                Assert.Equal("C2", Eval("slxGetContactID(\"A1\", \"Lee\", \"Bo\")"));
+                Assert.Equal("NULL_VALUE", Eval("slxGetContactID(\"A2\", \"Lee\")"));
+            }
+            finally
+            {
+                targ.SetValue(null, null);
+            }
+        }
+
+        [Fact]
+        public void SfEntFromIdNamesTheObjectByTheKeyPrefixOfTheId()
+        {
+            using (var server = new SfdcServer(new Newtonsoft.Json.Linq.JObject { ["name"] = "Account", ["keyPrefix"] = "001", ["fields"] = new Newtonsoft.Json.Linq.JArray() },
+                new Newtonsoft.Json.Linq.JObject { ["name"] = "Contact", ["keyPrefix"] = "003", ["fields"] = new Newtonsoft.Json.Linq.JArray() }))
+            {
+                var con = new ConnectorSfdc();
+                con.setBaseServerName(server.Url);
+                con.setBaseLoginName("admin");
+                con.setBasePassword("pw");
+                con.ConsumerKey = "ck";
+                con.SecurityToken = "TOK";
+                var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                targ.SetValue(null, con);
+                try
+                {
+                    Assert.Equal("Contact", Eval("sfEntFromID(\"0035g00000AbCdE\")"));
+                    Assert.Equal("NULL_VALUE", Eval("sfEntFromID(\"a0B000000000001\")"));
+                }
+                finally
+                {
+                    targ.SetValue(null, null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A profile run behind the licence check, people.csv (Ann/Paris, Bob/Lyon) into a text
+        /// file: Ann's city gets recSplit(2), which sends her through twice (split 1 and 2), Bob's
+        /// skipFld(), which leaves the field out.
+        /// </summary>
+        [Fact]
+        public void InstructionsInAFieldMapSkipTheFieldAndSplitTheRecord()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(CallerFile()), "data", "start");
+            string config = TempConfig(), dir = System.IO.Path.GetDirectoryName(config);
+            IPConfigData.getIPConfigData(config);
+            var src = new ConnectorText();
+            src.setBaseServerName(System.IO.Path.Combine(data, "people.csv"));
+            var targ = new ConnectorText();
+            targ.setBaseServerName(System.IO.Path.Combine(dir, "out.csv"));
+            var node = new IPTableNode("out", null);
+            node.setOp(DBEnums.ROW_INSERT);
+            var map = new IPMapVec();
+            map.addMap("", "name", "name", 0, false, false, "");
+            map.addMap("iif(#name == \"Bob\", skipFld(), recSplit(2))", "", "city", 0, false, false, "");
+            node.setInsertMap(map);
+            var p = new IPProfileData();
+            p.setRootNode(node);
+            var run = new IPRun_Profile();
+            run.setProfileData(p, System.IO.Path.Combine(dir, "p.ipp"));
+            Assert.Equal("Completed successfully", run.runLicensed(new com.peltatec.inaport.common.InaportNoGui(), src, targ, -1).Result);
+
+            // the text target writes the fields a record has: Bob's line ends before the city
+            Assert.Equal(new[] { "name,city", "Ann,1.0", "Ann,2.0", "Bob" }, System.IO.File.ReadAllLines(System.IO.Path.Combine(dir, "out.csv")));
+        }
+
+        static string CallerFile([System.Runtime.CompilerServices.CallerFilePath] string src = "") { return src; }
     }
 }
