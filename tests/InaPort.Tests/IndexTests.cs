@@ -162,8 +162,9 @@ namespace InaPort.Tests
 		/// <summary>
 		/// Fuzzy on the name within the city's cluster: "Acme Corp." scores above the upper
 		/// bound against Paris's "Acme Corp" (Rome's is in another cluster) and is updated;
-		/// "Beta Sarl" against "Beta Ltd" is only a possible match, which no review accepts, so it
-		/// is inserted.
+		/// "Beta Sarl" against "Beta Ltd" is only a possible match. The index asks for review of
+		/// every match (the default), but an unattended run has no window: only good matches are
+		/// taken, so Beta is inserted.
 		/// </summary>
 		[Fact]
 		public void AFuzzyIndexUpdatesAboveTheUpperScoreAndInsertsBelowIt()
@@ -174,7 +175,6 @@ namespace InaPort.Tests
 			ti.setMatchType(IPTableIndexes.MATCHTYPE_FUZZY);
 			ti.setClusterMap(new IPIndexMap("#city", "#[CITY]"));
 			ti.setFuzzyMap(new IPIndexMap("#name", "#[NAME]"));
-			ti.setUserReview(TableIndexFuzzy.USERREVIEW_NONE);
 
 			Assert.Equal(new[] { "OK", "OK" }, Run(node, targ, "fuzzy.csv"));
 			Assert.Equal(new[] { "2|Beta Sarl|Lyon|b@beta.test", "T1|Acme Corp|Paris|a@acme.test",
