@@ -209,9 +209,31 @@ namespace InaPort.Tests
         }
 
         /// <summary>
-        /// A profile run behind the licence check: the cp1252 CSV through one table node with a
-        /// field map and a computed field, into a text or an XML target, read back through the
-        /// connector of the same kind.
+        /// A profile run behind the licence check: src through one table node with a field map and
+        /// a computed field (Greeting = "Hello " &amp; #City) into targ.
+        /// </summary>
+        static string RunProfile(ConnectorBase src, ConnectorBase targ, string outFile)
+        {
+            string config = Path.Combine(Path.GetDirectoryName(outFile), "IPConfigData.xml");
+            File.Copy(Path.Combine(Data(""), "..", "start", "IPConfigData.xml"), config);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
+            IPConfigData.getIPConfigData(config);
+            IPTableNode node = new IPTableNode("Contacts", null);
+            node.setOp(DBEnums.ROW_INSERT);
+            IPMapVec map = new IPMapVec();
+            map.addMap("", "Name", "Name", 0, false, false, "");
+            map.addMap("", "Greeting", "Greeting", 0, false, false, "");
+            node.setInsertMap(map);
+            IPProfileData p = new IPProfileData();
+            p.setRootNode(node);
+            p.getNewFields().Add(new IPAddField("Greeting", "\"Hello \" & #City", ""));
+            IPRun_Profile run = new IPRun_Profile();
+            run.setProfileData(p, Path.ChangeExtension(config, "ipp"));
+            return run.runLicensed(new InaportNoGui(), src, targ, -1).Result;
+        }
+
+        /// <summary>
+        /// The cp1252 CSV into a text or an XML target, read back through the connector of the same kind.
         /// </summary>
         [Theory]
         [InlineData("out.csv")]
@@ -219,10 +241,6 @@ namespace InaPort.Tests
         public async Task AProfileRunWritesMappedAndComputedFields(string outName)
         {
             string outFile = TempFile(outName);
-            string config = Path.Combine(Path.GetDirectoryName(outFile), "IPConfigData.xml");
-            File.Copy(Path.Combine(Data(""), "..", "start", "IPConfigData.xml"), config);
-            File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
-            IPConfigData.getIPConfigData(config);
             ConnectorBase targ, back;
             if (outName.EndsWith(".csv"))
             {
@@ -236,25 +254,32 @@ namespace InaPort.Tests
                 back = new ConnectorXML();
                 back.setBaseServerName(outFile);
             }
-            IPTableNode node = new IPTableNode("Contacts", null);
-            node.setOp(DBEnums.ROW_INSERT);
-            IPMapVec map = new IPMapVec();
-            map.addMap("", "Name", "Name", 0, false, false, "");
-            map.addMap("", "Greeting", "Greeting", 0, false, false, "");
-            node.setInsertMap(map);
-            IPProfileData p = new IPProfileData();
-            p.setRootNode(node);
-            p.getNewFields().Add(new IPAddField("Greeting", "\"Hello \" & #City", ""));
-            IPRun_Profile run = new IPRun_Profile();
-            run.setProfileData(p, Path.ChangeExtension(config, "ipp"));
             ConnectorText src = CsvCon(Data("contacts_cp1252.csv"), Record.FD_SEMICOLON, CharEncoding.ENC_CP1252);
-            Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+            Assert.Equal("Completed successfully", RunProfile(src, targ, outFile));
 
             PhysDB db = back.getPhysDB();
             ITRecord rec = new ITRecord(await db.getSourceRecSchema());
             Assert.Equal(1, await db.getRecord(1, rec));
             Assert.Equal("Say \"hi\"", Val(rec, "Name"));
             Assert.Equal("Hello Zürich", Val(rec, "Greeting"));
+            db.close();
+        }
+
+        [Fact]
+        public async Task AProfileRunMovesAnXmlSourceIntoCsv()
+        {
+            string outFile = TempFile("out.csv");
+            ConnectorXML src = new ConnectorXML();
+            src.setBaseServerName(Data("contacts.xml"));
+            src.setAllowMissingNodes(true);
+            Assert.Equal("Completed successfully", RunProfile(src, CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8), outFile));
+
+            PhysDB db = CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8).getPhysDB();
+            ITRecord rec = new ITRecord(await db.getSourceRecSchema());
+            Assert.Equal(0, await db.getFirstRec(rec));
+            Assert.Equal(new[] { "Müller", "Hello Köln" }, new[] { Val(rec, "Name"), Val(rec, "Greeting") });
+            Assert.Equal(1, await db.getNextRec(rec));
+            Assert.Equal(new[] { "Smith", "Hello " }, new[] { Val(rec, "Name"), Val(rec, "Greeting") });
             db.close();
         }
     }
