@@ -12,30 +12,28 @@ using Newtonsoft.Json.Linq;
 namespace InaPort.Tests
 {
 	/// <summary>
-	/// An HTTP stand-in on 127.0.0.1 (free port): serves at most maxRequests requests and stops
-	/// by itself after lifetimeMs. Calls without the token it hands out get 401.
+	/// An HTTP stand-in on 127.0.0.1 (free port), listening under the path given: serves at most
+	/// maxRequests requests and stops by itself after lifetimeMs.
 	/// </summary>
-	public abstract class RestServer : IDisposable
+	public abstract class LocalServer : IDisposable
 	{
 		private readonly HttpListener m_listener = new HttpListener();
 		private readonly Timer m_stopTimer;
+		private readonly string m_contentType;
 		private int m_left;
-		/// <summary>"METHOD path?query" of each request served.</summary>
-		public readonly List<string> Requests = new List<string>();
 		/// <summary>http://127.0.0.1:port</summary>
 		public readonly string Url;
-		protected readonly string Token;
 
-		protected RestServer(string token, int maxRequests = 200, int lifetimeMs = 60000)
+		protected LocalServer(string path, string contentType, int maxRequests, int lifetimeMs)
 		{
-			Token = token;
+			m_contentType = contentType;
 			m_left = maxRequests;
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 			Url = "http://127.0.0.1:" + port;
-			m_listener.Prefixes.Add(Url + "/");
+			m_listener.Prefixes.Add(Url + path);
 			m_listener.Start();
 			new Thread(serve) { IsBackground = true }.Start();
 			m_stopTimer = new Timer(_ => Dispose(), null, lifetimeMs, Timeout.Infinite);
@@ -54,33 +52,54 @@ namespace InaPort.Tests
 				HttpListenerContext ctx;
 				try { ctx = m_listener.GetContext(); }
 				catch (Exception) { return; }
-				var req = ctx.Request;
-				string body = new StreamReader(req.InputStream).ReadToEnd();
-				string path = req.Url.AbsolutePath;
-				lock (Requests) Requests.Add(req.HttpMethod + " " + path + req.Url.Query);
-				int status = 200;
-				string reply;
-				try
-				{
-					if (path.EndsWith("/token"))
-						reply = token(ParseForm(body), out status);
-					else if (req.Headers["Authorization"] != "Bearer " + Token)
-					{
-						status = 401;
-						reply = refused("INVALID_SESSION_ID", "Session expired or invalid");
-					}
-					else
-						reply = answer(req.HttpMethod, path, req.QueryString, body, out status);
-				}
-				catch (Exception e) { status = 500; reply = refused("SERVER_ERROR", e.Message); }
-				byte[] data = Encoding.UTF8.GetBytes(reply ?? "");
+				int status;
+				byte[] data = Encoding.UTF8.GetBytes(respond(ctx.Request, out status) ?? "");
 				ctx.Response.StatusCode = status;
-				ctx.Response.ContentType = "application/json";
+				ctx.Response.ContentType = m_contentType;
 				ctx.Response.ContentLength64 = data.Length;
 				ctx.Response.OutputStream.Write(data, 0, data.Length);
 				ctx.Response.Close();
 			}
 			Dispose();
+		}
+
+		/// <summary>The reply's body to the request, and its status.</summary>
+		protected abstract string respond(HttpListenerRequest req, out int status);
+	}
+
+	/// <summary>
+	/// A REST stand-in: calls without the token it hands out get 401.
+	/// </summary>
+	public abstract class RestServer : LocalServer
+	{
+		/// <summary>"METHOD path?query" of each request served.</summary>
+		public readonly List<string> Requests = new List<string>();
+		protected readonly string Token;
+
+		protected RestServer(string token, int maxRequests = 200, int lifetimeMs = 60000)
+			: base("/", "application/json", maxRequests, lifetimeMs)
+		{
+			Token = token;
+		}
+
+		protected override string respond(HttpListenerRequest req, out int status)
+		{
+			string body = new StreamReader(req.InputStream).ReadToEnd();
+			string path = req.Url.AbsolutePath;
+			lock (Requests) Requests.Add(req.HttpMethod + " " + path + req.Url.Query);
+			status = 200;
+			try
+			{
+				if (path.EndsWith("/token"))
+					return token(ParseForm(body), out status);
+				if (req.Headers["Authorization"] != "Bearer " + Token)
+				{
+					status = 401;
+					return refused("INVALID_SESSION_ID", "Session expired or invalid");
+				}
+				return answer(req.HttpMethod, path, req.QueryString, body, out status);
+			}
+			catch (Exception e) { status = 500; return refused("SERVER_ERROR", e.Message); }
 		}
 
 		static Dictionary<string, string> ParseForm(string body)

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace InaPort.Tests
@@ -16,12 +13,9 @@ namespace InaPort.Tests
 	/// K1, K2, ...), PUT of collection('key'). It serves at most maxRequests requests and stops by
 	/// itself after lifetime.
 	/// </summary>
-	public sealed class SDataServer : IDisposable
+	public sealed class SDataServer : LocalServer
 	{
-		private readonly HttpListener m_listener = new HttpListener();
-		private readonly Timer m_stopTimer;
 		private readonly string m_schema;
-		private int m_left;
 		private int m_nextKey = 1;
 
 		/// <summary>Records by collection (plural name), in insertion order.</summary>
@@ -32,45 +26,16 @@ namespace InaPort.Tests
 		public readonly string Server;
 
 		public SDataServer(string schemaJson, int maxRequests = 200, int lifetimeMs = 60000)
+			: base("/sdata/", "application/json", maxRequests, lifetimeMs)
 		{
 			m_schema = schemaJson;
-			m_left = maxRequests;
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			Server = "127.0.0.1:" + port;
-			m_listener.Prefixes.Add("http://" + Server + "/sdata/");
-			m_listener.Start();
-			new Thread(serve) { IsBackground = true }.Start();
-			m_stopTimer = new Timer(_ => Dispose(), null, lifetimeMs, Timeout.Infinite);
+			Server = Url.Substring("http://".Length);
 		}
 
-		public void Dispose()
+		protected override string respond(HttpListenerRequest req, out int status)
 		{
-			m_stopTimer?.Dispose();
-			try { m_listener.Close(); } catch (ObjectDisposedException) { }
-		}
-
-		private void serve()
-		{
-			while (m_left-- > 0)
-			{
-				HttpListenerContext ctx;
-				try { ctx = m_listener.GetContext(); }
-				catch (Exception) { return; }
-				int status = 200;
-				string body;
-				try { body = answer(ctx.Request, out status); }
-				catch (Exception e) { status = 500; body = new JObject { ["$message"] = e.Message }.ToString(); }
-				byte[] data = Encoding.UTF8.GetBytes(body ?? "");
-				ctx.Response.StatusCode = status;
-				ctx.Response.ContentType = "application/json";
-				ctx.Response.ContentLength64 = data.Length;
-				ctx.Response.OutputStream.Write(data, 0, data.Length);
-				ctx.Response.Close();
-			}
-			Dispose();
+			try { return answer(req, out status); }
+			catch (Exception e) { status = 500; return new JObject { ["$message"] = e.Message }.ToString(); }
 		}
 
 		private string answer(HttpListenerRequest req, out int status)

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 
 namespace InaPort.Tests
@@ -16,15 +13,12 @@ namespace InaPort.Tests
 	/// (by the id field), addresource. It serves at most maxRequests requests and stops by itself
 	/// after lifetime.
 	/// </summary>
-	public sealed class SageCRMServer : IDisposable
+	public sealed class SageCRMServer : LocalServer
 	{
 		static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
 		static readonly XNamespace T = "http://tempuri.org/type";
 
-		private readonly HttpListener m_listener = new HttpListener();
-		private readonly Timer m_stopTimer;
 		private readonly Dictionary<string, string[]> m_fields;
-		private int m_left;
 		private int m_nextId = 1;
 
 		/// <summary>Rows by entity (lower case), in insertion order.</summary>
@@ -32,21 +26,13 @@ namespace InaPort.Tests
 		/// <summary>"operation entity" of each call served.</summary>
 		public readonly List<string> Calls = new List<string>();
 		/// <summary>The service URL, as the connector's URL.</summary>
-		public readonly string Url;
+		public readonly string Wsdl;
 
 		public SageCRMServer(Dictionary<string, string[]> fields, int maxRequests = 200, int lifetimeMs = 60000)
+			: base("/crm/", "text/xml; charset=utf-8", maxRequests, lifetimeMs)
 		{
 			m_fields = fields;
-			m_left = maxRequests;
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			Url = "http://127.0.0.1:" + port + "/crm/eware.dll/webservice/webservice.wsdl";
-			m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/crm/");
-			m_listener.Start();
-			new Thread(serve) { IsBackground = true }.Start();
-			m_stopTimer = new Timer(_ => Dispose(), null, lifetimeMs, Timeout.Infinite);
+			Wsdl = Url + "/crm/eware.dll/webservice/webservice.wsdl";
 		}
 
 		/// <summary>Adds a row as if it were in the CRM already; returns its id.</summary>
@@ -74,43 +60,25 @@ namespace InaPort.Tests
 			return id;
 		}
 
-		public void Dispose()
+		protected override string respond(HttpListenerRequest req, out int status)
 		{
-			m_stopTimer?.Dispose();
-			try { m_listener.Close(); } catch (ObjectDisposedException) { }
-		}
-
-		private void serve()
-		{
-			while (m_left-- > 0)
+			status = 200;
+			XElement result;
+			string op = "?";
+			try
 			{
-				HttpListenerContext ctx;
-				try { ctx = m_listener.GetContext(); }
-				catch (Exception) { return; }
-				int status = 200;
-				XElement result;
-				string op = "?";
-				try
-				{
-					XElement call = XDocument.Load(ctx.Request.InputStream).Root.Element(Soap + "Body").Elements().First();
-					op = call.Name.LocalName;
-					result = answer(op, call);
-				}
-				catch (Exception e)
-				{
-					status = 500;
-					result = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", e.Message));
-				}
-				XElement body = status == 200 ? new XElement(T + (op + "Response"), result) : result;
-				byte[] data = Encoding.UTF8.GetBytes(new XDocument(new XElement(Soap + "Envelope",
-					new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", body))).ToString());
-				ctx.Response.StatusCode = status;
-				ctx.Response.ContentType = "text/xml; charset=utf-8";
-				ctx.Response.ContentLength64 = data.Length;
-				ctx.Response.OutputStream.Write(data, 0, data.Length);
-				ctx.Response.Close();
+				XElement call = XDocument.Load(req.InputStream).Root.Element(Soap + "Body").Elements().First();
+				op = call.Name.LocalName;
+				result = answer(op, call);
 			}
-			Dispose();
+			catch (Exception e)
+			{
+				status = 500;
+				result = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", e.Message));
+			}
+			XElement body = status == 200 ? new XElement(T + (op + "Response"), result) : result;
+			return new XDocument(new XElement(Soap + "Envelope",
+				new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", body))).ToString();
 		}
 
 		private XElement answer(string op, XElement call)

@@ -74,7 +74,7 @@ namespace InaPort.Tests
 				var src = new ConnectorText();
 				src.setBaseServerName(Path.Combine(DataDir(), "people.csv"));
 				var targ = new ConnectorAccPacWS();
-				targ.setURL(server.Url);
+				targ.setURL(server.Wsdl);
 				targ.setBaseLoginName("admin");
 				targ.setDefAccPacUser(7);
 
