@@ -183,12 +183,16 @@ namespace InaPort.Tests
 
 		/// <summary>
 		/// In the similar-character pass an unmatched character pairs only with a similar one
-		/// (strcmp95): JONES / JOHNSON scores 0.874, not 0.849.
+		/// (strcmp95): JONES / JOHNSON scores 0.874, not 0.849. Case is ignored; an empty text
+		/// scores 0.
 		/// </summary>
 		[Fact]
 		public void JaroWinklerPairsAnUnmatchedCharacterOnlyWithASimilarOne()
 		{
-			Assert.Equal(0.874, new JaroWinkler().Compare("Jones", "Johnson"), 3);
+			var jw = new JaroWinkler();
+			Assert.Equal(0.874, jw.Compare("Jones", "Johnson"), 3);
+			Assert.Equal(1.0, jw.Compare("Peltatec Ltd", "PELTATEC LTD"), 3);
+			Assert.Equal(0, jw.Compare("", "abc"));
 		}
 
 		/// <summary>
