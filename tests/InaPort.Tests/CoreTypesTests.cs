@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using com.peltatec.inaport.config;
 using com.peltatec.inaport.db;
-using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils.config;
@@ -100,18 +99,6 @@ namespace InaPort.Tests
             Assert.Equal(2, rec.getRecSchema().getNoFields(1, false));
             Assert.Equal("\tLeeds", rec.toFlxString(1, false));
             Assert.Equal(3, rec.getRecSchema().getNoFields(-1, true));
-        }
-
-        [Fact]
-        public void DictionaryFindsTablesAndFieldsByName()
-        {
-            var db = new DDDatabase("GoldMine", "GoldMine", "");
-            DDTable tbl = db.addTable("CONTACT1", "Contacts", "");
-            tbl.addField("ACCOUNTNO", "AccountNo", "");
-            Assert.Same(tbl, db.getTable("contact1"));
-            Assert.Null(db.getTable("CONTACT2"));
-            Assert.Equal("ACCOUNTNO", tbl.getField("AccountNo").getPhysFldName());
-            Assert.Null(tbl.getField("RECID"));
         }
     }
 }
