@@ -12,6 +12,7 @@ using com.peltatec.inaport.orgchart;
 using com.peltatec.inaport.profile;
 using com.peltatec.utils.config;
 using Xunit;
+using static InaPort.Tests.TestMaps;
 
 namespace InaPort.Tests
 {
@@ -70,14 +71,6 @@ namespace InaPort.Tests
 			if (parent != null)
 				node.getIndexSetup().setFKMap(new IPIndexMap("#[ACCOUNTNO]", "#[ACCOUNTNO]"));
 			return node;
-		}
-
-		static IPMapVec Map(params string[] srcTarg)
-		{
-			var map = new IPMapVec();
-			for (int i = 0; i < srcTarg.Length; i += 2)
-				map.addMap("", srcTarg[i], srcTarg[i + 1], 0, false, false, "");
-			return map;
 		}
 
 		/// <summary>

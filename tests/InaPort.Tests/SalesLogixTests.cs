@@ -14,6 +14,7 @@ using com.peltatec.utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static InaPort.Tests.TestMaps;
 
 namespace InaPort.Tests
 {
@@ -54,14 +55,6 @@ namespace InaPort.Tests
 					ValueProperties = new[] { Val("EntityId", 12), Val("City") }, RelationshipProperties = new object[0] },
 			}
 		});
-
-		static IPMapVec Map(params string[] srcTarg)
-		{
-			var map = new IPMapVec();
-			for (int i = 0; i < srcTarg.Length; i += 2)
-				map.addMap("", srcTarg[i], srcTarg[i + 1], 0, false, false, "");
-			return map;
-		}
 
 		static IPTableNode Node(string table, IPTableNode parent, int op, IPMapVec map, string fkTarg)
 		{

@@ -12,6 +12,7 @@ using com.peltatec.inaport.profile;
 using com.peltatec.utils;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static InaPort.Tests.TestMaps;
 
 namespace InaPort.Tests
 {
@@ -60,14 +61,6 @@ namespace InaPort.Tests
 			con.ConsumerKey = "ck";
 			con.SecurityToken = "TOK";
 			return con;
-		}
-
-		static IPMapVec Map(params string[] srcTarg)
-		{
-			var map = new IPMapVec();
-			for (int i = 0; i < srcTarg.Length; i += 2)
-				map.addMap("", srcTarg[i], srcTarg[i + 1], 0, false, false, "");
-			return map;
 		}
 
 		static IPTableNode Node(string table, IPTableNode parent, int op, IPMapVec map, string pk, string fkTarg, string srcIdx, string targIdx)
