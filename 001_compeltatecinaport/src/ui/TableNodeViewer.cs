@@ -39,11 +39,6 @@ namespace com.peltatec.inaport.ui
 			loadMap(dgvUpdateMap, node.getUpdateMap());
 		}
 
-		public IPTableNode getNode()
-		{
-			return m_node;
-		}
-
 		/// <summary>
 		/// The pair is kept in the row's Tag, so its flags and notes survive the round trip.
 		/// </summary>
