@@ -105,16 +105,9 @@ namespace com.peltatec.inaport.db.goldmine
 
 		/// <summary>
 		/// Appends a blank record to the work area; it is the current record until unlocked.
+		/// Returns the RECID GoldMine gave it.
 		/// </summary>
-		public void newGMRecord(int area)
-		{
-			appendRec(area);
-		}
-
-		/// <summary>
-		/// As newGMRecord, returning the RECID GoldMine gave the new record.
-		/// </summary>
-		internal string appendRec(int area)
+		public string newGMRecord(int area)
 		{
 			StringBuilder recId = new StringBuilder(20);
 			getGM().Append(area, recId);
@@ -300,7 +293,7 @@ namespace com.peltatec.inaport.db.goldmine
 			if (node.recId == null)
 			{
 				int area = getCSArea();
-				node.recId = appendRec(area);
+				node.recId = newGMRecord(area);
 				GM.Write(area, "ACCOUNTNO", acntNo);
 				GM.Write(area, "RECTYPE", "O");
 				GM.Write(area, "CONTACT", node.name);

@@ -56,7 +56,7 @@ namespace com.peltatec.inaport.db.goldmine
 		{
 			checkPKFields(rec, parentKey);
 			int area = getArea();
-			string recId = m_gmPhysDB.appendRec(area);
+			string recId = m_gmPhysDB.newGMRecord(area);
 			chkFld(rec, "RECID", recId);
 			ITField acntFld = rec.getField("ACCOUNTNO");
 			if (getKeyFld().Equals("ACCOUNTNO") && (acntFld == null || acntFld.getValAsStr().Trim().Length == 0))
