@@ -53,8 +53,7 @@ namespace com.peltatec.inaport.ui {
 			/// </summary>
 			internal async void run()
 			{
-				// The thread is made STA before butStart_Click starts it; setting it here, on the
-				// running thread, throws ThreadStateException.
+				// butStart_Click makes the thread STA before it starts.
 				if(dlog.IsDebugEnabled) dlog.Debug("RunProfile - about to await");
 				status = await m_profile.doIt(m_cb);
                 if(dlog.IsDebugEnabled)dlog.Debug("RunProfile - back from await");
