@@ -111,8 +111,13 @@ namespace com.peltatec.inaport.db.accpac
 		/// <summary>The CRM users (ids are User_UserId), as AccPacUserInfo.</summary>
 		public override ArrayList getUserInfo()
 		{
+			return toUserInfo(query("SELECT User_UserId, User_Logon, User_FirstName, User_LastName FROM Users WHERE User_Deleted IS NULL"));
+		}
+
+		/// <summary>Rows of User_UserId, User_Logon, User_FirstName, User_LastName as AccPacUserInfo.</summary>
+		internal static ArrayList toUserInfo(string[][] rows)
+		{
 			ArrayList users = new ArrayList();
-			string[][] rows = query("SELECT User_UserId, User_Logon, User_FirstName, User_LastName FROM Users WHERE User_Deleted IS NULL");
 			foreach (string[] row in rows)
 			{
 				AccPacUserInfo user = new AccPacUserInfo();

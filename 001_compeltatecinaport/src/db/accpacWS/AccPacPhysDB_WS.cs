@@ -7,7 +7,6 @@ namespace com.peltatec.inaport.db.accpacWS
 	using log4net;
 	using SageCRM71Service;
 	using com.peltatec.utils;
-	using com.peltatec.inaport.config;
 	using com.peltatec.inaport.exceptions;
 	using com.peltatec.inaport.profile;
 	using com.peltatec.inaport.db.accpac;
@@ -199,16 +198,7 @@ namespace com.peltatec.inaport.db.accpacWS
 		/// <summary>The CRM users (ids are User_UserId), as AccPacUserInfo.</summary>
 		public override ArrayList getUserInfo()
 		{
-			ArrayList users = new ArrayList();
-			foreach (string[] row in query(new string[] { "User_UserId", "User_Logon", "User_FirstName", "User_LastName" }, "Users", ""))
-			{
-				AccPacUserInfo user = new AccPacUserInfo();
-				user.setId(row[0]);
-				user.setLogin(row[1]);
-				user.setFullName(((row[2] == "NULL_VALUE" ? "" : row[2]) + " " + (row[3] == "NULL_VALUE" ? "" : row[3])).Trim());
-				users.Add(user);
-			}
-			return users;
+			return AccPacPhysDB.toUserInfo(query(new string[] { "User_UserId", "User_Logon", "User_FirstName", "User_LastName" }, "Users", ""));
 		}
 
 		// ---------------- documents ----------------
