@@ -91,8 +91,8 @@ namespace InaPort.Tests
 				cont.getIndexSetup().setFKMap(new IPIndexMap("#[ActCompanyId]", "#[ActCompanyId]"));
 				Node("CONTACT_HISTORY", cont, DBEnums.ROW_INSERT, "ActHistoryId", new[] { "note", "Regarding", "\"Call\"", "HistoryType" });
 				Node("ACTIVITIES", cont, DBEnums.ROW_INSERT, "ActivityId", new[] { "todo", "Regarding", "\"Call\"", "Type" });
-				// no foreign key: an empty FK map would still make DBPhysTable.needFK true
-				Node("GROUPS", comp, DBEnums.ROW_INSERT, "ActGroupId", new[] { "city", "Group Name" }).getIndexSetup().setFKMap(null);
+				// the FK map a new node gets, without a target expression: no foreign key
+				Node("GROUPS", comp, DBEnums.ROW_INSERT, "ActGroupId", new[] { "city", "Group Name" });
 
 				Assert.StartsWith("Completed", Run(comp, pad));
 				Assert.StartsWith("Completed", Run(comp, pad));

@@ -8,6 +8,7 @@ using com.peltatec.inaport.common;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using Xunit;
 
@@ -110,7 +111,7 @@ namespace InaPort.Tests
 			var run = new IPRun_Profile();
 			run.setProfileData(p, Path.ChangeExtension(targ.File, "ipp"));
 			var caller = new Reasons();
-			Assert.StartsWith("Completed", run.runLicensed(caller, src, targ, -1).Result);
+			Assert.StartsWith("Completed", run.runLicensed(caller, src, targ, -1).GetAwaiter().GetResult());
 			return caller.All.ToArray();
 		}
 
@@ -227,6 +228,19 @@ namespace InaPort.Tests
 
 			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ));
 			Assert.Equal(new[] { "2|Beta|Lyon|hi@beta.test", "T1|Acme|Paris|info@acme.test" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// A node that matches (update or create) needs a primary-key expression to keep an index
+		/// manager: without one the run stops at the start and says so.
+		/// </summary>
+		[Fact]
+		public void AMatchingNodeWithoutAKeyExpressionStopsTheRunAndAsksForIt()
+		{
+			var node = Node();
+			node.getIndexSetup().setPKExpr("");
+			MVException e = Assert.ThrowsAny<MVException>(() => Run(node, Target()));
+			Assert.Equal(MVErrors.INDEX_PKEXPRMISSING, e.getErrNo());
 		}
 
 		/// <summary>

@@ -136,7 +136,7 @@ namespace InaPort.Tests
 		}
 
 		[Fact]
-		public void DoMap_SkipsBlankSources_RejectsUnknownSourceField_ChkFldOverwrites()
+		public void DoMap_SkipsBlankSources_RejectsUnknownSourceField_ChkFldKeepsMappedValue()
 		{
 			DBLogTable table = new DBLogTable(Node(DBEnums.ROW_INSERT), new MemPhysTable(), null);
 			IPMapVec map = new IPMapVec();
@@ -146,11 +146,9 @@ namespace InaPort.Tests
 			Assert.Equal("Acme", targ.getFieldValAsStr("NAME"));
 			Assert.Null(targ.getField("CITY"));
 
-			ITField fld = targ.getField("NAME");
-			fld.clearDirty();
-			Assert.Same(fld, table.chkFld(targ, "NAME", "Beta"));
-			Assert.Equal("Beta", fld.getValAsStr());
-			Assert.True(fld.isDirty());
+			// a default set through chkFld leaves the mapped value, and fills a field the map left out
+			Assert.Equal("Acme", table.chkFld(targ, "NAME", "Beta").getValAsStr());
+			Assert.Equal("York", table.chkFld(targ, "CITY", "York").getValAsStr());
 
 			IPMapVec bad = new IPMapVec();
 			bad.addMap("", "NOSUCH", "NAME", 0, false, false, "");

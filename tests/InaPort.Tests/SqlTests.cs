@@ -180,8 +180,8 @@ namespace InaPort.Tests
 			node.getIndexSetup().setUserIndexes(userIdx);
 
 			var run = Run(node, "SELECT code, name, amount FROM ina_src ORDER BY code");
-			// A1 matched; B2 and C3 had no match before they were created, which the run counts as excluded
-			Assert.StartsWith("Completed", run.runLicensed(new InaportNoGui(), DsnCon(), DsnCon(), -1).Result);
+			// A1 matched; B2 and C3 had no match and were created: every record was written, none excluded
+			Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), DsnCon(), DsnCon(), -1).Result);
 			Assert.Equal(new[] { "A1|Ann O'Neil|1.50|kept", "B2|Bob|2.00|", "C3|Cid|3.25|" },
 				Rows("SELECT code, name, amount, note FROM ina_targ ORDER BY code"));
 		}

@@ -212,13 +212,13 @@ namespace InaPort.Tests
         /// A profile run behind the licence check: src through one table node with a field map and
         /// a computed field (Greeting = "Hello " &amp; #City) into targ.
         /// </summary>
-        static string RunProfile(ConnectorBase src, ConnectorBase targ, string outFile)
+        static string RunProfile(ConnectorBase src, ConnectorBase targ, string outFile, out IPTableNode node)
         {
             string config = Path.Combine(Path.GetDirectoryName(outFile), "IPConfigData.xml");
             File.Copy(Path.Combine(Data(""), "..", "start", "IPConfigData.xml"), config);
             File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
             IPConfigData.getIPConfigData(config);
-            IPTableNode node = new IPTableNode("Contacts", null);
+            node = new IPTableNode("Contacts", null);
             node.setOp(DBEnums.ROW_INSERT);
             IPMapVec map = new IPMapVec();
             map.addMap("", "Name", "Name", 0, false, false, "");
@@ -255,7 +255,7 @@ namespace InaPort.Tests
                 back.setBaseServerName(outFile);
             }
             ConnectorText src = CsvCon(Data("contacts_cp1252.csv"), Record.FD_SEMICOLON, CharEncoding.ENC_CP1252);
-            Assert.Equal("Completed successfully", RunProfile(src, targ, outFile));
+            Assert.Equal("Completed successfully", RunProfile(src, targ, outFile, out _));
 
             PhysDB db = back.getPhysDB();
             ITRecord rec = new ITRecord(await db.getSourceRecSchema());
@@ -265,21 +265,25 @@ namespace InaPort.Tests
             db.close();
         }
 
+        /// <summary>
+        /// The XML source's second record lacks City: that record is a data error, logged, and the
+        /// run reads on; the text table counts the rows it wrote.
+        /// </summary>
         [Fact]
-        public async Task AProfileRunMovesAnXmlSourceIntoCsv()
+        public async Task AProfileRunMovesAnXmlSourceIntoCsvPastABadRecord()
         {
             string outFile = TempFile("out.csv");
             ConnectorXML src = new ConnectorXML();
             src.setBaseServerName(Data("contacts.xml"));
-            src.setAllowMissingNodes(true);
-            Assert.Equal("Completed successfully", RunProfile(src, CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8), outFile));
+            Assert.Equal("Completed - with errors", RunProfile(src, CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8), outFile, out IPTableNode node));
+            Assert.Equal(2, node.getInserts());
 
             PhysDB db = CsvCon(outFile, Record.FD_COMMA, CharEncoding.ENC_UTF8).getPhysDB();
             ITRecord rec = new ITRecord(await db.getSourceRecSchema());
             Assert.Equal(0, await db.getFirstRec(rec));
             Assert.Equal(new[] { "Müller", "Hello Köln" }, new[] { Val(rec, "Name"), Val(rec, "Greeting") });
             Assert.Equal(1, await db.getNextRec(rec));
-            Assert.Equal(new[] { "Smith", "Hello " }, new[] { Val(rec, "Name"), Val(rec, "Greeting") });
+            Assert.Equal(new[] { "Lee", "Hello Rom" }, new[] { Val(rec, "Name"), Val(rec, "Greeting") });
             db.close();
         }
     }

@@ -331,13 +331,15 @@ namespace com.peltatec.inaport.db
 
 		/// <summary>
 		/// Sets the field to the value, adding it when the record lacks it, and marks it to be
-		/// written; returns the field.
+		/// written; a field that the map has already given a value is left as it is. Returns the field.
 		/// </summary>
 		public virtual ITField chkFld(ITRecord rec, string fldName, object fldVal)
 		{
 			ITField fld = rec.getField(fldName);
 			if (fld == null)
 				return rec.addField(fldName, fldVal, true);
+			if (fld.FieldMapOptions.IsMapped)
+				return fld;
 			fld.setVal(fldVal);
 			fld.setDirty(true);
 			return fld;

@@ -40,8 +40,9 @@ namespace com.peltatec.inaport.db
 			if (tblNode != null)
 			{
 				myName = tblNode.getPhysTableName();
-				// A child row needs its parent's key when the node maps one.
-				needFK = tblNode.getIndexSetup().getFKMap() != null;
+				// A child row needs its parent's key when the node maps one (a map with a target expression).
+				IPIndexMap fkMap = tblNode.getIndexSetup().getFKMap();
+				needFK = fkMap != null && !string.IsNullOrEmpty(fkMap.getTargExpr());
 			}
 			if (conn != null)
 				myPhysDB = conn.getPhysDB();
@@ -66,12 +67,17 @@ namespace com.peltatec.inaport.db
 
 		/// <summary>
 		/// The index manager is made in the run's index cache, which the run then builds. A table
-		/// without a primary-key expression (a text file, say) has nothing to index and keeps none.
+		/// without a primary-key expression (a text file, say) has nothing to index and keeps none;
+		/// a node whose operation matches can't do without one.
 		/// </summary>
 		public virtual void initIndexes(IUpdateCallback caller)
 		{
 			if (string.IsNullOrEmpty(myTblNode.getIndexSetup().getPKExpr()))
+			{
+				if (myTblNode.getOp() != DBEnums.ROW_INSERT)
+					throw new MVException(MVErrors.INDEX_PKEXPRMISSING, myName);
 				return;
+			}
 			indexManager = IPRun_Profile.getIndexCacheManager().makeTableIndexManager(myTblNode, myPhysDB, caller);
 		}
 

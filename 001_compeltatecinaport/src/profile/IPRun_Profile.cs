@@ -63,6 +63,7 @@ namespace com.peltatec.inaport.profile
 		// what happened to the current record on its way down the tree
 		private bool m_recWritten, m_recSkipped, m_recNoMatch, m_recMultMatch, m_recDataErr;
 		private string m_recReason;
+		private DBRowException m_rowErr;	// the current source row could not be read
 
 		public IPRun_Profile()
 		{
@@ -311,9 +312,9 @@ namespace com.peltatec.inaport.profile
 				ITRecord srcRec = new ITRecord(runSchema);
 				int readRetCode;
 				if (m_isLicPro && m_profile.getStartAt() > 1)
-					readRetCode = await m_srcPhysDB.getRecord(m_profile.getStartAt() - 1, srcRec);
+					readRetCode = await readRec(() => m_srcPhysDB.getRecord(m_profile.getStartAt() - 1, srcRec));
 				else
-					readRetCode = await m_srcPhysDB.getFirstRec(srcRec);
+					readRetCode = await readRec(() => m_srcPhysDB.getFirstRec(srcRec));
 				int runCount = m_profile.getRunCount();
 
 				while (readRetCode != -1 && (allowedRecCnt == -1 || m_readCnt < allowedRecCnt)
@@ -321,7 +322,7 @@ namespace com.peltatec.inaport.profile
 				{
 					int recNo = m_readCnt;
 					m_readCnt++;
-					int logCode = doRecord(srcRec, root);
+					int logCode = m_rowErr == null ? doRecord(srcRec, root) : rowError(srcRec);
 					logRecord(srcRec, recNo, logCode);
 					if (m_inTrans && m_readCnt % Math.Max(1, m_profile.getCommitRows()) == 0)
 					{
@@ -331,7 +332,7 @@ namespace com.peltatec.inaport.profile
 					stopFlg = caller.updateCallback(recNo, m_readCnt, m_writeCnt, m_skippedCnt, m_filteredCnt,
 						m_dataErrCnt, m_noMatchCnt, m_multMatchCnt, m_recReason, srcRec);
 					if (!stopFlg)
-						readRetCode = await m_srcPhysDB.getNextRec(srcRec);
+						readRetCode = await readRec(() => m_srcPhysDB.getNextRec(srcRec));
 				}
 				if (m_inTrans)
 				{
@@ -395,6 +396,37 @@ namespace com.peltatec.inaport.profile
 				m_targPhysDB.beginTransaction();
 				m_inTrans = true;
 			}
+		}
+
+		/// <summary>
+		/// Reads a source record. A row that doesn't fit the source's fields (SRCF_INCORRECT_NUM_FLDS)
+		/// is that record's error, kept in m_rowErr; the source has moved past it and the run reads on.
+		/// </summary>
+		private async Task<int> readRec(Func<Task<int>> read)
+		{
+			m_rowErr = null;
+			try
+			{
+				return await read();
+			}
+			catch (DBRowException dre) when (dre.getErrNo() == MVErrors.SRCF_INCORRECT_NUM_FLDS)
+			{
+				m_rowErr = dre;
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// A source row that could not be read is a data error of its record, whose fields are blank.
+		/// </summary>
+		private int rowError(ITRecord srcRec)
+		{
+			foreach (ITField fld in srcRec)
+				fld.setVal("");
+			m_recReason = m_rowErr.Message;
+			m_dataErrCnt++;
+			evaluate(m_profile.OnDataErrorExecExprStack, srcRec);
+			return IPProfileData.LE_ERR_DATA;
 		}
 
 		/// <summary>
@@ -532,13 +564,14 @@ namespace com.peltatec.inaport.profile
 					throw new RowStopException();
 			}
 
-			if (node.MatchResult == DBEnums.MatchResult.NoMatch)
-				m_recNoMatch = true;
-			else if (node.MatchResult == DBEnums.MatchResult.MultipleMatch)
-				m_recMultMatch = true;
+			// a node that wrote its row has not excluded the record, whatever its match found
 			if (node.TableOpResult == DBEnums.TableOpResult.Inserted || node.TableOpResult == DBEnums.TableOpResult.Updated
 				|| node.TableOpResult == DBEnums.TableOpResult.Deleted)
 				m_recWritten = true;
+			else if (node.MatchResult == DBEnums.MatchResult.NoMatch)
+				m_recNoMatch = true;
+			else if (node.MatchResult == DBEnums.MatchResult.MultipleMatch)
+				m_recMultMatch = true;
 
 			if (pks == null)
 				return;

@@ -50,6 +50,8 @@ namespace com.peltatec.inaport.db.text
 				returnVal = new TablePrimaryKey[1];
 				doMap(srcRec, targRec, myTblNode.getInsertMap());
 				returnVal[0] = insertRec(srcRec, targRec, parentKey);
+				myTblNode.TableOpResult = DBEnums.TableOpResult.Inserted;
+				myTblNode.incInserts();
 			}
 
 			// Post-op hooks still run even when no record was written.
