@@ -188,21 +188,25 @@ namespace InaPort.Tests
 
 		/// <summary>
 		/// Behind the licence check: the cp1252 CSV of the text tests into a PostgreSQL table;
-		/// quotes and non-ASCII letters arrive as written.
+		/// quotes and non-ASCII letters arrive as written, and a date as text goes into a date column
+		/// (only text columns take a length from ODBC).
 		/// </summary>
 		[Fact]
 		public void ACsvRunInsertsIntoPostgreSQL()
 		{
-			Exec("DROP TABLE IF EXISTS ina_csv; CREATE TABLE ina_csv (id integer, name varchar(40), city varchar(40))");
+			Exec("DROP TABLE IF EXISTS ina_csv; CREATE TABLE ina_csv (id integer, name varchar(40), city varchar(40), born date)");
 			var src = new ConnectorText();
 			src.setBaseServerName(Data(Path.Combine("textxml", "contacts_cp1252.csv")));
 			src.setFieldDelimeter(Record.FD_SEMICOLON);
 			src.setTextDelimeter(Record.TD_DOUBLEQ);
 			src.setCharEncoding(CharEncoding.ENC_CP1252);
 
-			var run = Run(Node("ina_csv", DBEnums.ROW_INSERT, "Id", "id", "Name", "name", "City", "city"), null);
+			var node = Node("ina_csv", DBEnums.ROW_INSERT, "Id", "id", "Name", "name", "City", "city");
+			node.getInsertMap().addMap("\"2024-03-05\"", "", "born", 0, false, false, "");
+			var run = Run(node, null);
 			Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, DsnCon(), -1).Result);
-			Assert.Equal(new[] { "1|Müller; Hans|Köln", "2|Say \"hi\"|Zürich" }, Rows("SELECT id, name, city FROM ina_csv ORDER BY id"));
+			Assert.Equal(new[] { "1|Müller; Hans|Köln|2024-03-05", "2|Say \"hi\"|Zürich|2024-03-05" },
+				Rows("SELECT id, name, city, to_char(born, 'YYYY-MM-DD') FROM ina_csv ORDER BY id"));
 		}
 
 		/// <summary>An Excel connector saved before it had the OLE DB version parameter.</summary>

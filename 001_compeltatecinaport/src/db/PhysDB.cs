@@ -1092,9 +1092,9 @@ namespace com.peltatec.inaport.db
                         case ConType.ODBC:
                             if (m_odbcNoSchema)
                             {
-                                // the result schema gives the .NET type, as the source schema reads it
+                                // the result schema gives the .NET type, as the source schema reads it; only text has a length
                                 fldType = DBEnums.StringToDataType(((Type)row["DataType"]).FullName);
-                                fldLen = (int)row["ColumnSize"];
+                                fldLen = (Type)row["DataType"] == typeof(string) ? (int)row["ColumnSize"] : 0;
                                 break;
                             }
                             if (dlog.IsDebugEnabled)
