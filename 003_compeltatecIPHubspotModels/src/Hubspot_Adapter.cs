@@ -156,13 +156,12 @@ namespace com.peltatec.IP_Hubspot
         // ---------------- writes ----------------
 
         /// <summary>
-        /// Creates the contact from the record's properties; returns the HTTP status.
+        /// Creates the contact from the record's properties; returns the new contact's id (vid).
         /// </summary>
         public async Task<int> CreateContact(HSRecord rec)
         {
             HttpResponseMessage resp = await Send(HttpMethod.Post, "/contacts/v1/contact", new { properties = rec.GetPropertyVals() }).ConfigureAwait(false);
-            await Check(resp).ConfigureAwait(false);
-            return (int)resp.StatusCode;
+            return JsonConvert.DeserializeObject<Contact>(await Check(resp).ConfigureAwait(false)).Vid;
         }
 
         /// <summary>

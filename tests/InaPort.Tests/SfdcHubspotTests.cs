@@ -153,9 +153,21 @@ namespace InaPort.Tests
 			}
 		}
 
+		/// <summary>All contacts by their email index into the server; the OAuth code is exchanged for a token first.</summary>
+		static string RunHubspot(HubspotServer server)
+		{
+			var targ = new ConnectorHubspot();
+			targ.setBaseServerName(server.Url);
+			targ.PortalId = "h15-" + Guid.NewGuid();
+			targ.OAuthCode = "hs-code";
+			var node = Node("AllContacts", null, DBEnums.ROW_UPDATECREATE,
+				Map("email", "email", "first", "firstname", "last", "lastname"), "#[vid]", null, "#email", "#[email]");
+			return Run(node, targ, "hubspot");
+		}
+
 		/// <summary>
 		/// Behind the licence check: the contact found by its email index is updated, the other
-		/// one created; the OAuth code is exchanged for a token first.
+		/// one created.
 		/// </summary>
 		[Fact]
 		public void AHubspotRunInsertsAndUpdatesContacts()
@@ -163,19 +175,24 @@ namespace InaPort.Tests
 			using (var server = new HubspotServer())
 			{
 				int ann = server.Add(new Dictionary<string, string> { { "email", "ann@acme.com" }, { "firstname", "Ann" }, { "lastname", "Old" } });
-				var targ = new ConnectorHubspot();
-				targ.setBaseServerName(server.Url);
-				targ.PortalId = "h15-" + Guid.NewGuid();
-				targ.OAuthCode = "hs-code";
-				var node = Node("AllContacts", null, DBEnums.ROW_UPDATECREATE,
-					Map("email", "email", "first", "firstname", "last", "lastname"), "#[vid]", null, "#email", "#[email]");
 
-				Assert.StartsWith("Completed", Run(node, targ, "hubspot"));
+				Assert.StartsWith("Completed", RunHubspot(server));
 
 				Assert.Equal(2, server.Contacts.Count);
 				Assert.Equal("Lee", server.Contacts[ann]["lastname"]);
 				Assert.Equal("Bob", server.Contacts.Values.Single(c => c["email"] == "bob@acme.com")["firstname"]);
 				Assert.Contains(server.Requests, r => r == "POST /contacts/v1/contact/vid/" + ann + "/profile");
+			}
+		}
+
+		/// <summary>Two new contacts: each goes into the index under the id it was created with.</summary>
+		[Fact]
+		public void AHubspotRunCreatesNewContacts()
+		{
+			using (var server = new HubspotServer())
+			{
+				Assert.StartsWith("Completed", RunHubspot(server));
+				Assert.Equal(new[] { "ann@acme.com", "bob@acme.com" }, server.Contacts.Values.Select(c => c["email"]));
 			}
 		}
 	}

@@ -508,8 +508,7 @@ namespace com.peltatec.inaport.db.hubspot
 						// nothing matches, so the key test means "list not found".
 						if (!string.IsNullOrEmpty(eligCL.Key)) {
 							var contactList = eligCL.Value;
-							// Membership is added by email because the new contact's id is not
-							// taken from the create result.
+							// Membership is added by the new contact's email.
 							var addRes = m_hs.AddContactToList(null, mail, contactList.ListId).WaitAndUnwrapException();
 						}
 						else {
@@ -561,7 +560,7 @@ namespace com.peltatec.inaport.db.hubspot
 				throw new DBRowException(ret_ec, retArgs);			
 			}
 
-			 // Holds the status returned by CreateContact, not a contact id.
+			 // The new contact's id from CreateContact; -1 when a member was added to a list.
 			 LastInsertedID = resStatus.ToString();
 
 			WasInserted = true;

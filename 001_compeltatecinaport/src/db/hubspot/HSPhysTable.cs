@@ -1,3 +1,4 @@
+using System;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
@@ -23,7 +24,12 @@ namespace com.peltatec.inaport.db.hubspot
 		public override TablePrimaryKey insertRec(ITRecord rec, TablePrimaryKey parentKey)
 		{
 			m_db.Insert(myName, m_parentName, rec, myTblNode);
-			return indexManager == null ? null : indexManager.add(rec);
+			if (indexManager == null)
+				return null;
+			// a new contact goes into the index under the id it was created with
+			if (myName.Equals("AllContacts", StringComparison.InvariantCultureIgnoreCase))
+				chkFld(rec, indexManager.getPKExpr().getSingleFldName(), m_db.LastInsertedID);
+			return indexManager.add(rec);
 		}
 
 		/// <summary>
