@@ -158,10 +158,8 @@ namespace InaPort.Tests
             File.Copy(Path.Combine(Path.GetDirectoryName(DataFile()), "data", "start", "IPConfigData.xml"), config);
             File.WriteAllText(Path.Combine(Application.StartupPath, "IPConfigDataFilePath.txt"), config, new UTF8Encoding(false));
             Logging.Init(Path.Combine(Path.GetDirectoryName(typeof(EmailTests).Assembly.Location), "LoggingConfig.xml"));
-            var sink = new SmtpSink();
             EmailConfig ec = IPConfigData.getIPConfigData(config).getEmailConfig();
             ec.setServerName("127.0.0.1");
-            ec.setPortNo(sink.Port);
 
             var p = new IPProfileData();
             p.setLoggingEnabled(true);
@@ -172,19 +170,27 @@ namespace InaPort.Tests
             p.setLogEmailFrom("inaport@example.com");
             p.setLogEmailSubject("Run of p");
             p.setLogEmailAttachFile(true);
-            p.setSrcConnectorName("src");
             p.setTargConnectorName("targ");
-            var run = new IPRun_Profile();
-            run.setProfileData(p, Path.Combine(dir, "p.ipp"));
+            // a second run in the process writes and mails its own log: the first mail let go of the file
+            foreach (string src in new[] { "src1", "src2" })
+            {
+                var sink = new SmtpSink();
+                ec.setPortNo(sink.Port);
+                p.setSrcConnectorName(src);
+                var run = new IPRun_Profile();
+                run.setProfileData(p, Path.Combine(dir, "p.ipp"));
 
-            // no licence here: the run stops at the check, and its log is mailed all the same
-            Assert.Equal("Stopped due to errors", run.doIt(new InaportNoGui()).Result);
-            Assert.True(sink.Done.Wait(15000));
-            var me = new MimeEmail(sink.Data, false);
-            Assert.Equal("Run of p", me.getSubject());
-            Assert.Contains("Result: Stopped due to errors", me.getMsgBody());
-            Assert.Contains("No license file specified", File.ReadAllText((string)me.getFilePaths()[0]));
-            me.cleanup();
+                // no licence here: the run stops at the check, and its log is mailed all the same
+                Assert.Equal("Stopped due to errors", run.doIt(new InaportNoGui()).Result);
+                Assert.True(sink.Done.Wait(15000));
+                var me = new MimeEmail(sink.Data, false);
+                Assert.Equal("Run of p", me.getSubject());
+                Assert.Contains("Result: Stopped due to errors", me.getMsgBody());
+                string log = File.ReadAllText((string)me.getFilePaths()[0]);
+                Assert.Contains("No license file specified", log);
+                Assert.Contains("Source connector:     " + src, log);
+                me.cleanup();
+            }
         }
 
         private static string DataFile([System.Runtime.CompilerServices.CallerFilePath] string src = "")

@@ -191,6 +191,7 @@ namespace com.peltatec.inaport.config
 				if ((to == null || to.Length <= 0) || ( from == null || from.Length <= 0 ) ){
 					throw new MVException(1214);
 				}
+				MailMessage drsMsg = new MailMessage();
 				try 
 				{
 					SmtpClient  smtpMsg   = new SmtpClient(m_serverName, m_portNo);
@@ -206,7 +207,6 @@ namespace com.peltatec.inaport.config
 					// implicit SSL.
 					smtpMsg.EnableSsl = EnableTLS;
 
-					MailMessage drsMsg = new MailMessage();
 					drsMsg.To.Add( to.Replace(';', ',') );
                     drsMsg.From = new MailAddress(from);
 					if (!string.IsNullOrEmpty(cc)) {
@@ -222,7 +222,7 @@ namespace com.peltatec.inaport.config
 								dlog.Debug("sendMsg: adding attachment: " + filename );
 							}
 							
-							// Each attachment keeps the file open until the message is disposed; a
+							// Each attachment keeps the file open until it is disposed below; a
 							// missing file throws here and ends in exception 1210.
 							Attachment attachment = new Attachment(filename, "application/octet-stream");
 						  
@@ -244,6 +244,10 @@ namespace com.peltatec.inaport.config
 					String s = Logging.BuildExceptionMsg(e);
 					dlog.Fatal(s);
 					throw new MVException(1210, new string[] { Logging.BuildExceptionMsg(e,false) });
+				} finally {
+					// sent or not, the files are let go (under Mono disposing the message alone does not)
+					foreach (Attachment a in drsMsg.Attachments)
+						a.Dispose();
 				}
 		}
 
