@@ -95,6 +95,9 @@ namespace InaPort.Tests
             Assert.Equal("Dr", Eval("prefix(" + name + ")"));
             Assert.Equal("Jan", Eval("fname(" + name + ")"));
             Assert.Equal("van der Berg", Eval("lname(" + name + ")"));
+            // the dot after a title is not a word of the name
+            Assert.Equal("Jane", Eval("fname(\"Dr. Jane Doe\")"));
+            Assert.Equal("", Eval("midName(\"Mr. and Mrs. John Smith\")"));
         }
 
         [Fact]
