@@ -8,6 +8,7 @@ using com.peltatec.inaport.common;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.accpac;
 using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
 using Xunit;
 
@@ -151,6 +152,30 @@ namespace InaPort.Tests
 
 			var ex = Assert.Throws<com.peltatec.inaport.exceptions.MVException>(() => new ACCPACIdGenerator(con, "Lead", "Lead", 99).getID());
 			Assert.Equal(89006, ex.getErrNo());
+		}
+
+		/// <summary>
+		/// Connection errors give the cause, the server and the login they name: a wrong
+		/// web-service URL (89007) and an SQL database without Custom_Tables (89009).
+		/// </summary>
+		[Fact]
+		public void ConnectionErrorsNameTheCauseServerAndLogin()
+		{
+			using (var server = new SageCRMServer(new Dictionary<string, string[]>()))
+			{
+				var ws = new ConnectorAccPacWS();
+				ws.setURL(server.Url + "/nowhere/webservice.wsdl");
+				ws.setBaseLoginName("admin");
+				var e = Assert.Throws<MVException>(() => ws.getPhysDB().testConnection());
+				Assert.Contains("Error message:\tThe request failed", e.Message);
+				Assert.EndsWith("URL:\t\t" + ws.getURL() + Environment.NewLine + "Login:\t\tadmin", e.Message);
+			}
+			var sql = new SqliteAccPac();
+			sql.setBaseServerName("crmdb");
+			sql.setBaseLoginName("sa");
+			var ex = Assert.Throws<MVException>(() => ((AccPacPhysDB)sql.getPhysDB()).getPrefixFor("Company"));
+			Assert.Contains("no such table: Custom_Tables", ex.Message);
+			Assert.EndsWith("URL:\t\tcrmdb" + Environment.NewLine + "Login:\t\tsa", ex.Message);
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace com.peltatec.inaport.db.accpac
 				}
 				catch (Exception e)
 				{
-					throw new MVException(89009, new string[] { e.Message });
+					throw new MVException(89009, new string[] { e.Message, m_conBase.getBaseServerName(), m_conBase.getBaseLoginName() });
 				}
 				m_tblInfo = info;
 			}

@@ -54,7 +54,7 @@ namespace com.peltatec.inaport.db.accpacWS
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89007, new string[] { ws.Url, e.Message });
+				throw new MVException(89007, new string[] { e.Message, ws.Url, m_con.getBaseLoginName() });
 			}
 			m_con.setSessionId(ws.SessionHeaderValue.sessionId);
 			m_con.setURL_LoggedIn(ws.Url);
