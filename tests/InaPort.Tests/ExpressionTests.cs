@@ -48,6 +48,7 @@ namespace InaPort.Tests
             // s2n("bad") throws, so reaching it would fail the test
             Assert.Equal("ok", Eval("iif(#A == \"x\", \"ok\", iif(1 = 1, s2n(\"bad\"), \"z\"))", Rec()));
             Assert.Equal("a", Eval("iif(#A == \"y\", s2n(\"bad\"), left(\"abc\", 1))", Rec()));
+            Assert.Equal("Incorrect argument type to function iif - expected Boolean", Assert.Throws<MVException>(() => Eval("iif(\"abc\", 1, 2)")).Message);
         }
 
         [Fact]

@@ -75,9 +75,9 @@ namespace com.peltatec.inaport.parser
 			return toDecimal(popObj(stack));
 		}
 
-		public static bool popBool(Stack stack)
+		public static bool popBool(Stack stack, string myName)
 		{
-			return toBool(popObj(stack));
+			return toBool(popObj(stack), myName);
 		}
 
 		public static DateTime popDate(Stack stack)
@@ -128,14 +128,14 @@ namespace com.peltatec.inaport.parser
 			return Convert.ToDecimal(toDouble(o));
 		}
 
-		public static bool toBool(object o)
+		public static bool toBool(object o, string myName)
 		{
 			if (o is bool)
 				return (bool) o;
 			bool b;
 			if (o is string && Boolean.TryParse((string) o, out b))
 				return b;
-			throw new MVException(2550, new object[] {toStr(o), "Boolean"});
+			throw new MVException(2550, new object[] {myName, "Boolean"});
 		}
 
 		public static DateTime toDate(object o)

@@ -195,7 +195,7 @@ namespace com.peltatec.inaport.parser
             switch (myName)
             {
                 case "glonum": type = GlobalVar.DOUBLE; val = Func.toDouble(a[1]); break;
-                case "globool": type = GlobalVar.BOOL; val = Func.toBool(a[1]); break;
+                case "globool": type = GlobalVar.BOOL; val = Func.toBool(a[1], myName); break;
                 case "glodate":
                     type = GlobalVar.DATE;
                     if (a[1] is DateTime)
@@ -270,7 +270,7 @@ namespace com.peltatec.inaport.parser
             {
                 case "num": val = Func.toDouble(a[1]); break;
                 case "date": val = Func.toDate(a[1]); break;
-                case "bool": val = Func.toBool(a[1]); break;
+                case "bool": val = Func.toBool(a[1], myName); break;
                 default: val = Func.toStr(a[1]); break;
             }
             vars[name] = val;
@@ -711,7 +711,7 @@ namespace com.peltatec.inaport.parser
         private static object realWriteFile(Stack stack, string myName)
         {
             object[] a = popArgs(stack, myName, 2, 3);
-            if (a.Length > 2 && Func.toBool(a[2]))
+            if (a.Length > 2 && Func.toBool(a[2], myName))
             {
                 System.IO.File.AppendAllText(Func.toStr(a[0]), Func.toStr(a[1]));
             }
@@ -1018,10 +1018,10 @@ namespace com.peltatec.inaport.parser
                 case "noteHdr": return new ProcInst(ProcInst.PI_NOTESHDR, new object[] { arg, a.Length > 1 ? Func.toDate(a[1]) : DateTime.Now });
                 case "repNote": return new ProcInst(ProcInst.PI_REPNOTE, new object[0]);
                 case "addToGrp":
-                    return new ProcInst(ProcInst.PI_ADDTOGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2]),
+                    return new ProcInst(ProcInst.PI_ADDTOGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2], myName),
                         a.Length > 3 ? Func.toStr(a[3]) : "", a.Length > 4 ? Func.toStr(a[4]) : "" });
                 case "makeGrp":
-                    return new ProcInst(ProcInst.PI_MAKEGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2]), a.Length > 3 ? Func.toStr(a[3]) : "" });
+                    return new ProcInst(ProcInst.PI_MAKEGRP, new object[] { arg, uid, a.Length > 2 && Func.toBool(a[2], myName), a.Length > 3 ? Func.toStr(a[3]) : "" });
                 case "clearGrp": return new ProcInst(ProcInst.PI_CLEARGRP, new object[] { arg, uid });
                 case "removeGrp": return new ProcInst(ProcInst.PI_REMOVEGRP, new object[] { arg, uid });
                 case "removeFromGrp": return new ProcInst(ProcInst.PI_REMOVEFRMGRP, new object[] { arg, uid });
@@ -1058,7 +1058,7 @@ namespace com.peltatec.inaport.parser
             {
                 case "fmapXact": return map.Find(Func.toStr(a[2]));
                 case "fmapRegex": return map.Match(Func.toStr(a[2]));
-                default: return map.Replace(Func.toStr(a[2]), a.Length > 3 && Func.toBool(a[3]));
+                default: return map.Replace(Func.toStr(a[2]), a.Length > 3 && Func.toBool(a[3], myName));
             }
         }
 

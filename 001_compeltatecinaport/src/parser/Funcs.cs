@@ -1554,7 +1554,7 @@ namespace com.peltatec.inaport.parser {
 			stack.Pop();	// IIF_TRUE
 			Stack truePart = MathEvaluator.popExpr(stack);
 			stack.Pop();	// IIF_BOOL
-			bool cond = Func.popBool(stack);
+			bool cond = Func.popBool(stack, myName);
 			stack.Pop();	// IIF_END
 			return MathEvaluator.evalTop(cond ? truePart : falsePart);
 		}
