@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds InaPort and its tests, then runs them with xunit's net48 console runner under Mono.
+# Builds InaPort, the server stand-ins (stubs/CrmServers, which the tests reference) and the tests, then runs them
+# with xunit's net48 console runner under Mono.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/InaPort.Tests/InaPort.Tests.csproj -c Release -nologo -v q

@@ -1,3 +1,7 @@
+// Stand-ins for the Salesforce and HubSpot REST services, which can't be had here (SfdcServer, HubspotServer),
+// and the HTTP server on 127.0.0.1 that they and the SData and Sage CRM stand-ins are built on (LocalServer).
+// Records are kept in memory only. Program.cs starts one with no limit; the tests start them on a free port, each
+// serving at most 200 requests for 60 s.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,8 +16,8 @@ using Newtonsoft.Json.Linq;
 namespace InaPort.Tests
 {
 	/// <summary>
-	/// An HTTP stand-in on 127.0.0.1 (free port), listening under the path given: serves at most
-	/// maxRequests requests and stops by itself after lifetimeMs.
+	/// An HTTP stand-in on 127.0.0.1 (the port given, else a free one), listening under the path
+	/// given: serves at most maxRequests requests and stops by itself after lifetimeMs.
 	/// </summary>
 	public abstract class LocalServer : IDisposable
 	{
@@ -24,13 +28,13 @@ namespace InaPort.Tests
 		/// <summary>http://127.0.0.1:port</summary>
 		public readonly string Url;
 
-		protected LocalServer(string path, string contentType, int maxRequests, int lifetimeMs)
+		protected LocalServer(string path, string contentType, int maxRequests, int lifetimeMs, int port)
 		{
 			m_contentType = contentType;
 			m_left = maxRequests;
-			var probe = new TcpListener(IPAddress.Loopback, 0);
+			var probe = new TcpListener(IPAddress.Loopback, port);
 			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 			Url = "http://127.0.0.1:" + port;
 			m_listener.Prefixes.Add(Url + path);
@@ -76,8 +80,8 @@ namespace InaPort.Tests
 		public readonly List<string> Requests = new List<string>();
 		protected readonly string Token;
 
-		protected RestServer(string token, int maxRequests = 200, int lifetimeMs = 60000)
-			: base("/", "application/json", maxRequests, lifetimeMs)
+		protected RestServer(string token, int maxRequests = 200, int lifetimeMs = 60000, int port = 0)
+			: base("/", "application/json", maxRequests, lifetimeMs, port)
 		{
 			Token = token;
 		}
@@ -126,7 +130,9 @@ namespace InaPort.Tests
 		public readonly Dictionary<string, List<JObject>> Data = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>describes: object describe JSON (name, createable, updateable, queryable, fields)</summary>
-		public SfdcServer(params JObject[] describes) : base("sf-token")
+		public SfdcServer(params JObject[] describes) : this(200, 60000, 0, describes) { }
+
+		public SfdcServer(int maxRequests, int lifetimeMs, int port, JObject[] describes) : base("sf-token", maxRequests, lifetimeMs, port)
 		{
 			m_describe = describes.ToDictionary(d => (string)d["name"], StringComparer.OrdinalIgnoreCase);
 			foreach (string name in m_describe.Keys)
@@ -219,7 +225,7 @@ namespace InaPort.Tests
 		/// <summary>Contacts by vid, properties by name.</summary>
 		public readonly SortedDictionary<int, Dictionary<string, string>> Contacts = new SortedDictionary<int, Dictionary<string, string>>();
 
-		public HubspotServer() : base("hs-token") { }
+		public HubspotServer(int maxRequests = 200, int lifetimeMs = 60000, int port = 0) : base("hs-token", maxRequests, lifetimeMs, port) { }
 
 		public int Add(Dictionary<string, string> props)
 		{

@@ -1,3 +1,5 @@
+// Stand-in for a SalesLogix SData web service (SData 2.0 over HTTP and JSON), which can't be had here; records are
+// kept in memory only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,8 +27,8 @@ namespace InaPort.Tests
 		/// <summary>Host and port, as the connector's server name.</summary>
 		public readonly string Server;
 
-		public SDataServer(string schemaJson, int maxRequests = 200, int lifetimeMs = 60000)
-			: base("/sdata/", "application/json", maxRequests, lifetimeMs)
+		public SDataServer(string schemaJson, int maxRequests = 200, int lifetimeMs = 60000, int port = 0)
+			: base("/sdata/", "application/json", maxRequests, lifetimeMs, port)
 		{
 			m_schema = schemaJson;
 			Server = Url.Substring("http://".Length);

@@ -1,3 +1,5 @@
+// Stand-in for the Sage CRM SOAP web service (eware.dll/webservice), which can't be had here; records are kept
+// in memory only.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,8 +30,8 @@ namespace InaPort.Tests
 		/// <summary>The service URL, as the connector's URL.</summary>
 		public readonly string Wsdl;
 
-		public SageCRMServer(Dictionary<string, string[]> fields, int maxRequests = 200, int lifetimeMs = 60000)
-			: base("/crm/", "text/xml; charset=utf-8", maxRequests, lifetimeMs)
+		public SageCRMServer(Dictionary<string, string[]> fields, int maxRequests = 200, int lifetimeMs = 60000, int port = 0)
+			: base("/crm/", "text/xml; charset=utf-8", maxRequests, lifetimeMs, port)
 		{
 			m_fields = fields;
 			Wsdl = Url + "/crm/eware.dll/webservice/webservice.wsdl";
