@@ -137,25 +137,16 @@ namespace InaPort.Tests
             Assert.Equal("hm", Eval("metaphone(\"ham\")"));
         }
 
-        /// <summary>SalesLogix on an SQLite stand-in for its provider.</summary>
-        class SqliteSLX : ConnectorSLX6SQL
-        {
-            public override System.Data.Common.DbProviderFactory getProviderFactory() { return Mono.Data.Sqlite.SqliteFactory.Instance; }
-            public override string getDataConStr() { return "Data Source=:memory:"; }
-        }
-
         [Fact]
         public void SalesLogixLookupsTakeTheirValuesAsParameters()
         {
-            var con = new SqliteSLX();
+            var con = new SalesLogixTests.SqliteSLX();
             var db = con.getPhysDB();
             db.insert("CREATE TABLE PICKLIST (PICKLISTID TEXT, ITEMID TEXT, TEXT TEXT)");
             db.insert("INSERT INTO PICKLIST VALUES ('PICKLISTLIST', 'L1', 'Title'), ('L1', 'T1', 'Mr'), ('L1', 'T2', 'O''Neil'), ('L2', 'X9', 'Mr')");
             db.insert("CREATE TABLE CONTACT (CONTACTID TEXT, ACCOUNTID TEXT, LASTNAME TEXT, FIRSTNAME TEXT)");
             db.insert("INSERT INTO CONTACT VALUES ('C1', 'A1', 'Lee', 'Ann'), ('C2', 'A1', 'Lee', 'Bo')");
-            // startSession asks the licence; the run sets the target connector only behind it
-            var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            targ.SetValue(null, con);
+            TestSession.Target(con);
             try
             {
                 Assert.Equal("T2", Eval("slxGetPickId(\"Title\", \"o'neil\")"));
@@ -166,7 +157,7 @@ namespace InaPort.Tests
             }
             finally
             {
-                targ.SetValue(null, null);
+                TestSession.Target(null);
             }
         }
 
@@ -182,8 +173,7 @@ namespace InaPort.Tests
                 con.setBasePassword("pw");
                 con.ConsumerKey = "ck";
                 con.SecurityToken = "TOK";
-                var targ = typeof(Funcs).GetField("targConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-                targ.SetValue(null, con);
+                TestSession.Target(con);
                 try
                 {
                     Assert.Equal("Contact", Eval("sfEntFromID(\"0035g00000AbCdE\")"));
@@ -191,7 +181,7 @@ namespace InaPort.Tests
                 }
                 finally
                 {
-                    targ.SetValue(null, null);
+                    TestSession.Target(null);
                 }
             }
         }

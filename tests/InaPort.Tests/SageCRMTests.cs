@@ -53,7 +53,8 @@ namespace InaPort.Tests
 		/// Behind the licence check: people.csv into company / person / address, phone, e-mail.
 		/// Acme and Ann are new; Beta is found by name and Bob, already in the CRM, by his last
 		/// name and updated. Each address gets its Address_Link, and each phone and e-mail the ids
-		/// of its person and company (for Bob the company is read back from the CRM).
+		/// of its person and company (for Bob the company is read back from the CRM). Ann's address
+		/// is by the user setCRMUserByName finds in the CRM; Bob's falls back to the connector's.
 		/// </summary>
 		[Fact]
 		public void AWebServiceRunInsertsCompanyPersonAddressPhoneEmailAndUpdatesByIndex()
@@ -66,11 +67,13 @@ namespace InaPort.Tests
 				["address_link"] = new[] { "AdLi_AddressLinkId", "AdLi_AddressId", "AdLi_CompanyID", "AdLi_PersonID", "AdLi_Type" },
 				["phone"] = new[] { "Phon_PhoneId", "Phon_CompanyID", "Phon_PersonID", "Phon_Type", "Phon_Number" },
 				["email"] = new[] { "Emai_EmailId", "Emai_CompanyID", "Emai_PersonID", "Emai_Type", "Emai_EmailAddress" },
+				["users"] = new[] { "User_UserId", "User_Logon", "User_FirstName", "User_LastName" },
 			};
 			using (var server = new SageCRMServer(fields))
 			{
 				string beta = server.Add("company", "Comp_Name", "Beta");
 				string bob = server.Add("person", "Pers_CompanyId", beta, "Pers_FirstName", "Bob", "Pers_LastName", "Jones", "Pers_Title", "Clerk");
+				string jsmith = server.Add("users", "User_Logon", "jsmith", "User_FirstName", "John", "User_LastName", "Smith");
 
 				var src = new ConnectorText();
 				src.setBaseServerName(Path.Combine(DataDir(), "people.csv"));
@@ -84,7 +87,8 @@ namespace InaPort.Tests
 				var pers = Node("PERSON", comp, DBEnums.ROW_UPDATECREATE, "Pers_PersonId", "first", "Pers_FirstName", "last", "Pers_LastName", "title", "Pers_Title");
 				pers.getIndexSetup().setFKMap(new IPIndexMap("#[Comp_CompanyId]", "#[Pers_CompanyId]"));
 				Index(pers, "#last", "#[Pers_LastName]");
-				Node("ADDRESS", pers, DBEnums.ROW_INSERT, "Addr_AddressId", "city", "Addr_City");
+				Node("ADDRESS", pers, DBEnums.ROW_INSERT, "Addr_AddressId", "city", "Addr_City").getInsertMap()
+					.addMap("iif(#first = \"Ann\", setCRMUserByName(\"JSmith\"), skipFld())", "", "Addr_CreatedBy", 0, false, false, "");
 				Node("PHONE", pers, DBEnums.ROW_INSERT, "Phon_PhoneId", "phone", "Phon_Number");
 				Node("EMAIL", pers, DBEnums.ROW_INSERT, "Emai_EmailId", "email", "Emai_EmailAddress");
 
@@ -93,7 +97,15 @@ namespace InaPort.Tests
 				var run = new IPRun_Profile();
 				run.setProfileData(p, Path.Combine(Path.GetTempPath(), "sagecrm-ws.ipp"));
 
-				Assert.StartsWith("Completed", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+				TestSession.Target(targ);
+				try
+				{
+					Assert.StartsWith("Completed", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+				}
+				finally
+				{
+					TestSession.Target(null);
+				}
 
 				var acme = server.Rows("company").Single(c => c["Comp_Name"] == "Acme")["Comp_CompanyId"];
 				Assert.Equal(2, server.Rows("company").Count);
@@ -103,7 +115,8 @@ namespace InaPort.Tests
 				Assert.Equal(acme, ann["Pers_CompanyId"]);
 				Assert.Equal("CEO", persons.Single(r => r["Pers_PersonId"] == bob)["Pers_Title"]);
 				Assert.Equal(new[] { "Paris", "Lyon" }, server.Rows("address").Select(a => a["Addr_City"]));
-				Assert.Equal(new[] { "7", "7" }, server.Rows("address").Select(a => a["Addr_CreatedBy"]));
+				Assert.Equal(new[] { jsmith, "7" }, server.Rows("address").Select(a => a["Addr_CreatedBy"]));
+				Assert.Equal(new[] { jsmith, "7" }, server.Rows("address").Select(a => a["Addr_UpdatedBy"]));
 				var owners = new[] { new[] { acme, ann["Pers_PersonId"] }, new[] { beta, bob } };
 				Assert.Equal(owners, server.Rows("address_link").Select(l => new[] { l["AdLi_CompanyID"], l["AdLi_PersonID"] }));
 				Assert.Equal(server.Rows("address").Select(a => a["Addr_AddressId"]), server.Rows("address_link").Select(l => l["AdLi_AddressId"]));

@@ -132,6 +132,81 @@ namespace InaPort.Tests
 			}
 		}
 
+		/// <summary>
+		/// SalesLogix on an SQLite file standing in for its database; the provider's record ids
+		/// come from a counter, and the columns of ACCOUNT and ADDRESS are given here (Mono's
+		/// SQLite provider has no schema collections).
+		/// </summary>
+		internal class SqliteSLX : ConnectorSLX6SQL
+		{
+			public string File = Path.Combine(Path.GetTempPath(), "inaport-slx-" + Guid.NewGuid().ToString("N") + ".db");
+			PhysDB m_db;
+			public override System.Data.Common.DbProviderFactory getProviderFactory() { return Mono.Data.Sqlite.SqliteFactory.Instance; }
+			public override string getDataConStr() { return "Data Source=" + File; }
+			public override PhysDB getPhysDB() { return m_db ?? (m_db = new Db(this)); }
+
+			class Db : SLXPhysDB, ISLXPhysDB
+			{
+				int m_next;
+				public Db(ConnectorBase con) : base(con) { }
+				public new void buildIdList(ArrayList idList, string tableName, int count)
+				{
+					for (int i = 0; i < count; i++)
+						idList.Add(tableName[0] + (++m_next).ToString());
+				}
+				public override ITRecordSchema getRecordSchema(string tableName)
+				{
+					var schema = new ITRecordSchema();
+					foreach (string f in Columns[tableName].Split(','))
+						schema.addFieldSchema(new ITFieldSchema(schema.getMaxFieldId() + 1, 0, f, f, DBEnums.DataType.VARCHAR, 0));
+					return schema;
+				}
+			}
+
+			public static readonly Dictionary<string, string> Columns = new Dictionary<string, string>
+			{
+				["ACCOUNT"] = "ACCOUNTID,ACCOUNT,ACCOUNT_UC,USERFIELD1,USERFIELD2,ACCOUNTMANAGERID,SECCODEID,ADDRESSID,SHIPPINGID",
+				["ADDRESS"] = "ADDRESSID,ENTITYID,DESCRIPTION,ISPRIMARY,ISMAILING",
+			};
+		}
+
+		/// <summary>
+		/// Behind the licence check, contacts.csv into ACCOUNT: Ann's row gives the owner and the
+		/// account manager through slxSetOwner and slxSetAcntMgr (mapped into spare fields, which
+		/// take their values), Bob's gives neither and falls back to the node's own.
+		/// </summary>
+		[Fact]
+		public void OwnerAndAccountManagerFunctionsSetTheAccountsRow()
+		{
+			var targ = new SqliteSLX();
+			PhysDB db = targ.getPhysDB();
+			foreach (var t in SqliteSLX.Columns)
+				db.insert("CREATE TABLE " + t.Key + " (" + t.Value + ")");
+			var src = new ConnectorText();
+			src.setBaseServerName(Path.Combine(Data, "contacts.csv"));
+			var acct = Node("ACCOUNT", null, DBEnums.ROW_INSERT, Map("account", "ACCOUNT"), null);
+			acct.getIndexSetup().setPKExpr("#[ACCOUNTID]");
+			acct.setOwnerSecCode("SYST1");
+			acct.setDefaultUserId("ADMIN");
+			acct.getInsertMap().addMap("iif(#first = \"Ann\", slxSetOwner(\"SYST2\"), skipFld())", "", "USERFIELD1", 0, false, false, "");
+			acct.getInsertMap().addMap("iif(#first = \"Ann\", slxSetAcntMgr(\"U2\"), skipFld())", "", "USERFIELD2", 0, false, false, "");
+			var p = new IPProfileData();
+			p.setRootNode(acct);
+			var run = new IPRun_Profile();
+			run.setProfileData(p, Path.ChangeExtension(targ.File, "ipp"));
+			TestSession.Target(targ);
+			try
+			{
+				Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+			}
+			finally
+			{
+				TestSession.Target(null);
+			}
+			Assert.Equal(new[] { "SYST2|U2", "SYST1|ADMIN" },
+				db.query("SELECT SECCODEID, ACCOUNTMANAGERID FROM ACCOUNT ORDER BY ACCOUNTID").Select(r => string.Join("|", r)));
+		}
+
 		/// <summary>An SLX store whose ids come in batches of SLX ids (site AAAA, base-36 counter).</summary>
 		class IdPhysDB : PhysDB, ISLXPhysDB
 		{

@@ -14,4 +14,17 @@ namespace InaPort.Tests
 			return map;
 		}
 	}
+
+	static class TestSession
+	{
+		/// <summary>
+		/// Sets the run's target connector for the expression functions, as the run's session does
+		/// behind the licence check (Funcs.startSession); null ends it.
+		/// </summary>
+		public static void Target(com.peltatec.inaport.db.connectors.ConnectorBase con)
+		{
+			typeof(com.peltatec.inaport.parser.Funcs).GetField("targConnector",
+				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, con);
+		}
+	}
 }

@@ -239,6 +239,7 @@ namespace com.peltatec.inaport.db
 		private TablePrimaryKey doInsert(ITRecord srcRec, TablePrimaryKey parentKey)
 		{
 			ITRecord targRec = doMap(srcRec, newRecord(), myTblNode.getInsertMap());
+			takeUserPI(targRec);
 			TablePrimaryKey key = insertRec(srcRec, targRec, parentKey);
 			myTblNode.TableOpResult = DBEnums.TableOpResult.Inserted;
 			myTblNode.incInserts();
@@ -248,10 +249,35 @@ namespace com.peltatec.inaport.db
 		private TablePrimaryKey doUpdate(ITRecord srcRec, TablePrimaryKey recPK, TablePrimaryKey parentKey, IPMapVec map)
 		{
 			ITRecord targRec = doMap(srcRec, newRecord(), map);
+			takeUserPI(targRec);
 			TablePrimaryKey key = updateRec(srcRec, targRec, recPK, parentKey);
 			myTblNode.TableOpResult = DBEnums.TableOpResult.Updated;
 			myTblNode.incUpdates();
 			return key;
+		}
+
+		/// <summary>
+		/// The owner and user instructions of the record (slxSetOwner, slxSetAcntMgr; setACCPACUser,
+		/// setCRMUserByName, setCRMUserById, which carry the Sage CRM user's id) set the node's owner
+		/// or user for this record, which the SalesLogix and Sage CRM tables read as they write it; a
+		/// record without them leaves the node with the configured ones.
+		/// </summary>
+		private void takeUserPI(ITRecord targRec)
+		{
+			myTblNode.setCurrentSLXOwnerId(null);
+			myTblNode.setCurrentSLXUserId(null);
+			myTblNode.setACCPACUserId(-1);
+			IEnumerator pis = targRec.getInstructions();
+			while (pis.MoveNext())
+			{
+				IProcInst pi = (IProcInst)pis.Current;
+				if (pi.getName() == ProcInst.PI_SLXSETOWNER)
+					myTblNode.setCurrentSLXOwnerId(Func.toStr(pi.getVal()));
+				else if (pi.getName() == ProcInst.PI_SLXSETUSER)
+					myTblNode.setCurrentSLXUserId(Func.toStr(pi.getVal()));
+				else if (pi.getName() == ProcInst.PI_ACPSETUSER || pi.getName() == ProcInst.PI_ACPSETUSERID)
+					myTblNode.setACCPACUserId(Convert.ToInt32(pi.getVal()));
+			}
 		}
 
 		private TablePrimaryKey doDelete(ITRecord srcRec, TablePrimaryKey recPK, TablePrimaryKey parentKey)

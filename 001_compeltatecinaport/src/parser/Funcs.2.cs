@@ -970,7 +970,16 @@ namespace com.peltatec.inaport.parser
                 case "setACCPACPrimeContact": return new ProcInst(ProcInst.PI_ACPSETPRIMARYCONTACT, new object[0]);
                 case "setCRMUserById": return new ProcInst(ProcInst.PI_ACPSETUSERID, new object[] { arg }, arg);
                 case "setCRMTerritory": return new ProcInst(ProcInst.PI_CRMSETTERRITORY, new object[] { arg }, arg);
-                default: return new ProcInst(ProcInst.PI_ACPSETUSER, new object[] { arg }, arg);
+                default:
+                    {
+                        // the name is looked up among the target's users; the instruction carries the user's id
+                        if (!(targConnector is ConnectorAccPacSQL))
+                            throw new MVException(MVErrors.F_NOCONNECTOR, "Sage CRM", myName);
+                        string id = UserInfo.findUserId(arg, targConnector.getPhysDB().getUserInfo());
+                        if (id == null)
+                            throw new MVException(MVErrors.ACCPAC_NOUSERID, arg);
+                        return new ProcInst(ProcInst.PI_ACPSETUSER, new object[] { arg }, id);
+                    }
             }
         }
 
