@@ -124,7 +124,9 @@ namespace com.peltatec.inaport.ui
             this.tabSource.Controls.Add(this.txtSrcTable);
             this.tabSource.Controls.Add(this.lblSrcSQL);
             this.tabSource.Controls.Add(this.txtSrcSQL);
+            this.tabSource.Location = new System.Drawing.Point(4, 22);
             this.tabSource.Name = "tabSource";
+            this.tabSource.Size = new System.Drawing.Size(668, 444);
             this.tabSource.Text = "Source and Target";
             // 
             // tabMap
@@ -135,7 +137,9 @@ namespace com.peltatec.inaport.ui
             this.tabMap.Controls.Add(this.butMapDelTable);
             this.tabMap.Controls.Add(this.tvwMap);
             this.tabMap.Controls.Add(this.pnlMapNode);
+            this.tabMap.Location = new System.Drawing.Point(4, 22);
             this.tabMap.Name = "tabMap";
+            this.tabMap.Size = new System.Drawing.Size(668, 444);
             this.tabMap.Text = "Map";
             this.tabMap.Enter += new System.EventHandler(this.tabMap_Enter);
             // 
@@ -162,7 +166,9 @@ namespace com.peltatec.inaport.ui
             this.tabLog.Controls.Add(this.txtLogEmailSubject);
             this.tabLog.Controls.Add(this.chkTransLogging);
             this.tabLog.Controls.Add(this.grpTransFreq);
+            this.tabLog.Location = new System.Drawing.Point(4, 22);
             this.tabLog.Name = "tabLog";
+            this.tabLog.Size = new System.Drawing.Size(668, 444);
             this.tabLog.Text = "Logging";
             // 
             // tabChain
@@ -171,7 +177,9 @@ namespace com.peltatec.inaport.ui
             this.tabChain.Controls.Add(this.txtChain);
             this.tabChain.Controls.Add(this.butChain);
             this.tabChain.Controls.Add(this.chkNoChainOnError);
+            this.tabChain.Location = new System.Drawing.Point(4, 22);
             this.tabChain.Name = "tabChain";
+            this.tabChain.Size = new System.Drawing.Size(668, 444);
             this.tabChain.Text = "Chaining";
             // 
             // lblSrcCon
