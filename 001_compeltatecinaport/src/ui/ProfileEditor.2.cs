@@ -172,23 +172,18 @@ namespace com.peltatec.inaport.ui
 
         private async void tabMap_Enter(object sender, EventArgs e)
         {
+            // Mono raises Enter on most clicks inside the page, so the work is done once for each
+            // target database, recorded before init so that a failed target is not retried.
+            if (ReferenceEquals(m_targDB, m_tabMapTargDB))
+                return;
+            m_tabMapTargDB = m_targDB;
             try
             {
-                // The target database is prepared and its table list rebuilt only when it differs
-                // by reference from the one last loaded here, so re-entering the tab with the same
-                // database skips both.
-                if (!ReferenceEquals(m_targDB, m_tabMapTargDB))
-                {
-                    // Blocks the UI thread until init completes; its MVException surfaces
-                    // unwrapped, so the catch below handles it.
-                    m_targDB.init().WaitAndUnwrapException();
-                    cboMapTargTables.Items.Clear();
-                    cboMapTargTables.Items.AddRange(m_targDB.getTableSet(IPhysDB.RequiredSet.Target));
-
-                    // Recorded only after init and the table list succeed, so a failure is retried
-                    // on the next entry.
-                    m_tabMapTargDB = m_targDB;
-                }
+                // Blocks the UI thread until init completes; its MVException surfaces
+                // unwrapped, so the catch below handles it.
+                m_targDB.init().WaitAndUnwrapException();
+                cboMapTargTables.Items.Clear();
+                cboMapTargTables.Items.AddRange(m_targDB.getTableSet(IPhysDB.RequiredSet.Target));
             }
             catch (MVException exc)
             {
