@@ -60,8 +60,8 @@ namespace com.peltatec.inaport.ui
 			mnuProfile.DropDownItems.Add("&Edit...", null, new EventHandler(mnuProfileEdit_Click));
 			mnuProfile.DropDownItems.Add("&Run...", null, new EventHandler(mnuProfileRun_Click));
 			mnuConnectors = new ToolStripMenuItem("&Connectors");
-			mnuHelp = new ToolStripMenuItem("&Help");
-			mnuHelp.DropDownItems.Add("&License...", null, new EventHandler(mnuHelpLicense_Click));
+			mnuHelp = new ToolStripMenuItem("&Tools");
+			mnuHelp.DropDownItems.Add("&License Manager...", null, new EventHandler(mnuHelpLicense_Click));
 			mnuHelp.DropDownItems.Add("&Configuration file...", null, new EventHandler(mnuHelpConfigFile_Click));
 			menuMain.Items.AddRange(new ToolStripItem[] { mnuFile, mnuProfile, mnuConnectors, mnuHelp });
 
@@ -273,9 +273,9 @@ namespace com.peltatec.inaport.ui
 		}
 
 		/// <summary>
-		/// The configuration is saved when the editor closes with OK. The Sage CRM and Oracle
-		/// editors change the library's connector itself; ConnectorEditorMSSQL edits a copy,
-		/// whose settings are taken back into the library's connector.
+		/// The configuration is saved when the editor closes with OK. Every editor gets a copy
+		/// (the Sage CRM and Oracle editors write into the connector they are given before OK),
+		/// whose settings are taken back into the library's connector only on OK.
 		/// </summary>
 		private void mnuConnector_Click(object sender, EventArgs e)
 		{
@@ -287,10 +287,10 @@ namespace com.peltatec.inaport.ui
 				lblStatus.Text = "No editor for the connector type " + con.getTypeDesc();
 				return;
 			}
-			editor.setConnectorBase(con);
+			editor.setConnectorBase((ConnectorBase)con.deepCopy());
 			if (editor.ShowDialog(this) == DialogResult.OK)
 			{
-				// ConnectorEditorMSSQL edits a copy: its settings are loaded into the library's connector
+				// the edited copy's settings are loaded into the library's connector
 				// (resetSaved first: save encrypts the password with that time stamp, as ConfigManager.save does)
 				ConfigBase.resetSaved();
 				con.load(editor.getConnectorBase().save(new XmlDocument(), "connector"));
