@@ -113,6 +113,19 @@ namespace InaPort.Tests
             IPConfigData.getIPConfigData(config);
         }
 
+        /// <summary>
+        /// The file chosen in Tools - Configuration file (ConfigFileLocator) is the one loaded and
+        /// saved from then on, also where the build wrote the pointer file beside the exe.
+        /// </summary>
+        [Fact]
+        public void TheChosenConfigurationFileIsTheOneUsed()
+        {
+            UseConfig(NewDir());
+            string chosen = Path.Combine(NewDir(), "IPConfigData.xml");
+            IPConfigData.setConfigFilePath(chosen);
+            Assert.Equal(chosen, IPConfigData.getConfigFilePath());
+        }
+
         [Fact]
         public void CommandLineVariablesReachAnExpression()
         {

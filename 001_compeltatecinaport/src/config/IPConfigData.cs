@@ -264,7 +264,9 @@ namespace com.peltatec.inaport.config
 			
 			if (dlog.IsDebugEnabled) { dlog.Debug("setConfigFilePath: path set to: " + path ); }
 
-			File.WriteAllText(Application.LocalUserAppDataPath + @"\IPConfigDataFilePath.txt", path, System.Text.Encoding.UTF8);
+			// the pointer getConfigFilePath reads: the one beside the exe, when there is one
+			String appStartupPath = Application.StartupPath + @"\IPConfigDataFilePath.txt" ;
+			File.WriteAllText(File.Exists(appStartupPath) ? appStartupPath : Application.LocalUserAppDataPath + @"\IPConfigDataFilePath.txt", path, System.Text.Encoding.UTF8);
 		}
 
 		public override XmlElement save(XmlDocument doc, string objName) 
