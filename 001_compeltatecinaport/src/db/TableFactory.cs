@@ -54,6 +54,9 @@ namespace com.peltatec.inaport.db
 			ITablePhysical physTable = getPhysicalTable(tblNode, conn);
 			// Add the logical information,  ie DD to the table
 			table = childGetLogicalTable(tblName, tblNode, physTable, conn);
+			// the node keeps its table: the nodes that the vendor tables make for themselves (ADDRESS,
+			// ADDRESS_LINK, PhoneLink, ...) are not set up by the run, and their indexes read the table through the node
+			tblNode.setLogTable(table);
 
 			// Only a newly built table reaches this point; a cache hit has already returned.
 			m_logicalTableCache[tblNode] = table;	

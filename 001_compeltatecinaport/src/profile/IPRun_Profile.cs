@@ -382,7 +382,6 @@ namespace com.peltatec.inaport.profile
 			node.resetStats();
 			TableNodeCache.Cache.AddNode(node);
 			ITableLogical logTable = m_targCon.getTableFactory().getLogicalTable(node, m_targCon);
-			node.setLogTable(logTable);
 			logTable.init(caller);	// makes the table's index manager in the run's index cache
 			IEnumerator kids = node.getKids();
 			while (kids.MoveNext())

@@ -62,9 +62,6 @@ namespace com.peltatec.inaport.db.accpac
 				log = new AccPacLogTableOpportunity(tblNode, physTable, conn);
 			else
 				log = new DBLogTable (tblNode, physTable, conn);
-			// the link nodes that the log tables make for themselves (ADDRESS_LINK, PhoneLink, ...)
-			// are not set up by the run, and their indexes read the table through the node
-			tblNode.setLogTable (log);
 			return log;
 		}
 

@@ -356,7 +356,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// </summary>
 		protected virtual void initTree(IPTableNode node)
 		{
-			node.setLogTable(getTableFactory().getLogicalTable(node, this));
+			getTableFactory().getLogicalTable(node, this);
 			IEnumerator kids = node.getKids();
 			while (kids.MoveNext())
 				initTree((IPTableNode)kids.Current);

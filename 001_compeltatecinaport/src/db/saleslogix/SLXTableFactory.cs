@@ -14,17 +14,6 @@ namespace com.peltatec.inaport.db.saleslogix
 		}
 
 		/// <summary>
-		/// The node keeps its table: the nodes that the SLX tables make for themselves (ADDRESS,
-		/// CONTACT_LEADSOURCE) are not set up by the run, and their indexes read the table through the node.
-		/// </summary>
-		public override ITableLogical getLogicalTable(IPTableNode tblNode, ConnectorBase conn)
-		{
-			ITableLogical table = base.getLogicalTable(tblNode, conn);
-			tblNode.setLogTable(table);
-			return table;
-		}
-
-		/// <summary>
 		/// The SalesLogix logical table for the table name (matched without regard to case), else
 		/// DBLogTable. Over SData the service allocates keys and links records itself, so every
 		/// table there is a DBLogTable.
