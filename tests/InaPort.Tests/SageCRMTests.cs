@@ -130,6 +130,47 @@ namespace InaPort.Tests
 			}
 		}
 
+		/// <summary>
+		/// getCRMTerritoryID over the web service: the territories are read through the service,
+		/// a name the CRM lacks gives no territory and no data error.
+		/// </summary>
+		[Fact]
+		public void TerritoryIdsComeFromTheWebService()
+		{
+			var fields = new Dictionary<string, string[]>
+			{
+				["company"] = new[] { "Comp_CompanyId", "Comp_Name", "Comp_SecTerr" },
+				["territories"] = new[] { "Terr_TerritoryID", "Terr_Caption" },
+			};
+			using (var server = new SageCRMServer(fields))
+			{
+				string europe = server.Add("territories", "Terr_Caption", "Europe");
+				var src = new ConnectorText();
+				src.setBaseServerName(Path.Combine(DataDir(), "territories.csv"));
+				var targ = new ConnectorAccPacWS();
+				targ.setURL(server.Wsdl);
+				targ.setBaseLoginName("admin");
+				var comp = Node("COMPANY", null, DBEnums.ROW_INSERT, "Comp_CompanyId", "company", "Comp_Name");
+				comp.getInsertMap().addMap("getCRMTerritoryID(#terr)", "", "Comp_SecTerr", 0, false, false, "");
+				var p = new IPProfileData();
+				p.setRootNode(comp);
+				var run = new IPRun_Profile();
+				run.setProfileData(p, Path.Combine(Path.GetTempPath(), "sagecrm-terr.ipp"));
+
+				TestSession.Target(targ);
+				try
+				{
+					Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+				}
+				finally
+				{
+					TestSession.Target(null);
+				}
+				Assert.Equal(new[] { europe, europe, null, europe },
+					server.Rows("company").Select(c => c.ContainsKey("Comp_SecTerr") ? c["Comp_SecTerr"] : null));
+			}
+		}
+
 		/// <summary>Sage CRM on an SQLite stand-in for SQL Server: Custom_Tables and SQL_Identity.</summary>
 		class SqliteAccPac : ConnectorAccPacSQL57
 		{

@@ -61,7 +61,7 @@ namespace com.peltatec.inaport.db.accpac
 			// later are not seen until a new object is made.
 			if (m_terrInfoList == null)
 			{
-				m_terrInfoList = new SortedList ();
+				SortedList terrInfoList = new SortedList ();
 				string[][] rowData = query ("SELECT terr_caption, terr_territoryid FROM territories");
 				if (rowData != null && rowData.Length > 0)
 				{
@@ -71,8 +71,10 @@ namespace com.peltatec.inaport.db.accpac
 							dlog.Debug ("getTerritoryId: adding row: " + rowData[i][0] + "  :  " + rowData[i][1]);
 						// Captions are stored in lower case so lookups ignore case; two captions
 						// that differ only in case make Add throw.
-						m_terrInfoList.Add (rowData[i][0].ToLower(), rowData[i][1]);
+						terrInfoList.Add (rowData[i][0].ToLower(), rowData[i][1]);
 					}
+					// Kept only once loaded, so a failed load is an error again for the next record.
+					m_terrInfoList = terrInfoList;
 				}
 				else
 				{

@@ -143,6 +143,23 @@ namespace com.peltatec.inaport.db.accpacWS
 			return rows;
 		}
 
+		/// <summary>
+		/// A "SELECT fields FROM table [WHERE condition]" answered through the service by
+		/// query(fields, table, where); there is no SQL connection to the web-service database.
+		/// </summary>
+		public override string[][] query(string sql, bool releaseRst)
+		{
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(sql,
+				@"^\s*SELECT\s+(.+?)\s+FROM\s+(\S+)(?:\s+WHERE\s+(.+?))?\s*$",
+				System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+			if (!m.Success)
+				throw new MVException(ErrDefs.M_QUERY_DISALLOWED, new string[] { sql, "not a SELECT ... FROM ... [WHERE ...]" });
+			string[] fields = m.Groups[1].Value.Split(',');
+			for (int i = 0; i < fields.Length; i++)
+				fields[i] = fields[i].Trim();
+			return query(fields, m.Groups[2].Value, m.Groups[3].Value);
+		}
+
 		/// <summary>The value of the named field of the row (names ignore case), null when absent.</summary>
 		internal static string fieldVal(crmrecord rec, string name)
 		{
