@@ -139,6 +139,16 @@ namespace InaPort.Tests
 			}
 		}
 
+		/// <summary>Test Connection in the SQL connector editors: true when the settings connect, false when refused.</summary>
+		[Fact]
+		public void TestConnectionSaysWhetherTheSettingsConnect()
+		{
+			Assert.True(DsnCon().getPhysDB().testConnection());
+			var none = DsnCon();
+			none.setBaseServerName("NoSuchDsn");
+			Assert.False(none.getPhysDB().testConnection());
+		}
+
 		/// <summary>
 		/// Stored procedures (dbexecsp, dbexecspres) on ODBC: the parameters are the provider's,
 		/// given in ODBC's call syntax; NULL_VALUE goes in as NULL.

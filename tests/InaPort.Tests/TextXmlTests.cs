@@ -114,6 +114,20 @@ namespace InaPort.Tests
             Assert.Equal(3005, ThrownAtCall(() => xml.getPhysDB().getSourceRecSchema()));
         }
 
+        /// <summary>The map tab's table list for a file target: the one table the file is.</summary>
+        [Fact]
+        public async Task AFileTargetListsItsOneTable()
+        {
+            ConnectorText txt = CsvCon(TempFile("out.csv"), Record.FD_COMMA, CharEncoding.ENC_UTF8);
+            ConnectorXML xml = new ConnectorXML();
+            xml.setBaseServerName(TempFile("out.xml"));
+            foreach (PhysDB db in new[] { txt.getPhysDB(), xml.getPhysDB() })
+            {
+                await db.init();
+                Assert.Equal(new[] { "out" }, System.Array.ConvertAll(db.getTableSet(IPhysDB.RequiredSet.Target), t => t.intStr));
+            }
+        }
+
         [Fact]
         public async Task XmlSourceTakesTypesFromXsdAndMissingNodeIsAnErrorUnlessAllowed()
         {

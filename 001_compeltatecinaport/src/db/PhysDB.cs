@@ -455,9 +455,23 @@ namespace com.peltatec.inaport.db
             return m_conBase;
         }
 
+        /// <summary>
+        /// Opens and closes a new data connection with the connector's settings: true when it
+        /// opens, false when the provider refuses it.
+        /// </summary>
         public virtual bool testConnection()
         {
-            throw new MVException(ErrDefs.M_NOT_IMPLEMENTED, new string[] { "PhysDB.testConnection()" });
+            try
+            {
+                openConnection(m_conBase.getDataConStr()).Dispose();
+                return true;
+            }
+            catch (MVException ex)
+            {
+                if (ex.getErrNo() != ErrDefs.M_CONNECTION_ERR)
+                    throw;
+                return false;
+            }
         }
 
         public virtual bool testPhysConnection()

@@ -190,7 +190,7 @@ namespace com.peltatec.inaport.ui
                 UIError ue = new UIError(new MVUIException(6106, exc.getErrMsgStr()));
                 ue.ShowDialog();
             }
-            // The map is shown also when the target cannot list its tables (a text or XML file).
+            // The map is shown also when the target cannot list its tables.
             loadTabMap();
             TreeNodeCollection tNodeCol = tvwMap.Nodes;
             // An empty mapping tree has no first node to expand.

@@ -45,6 +45,12 @@ namespace com.peltatec.inaport.db.text
 			m_con = (ConnectorText)conBase;
 		}
 
+		/// <summary>The file is one table, named as the file without its extension.</summary>
+		public override IntToStr[] getTableSet(IPhysDB.RequiredSet requiredSet = IPhysDB.RequiredSet.Source)
+		{
+			return new IntToStr[] { new IntToStr(0, Path.GetFileNameWithoutExtension(m_con.getBaseServerName())) };
+		}
+
 		/// <summary>
 		/// Takes the delimiters from the connector when a file is opened; unset ones default to
 		/// comma and "EOL or LF".

@@ -41,6 +41,12 @@ namespace com.peltatec.inaport.db.xml
             m_con = (ConnectorXML)conBase;
         }
 
+        /// <summary>The file is one table, named as the file without its extension.</summary>
+        public override IntToStr[] getTableSet(IPhysDB.RequiredSet requiredSet = IPhysDB.RequiredSet.Source)
+        {
+            return new IntToStr[] { new IntToStr(0, Path.GetFileNameWithoutExtension(m_con.getBaseServerName())) };
+        }
+
         private Encoding getEncoding()
         {
             int enc = m_con.getCharEncoding();
