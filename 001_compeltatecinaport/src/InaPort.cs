@@ -288,14 +288,14 @@ namespace com.peltatec.inaport
                                 try
                                 {
                                     var task = prunner.doIt(iup);
-                                    task.Wait();
-                                    retStr = task.Result;
+                                    // GetResult throws the run's own exception (3005 below), not an AggregateException
+                                    retStr = task.GetAwaiter().GetResult();
                                 }
                                 catch (MVException mve2)
                                 {
-                                    // Error 3005 is absorbed here whether or not
-                                    // ChainIgnoreNoSrcFile is set; the flag only controls the
-                                    // debug message. retStr then keeps its previous value.
+                                    // Error 3005 is absorbed here only when
+                                    // ChainIgnoreNoSrcFile is set; otherwise it is rethrown.
+                                    // When absorbed, retStr keeps its previous value.
                                     if (mve2.getErrNo() == 3005)
                                     {
                                         if (ipp.getChainIgnoreNoSrcFile())
@@ -303,6 +303,8 @@ namespace com.peltatec.inaport
                                             if (dlog.IsDebugEnabled)
                                                 dlog.Debug("Main: no source file error, being ignored");
                                         }
+                                        else
+                                            throw mve2;
                                     }
                                     else
                                         throw mve2;
@@ -351,10 +353,11 @@ namespace com.peltatec.inaport
                                 runAnother = ocp.getRunAnotherTransform();
                                 if (dlog.IsDebugEnabled)
                                     dlog.Debug("Main: Checked for another Profile: runAnother = " + runAnother.ToString());
-                                // Org chart profiles never reset to LoopProfile, so under looping
-                                // the next pass reruns whatever fName holds.
+                                // Looping overrides chaining here too: the next pass always
+                                // reruns the original profile.
                                 fName = "No file";
                                 if (runAnother) fName = ocp.getNextTransform();
+                                if (runLoop) fName = LoopProfile;
 
                             }
                         }
