@@ -301,10 +301,9 @@ namespace com.peltatec.utils
             if (msgBody.IndexOf(m_msgHeader) != -1)
               msgBody = msgBody.Substring(m_msgHeader.Length);
 
-            // Non-plain parts pass through decode(), which only changes base64 or quoted-printable
+            // The body passes through decode(), which only changes base64 or quoted-printable
             // text and returns the input unchanged otherwise or when decoding fails.
-            if (!partType.Equals("text/plain"))
-              msgBody = decode(encoding, msgBody);
+            msgBody = decode(encoding, msgBody);
           }
           else
           {
@@ -859,7 +858,7 @@ namespace com.peltatec.utils
         return emails;
 
       if (rxEmail == null) 
-        rxEmail = new Regex("[A-Za-z\\._-]+"+"\\@"+"[A-Za-z\\._-]+");
+        rxEmail = new Regex("[A-Za-z0-9\\._-]+"+"\\@"+"[A-Za-z0-9\\._-]+");
       MatchCollection mc = rxEmail.Matches(src);
 
       string s1;
