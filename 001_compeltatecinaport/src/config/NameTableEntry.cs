@@ -43,18 +43,18 @@ namespace com.peltatec.inaport.config {
     /// and Mrs" comes before "Mrs?" so the longer form is taken whole.
     /// </summary>
     public static readonly string[] DefaultPrefixes = new String[] { 
-              "(?i)^Mr\\.?\\s*(and|&)\\s*Mrs?\\.?\\b\\s*", 
-              "(?i)^Mrs?\\.?\\b\\s*",
-              "(?i)^Ms\\.?\\b\\s*",
-              "(?i)^Miss\\.?\\b\\s*",
-              "(?i)^Drs?\\.?\\b\\s*",
+              "(?i)^Mr\\.?\\s*(and|&)\\s*Mrs?\\b\\.?\\s*", 
+              "(?i)^Mrs?\\b\\.?\\s*",
+              "(?i)^Ms\\b\\.?\\s*",
+              "(?i)^Miss\\b\\.?\\s*",
+              "(?i)^Drs?\\b\\.?\\s*",
               "(?i)^(Brigadier|Lieutenant|Major|LT\\.?\\s*)?\\s*(Lieutenant|Major|Colonel|General)?\\b\\s*",
               "(?i)^(Prime)?\\s*(Deputy)?\\s*(Minister)\\s*?\\b",
               "(?i)^Officer\\b\\s*",
               "(?i)^Lord\\b\\s*",
               "(?i)^Ambassador\\b\\s*",
-              "(?i)^(The)?\\s*Hon\\.?(orable)?\\b",
-              "(?i)^Dott.\\b\\s*",
+              "(?i)^(The)?\\s*Hon(orable)?\\b\\.?",
+              "(?i)^Dott\\b\\.?\\s*",
               "(?i)^(Secretary)?\\s*(of)?\\b\\s*",
               "(?i)^Governor\\b\\s*",
               "(?i)^Mayor\\b\\s*"

@@ -386,7 +386,7 @@ namespace com.peltatec.inaport.parser
                     if (m.Success && m.Index == 0 && m.Value.Trim().Length > 0)
                     {
                         pref = m.Value.Trim();
-                        name = name.Substring(m.Length).TrimStart('.').Trim();  // the patterns leave a title's dot
+                        name = name.Substring(m.Length).TrimStart('.').Trim();  // patterns saved by an older configuration leave a title's dot
                         break;
                     }
                 }
