@@ -330,7 +330,7 @@ namespace com.peltatec.inaport.db
                 throw new MVException(ErrDefs.M_CONNECTION_ERR,
                     new string[] {
                         Logging.BuildExceptionMsg(ex, false),
-                        m_conBase.getDataConStr()});
+                        maskConStr(m_conBase.getDataConStr())});
             }
         }
         /// <summary>
@@ -381,14 +381,14 @@ namespace com.peltatec.inaport.db
                 throw new MVException(ErrDefs.M_CONNECTION_ERR,
                     new string[] {
                         Logging.BuildExceptionMsg(ex, false),
-                        m_conBase.getDataConStr()});
+                        maskConStr(m_conBase.getDataConStr())});
             }
         }
 
         /// <summary>
         /// Creates, configures and opens a connection through the connector's provider factory.
         /// Null or empty strings are refused with M_BAD_CON_STR. Provider errors become
-        /// M_CONNECTION_ERR carrying the unmasked connection string.
+        /// M_CONNECTION_ERR carrying the masked connection string.
         /// </summary>
         protected override DbConnection openConnection(string conStr)
         {
@@ -428,7 +428,7 @@ namespace com.peltatec.inaport.db
                     dlog.Fatal(Logging.BuildExceptionMsg(ex));
                 }
                 throw new MVException(ErrDefs.M_CONNECTION_ERR,
-                    new string[] { Logging.BuildExceptionMsg(ex, false), conStr });
+                    new string[] { Logging.BuildExceptionMsg(ex, false), maskConStr(conStr) });
             }
             catch (DbException ex)
             {
@@ -437,7 +437,7 @@ namespace com.peltatec.inaport.db
                     dlog.Fatal(Logging.BuildExceptionMsg(ex));
                 }
                 throw new MVException(ErrDefs.M_CONNECTION_ERR,
-                    new string[] { Logging.BuildExceptionMsg(ex, false), conStr });
+                    new string[] { Logging.BuildExceptionMsg(ex, false), maskConStr(conStr) });
             }
             catch (DataException ex)
             {
@@ -446,7 +446,7 @@ namespace com.peltatec.inaport.db
                     dlog.Fatal(Logging.BuildExceptionMsg(ex));
                 }
                 throw new MVException(ErrDefs.M_CONNECTION_ERR,
-                    new string[] { Logging.BuildExceptionMsg(ex, false), conStr });
+                    new string[] { Logging.BuildExceptionMsg(ex, false), maskConStr(conStr) });
             }
         }
 
@@ -912,7 +912,7 @@ namespace com.peltatec.inaport.db
                     else
                     {
                         tableType = dr[typeCol].ToString();
-                        string tableSchema = dr[schemaCol].ToString();
+                        string tableSchema = (schemaCol != -1) ? dr[schemaCol].ToString() : "";
                         if (dlog.IsDebugEnabled)
                         {
                             dlog.DebugFormat("getTableSet: table schema: {0}  name: {1}  type: {2}",
@@ -1814,6 +1814,10 @@ namespace com.peltatec.inaport.db
                             + "   timeout = " + m_dataQueryCmd.CommandTimeout.ToString());
                     }
                 }
+                else if ((m_dataQueryCmd.Connection.State == ConnectionState.Broken) || m_dataQueryCmd.Connection.State == ConnectionState.Closed)
+                {
+                    m_dataQueryCmd.Connection = getDataCon();
+                }
                 if (dlog.IsDebugEnabled)
                 {
                     dlog.Debug("queryRdr: con ID: " + m_dataQueryCmd.Connection.GetHashCode().ToString()
@@ -2624,6 +2628,20 @@ namespace com.peltatec.inaport.db
             return m_srcRecSchema;
         }
 
+        private static int firstGloFunc(string sql, int start)
+        {
+            int best = -1;
+            foreach (string name in new string[] { "glostr(", "glonum(", "globool(", "glodate(" })
+            {
+                int pos = sql.IndexOf(name, start);
+                if (pos != -1 && (best == -1 || pos < best))
+                {
+                    best = pos;
+                }
+            }
+            return best;
+        }
+
         protected virtual string ReplaceGloFuncInSQL(string sql)
         {
             if (dlog.IsDebugEnabled)
@@ -2649,10 +2667,7 @@ namespace com.peltatec.inaport.db
                 // 'glostr("Reg")' becomes WHERE region = 'North' when Reg holds North. The
                 // replacement goes in as raw text, so any SQL quoting must already be written
                 // around the call.
-                if (((funcPos = sql.IndexOf("glostr(", nxtPos)) != -1)
-                    || ((funcPos = sql.IndexOf("glonum(", nxtPos)) != -1)
-                    || ((funcPos = sql.IndexOf("globool(", nxtPos)) != -1)
-                    || ((funcPos = sql.IndexOf("glodate(", nxtPos)) != -1))
+                if ((funcPos = firstGloFunc(sql, nxtPos)) != -1)
                 {
                     // The argument ends at the first ')' after the function name, so a variable
                     // name cannot contain a closing parenthesis.
