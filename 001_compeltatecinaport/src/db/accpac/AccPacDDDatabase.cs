@@ -31,7 +31,7 @@ namespace com.peltatec.inaport.db.accpac
             table.setPrimKey(primKey);
             // The last argument is the expression used to look up the related record, written as
             // #[FieldName].
-            fk = new DDKey("FK_Person", "PERSON", "Foreign key Person table - Comp_PrimaryPersonId", "#[Comp_PrimaryPersonId]]");
+            fk = new DDKey("FK_Person", "PERSON", "Foreign key Person table - Comp_PrimaryPersonId", "#[Comp_PrimaryPersonId]");
             fk.setIsForeignKey(true);
             fk.setRelatedTblName("PERSON");
             // COMPANY points to PERSON here and PERSON points back to COMPANY below, so foreign
@@ -44,7 +44,7 @@ namespace com.peltatec.inaport.db.accpac
             primKey = new DDKey("ACC_ACCOUNTID", "Primary Key", "Acc_AccountId", "#[Acc_AccountId]");
             primKey.setKeyNotes("Do NOT map to Acc_AccountId field when creating records. These are automatically created.");
             table.setPrimKey(primKey);
-            fk = new DDKey("FK_Person", "PERSON", "Foreign key Person table - Acc_PrimaryPersonId", "#[Acc_PrimaryPersonId]]");
+            fk = new DDKey("FK_Person", "PERSON", "Foreign key Person table - Acc_PrimaryPersonId", "#[Acc_PrimaryPersonId]");
             fk.setIsForeignKey(true);
             fk.setRelatedTblName("PERSON");
             table.addForeignKey(fk);
