@@ -378,7 +378,7 @@ namespace com.peltatec.inaport.db.accpac
                     {
                         // company with the desired primary address id
                         string sql = "SELECT Comp_PrimaryAddressId, comp_companyid FROM company " +
-                            " WHERE Comp_CompanyId = " + sqlKeyLiteral(compId.Equals("NULL_VALUE") ? "NULL" : compId);
+                            " WHERE Comp_CompanyId = " + sqlKeyLiteral(compId);
                         res = myPhysDB.query(sql);
                         // A stored id of "0", "" or NULL_VALUE counts as no primary address, so no
                         // link is made to it.
