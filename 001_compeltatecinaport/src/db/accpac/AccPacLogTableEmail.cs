@@ -488,10 +488,11 @@ public class AccPacLogTableEmail : AccPacLogTable
                         if (s.Length == 0 || s[0][0] == null)
                         {
                             // insBusEmail_Pers returns null when the address is absent or clean,
-                            // so this call throws in that case.
+                            // so nothing is inserted in that case.
                             emailRec = insBusEmail_Pers(parentRec, parentKey, addrIsGrandChild);
 
-                            emailId = emailRec.getFieldValAsStr(AccPacLogTableEmail.F_EMAI_EMAILID);
+                            if (emailRec != null)
+                                emailId = emailRec.getFieldValAsStr(AccPacLogTableEmail.F_EMAI_EMAILID);
                             return;
                         }
                     }
@@ -586,10 +587,11 @@ public class AccPacLogTableEmail : AccPacLogTable
                     {
                         if (s.Length == 0 || s[0][0] == null)
                         {
-                            // Same as for persons: this returns null, and the next line throws,
+                            // Same as for persons: this returns null, and nothing is inserted,
                             // when the address is absent or clean.
                             emailRec = insBusEmail_Comp(parentRec, parentKey);
-                            emailId = emailRec.getFieldValAsStr(AccPacLogTableEmail.F_EMAI_EMAILID);
+                            if (emailRec != null)
+                                emailId = emailRec.getFieldValAsStr(AccPacLogTableEmail.F_EMAI_EMAILID);
                             return;
                         }
                     }
