@@ -92,6 +92,12 @@ public class AccPacLogTableLead : AccPacLogTable
 	public override TablePrimaryKey updateRec( ITRecord srcRec, ITRecord leadRec, TablePrimaryKey emailKey, TablePrimaryKey parentKey ) {
 		
 		TablePrimaryKey updateKey = m_physTable.updateRec( leadRec, emailKey, parentKey );
+
+		// The lead id is written back into the record before the cache refresh, so children
+		// see the updated lead id.
+		chkFld( leadRec, F_LEAD_LEADID, updateKey.getMatchVal() );
+
+		updateRowCache( leadRec );
         m_currentPrimaryKey = emailKey;
 
 		return updateKey;
