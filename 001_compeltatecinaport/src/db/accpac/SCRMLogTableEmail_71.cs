@@ -360,7 +360,7 @@ namespace com.peltatec.inaport.db.accpac
 
                 // email type
                 ITField emailField = entityRec.getField(emNo + "_Type");
-                if (emailField != null) emailType = emailField.getValAsStr();
+                if (emailField != null && !Utils.IsNullOrEmpty(emailField.getValAsStr())) emailType = emailField.getValAsStr();
 
                 // email index
                 emailField = entityRec.getField(emNo + "_Email");
