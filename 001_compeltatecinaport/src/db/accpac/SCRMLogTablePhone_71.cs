@@ -390,7 +390,7 @@ namespace com.peltatec.inaport.db.accpac
 
                 // system phone type
                 ITField phoneField = entityRec.getField(phNo + "_Type");
-                if (phoneField != null) phoneType = phoneField.getValAsStr();
+                if (phoneField != null && !Utils.IsNullOrEmpty(phoneField.getValAsStr())) phoneType = phoneField.getValAsStr();
 
                 // phone index
                 phoneField = entityRec.getField(phNo + "_CountryCode");
