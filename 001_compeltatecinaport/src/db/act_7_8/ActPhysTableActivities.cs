@@ -339,7 +339,8 @@ namespace com.peltatec.inaport.db.act_7_8
 					// convert to Guid
 					Guid myId = new Guid(data.ToString());
 					ActivityContactCollection acc = acty.ActivityContacts;
-					acty.SetCreateUserID(myId);
+					Contact ctt = (Contact)m_contMgr.findEntity(myId.ToString());
+					acc.Add(ctt);
 					return;
 				}
 				else
