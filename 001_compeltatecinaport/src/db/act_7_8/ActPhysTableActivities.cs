@@ -498,8 +498,13 @@ namespace com.peltatec.inaport.db.act_7_8
 				dlog.Debug("updateRec: id = " + pkRec.getMatchVal());
 			}
 
-			// If no activity exists with this id, actyRec is null and updateEntity receives null.
+			// If no activity exists with this id, a row error is raised.
 			Activity actyRec = (Activity)((ActManagerActivities)m_mgr).findEntity(idStr);
+			if(actyRec == null)
+			{
+				Object[] partArr = { "Activity.update", idStr };
+				throw new DBRowException(2808, partArr);
+			}
 
 			updateEntity(actyRec, rec);
 			actyRec.Update();

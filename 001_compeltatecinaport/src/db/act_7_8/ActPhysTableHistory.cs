@@ -456,9 +456,14 @@ namespace com.peltatec.inaport.db.act_7_8
             if (parentKey != null)
             {
                 string parentId = parentKey.getMatchVal();
-                // The history is looked up under its parent; a null result is passed on to
-                // updateEntity unchecked.
+                // The history is looked up under its parent; a null result raises a row error.
                 History actHist = ((ActManagerHistory)m_mgr).findEntity(id, parentId);
+                if (actHist == null)
+                {
+                    Object[] partArr = { "History.update", pkRec.getMatchVal() };
+
+                    throw new DBRowException(2808, partArr);
+                }
                 updateEntity(actHist, rec);
 
                 actHist.Update();
