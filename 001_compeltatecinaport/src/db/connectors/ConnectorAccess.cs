@@ -240,12 +240,12 @@ namespace com.peltatec.inaport.db.connectors
                 case DBEnums.DataType.DBTIMESTAMP:
                     val = fld2Format.getVal();
                     // Access date literals must be wrapped in '#'. 5 Mar 2024 14:07:09 is written
-                    // as #20240305 14:07:09#.
+                    // as #2024-03-05 14:07:09#.
                     if(val is DateTime)
                     {
                         DateTime oledtm = (DateTime)val;
                         sb.Append("#");
-                        sb.Append(oledtm.ToString("yyyyMMdd HH:mm:ss"));
+                        sb.Append(oledtm.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                         sb.Append("#");
                     }
                     else if(val is string)
