@@ -274,7 +274,7 @@ namespace com.peltatec.inaport.db.connectors{
 		}
 		public override bool readyToConnect(){
 			string bdeLogin = getBaseLoginName();
-			string bdePassword = getBaseServerName();
+			string bdePassword = getBasePassword();
 			if (bdePassword == null || bdePassword.Equals("") || bdeLogin == null || bdeLogin.Equals(""))
 				return false;
 			return true;
@@ -379,6 +379,7 @@ namespace com.peltatec.inaport.db.connectors{
 			return ((ConnectorParam)m_conParams.get("isContactSetSQL")).getValue().Equals("True");
 		}
 		public void setIsContactSetSQL(bool val){
+			m_providerFactoryCont = null;
 			if (val) {
 				((ConnectorParam)m_conParams.get("isContactSetSQL")).setValue("True");
 			} else {
