@@ -184,10 +184,9 @@ namespace com.peltatec.inaport.db.connectors
                     if (o is DateTime)
                     {
                         DateTime tmpDate = (DateTime)o;
-                        // Unlike ConnectorSLX6ORA and ConnectorOracle, this writes no to_date
-                        // wrapper and no quotes. After the replacements it appends, for example,
-                        // "20240105 14:30:00" as is.
-                        tmpStr = tmpDate.ToString("yyyyMMdd HH:mm:ss");
+                        // Like ConnectorSLX6ORA and ConnectorOracle, this writes a to_date
+                        // wrapper with the quoted value and its format mask.
+                        tmpStr = "to_date('" + tmpDate.ToString("yyyyMMdd HH:mm:ss") + "', 'yyyyMMdd HH:mm:ss')";
                     }
                     else
                     {
@@ -198,8 +197,7 @@ namespace com.peltatec.inaport.db.connectors
 
                     // format to suit Oracle.
                     tmpStr = tmpStr.Replace("mm", "mi");
-                    // Here the string holds only digits and separators, so neither Replace changes
-                    // anything.
+                    // Only the format mask holds letters, so the Replace calls change only the mask.
                     tmpStr = tmpStr.Replace("HH", "HH24");
                     sb.Append(tmpStr);
                     break;
