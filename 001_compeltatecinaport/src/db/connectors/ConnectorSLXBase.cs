@@ -75,7 +75,7 @@ namespace com.peltatec.inaport.db.connectors
 			preStoredSQL.Add("Select Accounts with Address", "SELECT accountid, account, mainphone, address1, address2, address3, address4, city, state, postalcode " +
 				"FROM account INNER JOIN address ON account.accountid = address.entityid ");
 			preStoredSQL.Add("Select Contacts with Address", "SELECT contactid, firstname, lastname, mainphone, address1, address2, address3, address4, city, state, postalcode " +
-				"FROM contact INNER JOIN contact ON contact.accountid = address.entityid ");
+				"FROM contact INNER JOIN address ON contact.contactid = address.entityid ");
 		}
 
 		/// <summary>
