@@ -225,6 +225,7 @@ namespace com.peltatec.inaport.db.connectors
                 else if (value.StartsWith("https://", StringComparison.InvariantCultureIgnoreCase))
                 {
                     value = value.Remove(0, 8);
+                    Protocol = "https:";
                 }
 
                 cp.setValue(value.ToString());
