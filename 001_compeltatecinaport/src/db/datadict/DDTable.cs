@@ -2,6 +2,7 @@ namespace com.peltatec.inaport.db.datadict
 {
     using System;
     using System.Collections;
+    using System.Text.RegularExpressions;
 
     using com.peltatec.utils.config;
 
@@ -283,11 +284,12 @@ namespace com.peltatec.inaport.db.datadict
                 while (vEnum.MoveNext())
                 {
                     fld = (DDField)vEnum.Current;
-                    // Replacement is plain substring matching in field order, with no word
-                    // boundaries. A logical name that is part of another name, or of a physical
-                    // name produced by an earlier field, is rewritten as well. For example, fields
-                    // "Amt" to "A1" and "AmtDue" to "A2" turn "AmtDue" into "A1Due".
-                    physExpr = physExpr.Replace(fld.getFldName(), fld.getPhysFldName());
+                    // Replacement matches whole names in field order, so a logical name that is
+                    // only part of a longer name is left alone. A physical name produced by an
+                    // earlier field can still be rewritten by a later field of that name.
+                    physExpr = Regex.Replace(physExpr,
+                        @"(?<!\w)" + Regex.Escape(fld.getFldName()) + @"(?!\w)",
+                        fld.getPhysFldName().Replace("$", "$$"));
                 }
             }
             return physExpr;
