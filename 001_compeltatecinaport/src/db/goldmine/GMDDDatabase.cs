@@ -221,7 +221,7 @@ namespace com.peltatec.inaport.db.goldmine
 			 tbl.addField("Address1", "ADDRESS1", "Address1", "Address 1");
 			 tbl.addField("Address2", "ADDRESS2", "Address2", "Address 2");
 			 tbl.addField("Address3", "ADDRESS3", "Address3", "Address 3");
-			 tbl.addField("City", "STATE", "City", "City");
+			 tbl.addField("City", "CITY", "City", "City");
 			 tbl.addField("State", "STATE", "State", "State");
 			 tbl.addField("Country", "COUNTRY", "Country", "Country");
 			 tbl.addField("Zip", "ZIP", "Zip", "Zip");
