@@ -131,10 +131,14 @@ namespace com.peltatec.inaport.db.goldmine
                 }
             }
 
-            // Position 0 records whether an e-mail was written and position 1 whether notes were
-            // changed; later characters are kept.
-            status[0] = m_haveEmail  ? '1' : '0';
-            status[1] = haveNote ? '1' : '0';
+            // Position 0 is set once an e-mail is written and position 1 once notes are changed;
+            // other characters are kept.
+            if (m_haveEmail) {
+                status[0] = '1';
+            }
+            if (haveNote) {
+                status[1] = '1';
+            }
             base.chkFld(csRec, "STATUS", status.ToString());
 
             // Update all the regular stuff
@@ -153,9 +157,10 @@ namespace com.peltatec.inaport.db.goldmine
             copyFld(targRec, "Ext", csRec, "EXT");
             copyFld(targRec, "Fax", csRec, "FAX");
             copyFld(targRec, "Notes", csRec, "NOTES");
-            // This copy runs after the merge codes built above, so it can overwrite them when the
-            // target field is set.
+            // This copy runs after the merge codes built above, so they are applied again
+            // afterwards.
             copyFld(targRec, "Mergecodes", csRec, "MERGECODES");
+            base.chkFld(csRec, "MERGECODES", mergeCodes.ToString());
         }
 
         public override TablePrimaryKey delRec(ITRecord srcRec, ITRecord targRec, TablePrimaryKey targRecPK, TablePrimaryKey parentKey)
