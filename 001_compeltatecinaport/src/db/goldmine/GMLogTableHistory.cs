@@ -55,7 +55,7 @@ namespace com.peltatec.inaport.db.goldmine
 			// We must find status one way or the other.  Sets the letter1.
 			ITField notesFld = targRec.getField(HISTORY.NOTES);
 			// Status is " 0" by default and " 1" when notes change; an imported status wins,
-			// otherwise the stored status gets "1" appended.
+			// otherwise the stored status gets its second character set to "1".
 			if(notesFld != null && notesFld.isDirty())
 			{
 				defStatus = " 1";	// Indicates it has notes
@@ -69,7 +69,10 @@ namespace com.peltatec.inaport.db.goldmine
 					result = m_gmPhysDB.query("SELECT status FROM conthist WHERE " +
 						"recid = '" + (recPK.getMatchVal() + "").Replace("'", "''") + "'");
 					if(result.Length == 1)
-						defStatus = result[0][0] + "1";
+					{
+						string stored = result[0][0] ?? "";
+						defStatus = (stored.Length > 0 ? stored.Substring(0, 1) : " ") + "1" + (stored.Length > 2 ? stored.Substring(2) : "");
+					}
 				}
 			}
 
