@@ -448,7 +448,9 @@ namespace com.peltatec.inaport.db.goldmine {
 						} else {
 							evObj = track.getEvent(eventId);
 						}
-						addTrkToCont(targRec.getFieldValAsStr(C1.ACCOUNTNO), track, evObj);
+						if(evObj != null){
+							addTrkToCont(targRec.getFieldValAsStr(C1.ACCOUNTNO), track, evObj);
+						}
 						
 					} else {
 						// Error 2200 is raised for a track code not found in GMTracks, which stops
@@ -507,7 +509,7 @@ namespace com.peltatec.inaport.db.goldmine {
 				// only group header records
 				if(!accountNo.StartsWith("*M"))
 					continue;
-				userGMId=results[i][1];
+				userGMId=results[i][1].ToUpper().TrimEnd(new char[] {' '});
 				groupName=results[i][2];					
 				code=results[i][3];
 				recId = results[i][4];
@@ -516,9 +518,8 @@ namespace com.peltatec.inaport.db.goldmine {
 				vecPerUser = (ArrayList)ret[userGMId];
 				if(vecPerUser == null){
 					vecPerUser = new ArrayList();
-					// Keys are stored exactly as USERID reads from the database, while callers
-					// look them up in upper case with trailing spaces trimmed, so they must be
-					// stored in that form to match.
+					// Keys are stored in upper case with trailing spaces trimmed, the same form
+					// callers use to look them up.
 					ret.Add(userGMId, vecPerUser);
 				} // if(no list yet built)
 				vecPerUser.Add(gmHdr);
@@ -691,6 +692,13 @@ namespace com.peltatec.inaport.db.goldmine {
 			if(!grpHeader.getSyncFlag()){
 				// Every membership of this account in the group is deleted, but the count goes
 				// down by only one.
+				string[][] memRows = m_gmPhysDB.query("SELECT RECID FROM CONTGRPS" +
+					" WHERE ACCOUNTNO = '" +
+					global::com.peltatec.utils.Utils.chkQuotes(contAcntNo) + "'" +
+					" AND USERID = '" +
+					global::com.peltatec.utils.Utils.chkQuotes(grpHeader.recId) + "'");
+				if(memRows == null || memRows.Length == 0)
+					return;
 				string delStatement = "DELETE FROM CONTGRPS" +
 					" WHERE ACCOUNTNO = '" +
 					global::com.peltatec.utils.Utils.chkQuotes(contAcntNo) + "'" +
@@ -780,7 +788,7 @@ namespace com.peltatec.inaport.db.goldmine {
 			}
 			
 			// For example "March 05, 2020 at 02:30PM", in 12-hour time with AM/PM.
-			notesHdr += date.ToString("MMMMM dd, yyyy 'at' hh:mma") + "\r\n";
+			notesHdr += date.ToString("MMMMM dd, yyyy 'at' hh:mmtt") + "\r\n";
 			
 			return notesHdr;
 		}
