@@ -56,7 +56,7 @@ namespace com.peltatec.inaport.db.goldmine
 				emailAddress = emailAddressFld.getValAsStr();
 				// Addresses over 35 characters are split: a 50-character address puts characters
 				// 0-34 in CONTSUPREF and the last 15 in ADDRESS1.
-				if(emailAddress.Length > 35)
+				if(emailAddress != null && emailAddress.Length > 35)
 				{
 					address1 = emailAddress.Substring(35);
 					emailAddress = emailAddress.Substring(0, 35);
