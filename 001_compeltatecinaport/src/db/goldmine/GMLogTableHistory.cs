@@ -104,7 +104,7 @@ namespace com.peltatec.inaport.db.goldmine
 				ITField rectypeFld = targRec.getField(HISTORY.RECTYPE);
 				if(rectypeFld != null && rectypeFld.isDirty())
 			  		rectype = rectypeFld.getValAsStr();
-			  	else
+			  	else if(recPK != null)
 			  	{
 				  	// The stored rectype is used when the import does not change it, so the flags
 				  	// are added to the existing code.
@@ -126,11 +126,20 @@ namespace com.peltatec.inaport.db.goldmine
 			copyFld(targRec, HISTORY.RECTYPE, physHistRec, CONTHIST.RECTYPE);
 			copyFld(targRec, HISTORY.SRECTYPE, physHistRec, CONTHIST.SRECTYPE);
 			DateTime d =  DateTime.Now;;
-			// Creation date, time and user use the current time and the login user when the import
+			// On insert, creation date, time and user use the current time and the login user when the import
 			// does not supply them.
-			copyFld(targRec, HISTORY.CREATEON, physHistRec, CONTHIST.CREATEON, GMUtils.FormatGMDate(d));
-			copyFld(targRec, HISTORY.CREATEAT, physHistRec, CONTHIST.CREATEAT, GMUtils.FormatGMTime(d));
-			copyFld(targRec, HISTORY.CREATEBY, physHistRec, CONTHIST.CREATEBY, m_userName);
+			if(recPK == null)
+			{
+				copyFld(targRec, HISTORY.CREATEON, physHistRec, CONTHIST.CREATEON, GMUtils.FormatGMDate(d));
+				copyFld(targRec, HISTORY.CREATEAT, physHistRec, CONTHIST.CREATEAT, GMUtils.FormatGMTime(d));
+				copyFld(targRec, HISTORY.CREATEBY, physHistRec, CONTHIST.CREATEBY, m_userName);
+			}
+			else
+			{
+				copyFld(targRec, HISTORY.CREATEON, physHistRec, CONTHIST.CREATEON);
+				copyFld(targRec, HISTORY.CREATEAT, physHistRec, CONTHIST.CREATEAT);
+				copyFld(targRec, HISTORY.CREATEBY, physHistRec, CONTHIST.CREATEBY);
+			}
 			copyFld(targRec, HISTORY.LASTDATE, physHistRec, CONTHIST.LASTDATE);
 			copyFld(targRec, HISTORY.LASTTIME, physHistRec, CONTHIST.LASTTIME);
 			copyFld(targRec, HISTORY.LASTUSER, physHistRec, CONTHIST.LASTUSER);
