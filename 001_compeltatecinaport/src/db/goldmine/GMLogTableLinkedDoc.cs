@@ -158,9 +158,8 @@ namespace com.peltatec.inaport.db.goldmine {
 			}
 			now = System.DateTime.Now;
 
-			// "hh" is a 12-hour clock and "a" is not a .NET specifier, so it is written as a
-			// literal "a" character after the minutes.
-			builder.Append(now.ToString("yyyyMMddhh:mma"));
+			// "hh" is a 12-hour clock and "tt" writes the AM/PM marker after the minutes.
+			builder.Append(now.ToString("yyyyMMddhh:mmtt", System.Globalization.CultureInfo.InvariantCulture));
 			return builder.ToString();
 		}
 
@@ -183,20 +182,20 @@ namespace com.peltatec.inaport.db.goldmine {
 			}
 
 			/// <summary> Create a date for TRACKING (header table) link datetime field.
-			///   FORMAT: yyyyMMddhhmm
+			///   FORMAT: yyyyMMddHHmm
 			/// </summary>
 			private string makeLinkDateTime2() {
 				StringBuilder builder = new StringBuilder();
-				builder.Append(System.DateTime.Now.ToString("yyyyMMddhhmm"));
+				builder.Append(System.DateTime.Now.ToString("yyyyMMddHHmm"));
 				return builder.ToString();
 			}
 
 			/// <summary> Create a date for TRACKING (header table) link datetime field.
-			///   FORMAT: yyyyMMddhh:mm:ss
+			///   FORMAT: yyyyMMddHH:mm:ss
 			/// </summary>
 			private string makeLinkDateTime3() {
 				StringBuilder builder = new StringBuilder();
-				builder.Append(System.DateTime.Now.ToString("yyyyMMddhh:mm:ss"));
+				builder.Append(System.DateTime.Now.ToString("yyyyMMddHH:mm:ss"));
 				return builder.ToString();
 			}
 		/// <summary>Create a Linked document or file string</summary>
