@@ -94,24 +94,23 @@ namespace com.peltatec.inaport.db.indexes
 						if(newIndex == null){
 							newIndex = new TableIndex(ti.getPKExpr(),ti.getSql(), null, manager, targPhysDb);
 							cacheObj.indexes.Add(key, newIndex);
-							ArrayList vector = new ArrayList();
-							vector.Add(newIndex);
-							manager.addAndVec(vector);
 						}
+						ArrayList vector = new ArrayList();
+						vector.Add(newIndex);
+						manager.addAndVec(vector);
 					}
 					break;
 				}
 				case IPTableIndexes.MATCHTYPE_FUZZY:{
 					IPIndexMap map = ti.getClusterMap();
-					string targExpr = map.getTargExpr();
-					// getTargExpr is called before the null check on map, so a missing cluster or
-					// fuzzy map throws here.
+					string targExpr = map != null ? map.getTargExpr() : null;
+					// getTargExpr is called only when the map is present.
 					if(map != null && targExpr != null && !targExpr.Equals("")){
 						addFields(manager, fields, targExpr);
 					}
 
 					map = ti.getFuzzyMap();
-					targExpr = map.getTargExpr();
+					targExpr = map != null ? map.getTargExpr() : null;
 					if(map != null && targExpr != null && !targExpr.Equals("")){
 						addFields(manager, fields, targExpr);
 					}
@@ -122,11 +121,11 @@ namespace com.peltatec.inaport.db.indexes
 					ITableIndex newIndex = (ITableIndex)cacheObj.indexes[key];
 					if(newIndex == null){
 						newIndex = new TableIndexFuzzy(ti, manager, targPhysDb);
-						ArrayList vector = new ArrayList();
-						vector.Add(newIndex);
-						manager.addAndVec(vector);
 						cacheObj.indexes.Add(key, newIndex);
 					}
+					ArrayList vector = new ArrayList();
+					vector.Add(newIndex);
+					manager.addAndVec(vector);
 					break;
 				}
 				case IPTableIndexes.MATCHTYPE_EXT:{
@@ -136,10 +135,10 @@ namespace com.peltatec.inaport.db.indexes
 				if(index == null){
 					index = new TableIndexXMLFile(ti.getExtMatchFileName(), manager);
 					cacheObj.indexes.Add(key, index);
-					ArrayList vector = new ArrayList();
-					vector.Add(index);
-					manager.addAndVec(vector);
 				}
+				ArrayList vector = new ArrayList();
+				vector.Add(index);
+				manager.addAndVec(vector);
 				break;
 			}
 			// Each inner vector of user indexes is passed as one group to addAndVec; null entries

@@ -67,7 +67,7 @@ namespace com.peltatec.inaport.db.indexes
 
             m_tableName = indexManager.getTableNode().getTableName();
             m_fuzzy = new JaroWinkler();
-            if (!string.IsNullOrEmpty(indexDef.getClusterMap().getSrcExpr()))
+            if (indexDef.getClusterMap() != null && !string.IsNullOrEmpty(indexDef.getClusterMap().getSrcExpr()))
             {
                 m_clusterSrcExpr = new IndexExpr(indexDef.getClusterMap().getSrcExpr());
             }
@@ -78,7 +78,7 @@ namespace com.peltatec.inaport.db.indexes
                 // value.
                 m_clusterSrcExpr = new IndexExpr("\"NO_EXPR\"");
             }
-            if (!string.IsNullOrEmpty(indexDef.getClusterMap().getTargExpr()))
+            if (indexDef.getClusterMap() != null && !string.IsNullOrEmpty(indexDef.getClusterMap().getTargExpr()))
             {
                 m_clusterTargExpr = new IndexExpr(indexDef.getClusterMap().getTargExpr());
             }
