@@ -494,7 +494,7 @@ namespace com.peltatec.inaport.db.indexes
 
         /// <summary>
         /// Moves a changed row to its new position in the index. Work is done only when a field
-        /// used by the cluster or fuzzy target expression is dirty. The old position is read from
+        /// used by the cluster or fuzzy target expression is dirty, or the primary key changes. The old position is read from
         /// the reverse index, so that must exist.
         /// </summary>
         public void updateRow(ITRecord rec, TablePrimaryKey oldRowPK, TablePrimaryKey newRowPK, TablePrimaryKey parentKey)
@@ -532,7 +532,7 @@ namespace com.peltatec.inaport.db.indexes
                 if ((tempField != null) && tempField.isDirty())
                     fuzzyValChanged = true;
             }
-            if (!clusterValChanged && !fuzzyValChanged)
+            if (!clusterValChanged && !fuzzyValChanged && oldRowPK.Equals(newRowPK))
                 return;   // no work to do
             // The row's old cluster and fuzzy values come from the reverse index, not from the
             // record, because the record already holds the new values.
