@@ -194,9 +194,11 @@ namespace com.peltatec.inaport.db.indexes
 
         oldRowPK.getMatchVal();
 
-        // The old key is assumed to be in rowPKVals. If it is not, sourceIDs is null and the
-        // enumerator call below throws.
+        // If the old key is not in rowPKVals, no source points at it and the index is left as it
+        // is.
         sourceIDs = (ArrayList)rowPKVals[oldRowPK.getMatchVal()];
+        if (sourceIDs == null)
+          return;
 
         iter = sourceIDs.GetEnumerator();
       while (iter.MoveNext())
