@@ -515,6 +515,7 @@ namespace com.peltatec.inaport.db.saleslogix {
                 else {
                     primRec = shipRec;
                     shipRec = null;
+                    setFld(primRec, "ISPRIMARY", "T");
                     setFld(primRec, "ISMAILING", "T");
                 }
             }
