@@ -31,8 +31,8 @@ namespace com.peltatec.inaport.db.saleslogix
 		private static ILog dlog = LogManager.GetLogger("debug." + typeof(SLXLogTableAttachment).FullName);
 
 		/// <summary>
-		/// Resolved once per instance; the first insertRec that runs fixes it for every later
-		/// record, including the Mail Merge subfolder.
+		/// Resolved once per instance by the first insertRec that runs; the Mail Merge subfolder
+		/// is added per record.
 		/// </summary>
 		private PhysDB myPhysDB;
 		private SLXPhysTable m_physTable;
@@ -230,21 +230,21 @@ namespace com.peltatec.inaport.db.saleslogix
 					throw new MVException(85013);
 				}
 				m_attachPath += @"\";
+			}
 
-				// Because the path is cached, this subfolder is added only if the first record
-				// asked for mail merge; later records share that folder.
-				if (useMailMerge)
-				{	//kluge to distinquish MailMerge output attachments
-					string subDir = DateTime.Now.ToString("dd-MM-yyyy HH.mm.ss");
-					// For example, with an attach ID X and a time of 05-03-2020 14.30.00 the
-					// folder is "Mail Merge\X (05-03-2020 14.30.00)\".
-					m_attachPath += @"Mail Merge\" + attach_id + " (" + subDir + @")\";
-				}
+			string attachPath = m_attachPath;
+			// This subfolder is added for each record that asks for mail merge.
+			if (useMailMerge)
+			{	//kluge to distinquish MailMerge output attachments
+				string subDir = DateTime.Now.ToString("dd-MM-yyyy HH.mm.ss");
+				// For example, with an attach ID X and a time of 05-03-2020 14.30.00 the
+				// folder is "Mail Merge\X (05-03-2020 14.30.00)\".
+				attachPath += @"Mail Merge\" + attach_id + " (" + subDir + @")\";
 			}
 
 			if (dlog.IsDebugEnabled)
 			{
-				dlog.Debug("insertRec: m_attachpath = " + m_attachPath + "  useMailMerge: " + useMailMerge);
+				dlog.Debug("insertRec: m_attachpath = " + attachPath + "  useMailMerge: " + useMailMerge);
 			}
 
 			// Precedence is Note data, then a new file path, then a bare FILENAME; only the first
@@ -254,7 +254,7 @@ namespace com.peltatec.inaport.db.saleslogix
 				// For example, with attach ID X the note file is "!X_Note.rtf"; the leading "!"
 				// and ID keep names unique in the shared folder.
 				targFile = "!" + attach_id + "_Note.rtf";
-				srcFileName = m_attachPath + targFile;
+				srcFileName = attachPath + targFile;
 				string newData = fld_filedata.getValAsStr();
 				if (dlog.IsDebugEnabled)
 				{
@@ -306,6 +306,11 @@ namespace com.peltatec.inaport.db.saleslogix
 					{
 						targFile = tmpName;
 					}
+					else if (newFileName.LastIndexOf(@"\") == -1)
+					{
+						// A bare name is already in the attachment folder under that name.
+						targFile = newFileName;
+					}
 					else
 					{
 						// No separator between ID and name, so the name is read as one token after
@@ -313,7 +318,7 @@ namespace com.peltatec.inaport.db.saleslogix
 						targFile = "!" + attach_id + tmpName;
 					}
 
-					srcFileName = m_attachPath + targFile;
+					srcFileName = attachPath + targFile;
 
 					if (dlog.IsDebugEnabled)
 					{
