@@ -584,9 +584,9 @@ namespace com.peltatec.inaport.db.sdata
                     // 250.
                     Parameters.StartIndex = (Parameters.StartIndex ?? 1) + Resources.Count;
 
-                    // The loop only ends when the service reports TotalResults, so the exit
-                    // depends on the service returning that total.
-                    if (Resources.TotalResults != null && (Parameters.StartIndex > Resources.TotalResults))
+                    // The loop ends when the service returns an empty page or when the start index
+                    // passes the reported TotalResults.
+                    if (Resources.Count == 0 || (Resources.TotalResults != null && (Parameters.StartIndex > Resources.TotalResults)))
                     {
                         fGetMoreData = false;
                     }
