@@ -32,7 +32,7 @@ namespace com.peltatec.inaport.db.sfdc
 		}
 		//-----------------------------------------------------------------------
 		public override async Task init() {
-			base.init();
+			await base.init();
 		}
 		//-----------------------------------------------------------------------
 
