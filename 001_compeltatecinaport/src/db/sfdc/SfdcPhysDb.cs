@@ -73,8 +73,7 @@ namespace com.peltatec.inaport.db.sfdc
         /// </summary>
         public override async Task init()
         {
-            // If a login throws, m_inInit stays true, so every later call returns without logging
-            // in again.
+            // If a login throws, m_inInit is cleared, so a later call tries the login again.
             if (m_inInit || m_initialised)
                 return;
             try
@@ -107,6 +106,10 @@ namespace com.peltatec.inaport.db.sfdc
                 // adapter message.
                 throw new MVException(86156);
             }
+            finally
+            {
+                m_inInit = false;
+            }
 
         }
 
@@ -117,9 +120,9 @@ namespace com.peltatec.inaport.db.sfdc
 
         public override string getLicenseStr()
         {
-            // init is not awaited here or in getTableSet; they rely on the login running
-            // synchronously through WaitAndUnwrapException before the first await.
-            init();
+            // init is waited on synchronously here and in getTableSet, so a login failure is
+            // raised to the caller.
+            init().WaitAndUnwrapException();
             return m_sfdc.getOrgId().WaitAndUnwrapException();
 
         }
@@ -133,7 +136,7 @@ namespace com.peltatec.inaport.db.sfdc
         /// <returns></returns>
         public override IntToStr[] getTableSet(IPhysDB.RequiredSet requiredSet = IPhysDB.RequiredSet.Source)
         {
-            init();
+            init().WaitAndUnwrapException();
             IEnumerable<SfdcEntityGlobalMetadata> entityList;
 
             var entities = m_sfdc.GetAllEntities().WaitAndUnwrapException();
@@ -275,7 +278,7 @@ namespace com.peltatec.inaport.db.sfdc
         public override string[][] query(String sql)
         {
             if (dlog.IsDebugEnabled) dlog.DebugFormat("query:  sql: {0}", sql);
-            init();
+            init().WaitAndUnwrapException();
 
             QueryResult qr = m_sfdc.Query(sql).WaitAndUnwrapException();
 
@@ -307,7 +310,7 @@ namespace com.peltatec.inaport.db.sfdc
         public override System.Collections.ArrayList queryAL(string sql)
         {
             if (dlog.IsDebugEnabled) dlog.DebugFormat("queryAL:  sql: {0}", sql);
-            init();
+            init().WaitAndUnwrapException();
 
             try
             {
@@ -461,8 +464,8 @@ namespace com.peltatec.inaport.db.sfdc
         {
             try
             {
-                // Cleared first so a failed call leaves it false. It is set true even when the
-                // result reports no success, and then LastInsertedID keeps the previous id.
+                // Cleared first so a failed call leaves it false. It is set true only when the
+                // result reports success.
                 WasInserted = false;
                 var tableRecord = BuildSfdcRecFromIPRec(tableName, rec);
                 var r = m_sfdc.Insert(tableName, tableRecord).WaitAndUnwrapException();
@@ -473,8 +476,8 @@ namespace com.peltatec.inaport.db.sfdc
                     {
                         dlog.DebugFormat("Insert:  new pk: {0}", r.Id);
                     }
+                    WasInserted = true;
                 }
-                WasInserted = true;
             }
             catch(SfdcException ex)
             {
