@@ -80,8 +80,10 @@ namespace com.peltatec.inaport.db.text
 		public void mark(char ch) 
 		{
 			m_bufferingOn = true;
+			string rest = m_charPosn < m_buf.Length ? m_buf.ToString(m_charPosn, m_buf.Length - m_charPosn) : "";
 			m_buf = new StringBuilder();
 			m_buf.Append(ch);
+			m_buf.Append(rest);
 			m_charPosn = 1;
 		}
 		
