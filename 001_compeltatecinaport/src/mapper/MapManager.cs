@@ -95,7 +95,7 @@ namespace com.peltatec.inaport.mapper
         if (File.Exists(filename))
         {
           XmlSerializer ser = new XmlSerializer(typeof(MapSet));
-          FileStream fs = new FileStream(filename, FileMode.Open);
+          FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
           maps = (MapSet)ser.Deserialize(fs);
           fs.Close();
         }
