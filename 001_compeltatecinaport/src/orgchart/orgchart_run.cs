@@ -349,6 +349,7 @@ namespace com.peltatec.inaport.orgchart {
 			catch (Exception e) {
 				String msg = Logging.BuildExceptionMsg(e);
 				dlog.Fatal(msg);
+				throw;
 			}
 
 			finally {
