@@ -34,8 +34,8 @@ namespace com.peltatec.inaport.parser
 	{
 		
 		/// <summary>
-		/// The parser is a shared singleton and these fields hold per-call state, so two parse
-		/// calls running at once would corrupt each other.
+		/// The parser is a shared singleton and these fields hold per-call state, so parse
+		/// calls are serialized on the instance.
 		/// </summary>
 		private Tokenizer m_tokenizer;
 		private Stack m_stack;
@@ -58,9 +58,9 @@ namespace com.peltatec.inaport.parser
 		}
 		
 		/// <summary>
-		/// Creates the instance on first use without a lock, so two threads calling this at the
-		/// same time may each build a parser.
+		/// Creates the instance on first use; calls are serialized so only one parser is built.
 		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public static Parser getParser()
 		{
 			if(myHandle==null)
@@ -74,6 +74,7 @@ namespace com.peltatec.inaport.parser
 		/// Returns the expression in postfix order: operands are pushed before their operator, and
 		/// each function is pushed after its argument count. The stack is rebuilt on every call.
 		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Stack parse(string input)
 		{
 			try
@@ -163,7 +164,7 @@ namespace com.peltatec.inaport.parser
 				}
 				else if (retType == MathToken.TOK_NUMBER)
 				{
-					dbl = (double) System.Double.Parse(retVal);
+					dbl = (double) System.Double.Parse(retVal, System.Globalization.CultureInfo.InvariantCulture);
 					m_stack.Push(dbl);
 				}
 				else if (retType == MathToken.TOK_FIELDNAME)
