@@ -16,6 +16,7 @@ namespace com.peltatec.inaport.ui
 	{
 		private static log4net.ILog dlog = log4net.LogManager.GetLogger("debug."+typeof(FuzzyReview).FullName);
 		private bool m_stopRun=false;
+		private int m_setDataGen=0;
 		private IFuzzyCompare m_fuzzy;
 		private string m_srcVal;
 		private string m_pkFldName;
@@ -389,6 +390,7 @@ namespace com.peltatec.inaport.ui
 			ITRecord srcRec,
 			SortedList goodMatch, SortedList probMatch)
 		{
+			int gen=++m_setDataGen;
 			// Cleared per record so an earlier stop does not carry over.
 			m_stopRun=false;
 			
@@ -472,6 +474,8 @@ namespace com.peltatec.inaport.ui
 					tblCols.Add(fkFldName);
 
 				DataTable viewTable=await m_physDB.queryDT(tblName,tblCols,fkFldName,matchArr);
+				if(gen!=m_setDataGen)
+					return;
 				
 				viewTable.TableName=tblName;
 				dataSet1.Tables.Add(viewTable);
