@@ -92,11 +92,11 @@ namespace com.peltatec.inaport.exceptions
 	public const int GM_BADGMBASEDIR = 2054;
 	public const int GM_UNKNOWNBDEERROR = 2056;
 	/// <summary>
-	/// GM_USERACCESSNOTSET and GM_DSRANGE_FAIL share the value 2058. A lookup by number cannot tell
-	/// them apart, so both reach whichever table entry IntToStr.findStr returns for 2058.
+	/// GM_USERACCESSNOTSET and GM_DSRANGE_FAIL have separate values, so a lookup by number
+	/// reaches a different table entry for each.
 	/// </summary>
 	public const int GM_USERACCESSNOTSET = 2058;
-	public const int GM_DSRANGE_FAIL = 2058;
+	public const int GM_DSRANGE_FAIL = 2057;
 	public const int GM_DSQUERY_FAIL = 2059;
 	public const int GM_SEEKFILE = 2060;
 	public const int GM_GETRANGEIP_FAIL = 2061;
@@ -629,11 +629,11 @@ namespace com.peltatec.inaport.exceptions
 	public const int UI_FMAP_DUPKEY = 6100;
 	public const int UI_EMAIL_NOTDEF = 6102;
 	/// <summary>
-	/// UI_TARGDBINIT and UI_FILESAVE both equal 6104, so error-text lookup for 6104 cannot
-	/// distinguish them.
+	/// UI_TARGDBINIT and UI_FILESAVE have separate values, so error-text lookup distinguishes
+	/// them.
 	/// </summary>
 	public const int UI_TARGDBINIT = 6104;
-	public const int UI_FILESAVE = 6104;
+	public const int UI_FILESAVE = 6105;
 	public const int UI_MVEX = 6106;
 
     /// <summary>
