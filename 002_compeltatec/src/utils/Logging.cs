@@ -56,9 +56,8 @@ namespace com.peltatec.utils
 
 		public static void Init(string logConfigFile)
 		{
-            // Newlines, quotes and every space are stripped, so a config path that legitimately
-            // contains spaces will not be found.
-            logConfigFile = logConfigFile.Replace("\n", "").Replace("\r", "").Replace("\"", "").Replace(" ", "");
+            // Newlines, quotes and surrounding spaces are stripped; spaces inside the path are kept.
+            logConfigFile = logConfigFile.Replace("\n", "").Replace("\r", "").Replace("\"", "").Trim();
             // "NoValue" is treated the same as an empty setting and falls back to
             // LoggingConfig.xml beside the executable.
             if ( string.IsNullOrEmpty(logConfigFile) || (logConfigFile =="NoValue") )
@@ -807,11 +806,11 @@ namespace com.peltatec.utils
                 FileAppender fileAppender;
                 fileAppender = new FileAppender();
                 fileAppender.Layout = patternLayout;
-                // ActivateOptions is never called here, unlike the debug and user logs, so the
-                // file settings are never applied and AppendToFile keeps its default.
+                // AppendToFile is not set here, unlike the debug and user logs, so it keeps its default.
                 fileAppender.File = logFilePath;
                 fileAppender.Name = "IOFile";
                 fileAppender.Encoding = System.Text.Encoding.UTF8;
+                fileAppender.ActivateOptions();
                 // Each call adds another appender named "IOFile"; calling twice without
                 // removeIOLogFile writes every line twice.
                 l.AddAppender(fileAppender);
