@@ -35,7 +35,7 @@ namespace com.peltatec.utils.tea
 
         public override string ToString()
         {
-            return GetType().FullName + ": Tiny Encryption Algorithm (TEA)  key: " + getHex(_keyBytes);
+            return GetType().FullName + ": Tiny Encryption Algorithm (TEA)  key: " + (_keyBytes != null ? getHex(_keyBytes) : "");
         }
 
         private uint[] encipher(uint[] v)
