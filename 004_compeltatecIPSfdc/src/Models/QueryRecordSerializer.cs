@@ -18,7 +18,7 @@ namespace com.peltatec.IP_Sfdc.Models
             return new QueryRecord
             {
                 attributes = this.attributes,
-                fields = this.fields.ToDictionary(item => item.Key, pair => pair.Value.ToObject<string>())
+                fields = this.fields.ToDictionary(item => item.Key, pair => pair.Value is JContainer ? pair.Value.ToString(Formatting.None) : pair.Value.ToObject<string>())
             };
         }
     }
