@@ -135,6 +135,10 @@ namespace InaPort.Tests
 				foreach (ITFieldSchema fs in db.getRecordSchema("ina_types"))
 					cols.Add(fs.getProgFieldName() + " " + fs.getType() + (fs.getProgFieldName() == "name" ? " " + fs.getFldLength() : ""));
 				Assert.Equal(new[] { "id INT32", "name " + con.Item2 + " 40", "born DATETIME", "amount DECIMAL" }, cols);
+				Assert.Equal(4, db.queryDT("SELECT * FROM ina_types").Result.Columns.Count);
+				db.close();
+				// after close the next query connects again
+				Assert.Equal(4, db.queryDT("SELECT * FROM ina_types").Result.Columns.Count);
 				db.close();
 			}
 		}
@@ -189,7 +193,10 @@ namespace InaPort.Tests
 			userIdx.Add(and);
 			node.getIndexSetup().setUserIndexes(userIdx);
 
-			var run = Run(node, "SELECT code, name, amount FROM ina_src ORDER BY code");
+			// global variables in the source SQL, a number before a string
+			var run = Run(node, "SELECT code, name, amount FROM ina_src WHERE amount >= glonum(\"minAmt\") AND code <> 'glostr(\"skip\")' ORDER BY code");
+			IPConfigData.getIPConfigData().getTables().getGloVars().put(new GlobalVar("minAmt", GlobalVar.DOUBLE, 1.0));
+			IPConfigData.getIPConfigData().getTables().getGloVars().put(new GlobalVar("skip", GlobalVar.STRING, "Z9"));
 			// A1 matched; B2 and C3 had no match and were created: every record was written, none excluded
 			Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), DsnCon(), DsnCon(), -1).Result);
 			Assert.Equal(new[] { "A1|Ann O'Neil|1.50|kept", "B2|Bob|2.00|", "C3|Cid|3.25|" },
