@@ -127,7 +127,7 @@ namespace InaPort.Tests
         public void OutlookMailTakesTheHtmlAlternativeAsBodyAndKeepsTheAttachment()
         {
             string mime =
-                "From: Ann <ann@example.com>\r\nTo: bob@example.com\r\nSubject: Quote\r\n" +
+                "From: Ann <ann@example.com>\r\nTo: bob2@example.com\r\nSubject: Quote\r\n" +
                 "Date: Tue, 3 Jun 2008 11:05:30 -0500\r\nMIME-Version: 1.0\r\n" +
                 "Content-Type: multipart/mixed; boundary=\"outer\"\r\n\r\n" +
                 "--outer\r\nContent-Type: multipart/alternative; boundary=\"inner\"\r\n\r\n" +
@@ -146,7 +146,13 @@ namespace InaPort.Tests
             Assert.Equal("Price: 5 \u20ac", me.getHtmlBodyAsText());
             Assert.Equal("q.pdf", (string)me.getFileNames()[0]);
             Assert.Equal(new byte[] { 37, 80, 68, 70, 0, 255 }, File.ReadAllBytes((string)me.getFilePaths()[0]));
+            Assert.Equal(new[] { "bob2@example.com", "ann@example.com" }, me.getAllEmails().ToArray());
             me.cleanup();
+
+            // a plain text mail of one part is decoded too
+            me = new MimeEmail("From: ann@example.com\r\nSubject: Quote\r\nContent-Type: text/plain; charset=utf-8\r\n" +
+                               "Content-Transfer-Encoding: quoted-printable\r\n\r\nPrice: 5 =E2=82=AC\r\n", false);
+            Assert.Equal("Price: 5 \u20ac", me.getMsgBody().Trim());
         }
 
         [Fact]
