@@ -166,7 +166,8 @@ namespace InaPort.Tests
 			public static readonly Dictionary<string, string> Columns = new Dictionary<string, string>
 			{
 				["ACCOUNT"] = "ACCOUNTID,ACCOUNT,ACCOUNT_UC,USERFIELD1,USERFIELD2,ACCOUNTMANAGERID,SECCODEID,ADDRESSID,SHIPPINGID",
-				["ADDRESS"] = "ADDRESSID,ENTITYID,DESCRIPTION,ISPRIMARY,ISMAILING",
+				["ADDRESS"] = "ADDRESSID,ENTITYID,DESCRIPTION,ISPRIMARY,ISMAILING,CITY",
+				["ATTACHMENT"] = "ATTACHID,DATATYPE,ATTACHDATE,USERID,FILENAME,DOCUMENTTYPE,DESCRIPTION,FILESIZE",
 			};
 		}
 
@@ -205,6 +206,90 @@ namespace InaPort.Tests
 			}
 			Assert.Equal(new[] { "SYST2|U2", "SYST1|ADMIN" },
 				db.query("SELECT SECCODEID, ACCOUNTMANAGERID FROM ACCOUNT ORDER BY ACCOUNTID").Select(r => string.Join("|", r)));
+		}
+
+		/// <summary>
+		/// An account whose primary and shipping address are one row, updated with shipping
+		/// fields only: the shared row stays the primary address and becomes the mailing one.
+		/// </summary>
+		[Fact]
+		public void ShippingChangesToASharedAddressKeepItPrimary()
+		{
+			var targ = new SqliteSLX();
+			PhysDB db = targ.getPhysDB();
+			foreach (var t in SqliteSLX.Columns)
+				db.insert("CREATE TABLE " + t.Key + " (" + t.Value + ")");
+			db.insert("INSERT INTO ACCOUNT (ACCOUNTID, ACCOUNT, ADDRESSID, SHIPPINGID) VALUES ('A1', 'Acme', 'D1', 'D1')");
+			db.insert("INSERT INTO ADDRESS VALUES ('D1', 'A1', 'Mailing', 'T', 'T', 'Rome')");
+			var src = new ConnectorText();
+			src.setBaseServerName(Path.Combine(Data, "contacts.csv"));
+			var acct = Node("ACCOUNT", null, DBEnums.ROW_UPDATE, Map("city", "vfShipping_City"), null);
+			acct.getIndexSetup().setPKExpr("#[ACCOUNTID]");
+			var userIdx = new IPVector();
+			var and = new IPVector();
+			and.Add(new IPIndexMap("#account", "#[ACCOUNT]"));
+			userIdx.Add(and);
+			acct.getIndexSetup().setUserIndexes(userIdx);
+			var p = new IPProfileData();
+			p.setRootNode(acct);
+			var run = new IPRun_Profile();
+			run.setProfileData(p, Path.ChangeExtension(targ.File, "ipp"));
+			TestSession.Target(targ);
+			try
+			{
+				Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), src, targ, -1).Result);
+			}
+			finally
+			{
+				TestSession.Target(null);
+			}
+			Assert.Equal(new[] { "D1|Lyon|T|T" },
+				db.query("SELECT ADDRESSID, CITY, ISPRIMARY, ISMAILING FROM ADDRESS").Select(r => string.Join("|", r)));
+		}
+
+		/// <summary>
+		/// An attachment given by a bare file name is the file already in the attachment folder
+		/// (BRANCHOPTIONS): it is stored under that name with its size, and nothing is copied.
+		/// </summary>
+		[Fact]
+		public void AnAttachmentByABareNameIsTheFileInTheAttachmentFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "inaport-att-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				File.WriteAllText(dir + @"\report.txt", "report");
+				var targ = new SqliteSLX();
+				PhysDB db = targ.getPhysDB();
+				foreach (var t in SqliteSLX.Columns)
+					db.insert("CREATE TABLE " + t.Key + " (" + t.Value + ")");
+				db.insert("CREATE TABLE BRANCHOPTIONS (SITECODE, ATTACHMENTPATH)");
+				db.insert("INSERT INTO BRANCHOPTIONS VALUES ('S1', '" + dir + "')");
+				var table = (DBLogTable)targ.getTableFactory().getLogicalTable(new IPTableNode("ATTACHMENT", null), targ);
+				var rec = new ITRecord(table.getRecordSchema());
+				rec.addField("vf_NEWFILENAME", "report.txt", true);
+				table.insertRec(null, rec, null);
+
+				Assert.Equal(new[] { "report.txt|6" },
+					db.query("SELECT FILENAME, FILESIZE FROM ATTACHMENT").Select(r => string.Join("|", r)));
+				Assert.Single(Directory.GetFiles(dir));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		/// <summary>SalesLogix on Oracle writes a date through to_date with its format mask.</summary>
+		[Fact]
+		public void TheSLX62OracleConnectorWritesDatesThroughToDate()
+		{
+			var schema = new ITRecordSchema();
+			schema.addFieldSchema(new ITFieldSchema(1, 0, "CREATEDATE", "CREATEDATE", DBEnums.DataType.DATETIME, 0));
+			var rec = new ITRecord(schema);
+			ITField fld = rec.addField("CREATEDATE", new DateTime(2024, 1, 5, 14, 30, 0), true);
+			Assert.Equal("to_date('20240105 14:30:00', 'yyyyMMdd HH24:mi:ss')",
+				new ConnectorSLX62ORA().formatFieldForSQL(new System.Text.StringBuilder(), fld, false).ToString());
 		}
 
 		/// <summary>An SLX store whose ids come in batches of SLX ids (site AAAA, base-36 counter).</summary>
