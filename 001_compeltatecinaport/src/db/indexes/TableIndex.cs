@@ -769,7 +769,9 @@ namespace com.peltatec.inaport.db.indexes
 					isIndexDirty = true;
 			}
 			
-			if (!isIndexDirty)
+			// A changed key alone still moves the row to its new key.
+			bool keyChanged = !oldRowPK.getMatchVal().Equals(newRowPK.getMatchVal());
+			if (!isIndexDirty && !keyChanged)
 			{
 				if (dlog.IsDebugEnabled) 
 					dlog.Debug("updateRow: index not modified");
@@ -777,7 +779,7 @@ namespace com.peltatec.inaport.db.indexes
 				return ;
 			}
 
-			if (!oldRowPK.getMatchVal().Equals(newRowPK.getMatchVal()))
+			if (isIndexDirty && keyChanged)
 			{	
 				int errCd = 54014;
 				
@@ -792,9 +794,9 @@ namespace com.peltatec.inaport.db.indexes
 			// We're going to remove the old value at the old index and then update the 
 			// intern value associated with that row's open column
 			oldVal = (string) m_rowPKVals[oldRowPK.getMatchVal()];
-			newVal = m_targExpr.doIndexExpr(rec);
+			newVal = isIndexDirty ? m_targExpr.doIndexExpr(rec) : oldVal;
 
-			if (oldVal.Equals(newVal))
+			if (oldVal.Equals(newVal) && !keyChanged)
 			{
 				if (dlog.IsDebugEnabled)
 				{
@@ -849,7 +851,8 @@ namespace com.peltatec.inaport.db.indexes
 				m_indexVals.Add(newVal,pkAry);
 			}
 
-			m_rowPKVals[oldRowPK.getMatchVal()] = newVal;
+			m_rowPKVals.Remove(oldRowPK.getMatchVal());
+			m_rowPKVals[newRowPK.getMatchVal()] = newVal;
 		}
 
 		/// 
