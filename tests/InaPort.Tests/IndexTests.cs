@@ -183,6 +183,53 @@ namespace InaPort.Tests
 		}
 
 		/// <summary>
+		/// Fuzzy on the name with no cluster map: every row is in one cluster, so "Acme Corp." finds
+		/// Rome's "Acme Corp" and is updated; Beta is only a possible match and is inserted.
+		/// </summary>
+		[Fact]
+		public void AFuzzyIndexWithoutAClusterMapScoresAgainstEveryRow()
+		{
+			var targ = Target("'T1', 'Acme Corp', 'Rome', NULL", "'T2', 'Beta Ltd', 'Lyon', NULL");
+			var node = Node();
+			IPTableIndexes ti = node.getIndexSetup();
+			ti.setMatchType(IPTableIndexes.MATCHTYPE_FUZZY);
+			ti.setFuzzyMap(new IPIndexMap("#name", "#[NAME]"));
+
+			Assert.Equal(new[] { "OK", "OK" }, Run(node, targ, "fuzzy.csv"));
+			Assert.Equal(new[] { "2|Beta Sarl|Lyon|b@beta.test", "T1|Acme Corp|Paris|a@acme.test", "T2|Beta Ltd|Lyon|NULL_VALUE" }, Rows(targ));
+		}
+
+		/// <summary>
+		/// An update that changes only the key (ID from srcid) moves the row to its new key in the
+		/// index, exact or fuzzy: the second Beta row finds the row under the key the first wrote.
+		/// </summary>
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void AnUpdateThatChangesOnlyTheKeyIsFoundUnderTheNewKey(bool fuzzy)
+		{
+			var targ = Target("'T1', 'Acme', 'Rome', NULL", "'T2', 'Beta', 'Lyon', NULL");
+			var node = Node();
+			node.getUpdateMap().addMap("", "srcid", "ID", 0, false, false, "");
+			IPTableIndexes ti = node.getIndexSetup();
+			if (fuzzy)
+			{
+				ti.setMatchType(IPTableIndexes.MATCHTYPE_FUZZY);
+				ti.setClusterMap(new IPIndexMap("#name", "#[NAME]"));
+				ti.setFuzzyMap(new IPIndexMap("#name", "#[NAME]"));
+			}
+			else
+			{
+				var idx = new IPVector();
+				idx.Add(Group("#name", "#[NAME]"));
+				ti.setUserIndexes(idx);
+			}
+
+			Assert.Equal(new[] { "OK", "OK", "OK" }, Run(node, targ));
+			Assert.Equal(new[] { "1|Acme|Paris|info@acme.test", "3|Beta|Lyon|hi@beta.test" }, Rows(targ));
+		}
+
+		/// <summary>
 		/// In the similar-character pass an unmatched character pairs only with a similar one
 		/// (strcmp95): JONES / JOHNSON scores 0.874, not 0.849. Case is ignored; an empty text
 		/// scores 0.
