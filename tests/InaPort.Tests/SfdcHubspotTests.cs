@@ -153,6 +153,42 @@ namespace InaPort.Tests
 			}
 		}
 
+		/// <summary>
+		/// A query whose login is refused says so, and the next call logs in again: with the
+		/// password put right, the same connection reads the tables.
+		/// </summary>
+		[Fact]
+		public void ARefusedLoginStopsTheQueryAndIsTriedAgainOnTheNextCall()
+		{
+			using (var server = Salesforce())
+			{
+				var con = SfdcConnector(server, "wrong");
+				var db = (SfdcPhysDb)con.getPhysDB();
+				var e = Assert.Throws<MVException>(() => db.queryAL("select Id from Account"));
+				Assert.Equal(MVErrors.SFDC_LOGINFAIL, e.getErrNo());
+
+				con.setBasePassword("pw");
+				Assert.Equal(new[] { "Account", "Contact" }, db.getTableSet(IPhysDB.RequiredSet.Target).Select(t => t.intStr));
+			}
+		}
+
+		/// <summary>
+		/// "*" takes every field but addresses; a location field comes back as a nested value and
+		/// is read as its JSON text.
+		/// </summary>
+		[Fact]
+		public void ANestedFieldValueIsReadAsItsJsonText()
+		{
+			using (var server = new SfdcServer(Describe("Account", true, Field("Id", "id", false), Field("Site", "location"))))
+			{
+				server.Data["Account"].Add(new JObject { ["Id"] = "001A", ["Site"] = new JObject { ["latitude"] = 48.5, ["longitude"] = 2.25 } });
+				var db = SfdcConnector(server, "pw").getPhysDB();
+
+				var row = (string[])db.queryAL("select * from Account").Cast<object>().Single();
+				Assert.Equal(new[] { "001A", "{\"latitude\":48.5,\"longitude\":2.25}" }, row);
+			}
+		}
+
 		/// <summary>All contacts by their email index into the server; the OAuth code is exchanged for a token first.</summary>
 		static string RunHubspot(HubspotServer server)
 		{
