@@ -96,11 +96,17 @@ namespace com.peltatec.inaport.db.goldmine {
 				}
 			}
 
-			// Creation values are the fallbacks used by copyFld, stamped at this call.
+			// On insert, creation values are the fallbacks used by copyFld, stamped at this call.
 			System.DateTime now = System.DateTime.Now;
-			copyFld(targRec, "CreateOn", physSaleRec, "CREATEON", GMUtils.FormatGMDate(now));
-			copyFld(targRec, "CreateAt", physSaleRec, "CREATEAT", GMUtils.FormatGMTime(now));
-			copyFld(targRec, "CreateBy", physSaleRec, "CREATEBY", m_userName);
+			if (recPK == null) {
+				copyFld(targRec, "CreateOn", physSaleRec, "CREATEON", GMUtils.FormatGMDate(now));
+				copyFld(targRec, "CreateAt", physSaleRec, "CREATEAT", GMUtils.FormatGMTime(now));
+				copyFld(targRec, "CreateBy", physSaleRec, "CREATEBY", m_userName);
+			} else {
+				copyFld(targRec, "CreateOn", physSaleRec, "CREATEON");
+				copyFld(targRec, "CreateAt", physSaleRec, "CREATEAT");
+				copyFld(targRec, "CreateBy", physSaleRec, "CREATEBY");
+			}
 
 			copyFld(targRec, "LastDate", physSaleRec, "LASTDATE");
 			copyFld(targRec, "LastTime", physSaleRec, "LASTTIME");
