@@ -129,6 +129,76 @@ namespace InaPort.Tests
 			Assert.All(details, d => { Assert.Equal("P", d["RECTYPE"]); Assert.Equal("Hobby", d["CONTACT"]); Assert.Equal("123", d["PHONE"]); });
 		}
 
+		/// <summary>Runs contacts.csv into a GoldMine table, matching its rows by an index of source on target field.</summary>
+		static void RunMatched(string dir, string table, string phys, Type names, IPMapVec map, string src, string targ)
+		{
+			var csv = new ConnectorText();
+			csv.setBaseServerName(Path.Combine(Data, "gm", "contacts.csv"));
+			ConnectorGM gm = GoldMine();
+			((GMPhysDB)gm.getPhysDB()).m_tblSchemas[phys] = Schema(names);
+			var node = new IPTableNode(table, null);
+			node.setOp(DBEnums.ROW_UPDATECREATE);
+			node.setInsertMap(map);
+			node.setUpdateMap(map);
+			node.getIndexSetup().setPKExpr("#[RECID]");
+			var and = new IPVector();
+			and.Add(new IPIndexMap("#" + src, "#[" + targ + "]"));
+			var idx = new IPVector();
+			idx.Add(and);
+			node.getIndexSetup().setUserIndexes(idx);
+			var p = new IPProfileData();
+			p.setRootNode(node);
+			var run = new IPRun_Profile();
+			run.setProfileData(p, Path.Combine(dir, "gm.ipp"));
+			Assert.Equal("Completed successfully", run.runLicensed(new InaportNoGui(), csv, gm, -1).Result);
+		}
+
+		/// <summary>
+		/// Behind the licence check, twice: additional contacts found by their city; the first run
+		/// gives each an e-mail, the second leaves it alone. The city stays in CITY and the state in
+		/// STATE, so the second run updates the same rows; the merge codes keep their flag
+		/// character and STATUS keeps the e-mail flag.
+		/// </summary>
+		[Fact]
+		public void AdditionalContactsAreFoundByCityAndKeepTheirFlags()
+		{
+			string dir = UseConfig();
+			foreach (bool email in new[] { true, false })
+			{
+				var map = Map("contact", "Contact", "company", "City", "detail", "State");
+				map.addMap("\"AB\"", "", "Mergecodes", 0, false, false, "");
+				if (email)
+					map.addMap("\"info@example.com\"", "", "vfEmail", 0, false, false, "");
+				RunMatched(dir, "_AdditionalContacts", "CONTSUPP", typeof(GMLogTableCSBase.CS), map, "company", "City");
+			}
+
+			var adds = GMnS32.Tables["CONTSUPP"].Where(r => r["RECTYPE"] == "C").ToList();
+			Assert.Equal(new[] { "Acme", "Bolt" }, adds.Select(r => r["CITY"]));
+			Assert.All(adds, r => Assert.Equal("Hobby", r["STATE"]));
+			Assert.All(adds, r => Assert.Equal("\u0002AB", r["MERGECODES"]));
+			Assert.All(adds, r => Assert.Equal("10", r["STATUS"]));
+			Assert.Equal(2, GMnS32.Tables["CONTSUPP"].Count(r => r["CONTACT"] == "E-mail Address"));
+		}
+
+		/// <summary>
+		/// Behind the licence check, twice: calendar entries found by their reference. The second
+		/// run changes their notes: the stored two-character status gets the note flag in its
+		/// second character, the first kept.
+		/// </summary>
+		[Fact]
+		public void AnUpdatedCalendarNoteSetsTheStatusNoteFlag()
+		{
+			string dir = UseConfig();
+			RunMatched(dir, "_Calendar", "CAL", typeof(GMLogTableCalBase.CAL), Map("ref", "Reference", "contact", "Notes"), "ref", "Reference");
+			var cal = GMnS32.Tables["CAL"];
+			foreach (var c in cal)
+				c["STATUS"] = "X0";
+			RunMatched(dir, "_Calendar", "CAL", typeof(GMLogTableCalBase.CAL), Map("ref", "Reference", "company", "Notes"), "ref", "Reference");
+
+			Assert.Equal(new[] { "Acme", "Bolt" }, cal.Select(c => c["NOTES"]));
+			Assert.All(cal, c => Assert.Equal("X1", c["STATUS"]));
+		}
+
 		static Dictionary<string, string> Contact(string acnt, string company, string dept, string name)
 		{
 			var c = GMnS32.newRecord();
