@@ -282,6 +282,16 @@ namespace InaPort.Tests
 			Assert.Equal(4, old.getExcelVersion());
 		}
 
+		/// <summary>A date value goes into Access SQL as a date literal Access reads: #yyyy-MM-dd HH:mm:ss#.</summary>
+		[Fact]
+		public void AccessWritesDatesAsLiteralsItReads()
+		{
+			var schema = new ITRecordSchema();
+			schema.addFieldSchema(new ITFieldSchema(0, 0, "born", "born", DBEnums.DataType.DATETIME, 0));
+			ITField born = new ITRecord(schema).addField("born", new DateTime(2024, 3, 5, 14, 7, 9), true);
+			Assert.Equal("#2024-03-05 14:07:09#", new ConnectorAccess().formatFieldForSQL(new StringBuilder(), born, false).ToString());
+		}
+
 		/// <summary>The SQL the Hubspot source takes apart; SQL it can't read is error 87518.</summary>
 		[Fact]
 		public void SqlIsTakenApartOrRefused()
