@@ -221,12 +221,12 @@ namespace com.peltatec.inaport.parser
 			IDictionaryEnumerator it = operators.GetEnumerator();
 			while (it.MoveNext())
 			{
-				MathOperator op_Renamed = (MathOperator) it.Value;
-				for (int i = 0; i < op_Renamed.categories.Length; i++)
+				MathOperator op = (MathOperator) it.Value;
+				for (int i = 0; i < op.categories.Length; i++)
 				{
 					// An operator in several categories is added once per category; Add, for
 					// example, appears under Arithmetic, string and Date.
-					opCats.Add(op_Renamed.categories[i], op_Renamed);
+					opCats.Add(op.categories[i], op);
 				}
 			}
 		}
