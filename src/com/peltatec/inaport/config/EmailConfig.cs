@@ -76,22 +76,22 @@ namespace com.peltatec.inaport.config
 			for(int i=0; i<childNodes.Count; ++i) {
 				node = childNodes.Item(i);
 				if (node.Name.Equals("serverName")) {
-					loadObj.m_serverName = (string)getNodeStr(node);
+					loadObj.m_serverName = getNodeStr(node);
 				} else if (node.Name.Equals("portNo")) {
-					loadObj.m_portNo = (int)getNodeInt(node);
+					loadObj.m_portNo = getNodeInt(node);
 				} else if (node.Name.Equals("authNone") ) {
-					loadObj.m_authNone = (bool)getNodeBool(node);
+					loadObj.m_authNone = getNodeBool(node);
 				} else if (node.Name.Equals("authDefault")) {
-					loadObj.m_authDefault = (bool)getNodeBool(node);
+					loadObj.m_authDefault = getNodeBool(node);
 				} else if (node.Name.Equals("authSpecify")) {
-					loadObj.m_authSpecify = (bool)getNodeBool(node);
+					loadObj.m_authSpecify = getNodeBool(node);
 				} else if (node.Name.Equals("login")) {
-					loadObj.m_login = (string)getNodeStr(node);
+					loadObj.m_login = getNodeStr(node);
 				} else if (node.Name.Equals("password")) {
 					loadObj.m_password = decrypt(getNodeStr(node));
                 }
                 else if (node.Name.Equals("EnableTLS")) {
-                    loadObj.EnableTLS = (bool)getNodeBool(node);
+                    loadObj.EnableTLS = getNodeBool(node);
                 }
 
             }

@@ -101,19 +101,19 @@ namespace com.peltatec.inaport.config
 			for(int i=0; i<childNodes.Count; ++i) {
 				XmlNode node = childNodes.Item(i);
 				if (node.Name.Equals("gmHomeDir")) {
-					loadObj.gmHomeDir = (string)getNodeStr(node);						
+					loadObj.gmHomeDir = getNodeStr(node);						
 				}
 				if (node.Name.Equals("gmBase")) {
-					loadObj.gmBase = (string)getNodeStr(node);
+					loadObj.gmBase = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmContactSetLong") ) {
-					loadObj.gmContactSetLong = (string)getNodeStr(node);
+					loadObj.gmContactSetLong = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmContactSetShort") ) {
-					loadObj.gmContactSetShort = (string)getNodeStr(node);
+					loadObj.gmContactSetShort = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmUserName") ) {
-					loadObj.gmUserName = (string)getNodeStr(node);
+					loadObj.gmUserName = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmUserPwd") ) {
 					loadObj.gmUserPwd = decrypt(getNodeStr(node));
@@ -126,19 +126,19 @@ namespace com.peltatec.inaport.config
 					loadObj.m_isGMSQL = getNodeBool(node);
 				}
 				if (node.Name.Equals("gmSQLUserName") ) {
-					loadObj.gmSQLUserName = (string)getNodeStr(node);
+					loadObj.gmSQLUserName = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmSQLUserPwd") ) {
 					loadObj.gmSQLUserPwd = decrypt(getNodeStr(node));
 				}
 				if (node.Name.Equals("gmSQLServer") ) {
-					loadObj.gmSQLServer = (string)getNodeStr(node);
+					loadObj.gmSQLServer = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmSQLGMBaseDatabase") ) {
-					loadObj.gmSQLGMBaseDatabase = (string)getNodeStr(node);
+					loadObj.gmSQLGMBaseDatabase = getNodeStr(node);
 				}
 				if (node.Name.Equals("gmSQLContactDatabase") ) {
-					loadObj.gmSQLContactDatabase = (string)getNodeStr(node);
+					loadObj.gmSQLContactDatabase = getNodeStr(node);
 				}
 
 			}

@@ -81,10 +81,10 @@ namespace com.peltatec.inaport.config
 			for(int i=0; i<childNodes.Count; ++i) {
 				XmlNode node = childNodes.Item(i);
 				if (node.Name.Equals("type") ) {
-					loadObj.m_type = (int)getNodeInt(node);						
+					loadObj.m_type = getNodeInt(node);						
 				}
 				if (node.Name.Equals("val") ) {
-					tmpVal = (string)getNodeStr(node);
+					tmpVal = getNodeStr(node);
 				}					
 			}
 			// The value is parsed only after the loop so the type is known whatever order the

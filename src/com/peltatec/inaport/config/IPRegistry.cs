@@ -90,7 +90,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(keyName, true);
 			if (rk == null)
 				rk = Registry.LocalMachine.CreateSubKey(keyName);
-			rk.SetValue(val, (System.Object) data);
+			rk.SetValue(val, data);
 			rk.Close();
 		}
 		
@@ -117,7 +117,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.CurrentUser.OpenSubKey(keyName, true);
 			if (rk == null)
 				rk = Registry.CurrentUser.CreateSubKey(keyName);
-			rk.SetValue(val, (System.Object) data);
+			rk.SetValue(val, data);
 			rk.Close();
 		}
 		

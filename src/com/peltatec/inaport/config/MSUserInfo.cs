@@ -81,7 +81,7 @@ namespace com.peltatec.inaport.config {
 		/// value.
 		/// </summary>
 		public object load (MSUserInfo loadObj, XmlNode root) {
-        base.load ((UserInfo)loadObj, root);
+        base.load (loadObj, root);
         XmlNodeList nl = root.ChildNodes;
         for (int i = 0; i < nl.Count; i++) {
           XmlNode n = nl.Item (i);

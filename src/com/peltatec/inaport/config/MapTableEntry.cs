@@ -52,10 +52,10 @@ namespace com.peltatec.inaport.config
 			for(int i=0; i<childNodes.Count; ++i) {
 				XmlNode node = childNodes.Item(i);
 				if (node.Name.Equals("lookFor") ) {
-					loadObj.lookFor = (string)getNodeStr(node);
+					loadObj.lookFor = getNodeStr(node);
 				}
 				if (node.Name.Equals("replaceWith") ) {
-					loadObj.replaceWith = (string)getNodeStr(node);
+					loadObj.replaceWith = getNodeStr(node);
 				}
 			}
 			return loadObj;

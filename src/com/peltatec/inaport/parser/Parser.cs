@@ -164,7 +164,7 @@ namespace com.peltatec.inaport.parser
 				}
 				else if (retType == MathToken.TOK_NUMBER)
 				{
-					dbl = (double) System.Double.Parse(retVal, System.Globalization.CultureInfo.InvariantCulture);
+					dbl = System.Double.Parse(retVal, System.Globalization.CultureInfo.InvariantCulture);
 					m_stack.Push(dbl);
 				}
 				else if (retType == MathToken.TOK_FIELDNAME)

@@ -582,7 +582,7 @@ namespace com.peltatec.inaport.ui
 			{
 				fuzVal=(string)it.Current;
 				// Rounded to two places, so 0.8567 shows as 0.86.
-				score=(double)Math.Round(m_fuzzy.Compare(m_srcVal,fuzVal),2);
+				score=Math.Round(m_fuzzy.Compare(m_srcVal,fuzVal),2);
 				foreach(TablePrimaryKey pk in (TablePrimaryKey[])matches[fuzVal])
 				{
 					newRec=tblPhys.readRec(pk);
