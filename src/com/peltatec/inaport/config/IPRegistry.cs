@@ -58,9 +58,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(keyName, false);
 			if (rk == null)
 			{
-				MVException e = new exceptions.MVException(92, new System.String[]{keyName});
-				
-				throw e;
+				throw new exceptions.MVException(92, new System.String[]{keyName});
 			}
 			System.String str = (System.String) rk.GetValue(val);
 			rk.Close();
@@ -72,9 +70,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(keyName, false);
 			if (rk == null)
 			{
-				MVException e = new exceptions.MVException(92, new System.String[]{keyName});
-				
-				throw e;
+				throw new exceptions.MVException(92, new System.String[]{keyName});
 			}
 			System.String[] str = rk.GetValueNames();
 			rk.Close();
@@ -135,8 +131,7 @@ namespace com.peltatec.inaport.config
 		
 		public static System.String getConfigDataFile()
 		{
-			System.String file = readLMKey(Keys.PRODUCT, Vals.CONFIG_DATAFILE);
-			return file;
+			return readLMKey(Keys.PRODUCT, Vals.CONFIG_DATAFILE);
 		}
 		
 		public static void  setConfigDataFile(System.String path)

@@ -150,9 +150,7 @@ namespace com.peltatec.inaport.config {
       case 2: return map2;
       case 3: return map3;
       default: {
-			  int errCode = 10;
-			  string[] lookFor = new string[2] {"Tables.getMap", n.ToString()};
-			  throw new com.peltatec.inaport.exceptions.MVException(errCode, lookFor);
+			  throw new com.peltatec.inaport.exceptions.MVException(10, new string[2] {"Tables.getMap", n.ToString()});
         }
       }
     }

@@ -78,8 +78,7 @@ namespace com.peltatec.inaport.orgchart {
 				try{
 					t.Name = "IP_Run"; 
 				}
-				catch (System.InvalidOperationException e){
-					string msg = e.Message;
+				catch (System.InvalidOperationException){
 				}
 			}
 

@@ -327,7 +327,7 @@ namespace com.peltatec.inaport.ui
 			ITRecord srcRec):base()
 		{
 			InitializeComponent();
-			try { Icon = global::com.peltatec.inaport.ui.InaportGUIJS.getHandle().getIcon(); } catch (Exception e) { string s = e.Message; }
+			try { Icon = global::com.peltatec.inaport.ui.InaportGUIJS.getHandle().getIcon(); } catch (Exception) { }
 			m_manager=indexManager;
 			m_physDB=physDB;
 			m_fuzzy=alg;
