@@ -158,7 +158,7 @@ namespace com.peltatec.inaport
 						colonPos = cArg.IndexOf(':');
 						if (colonPos == -1)
 						{
-							throw new MVException(140, new string[] { cArg });
+							throw new MVException(MVErrors.IP_BADPARAMS, new string[] { cArg });
 						}
 						argLetter = cArg.Substring(2, colonPos-2);
 						argData = cArg.Substring(colonPos+1);
@@ -219,7 +219,7 @@ namespace com.peltatec.inaport
 				}
 				if (configData == null)
 				{
-					throw new MVException(81002);
+					throw new MVException(MVErrors.CONF_NOTLOADED);
 				}
                 // Recover the Tables object, and set the globalVars in it
 
@@ -296,7 +296,7 @@ namespace com.peltatec.inaport
                                     // Error 3005 is absorbed here only when
                                     // ChainIgnoreNoSrcFile is set; otherwise it is rethrown.
                                     // When absorbed, retStr keeps its previous value.
-                                    if (mve2.getErrNo() == 3005)
+                                    if (mve2.getErrNo() == MVErrors.SRCF_NOFILESFOUND)
                                     {
                                         if (ipp.getChainIgnoreNoSrcFile())
                                         {

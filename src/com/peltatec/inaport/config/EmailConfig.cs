@@ -186,10 +186,10 @@ namespace com.peltatec.inaport.config
                                 "  subject: " + subject);
 				}
 				if (m_serverName == null || m_serverName.Length <= 0) {
-					throw new MVException(1212);
+					throw new MVException(MVErrors.EMAIL_NO_SERVER);
 				}
 				if ((to == null || to.Length <= 0) || ( from == null || from.Length <= 0 ) ){
-					throw new MVException(1214);
+					throw new MVException(MVErrors.EMAIL_NO_TOFROM);
 				}
 				MailMessage drsMsg = new MailMessage();
 				try 
@@ -243,7 +243,7 @@ namespace com.peltatec.inaport.config
 				} catch (Exception e) {
 					String s = Logging.BuildExceptionMsg(e);
 					dlog.Fatal(s);
-					throw new MVException(1210, new string[] { Logging.BuildExceptionMsg(e,false) });
+					throw new MVException(MVErrors.EMAIL_FAIL, new string[] { Logging.BuildExceptionMsg(e,false) });
 				} finally {
 					// sent or not, the files are let go (under Mono disposing the message alone does not)
 					foreach (Attachment a in drsMsg.Attachments)

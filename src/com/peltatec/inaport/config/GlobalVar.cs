@@ -176,7 +176,7 @@ namespace com.peltatec.inaport.config
 					try {
 						m_val = DateTime.Parse(val);
 					} catch(System.FormatException) {
-						throw new MVException(2517, new string[] { val } ) ;
+						throw new MVException(MVErrors.F_GVAR_PARSEDATE, new string[] { val } ) ;
 					}
 					break;
 			}

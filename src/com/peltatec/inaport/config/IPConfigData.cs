@@ -81,7 +81,7 @@ namespace com.peltatec.inaport.config
 						m_configFilePath = confFilePath;
 
 					} else {
-						throw new MVException(81000);
+						throw new MVException(MVErrors.CONF_FILENOTFOUND);
 					}
 				}
 				else {
@@ -112,7 +112,7 @@ namespace com.peltatec.inaport.config
 							}
 						}
 					} else {
-						throw new MVException(81000);
+						throw new MVException(MVErrors.CONF_FILENOTFOUND);
 					}
 				}
 					
@@ -122,7 +122,7 @@ namespace com.peltatec.inaport.config
 				m_configFilePath = null;
 				String s = "IPConfigData.load: " + Logging.BuildExceptionMsg(e);
 				dlog.Fatal(s);					
-				throw new MVException(81000);
+				throw new MVException(MVErrors.CONF_FILENOTFOUND);
 			}
 		
 			return m_handle;

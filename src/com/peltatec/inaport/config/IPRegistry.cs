@@ -58,7 +58,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(keyName, false);
 			if (rk == null)
 			{
-				throw new exceptions.MVException(92, new System.String[]{keyName});
+				throw new exceptions.MVException(MVErrors.REG_BADKEY, new System.String[]{keyName});
 			}
 			System.String str = (System.String) rk.GetValue(val);
 			rk.Close();
@@ -70,7 +70,7 @@ namespace com.peltatec.inaport.config
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(keyName, false);
 			if (rk == null)
 			{
-				throw new exceptions.MVException(92, new System.String[]{keyName});
+				throw new exceptions.MVException(MVErrors.REG_BADKEY, new System.String[]{keyName});
 			}
 			System.String[] str = rk.GetValueNames();
 			rk.Close();

@@ -150,7 +150,7 @@ namespace com.peltatec.inaport.config {
       case 2: return map2;
       case 3: return map3;
       default: {
-			  throw new com.peltatec.inaport.exceptions.MVException(10, new string[2] {"Tables.getMap", n.ToString()});
+			  throw new com.peltatec.inaport.exceptions.MVException(MVErrors.SWITCH, new string[2] {"Tables.getMap", n.ToString()});
         }
       }
     }

@@ -196,7 +196,7 @@ namespace com.peltatec.inaport.orgchart {
 			ConnectorBase srcCon = conLib.getConnector(m_profile.SrcConnectorName);
 			if (srcCon == null) {
 				dlog.Fatal("*************************  srcCon is null");
-				throw new MVException(86025);
+				throw new MVException(MVErrors.DB_NOSOURECCONNECTOR);
 			}
 
 			ConnectorBase targCon = conLib.getConnector(m_profile.SrcConnectorName);

@@ -103,7 +103,7 @@ namespace com.peltatec.inaport.parser
 			double d;
 			if (o is string && Double.TryParse(((string) o).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
 				return d;
-			throw new MVException(2545, new object[] {toStr(o)});
+			throw new MVException(MVErrors.F_PARSENUM, new object[] {toStr(o)});
 		}
 
 		public static int toInt(object o)
@@ -112,7 +112,7 @@ namespace com.peltatec.inaport.parser
 			{
 				int i;
 				if (!Int32.TryParse(((string) o).Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
-					throw new MVException(2546, new object[] {o});
+					throw new MVException(MVErrors.F_PARSE_INT, new object[] {o});
 				return i;
 			}
 			return (int) Math.Round(toDouble(o));
@@ -135,7 +135,7 @@ namespace com.peltatec.inaport.parser
 			bool b;
 			if (o is string && Boolean.TryParse((string) o, out b))
 				return b;
-			throw new MVException(2550, new object[] {myName, "Boolean"});
+			throw new MVException(MVErrors.F_BADARGTYPE, new object[] {myName, "Boolean"});
 		}
 
 		public static DateTime toDate(object o)
@@ -145,7 +145,7 @@ namespace com.peltatec.inaport.parser
 			DateTime dt;
 			if (o is string && DateTime.TryParse((string) o, CultureInfo.CurrentCulture, DateTimeStyles.None, out dt))
 				return dt;
-			throw new MVException(2515, new object[] {toStr(o), CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern});
+			throw new MVException(MVErrors.F_PARSEDATE, new object[] {toStr(o), CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern});
 		}
 	}
 }

@@ -186,7 +186,7 @@ namespace com.peltatec.inaport.parser
             {
                 if (gv == null)
                 {
-                    throw new MVException(2570, new object[] { name });
+                    throw new MVException(MVErrors.F_NOKEYINHASHTBLE, new object[] { name });
                 }
                 return MathEvaluator.norm(gv.getVal());
             }
@@ -207,7 +207,7 @@ namespace com.peltatec.inaport.parser
                         DateTime d;
                         if (!DateTime.TryParseExact(Func.toStr(a[1]), GlobalVar.DATEFMT, m_InvDateFmtInfo, DateTimeStyles.None, out d))
                         {
-                            throw new MVException(2517, new object[] { Func.toStr(a[1]) });
+                            throw new MVException(MVErrors.F_GVAR_PARSEDATE, new object[] { Func.toStr(a[1]) });
                         }
                         val = d;
                     }
@@ -261,7 +261,7 @@ namespace com.peltatec.inaport.parser
             {
                 if (!vars.ContainsKey(name))
                 {
-                    throw new MVException(2570, new object[] { name });
+                    throw new MVException(MVErrors.F_NOKEYINHASHTBLE, new object[] { name });
                 }
                 return vars[name];
             }
@@ -342,7 +342,7 @@ namespace com.peltatec.inaport.parser
             int pos = Array.IndexOf(list, current);
             if (pos < 0)
             {
-                throw new MVException(2502, new object[] { current });
+                throw new MVException(MVErrors.F_RRMISSINGVAL, new object[] { current });
             }
             return list[(pos + 1) % list.Length];
         }
@@ -353,7 +353,7 @@ namespace com.peltatec.inaport.parser
             int mapNo = Func.toInt(a[0]);
             if (mapNo < 1 || mapNo > 3)
             {
-                throw new MVException(2535);
+                throw new MVException(MVErrors.F_BADMAPNO);
             }
             string text = Func.toStr(a[1]);
             foreach (MapTableEntry e in IPConfigData.getIPConfigData().getTables().getMap(mapNo))
@@ -485,7 +485,7 @@ namespace com.peltatec.inaport.parser
             }
             if (found == null)
             {
-                throw new MVException(2570, new object[] { Func.toStr(key) });
+                throw new MVException(MVErrors.F_NOKEYINHASHTBLE, new object[] { Func.toStr(key) });
             }
             return MathEvaluator.evalTop(Parser.getParser().parse(found.replaceWith));
         }
@@ -593,11 +593,11 @@ namespace com.peltatec.inaport.parser
             }
             catch (Exception e)
             {
-                throw new MVException(2632, new object[] { cmd, e.Message });
+                throw new MVException(MVErrors.F_PROCERROR, new object[] { cmd, e.Message });
             }
             if (!p.WaitForExit(secs < 0 ? -1 : secs * 1000))
             {
-                throw new MVException(2630, new object[] { cmd, secs });
+                throw new MVException(MVErrors.F_EXECNOTEXIT, new object[] { cmd, secs });
             }
             return (double)p.ExitCode;
         }
@@ -615,7 +615,7 @@ namespace com.peltatec.inaport.parser
             }
             catch (Exception e)
             {
-                throw new MVException(2632, new object[] { Func.toStr(a[0]), e.Message });
+                throw new MVException(MVErrors.F_PROCERROR, new object[] { Func.toStr(a[0]), e.Message });
             }
             lock (m_asyncProcs)
             {
@@ -662,7 +662,7 @@ namespace com.peltatec.inaport.parser
             }
             if (!p.WaitForExit(secs < 0 ? -1 : secs * 1000))
             {
-                throw new MVException(2630, new object[] { Func.toStr(a[0]), secs });
+                throw new MVException(MVErrors.F_EXECNOTEXIT, new object[] { Func.toStr(a[0]), secs });
             }
             lock (m_asyncProcs)
             {
@@ -761,7 +761,7 @@ namespace com.peltatec.inaport.parser
             }
             catch (FormatException)
             {
-                throw new MVException(2613, new object[] { sql });
+                throw new MVException(MVErrors.F_SQLPARAMINDEX, new object[] { sql });
             }
         }
 
@@ -776,11 +776,11 @@ namespace com.peltatec.inaport.parser
             string[][] rows = getConPhysDB(a[0], myName).query(sql);
             if (rows == null || rows.Length == 0)
             {
-                throw new MVException(2610, new object[] { sql });
+                throw new MVException(MVErrors.F_DBLOOKUP_NOMATCH, new object[] { sql });
             }
             if (rows.Length > 1)
             {
-                throw new MVException(2612, new object[] { sql });
+                throw new MVException(MVErrors.F_DBLOOKUP_MULTMATCH, new object[] { sql });
             }
             return MathEvaluator.norm(rows[0][0]);
         }
@@ -810,7 +810,7 @@ namespace com.peltatec.inaport.parser
             }
             else
             {
-                throw new MVException(2610, new object[] { sql });
+                throw new MVException(MVErrors.F_DBEXECSQL_NOMATCH, new object[] { sql });
             }
             if (myName == "dbSelectCache")
             {
@@ -866,7 +866,7 @@ namespace com.peltatec.inaport.parser
             {
                 if (!(a[n] is DBEnums.DBParams))
                 {
-                    throw new MVException(2550, new object[] { myName, "param(name, value)" });
+                    throw new MVException(MVErrors.F_BADARGTYPE, new object[] { myName, "param(name, value)" });
                 }
                 plist.Add((DBEnums.DBParams)a[n]);
             }
@@ -938,7 +938,7 @@ namespace com.peltatec.inaport.parser
                         return id;
                     }
                 default:
-                    throw new MVException(40, new object[] { myName });
+                    throw new MVException(MVErrors.NOTIMPLEMENTED, new object[] { myName });
             }
         }
 
@@ -1035,7 +1035,7 @@ namespace com.peltatec.inaport.parser
                 case "removeGrp": return new ProcInst(ProcInst.PI_REMOVEGRP, new object[] { arg, uid });
                 case "removeFromGrp": return new ProcInst(ProcInst.PI_REMOVEFRMGRP, new object[] { arg, uid });
                 case "attachAP": return new ProcInst(ProcInst.PI_ATTACHAP, new object[] { arg, uid });
-                default: throw new MVException(2585);	// addlinkeddoc is retired
+                default: throw new MVException(MVErrors.F_ADDLINKDOCCUNTION);	// addlinkeddoc is retired
             }
         }
 
@@ -1061,7 +1061,7 @@ namespace com.peltatec.inaport.parser
             MapBase map = MapManager.GetMapManager().GetMap(file, mapName);
             if (map == null)
             {
-                throw new MVException(2628, new object[] { file, mapName });
+                throw new MVException(MVErrors.F_MAPNOTFOUND, new object[] { file, mapName });
             }
             switch (myName)
             {
@@ -1084,7 +1084,7 @@ namespace com.peltatec.inaport.parser
             popArgs(stack, myName, 0, 0);
             if (m_mimeEmail == null)
             {
-                throw new MVException(2555, new object[] { myName, "mime_parse() first" });
+                throw new MVException(MVErrors.F_BADARGVAL, new object[] { myName, "mime_parse() first" });
             }
             switch (myName)
             {
@@ -1117,7 +1117,7 @@ namespace com.peltatec.inaport.parser
         /// </summary>
         private static object realNotYet(Stack stack, string myName)
         {
-            throw new MVException(40, new object[] { myName });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new object[] { myName });
         }
 
         private static object realMsLookup(Stack stack, string myName)
@@ -1147,7 +1147,7 @@ namespace com.peltatec.inaport.parser
             PhysDB_SData db = getConPhysDB(a[0], myName) as PhysDB_SData;
             if (db == null)
             {
-                throw new MVException(2602, new object[] { Func.toStr(a[0]), myName });
+                throw new MVException(MVErrors.F_NOCONNECTOR, new object[] { Func.toStr(a[0]), myName });
             }
             string entity = Func.toStr(a[1]);
             if (myName.StartsWith("sdquery"))
@@ -1199,7 +1199,7 @@ namespace com.peltatec.inaport.parser
                     return MathEvaluator.norm(((SageCRMPhysDB_Base)con.getPhysDB()).getTerritoryId(territory));
                 }
             }
-            throw new MVException(2602, new object[] { "Sage CRM", myName });
+            throw new MVException(MVErrors.F_NOCONNECTOR, new object[] { "Sage CRM", myName });
         }
 
         private static object realGmOut(Stack stack, string myName)
@@ -1218,7 +1218,7 @@ namespace com.peltatec.inaport.parser
             IPTableNode node = findNode(m_runProfile.getProfileData().getRootNode(), alias);
             if (node == null)
             {
-                throw new MVException(2626, new object[] { alias });
+                throw new MVException(MVErrors.F_PKBADALIAS, new object[] { alias });
             }
             switch (myName)
             {

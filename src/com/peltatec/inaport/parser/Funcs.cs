@@ -666,7 +666,7 @@ namespace com.peltatec.inaport.parser {
 	        }
 	        ConnectorBase aConn = IPConfigData.getIPConfigData().getConnectorLibrary().getConnector(conName);
 			if (aConn == null) {
-				throw new DBRowException(2602, new object[]{conName, callingMethod});
+				throw new DBRowException(MVErrors.F_NOCONNECTOR, new object[]{conName, callingMethod});
 			}
 			ConList.Add(conName, aConn);
 			aConn.initConForRead();
@@ -721,7 +721,7 @@ namespace com.peltatec.inaport.parser {
 			} else if (sourceConnector is ConnectorSLXBase) {
 				return (ConnectorSLXBase)sourceConnector;
 			} else {
-				throw new MVException(2600, new Object[]{caller});
+				throw new MVException(MVErrors.F_NOSLXCONNECTOR, new Object[]{caller});
 			}
 		}
 		private static ConnectorMSCRM getMSCRMConnector(string caller) {
@@ -730,7 +730,7 @@ namespace com.peltatec.inaport.parser {
 			} else if (sourceConnector is ConnectorMSCRM) {
 				return (ConnectorMSCRM)sourceConnector;
 			} else {
-				throw new MVException(2604, new Object[]{caller});
+				throw new MVException(MVErrors.F_NOMSCONNECTOR, new Object[]{caller});
 			}
 		}
 		private static ConnectorSfdc getSFDCConnector(string caller) {
@@ -739,7 +739,7 @@ namespace com.peltatec.inaport.parser {
 			} else if (sourceConnector is ConnectorSfdc) {
 				return (ConnectorSfdc)sourceConnector;
 			} else {
-				throw new MVException(2606, new Object[]{caller});
+				throw new MVException(MVErrors.F_NOSFCONNECTOR, new Object[]{caller});
 			}
 		}
 		private static ConnectorHubspot getHSConnector(string caller) {
@@ -750,7 +750,7 @@ namespace com.peltatec.inaport.parser {
 				return (ConnectorHubspot)sourceConnector;
 			}
 			else {
-				throw new MVException(2606, new Object[]{caller});
+				throw new MVException(MVErrors.F_NOSFCONNECTOR, new Object[]{caller});
 			}
 		}
 
@@ -1518,7 +1518,7 @@ namespace com.peltatec.inaport.parser {
 			int numArgs = Func.popInt(stack);
 			if (numArgs < min || numArgs > max) {
 				string expect = min == max ? min.ToString() : (max == int.MaxValue ? "at least " + min : min + " to " + max);
-				throw new MVException(2500, new Object[] {myName, expect, numArgs});
+				throw new MVException(MVErrors.F_BADARGCOUNT, new Object[] {myName, expect, numArgs});
 			}
 			// taken off last first, evaluated in call order
 			Stack[] argExprs = new Stack[numArgs];
@@ -1548,7 +1548,7 @@ namespace com.peltatec.inaport.parser {
 		private static object realIif(Stack stack, string myName) {
 			int numArgs = Func.popInt(stack);
 			if (numArgs != 3) {
-				throw new MVException(2500, new Object[] {myName, "3", numArgs});
+				throw new MVException(MVErrors.F_BADARGCOUNT, new Object[] {myName, "3", numArgs});
 			}
 			Stack falsePart = MathEvaluator.popExpr(stack);
 			stack.Pop();	// IIF_TRUE
@@ -1749,7 +1749,7 @@ namespace com.peltatec.inaport.parser {
 			int start = Func.toInt(a[1]);
 			int count = a.Length > 2 ? Func.toInt(a[2]) : s.Length - start + 1;
 			if (start < 1 || count < 0 || start - 1 + count > s.Length) {
-				throw new MVException(2540, new Object[] {s, start, count});
+				throw new MVException(MVErrors.F_STRINGINDEX, new Object[] {s, start, count});
 			}
 			return s.Substring(start - 1, count);
 		}
@@ -1896,7 +1896,7 @@ namespace com.peltatec.inaport.parser {
 				case 1: return area;
 				case 2: return rest.ToString();
 				case 3: return extn;
-				default: throw new MVException(2555, new Object[] {myName, "0, 1, 2 or 3"});
+				default: throw new MVException(MVErrors.F_BADARGVAL, new Object[] {myName, "0, 1, 2 or 3"});
 			}
 		}
 
@@ -1944,7 +1944,7 @@ namespace com.peltatec.inaport.parser {
 				return DateTime.Today;
 			}
 			if (a.Length != 3) {
-				throw new MVException(2500, new Object[] {myName, "0 or 3", a.Length});
+				throw new MVException(MVErrors.F_BADARGCOUNT, new Object[] {myName, "0 or 3", a.Length});
 			}
 			return new DateTime(Func.toInt(a[0]), Func.toInt(a[1]), Func.toInt(a[2]));
 		}
@@ -1989,7 +1989,7 @@ namespace com.peltatec.inaport.parser {
 			bool ok = fmt == null ? DateTime.TryParse(s.Trim(), culture, DateTimeStyles.None, out d)
 				: DateTime.TryParseExact(s.Trim(), fmt, culture, DateTimeStyles.None, out d);
 			if (!ok) {
-				throw new MVException(2515, new Object[] {s, fmt ?? ((DateTimeFormatInfo) culture.GetFormat(typeof(DateTimeFormatInfo))).ShortDatePattern});
+				throw new MVException(MVErrors.F_PARSEDATE, new Object[] {s, fmt ?? ((DateTimeFormatInfo) culture.GetFormat(typeof(DateTimeFormatInfo))).ShortDatePattern});
 			}
 			return d;
 		}
@@ -2010,7 +2010,7 @@ namespace com.peltatec.inaport.parser {
 			try {
 				ci = CultureInfo.GetCultureInfo(Func.toStr(a[1]));
 			} catch (ArgumentException) {
-				throw new MVException(2614, new Object[] {myName});
+				throw new MVException(MVErrors.F_BADCULTURE, new Object[] {myName});
 			}
 			DateTime d = parseDate(Func.toStr(a[0]), a.Length > 2 ? Func.toStr(a[2]) : null, ci);
 			return myName == "loc_stodutc" ? d.ToUniversalTime() : d;
@@ -2078,7 +2078,7 @@ namespace com.peltatec.inaport.parser {
 				return m_random.NextDouble();
 			}
 			if (a.Length != 2) {
-				throw new MVException(2500, new Object[] {myName, "0 or 2", a.Length});
+				throw new MVException(MVErrors.F_BADARGCOUNT, new Object[] {myName, "0 or 2", a.Length});
 			}
 			return (double) m_random.Next(Func.toInt(a[0]), Func.toInt(a[1]) + 1);
 		}
@@ -2145,7 +2145,7 @@ namespace com.peltatec.inaport.parser {
 			DateTime d;
 			string dateStr = m.Success ? m.Groups[1].Value.Trim() : "";
 			if (!DateTime.TryParseExact(dateStr, new string[] {"MMMM d yyyy 'at' hh:mmtt", "MMMM d yyyy 'at' h:mmtt"}, m_InvDateFmtInfo, DateTimeStyles.AllowWhiteSpaces, out d)) {
-				throw new MVException(2595, new Object[] {dateStr, Func.toStr(a[0])});
+				throw new MVException(MVErrors.F_NOGMDATE, new Object[] {dateStr, Func.toStr(a[0])});
 			}
 			return d;
 		}

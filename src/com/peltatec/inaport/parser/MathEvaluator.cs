@@ -102,7 +102,7 @@ namespace com.peltatec.inaport.parser
 				}
 				catch (NullReferenceException)
 				{
-					throw new MVException(2590, new object[] {fieldName});
+					throw new MVException(MVErrors.F_FIELDNAMENOTEXIST, new object[] {fieldName});
 				}
 				val = t_fldVals[idx];
 			}
@@ -110,7 +110,7 @@ namespace com.peltatec.inaport.parser
 			{
 				ITField fld = t_rec == null ? null : t_rec.getField(fieldName);
 				if (fld == null)
-					throw new MVException(2590, new object[] {fieldName});
+					throw new MVException(MVErrors.F_FIELDNAMENOTEXIST, new object[] {fieldName});
 				val = fld.getVal();
 			}
 			return norm(val);
@@ -153,7 +153,7 @@ namespace com.peltatec.inaport.parser
 		{
 			if (o is bool)
 				return (bool) o;
-			throw new MVException(2520);
+			throw new MVException(MVErrors.F_BADBOOLPARMS);
 		}
 
 		private static bool isNum(object o)
@@ -184,7 +184,7 @@ namespace com.peltatec.inaport.parser
 						return ((DateTime) right).AddDays(Convert.ToDouble(left));
 					if (left is string && right is string)
 						return (string) left + (string) right;
-					throw new MVException(2560, new object[] {typeName(left), left, typeName(right), right});
+					throw new MVException(MVErrors.F_BADOPERANDADDARGS, new object[] {typeName(left), left, typeName(right), right});
 				case MathOperator.SUB:
 					if (left is decimal && right is decimal)
 						return (decimal) left - (decimal) right;
@@ -192,7 +192,7 @@ namespace com.peltatec.inaport.parser
 						return Convert.ToDouble(left) - Convert.ToDouble(right);
 					if (left is DateTime && isNum(right))
 						return ((DateTime) left).AddDays(-Convert.ToDouble(right));
-					throw new MVException(2562, new object[] {typeName(left), left, typeName(right), right});
+					throw new MVException(MVErrors.F_BADOPERANDSUBARGS, new object[] {typeName(left), left, typeName(right), right});
 				case MathOperator.MULTIPLY:
 				case MathOperator.DIVIDE:
 				case MathOperator.REMAINDER:
@@ -222,7 +222,7 @@ namespace com.peltatec.inaport.parser
 			}
 			else if (left.GetType() != right.GetType())
 			{
-				throw new MVException(2520);
+				throw new MVException(MVErrors.F_BADBOOLPARMS);
 			}
 			int cmp;
 			if (left is string)
@@ -238,7 +238,7 @@ namespace com.peltatec.inaport.parser
 			else
 			{
 				if (type == MathOperator.STRCONTAIN)
-					throw new MVException(2520);
+					throw new MVException(MVErrors.F_BADBOOLPARMS);
 				cmp = ((IComparable) left).CompareTo(right);
 			}
 			switch (type)

@@ -263,7 +263,7 @@ namespace com.peltatec.inaport.parser
 					IPFunctionBase op2 = m_extnManager.GetFunc((string)lookahead.getValue());
 					if (op2 == null)
 					{
-						throw new MVException(2557, ((string)lookahead.getValue()));	
+						throw new MVException(MVErrors.F_BADFUNCNAME, ((string)lookahead.getValue()));	
 					}
 					else
 					{

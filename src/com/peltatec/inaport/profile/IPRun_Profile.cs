@@ -154,7 +154,7 @@ namespace com.peltatec.inaport.profile
 			}
 			catch (MVException mve)
 			{
-				if (mve.getErrNo() == 3005)
+				if (mve.getErrNo() == MVErrors.SRCF_NOFILESFOUND)
 					throw;
 				retMsg = stoppedWithError(Logging.BuildExceptionMsg(mve));
 			}
@@ -200,10 +200,10 @@ namespace com.peltatec.inaport.profile
 
 			ConnectorBase srcCon = conLib.getConnector(m_profile.getSrcConnectorName());
 			if (srcCon == null)
-				throw new MVException(86025);
+				throw new MVException(MVErrors.DB_NOSOURECCONNECTOR);
 			ConnectorBase targCon = conLib.getConnector(m_profile.getTargConnectorName());
 			if (targCon == null)
-				throw new MVException(86020);
+				throw new MVException(MVErrors.DB_NOTARGETCONNECTOR);
 			if (dlog.IsDebugEnabled)
 			{
 				dlog.Debug("priv_doIt:  Source Connector  Name: " + srcCon.getName() + "   Type: " + srcCon.getTypeName());
@@ -247,7 +247,7 @@ namespace com.peltatec.inaport.profile
 
 			IPTableNode root = m_profile.getRootNode();
 			if (root == null)
-				throw new MVException(86030);
+				throw new MVException(MVErrors.DB_NOSELECTEDTARGTABLES);
 
 			evaluate(m_profile.PreOpenExecExprStack, null);
 
@@ -530,12 +530,12 @@ namespace com.peltatec.inaport.profile
 				// no match and several matches are raised by the node's error action; any other
 				// error of the operation is a data error of this record
 				int errKind, colAct;
-				if (dre.getErrNo() == 84015)
+				if (dre.getErrNo() == MVErrors.DBROW_NOMATCH)
 				{
 					errKind = DBEnums.ERR_NOMATCH; colAct = 2;
 					m_recNoMatch = true;
 				}
-				else if (dre.getErrNo() == 84020)
+				else if (dre.getErrNo() == MVErrors.DBROW_MULTMATCH)
 				{
 					errKind = DBEnums.ERR_MULTMATCH; colAct = 3;
 					m_recMultMatch = true;

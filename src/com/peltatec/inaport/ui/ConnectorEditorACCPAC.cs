@@ -526,7 +526,7 @@ namespace com.peltatec.inaport.ui
 				{
 					dlog.Debug("btnGetSLXServerList_Click: exception msg = " + ex.getErrMsgStr());
 				}
-				UIError ui = new UIError(new MVUIException(63014, new object[] {ex.getErrMsgStr() } )  );
+				UIError ui = new UIError(new MVUIException(MVErrors.CONED_AP_DATABASELIST, new object[] {ex.getErrMsgStr() } )  );
 				ui.ShowDialog ();
 				return;
 			}
@@ -726,7 +726,7 @@ namespace com.peltatec.inaport.ui
 			}
 			else
 			{
-				throw new MVException(63013);
+				throw new MVException(MVErrors.CONED_AP_NOTACCPACCONNECTOR);
 			}
 		}
 		#endregion Overridables

@@ -581,7 +581,7 @@ namespace com.peltatec.inaport.ui
 			}
 			else
 			{
-				throw new MVException(63013);
+				throw new MVException(MVErrors.CONED_AP_NOTACCPACCONNECTOR);
 			}
 		}
 

@@ -93,7 +93,7 @@ namespace com.peltatec.inaport.ui
             }
             else
             {
-                throw new MVException(63018);
+                throw new MVException(MVErrors.CONED_MSSQL_NOTMSSQLCONNECTOR);
             }
         }
 

@@ -187,7 +187,7 @@ namespace com.peltatec.inaport.ui
             }
             catch (MVException exc)
             {
-                UIError ue = new UIError(new MVUIException(6106, exc.getErrMsgStr()));
+                UIError ue = new UIError(new MVUIException(MVErrors.UI_MVEX, exc.getErrMsgStr()));
                 ue.ShowDialog();
             }
             // The map is shown also when the target cannot list its tables.

@@ -106,7 +106,7 @@ namespace com.peltatec.inaport.ui
             // enabled state.
             if (enabled && !IPConfigData.getIPConfigData().getEmailConfig().isConfigured())
             {
-                throw new MVUIException(6102);
+                throw new MVUIException(MVErrors.UI_EMAIL_NOTDEF);
             }
 
             cboLogEmailAction.Enabled = enabled;
