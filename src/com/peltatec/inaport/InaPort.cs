@@ -253,7 +253,7 @@ namespace com.peltatec.inaport
 
 					// Each pass runs one profile; a pass repeats when the profile chains to
 					// another or the timed loop is still active.
-					retCode = 0;
+					retCode = RETCODE_GOOD;
 					do
 					{
 						// Process loop run

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 
 using com.peltatec.utils.config;
+using com.peltatec.inaport.profile;
 
 namespace com.peltatec.inaport.orgchart
 {
@@ -20,7 +21,7 @@ namespace com.peltatec.inaport.orgchart
 		private bool m_logEventWrite = false;
 		private String m_logFileName = "Profile #P  #D.log";
 		private bool m_logFileAppend = true;
-		private int m_logFileOp = 4;	// IPProfileData.LOGOP_RUNDATA
+		private int m_logFileOp = IPProfileData.LOGOP_RUNDATA;
 
 		private bool m_runAnotherTransform = false;
 		private String m_nextTransform = "";

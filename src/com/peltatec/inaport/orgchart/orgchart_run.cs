@@ -84,15 +84,15 @@ namespace com.peltatec.inaport.orgchart {
 
 			try{
 
-				m_userLoggingEnabled = m_profile.isLoggingEnabled() && m_profile.getLogFileOp() != 1 && !m_profile.getLogFileName().Equals("");
+				m_userLoggingEnabled = m_profile.isLoggingEnabled() && m_profile.getLogFileOp() != IPProfileData.LOGOP_NONE && !m_profile.getLogFileName().Equals("");
 				if (m_userLoggingEnabled ){
 					string fileExp = m_profile.getLogFileName();
 					m_logFileName = ParserUtils.parseFileNameExpr(fileExp, m_profileFileName);
 					Logging.setUserLogFile(m_logFileName, m_profile.appendToLog());
 
-					if (m_profile.getLogFileOp() == 2 
-						|| m_profile.getLogFileOp() == 4 
-						|| m_profile.getLogFileOp() == 5 ){
+					if (m_profile.getLogFileOp() == IPProfileData.LOGOP_RUN 
+						|| m_profile.getLogFileOp() == IPProfileData.LOGOP_RUNDATA 
+						|| m_profile.getLogFileOp() == IPProfileData.LOGOP_RUN_ALLDATA ){
 						//save the start time for this logging session
 						m_logStart = DateTime.Now;
 						userLog.Info("============================================================================================");
