@@ -151,7 +151,7 @@ namespace com.peltatec.inaport.orgchart {
 					MessageBox.Show(eventLog_Msg, "Inaport Unhandled Exception", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 
-				retMsg = "Stopped due to errors";
+				retMsg = InaPort.RETSTR_BAD_STOPPED;
 			}
 			catch(Exception e) {
 				String eventLog_Msg = Logging.BuildExceptionMsg(e);
@@ -167,7 +167,7 @@ namespace com.peltatec.inaport.orgchart {
 				if ( m_caller is RunDialog) {
 					MessageBox.Show(eventLog_Msg, "Inaport Unhandled Exception", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
-				retMsg = "Stopped due to errors";
+				retMsg = InaPort.RETSTR_BAD_STOPPED;
 			}
 			finally {
 				Logging.removeUserLogFile();
@@ -359,9 +359,9 @@ namespace com.peltatec.inaport.orgchart {
 
 
 			if (!stopFlg)
-				return "Completed successfully";
+				return InaPort.RETSTR_GOOD;
 			else
-				return "Stopped by user";
+				return InaPort.RETSTR_USER_STOPPED;
 		} // end runLicensed
 
 
