@@ -483,11 +483,11 @@ namespace com.peltatec.utils
 		{
 			if(ext.StartsWith("."))
 				ext = ext.Substring(1);
-			for(int case2 = 0; case2 < Map_Ext_Mime.Length; case2++)
+			for(int i = 0; i < Map_Ext_Mime.Length; i++)
 			{
-				if(Map_Ext_Mime[case2][0].Equals(ext, StringComparison.OrdinalIgnoreCase))
+				if(Map_Ext_Mime[i][0].Equals(ext, StringComparison.OrdinalIgnoreCase))
 				{
-					return Map_Ext_Mime[case2][1];
+					return Map_Ext_Mime[i][1];
 				}
 			}
 
