@@ -466,13 +466,13 @@ namespace com.peltatec.utils
       StringBuilder sb = new StringBuilder(m_msgBody.Length);
       for (int i = 0; i < m_msgBody.Length; ++i)
       {
-                int barev = m_msgBody[i];
-        if (barev != 26 && // ctrl Z
-            barev != 27 && 
-            barev != 28 &&
-            barev != 25 &&
-            barev != 29)
-          sb.Append((char)barev);
+                int charCode = m_msgBody[i];
+        if (charCode != 26 && // ctrl Z
+            charCode != 27 && 
+            charCode != 28 &&
+            charCode != 25 &&
+            charCode != 29)
+          sb.Append((char)charCode);
       }
       return sb.ToString();
     }
