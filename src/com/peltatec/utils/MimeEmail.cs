@@ -133,10 +133,10 @@ namespace com.peltatec.utils
         partCount = itsMime.PartCount;
 
         { // Dump some information to the debug log for dev analysis purposes
-          string lTS = "";
+          string partsInfo = "";
           for (int i = 0; i < partCount; i++)
-            lTS += string.Format("partype: {0}   disp: {1}  encoding: {2} " + NL, pConType[i], pConDisp[i], pEncoding[i]);
-          dlog.Debug(lTS);
+            partsInfo += string.Format("partype: {0}   disp: {1}  encoding: {2} " + NL, pConType[i], pConDisp[i], pEncoding[i]);
+          dlog.Debug(partsInfo);
         }
 
         // Index 0 is read without checking PartCount. An email the library reports with no parts
