@@ -87,7 +87,7 @@ namespace com.peltatec.utils
 				{
 					// There was a problem with 
 					// the regex itself
-					int mesg = 2620;
+					int mesg = MVErrors.F_REGEX;
 					// extraInfo is really a string[] behind an object[], so storing a non-string
 					// into it would throw.
 					object[] extraInfo = new string[] {pattern, re.Message};

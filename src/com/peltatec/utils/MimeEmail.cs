@@ -11,6 +11,7 @@ using nsoftware.IPWorks;
 using log4net;
 
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.exceptions;
 #endregion
 
 namespace com.peltatec.utils
@@ -381,7 +382,7 @@ namespace com.peltatec.utils
         // Every failure while parsing is rethrown as DBRowException 84025. That includes a
         // duplicate key passed to Hashtable.Add, so callers never see an IPWorksMimeException or a
         // raw exception from this constructor.
-        throw new DBRowException(84025, 
+        throw new DBRowException(MVErrors.DBROW_DATAERR, 
             new string[] { "Mime error trying to parse email: " + imime.Message });
       }
       catch (Exception e)
@@ -390,7 +391,7 @@ namespace com.peltatec.utils
           dlog.Debug("System.Exception trying to parse email.\nError message:  " 
                     + e.Message + "\nStack: " + e.StackTrace);
 
-        throw new DBRowException(84025,
+        throw new DBRowException(MVErrors.DBROW_DATAERR,
               new string[] { "Data error trying to parse email: " + e.Message });
       }
     }

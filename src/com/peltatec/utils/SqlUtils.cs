@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.exceptions;
 
 namespace com.peltatec.utils
 {
@@ -97,7 +98,7 @@ namespace com.peltatec.utils
             /// SQL pat:  `select  val1, val2, ... [..] FROM tableName [WHERE clause[' and '|' or 'cond2 ...]]
             Match m = m_qryRegex.Match(sql);
             if (!m.Success)
-                throw new DBRowException(87518,sql);
+                throw new DBRowException(MVErrors.MSCRM_PARSESQL_FAIL,sql);
 
             GroupCollection gc = m.Groups;
             if (gc.Count >= 2)
@@ -131,7 +132,7 @@ namespace com.peltatec.utils
                     } else {
                         Match mt = m_whereTerm.Match(val);
                         if (!mt.Success)
-                                throw new DBRowException(87518,whereClause);
+                                throw new DBRowException(MVErrors.MSCRM_PARSESQL_FAIL,whereClause);
                         gc = mt.Groups;
                         WhereTerm wt = new WhereTerm();
                         wt.Field1 = gc[1].Value.ToLowerInvariant();

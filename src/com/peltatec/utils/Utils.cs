@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using com.peltatec.inaport.db;
+using com.peltatec.inaport.exceptions;
 
 
 namespace com.peltatec.utils
@@ -369,23 +370,23 @@ namespace com.peltatec.utils
             string dirname;
             try {
                 if (!File.Exists (sourceFilePath)) {
-                    throw new DBRowException (1005, sourceFilePath);
+                    throw new DBRowException (MVErrors.SYS_IO_COPY_NOSRC, sourceFilePath);
                 }
                 dirname = Path.GetDirectoryName (targFilePath);
                 if (!Directory.Exists (dirname))
                     Directory.CreateDirectory (dirname);
                 File.Copy (sourceFilePath, targFilePath);
             } catch (DirectoryNotFoundException) {
-                throw new DBRowException (1002, sourceFilePath, targFilePath);
+                throw new DBRowException (MVErrors.SYS_IO_COPY_DIRNOTFOUND, sourceFilePath, targFilePath);
             } catch (IOException ex) {
-                throw new DBRowException (1004, ex.Message, sourceFilePath, targFilePath);
+                throw new DBRowException (MVErrors.SYS_IO_COPY, ex.Message, sourceFilePath, targFilePath);
             } catch (UnauthorizedAccessException ex) {
-                throw new DBRowException (1008, ex.Message, sourceFilePath, targFilePath);
+                throw new DBRowException (MVErrors.SYS_IO_COPYPERM, ex.Message, sourceFilePath, targFilePath);
             } catch (Exception ex) {
                 if (ex is DBRowException)
                     throw (DBRowException) ex;
                 string msg = "Type: " + ex.GetType ().FullName + "  Msg: " + ex.Message;
-                throw new DBRowException (1010, msg, sourceFilePath, targFilePath);
+                throw new DBRowException (MVErrors.SYS_IO_COPYSYSERR, msg, sourceFilePath, targFilePath);
             }
         }
 
@@ -403,7 +404,7 @@ namespace com.peltatec.utils
                 bw.Close ();
                 fsm.Close ();
             } catch (Exception ex) {
-                throw new DBRowException (33350, ex.Message);
+                throw new DBRowException (MVErrors.ERRORINFILEWRITE, ex.Message);
             }
         }
 
@@ -421,7 +422,7 @@ namespace com.peltatec.utils
                 sw.Write (data);
                 sw.Close ();
             } catch (IOException ie) {
-                throw new DBRowException (1006, ie.Message, targFileName);
+                throw new DBRowException (MVErrors.SYS_IO_WRITESTREAM, ie.Message, targFileName);
             }
         }
         #endregion File utilities
