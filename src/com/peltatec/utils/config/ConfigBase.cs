@@ -49,7 +49,7 @@ namespace com.peltatec.utils.config
 
 		protected virtual String getVersion()
 		{
-			return "1";
+			return CURRENT_VER;
 		}
 
 		protected virtual string getLoadedVersion()
