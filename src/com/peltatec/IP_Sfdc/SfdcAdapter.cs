@@ -71,8 +71,7 @@ namespace com.peltatec.IP_Sfdc
                 
                 // The client's own message goes only to the debug log; the thrown exception
                 // carries just the user name.
-                var se = new SfdcException("Authentication Failure", "Failed logging into Salesforce with user name " + userName);
-                throw se;
+                throw new SfdcException("Authentication Failure", "Failed logging into Salesforce with user name " + userName);
             }
         }
 
@@ -81,8 +80,7 @@ namespace com.peltatec.IP_Sfdc
             // A missing token is rejected before the client is contacted.
             if (token == null)
             {
-                var se = new SfdcException("No Token", "No token provided when logging in.");
-                throw se;
+                throw new SfdcException("No Token", "No token provided when logging in.");
             }
 
             try
@@ -92,8 +90,7 @@ namespace com.peltatec.IP_Sfdc
             {
                 if (dlog.IsDebugEnabled)
                     dlog.DebugFormat("LoginWithToken: authentication fail for token issued at {0}", token.IssuedAt);
-                var se = new SfdcException("Authentication Failure", "Failed logging into Salesforce with OAuth Token");
-                throw se;
+                throw new SfdcException("Authentication Failure", "Failed logging into Salesforce with OAuth Token");
             }
         }
 
@@ -222,8 +219,7 @@ namespace com.peltatec.IP_Sfdc
                 // Any binary payload is rejected before the service is contacted.
                 if (data != null)
                     throw new SfdcException("NoBinaryInsert", "Insert Binary not currently supported");
-                SfdcOpResponse osfdr = await m_sfdcClient.Insert(tableName, new SfdcRecordSerializer(rec)).ConfigureAwait(false);
-                return osfdr;
+                return await m_sfdcClient.Insert(tableName, new SfdcRecordSerializer(rec)).ConfigureAwait(false);
             }
             catch (ForceAuthException fae)
             {
@@ -239,8 +235,7 @@ namespace com.peltatec.IP_Sfdc
 
         public async Task<SfdcOpResponse> Update(string tableName, string id, SfdcRecord rec)
         {   try
-            {   SfdcOpResponse sfdr = await m_sfdcClient.Update(tableName, id, new SfdcRecordSerializer(rec)).ConfigureAwait(false);
-                return sfdr;
+            {   return await m_sfdcClient.Update(tableName, id, new SfdcRecordSerializer(rec)).ConfigureAwait(false);
             }
             catch (ForceAuthException fae)
             {
@@ -255,8 +250,7 @@ namespace com.peltatec.IP_Sfdc
         
         public async Task<SfdcOpResponse> Delete(string tableName, string id)
         {   try
-            {   SfdcOpResponse sfdr = await m_sfdcClient.Delete(tableName, id).ConfigureAwait(false);
-                return sfdr;
+            {   return await m_sfdcClient.Delete(tableName, id).ConfigureAwait(false);
             }
             catch (ForceAuthException fae)
             {

@@ -87,12 +87,11 @@ namespace com.peltatec.utils
 				{
 					// There was a problem with 
 					// the regex itself
-					int mesg = MVErrors.F_REGEX;
 					// extraInfo is really a string[] behind an object[], so storing a non-string
 					// into it would throw.
 					object[] extraInfo = new string[] {pattern, re.Message};
 					// A bad pattern is never cached, so every later call with it throws again.
-					throw new MVException(mesg, extraInfo);
+					throw new MVException(MVErrors.F_REGEX, extraInfo);
 				} // end catch
 
 				// Now cache the regex
