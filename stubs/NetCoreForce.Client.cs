@@ -1,6 +1,6 @@
-// Stand-in for the part of the NetCoreForce client library (not served here) that 004's SfdcAdapter and
+// Stand-in for the part of the NetCoreForce client library (not served here) that IP_Sfdc's SfdcAdapter and
 // models use, written from those callers: the describe, version and pick-list shapes of the Salesforce REST
-// JSON, and the exception the client raises when the service refuses a call. 004 keeps the library's
+// JSON, and the exception the client raises when the service refuses a call. src/NetCoreForce keeps the library's
 // DisplayTypes.cs beside it. The REST calls themselves are in com.peltatec.IP_Sfdc.SfdcClient.
 using System;
 using System.Collections.Generic;
