@@ -15,8 +15,8 @@ using com.peltatec.utils;
 using log4net;
 
 // **************************************************************************************************************
-// File:            ProfileEditor.cs
-// Description:     This is the start form and also the profile editor form.
+// File:            ProfileEditor.MapTab.cs
+// Description:     The Map tab of the start form and profile editor form.
 // **************************************************************************************************************
 namespace com.peltatec.inaport.ui
 {
