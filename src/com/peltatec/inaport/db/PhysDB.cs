@@ -35,7 +35,7 @@ namespace com.peltatec.inaport.db
         protected string globalId;
 
         protected ITRecordSchema m_srcRecSchema;
-        protected int fk;
+        protected int m_currentRecNo;
 
         protected DbConnection m_dataCon;
         protected DbConnection m_serverSchemaCon;
@@ -2532,23 +2532,23 @@ namespace com.peltatec.inaport.db
                     m_srcDataRdr.Dispose();
                 }
                 m_srcDataRdr = srcReader(sql);
-                // In reader mode fk is the zero-based index of the row the reader currently sits
-                // on. The first Read puts it on row 0. With an empty result, fk becomes -1 and the
+                // In reader mode m_currentRecNo is the zero-based index of the row the reader currently sits
+                // on. The first Read puts it on row 0. With an empty result, m_currentRecNo becomes -1 and the
                 // method returns -1.
                 if (m_srcDataRdr.Read())
                 {
-                    fk = 0;
+                    m_currentRecNo = 0;
                 }
                 else
                 {
-                    fk = -1;
+                    m_currentRecNo = -1;
                     return -1;
                 }
             }
             else
             {
                 // Table mode has no open reader. Records are later fetched by index from the
-                // loaded table, and fk is only a position marker.
+                // loaded table, and m_currentRecNo is only a position marker.
                 m_srcDataTbl = await queryDT(sql);
                 if (m_srcDataTbl == null)
                 {
@@ -2556,11 +2556,11 @@ namespace com.peltatec.inaport.db
                 }
                 if (m_srcDataTbl.Rows.Count == 0)
                 {
-                    fk = 0;
+                    m_currentRecNo = 0;
                 }
                 else
                 {
-                    fk = -1;
+                    m_currentRecNo = -1;
                 }
             }
             return 0;
@@ -2726,20 +2726,20 @@ namespace com.peltatec.inaport.db
         }
 
         /// <summary>
-        /// Moves relative to fk, the last row returned. After end of data fk is -1, so the next
+        /// Moves relative to m_currentRecNo, the last row returned. After end of data m_currentRecNo is -1, so the next
         /// call asks for row 0 and restarts from the top.
         /// </summary>
         public override async Task<int> getNextRec(ITRecord rec)
         {
             // Get the _next_ record.  No such thing as the current record
-            int recNo = fk + 1;
+            int recNo = m_currentRecNo + 1;
             return await getRecord(recNo, rec).ConfigureAwait(false);
         }
 
         public override async Task<int> getPrevRec(ITRecord rec)
         {
             // Get the _previous_ record.  No such thing as the current record
-            int recNo = fk - 1;
+            int recNo = m_currentRecNo - 1;
             return await getRecord(recNo, rec).ConfigureAwait(false);
         }
 
@@ -2772,14 +2772,14 @@ namespace com.peltatec.inaport.db
                         return -1;
                     }
                     // The reader can only move forward. If the requested row is behind the current
-                    // one, or the reader is already exhausted (fk == -1), the query is run again
-                    // from the start. For example, with fk = 5 a request for row 2 requeries,
-                    // lands on row 0, then reads twice. With fk = 3 a request for row 5 simply
+                    // one, or the reader is already exhausted (m_currentRecNo == -1), the query is run again
+                    // from the start. For example, with m_currentRecNo = 5 a request for row 2 requeries,
+                    // lands on row 0, then reads twice. With m_currentRecNo = 3 a request for row 5 simply
                     // reads twice more.
-                    if (requestedRecNo != fk)
+                    if (requestedRecNo != m_currentRecNo)
                     {
                         // Check for forward skip
-                        if (requestedRecNo < fk || fk == -1)
+                        if (requestedRecNo < m_currentRecNo || m_currentRecNo == -1)
                         {
                             // Not reading forward. Close and requery data
                             if (dlog.IsDebugEnabled)
@@ -2800,24 +2800,24 @@ namespace com.peltatec.inaport.db
                             m_srcDataRdr = srcReader(m_srcSQL);
                             if (m_srcDataRdr.Read())
                             {
-                                fk = 0;
+                                m_currentRecNo = 0;
                             }
                             else
                             {
-                                fk = -1;
+                                m_currentRecNo = -1;
                                 return -1;
                             }
                         }
                         // read forward
-                        while (fk < requestedRecNo)
+                        while (m_currentRecNo < requestedRecNo)
                         {
                             if (m_srcDataRdr.Read())
                             {
-                                fk++;
+                                m_currentRecNo++;
                             }
                             else
                             {
-                                fk = -1;
+                                m_currentRecNo = -1;
                                 return -1;
                             }
                         }
@@ -2825,7 +2825,7 @@ namespace com.peltatec.inaport.db
                 }
                 else
                 {
-                    // In table mode any index outside 0..Rows.Count-1 is end of data, and fk is
+                    // In table mode any index outside 0..Rows.Count-1 is end of data, and m_currentRecNo is
                     // reset to -1.
                     if (requestedRecNo < 0 || requestedRecNo >= m_srcDataTbl.Rows.Count)
                     {
@@ -2837,22 +2837,22 @@ namespace com.peltatec.inaport.db
                         {
                             dlog.Debug("SOURCE: end of data -------------------------------------------");
                         }
-                        fk = -1;
+                        m_currentRecNo = -1;
                         return -1;
                     }
-                    else if (requestedRecNo != fk)
+                    else if (requestedRecNo != m_currentRecNo)
                     {
                         if (requestedRecNo < 0)
                         {
-                            fk = 0;
+                            m_currentRecNo = 0;
                         }
                         else if (requestedRecNo >= m_srcDataTbl.Rows.Count)
                         {
-                            fk = m_srcDataTbl.Rows.Count - 1;
+                            m_currentRecNo = m_srcDataTbl.Rows.Count - 1;
                         }
                         else
                         {
-                            fk = requestedRecNo;
+                            m_currentRecNo = requestedRecNo;
                         }
                     }
                 }
@@ -2906,13 +2906,13 @@ namespace com.peltatec.inaport.db
                 }
                 if (dlog.IsDebugEnabled)
                 {
-                    dlog.Debug("getRecord: exit = " + fk.ToString());
+                    dlog.Debug("getRecord: exit = " + m_currentRecNo.ToString());
                 }
                 if (iolog.IsDebugEnabled)
                 {
-                    iolog.Debug("SOURCE: read record no: " + fk.ToString() + "  -----------------------------------------------");
+                    iolog.Debug("SOURCE: read record no: " + m_currentRecNo.ToString() + "  -----------------------------------------------");
                 }
-                return fk;
+                return m_currentRecNo;
             }
             catch (MVException dex)
             {

@@ -710,7 +710,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 			// Resets paging and drops cached records so the next getRecord reads again with the
 			// new query.
-			fk = -1;
+			m_currentRecNo = -1;
 			m_curPageNo = -1;
 			m_curPageRecNo = -1;
 			m_recCache = null;
@@ -723,7 +723,7 @@ namespace com.peltatec.inaport.db.hubspot
 		/// again.
 		/// </summary>
 		public override async Task<int> openSource() {
-			fk = -1;
+			m_currentRecNo = -1;
 			m_curPageNo = -1;
 			m_curPageRecNo = -1;
 
@@ -792,14 +792,14 @@ namespace com.peltatec.inaport.db.hubspot
 				dlog.Debug("getRecord:  back from read");
 			}
 
-			// Past the end: fk is set to 0 and -1 signals no more records.
+			// Past the end: m_currentRecNo is set to 0 and -1 signals no more records.
 			if (recNo >= m_recCache.Count) {
-				fk = 0;
+				m_currentRecNo = 0;
 				return -1;
 			}
 
-			if (recNo != fk) {
-				fk = recNo;
+			if (recNo != m_currentRecNo) {
+				m_currentRecNo = recNo;
 			}
 
 			// The whole result set is read on the first call and cached; each later call only

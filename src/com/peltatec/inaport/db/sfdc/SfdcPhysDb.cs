@@ -561,7 +561,7 @@ namespace com.peltatec.inaport.db.sfdc
             m_srcQueryRes = tsk.WaitAndUnwrapException();
             m_srcDataTbl = m_srcQueryRes.Records;
             // -1 marks that no record has been read yet.
-            fk = -1;            // need to track last data read.  -1 means start at rec 0; 
+            m_currentRecNo = -1;            // need to track last data read.  -1 means start at rec 0; 
                                 // we iterate over m_srcDataTbl to get records.
             return 0;
         }
@@ -595,17 +595,17 @@ namespace com.peltatec.inaport.db.sfdc
             {
                 if (iolog.IsDebugEnabled) iolog.Debug("SOURCE: end of data -------------------------------------------");
                 dlog.Debug("SOURCE: end of data -------------------------------------------");
-                fk = -1;
+                m_currentRecNo = -1;
                 return -1;
             }
-            if (requestedRecNo != fk)
+            if (requestedRecNo != m_currentRecNo)
             {
                 if (requestedRecNo < 0)
-                    fk = 0;
+                    m_currentRecNo = 0;
                 else if (requestedRecNo >= m_srcDataTbl.Count)
-                    fk = m_srcDataTbl.Count - 1;
+                    m_currentRecNo = m_srcDataTbl.Count - 1;
                 else
-                    fk = requestedRecNo;
+                    m_currentRecNo = requestedRecNo;
 
 
             }
@@ -629,9 +629,9 @@ namespace com.peltatec.inaport.db.sfdc
                 }
 
             }
-            dlog.Debug("getRecord: exit = " + fk);
-            if (iolog.IsDebugEnabled) iolog.Debug("SOURCE: read record no: " + fk + "  -----------------------------------------------");
-            return  fk;
+            dlog.Debug("getRecord: exit = " + m_currentRecNo);
+            if (iolog.IsDebugEnabled) iolog.Debug("SOURCE: read record no: " + m_currentRecNo + "  -----------------------------------------------");
+            return  m_currentRecNo;
 
         }
 		#endregion

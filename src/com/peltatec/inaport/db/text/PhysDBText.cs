@@ -111,7 +111,7 @@ namespace com.peltatec.inaport.db.text
 			if (!m_con.getFirstRowFldNames())
 				openFile(0);
 			m_recNo = -1;
-			fk = -1;
+			m_currentRecNo = -1;
 			return Task.FromResult(0);
 		}
 
@@ -272,18 +272,18 @@ namespace com.peltatec.inaport.db.text
 				m_curFlds = readSrcRecord();
 				if (m_curFlds == null)
 				{
-					fk = -1;
+					m_currentRecNo = -1;
 					return -1;
 				}
 				m_recNo++;
 			}
-			fk = m_recNo;
+			m_currentRecNo = m_recNo;
 			if (m_curFlds.Count > m_fldSchemas.Length || (m_curFlds.Count < m_fldSchemas.Length && !m_con.getAllowShortRecs()))
 				throw new DBRowException(MVErrors.SRCF_INCORRECT_NUM_FLDS, (m_recNo + 1).ToString());
 			rec.removeAllFields();
 			for (int i = 0; i < m_fldSchemas.Length; i++)
 				rec.addField(i, i < m_curFlds.Count ? m_curFlds[i] : "", m_fldSchemas[i]);
-			return fk;
+			return m_currentRecNo;
 		}
 
 		/// <summary>

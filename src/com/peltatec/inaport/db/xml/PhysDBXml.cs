@@ -110,7 +110,7 @@ namespace com.peltatec.inaport.db.xml
             }
             m_fldSchemas = (ITFieldSchema[])flds.ToArray(typeof(ITFieldSchema));
             m_readToEnd = false;
-            fk = -1;
+            m_currentRecNo = -1;
             return Task.FromResult(0);
         }
 
@@ -142,10 +142,10 @@ namespace com.peltatec.inaport.db.xml
             {
                 if (requestedRecNo >= m_srcRecs.Count)
                     m_readToEnd = true;
-                fk = -1;
+                m_currentRecNo = -1;
                 return -1;
             }
-            fk = requestedRecNo;
+            m_currentRecNo = requestedRecNo;
             Hashtable vals = new Hashtable();
             foreach (XmlNode node in m_srcRecs[requestedRecNo].SelectNodes("*"))
                 vals[XmlConvert.DecodeName(node.LocalName)] = node.InnerText;
@@ -157,7 +157,7 @@ namespace com.peltatec.inaport.db.xml
                     throw new DBRowException(MVErrors.SRCF_INCORRECT_NUM_FLDS, (requestedRecNo + 1).ToString());
                 rec.addField(fs.getFieldId(), val ?? "", fs);
             }
-            return fk;
+            return m_currentRecNo;
         }
 
         #endregion Source
