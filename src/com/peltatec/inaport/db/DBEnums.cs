@@ -21,7 +21,7 @@ namespace com.peltatec.inaport.db
 			if (type != -1)
 				return (DataType)type;
 			else
-				throw new MVException(50105, new object[] { name });
+				throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { name });
 		}
 
 		public static DBEnums.DataType OleDbToDataType(int oledbType)
@@ -32,7 +32,7 @@ namespace com.peltatec.inaport.db
 			for (int i = 0; i < DBEnums.MapOleDbToDataType.Length; i++)
 				if (MapOleDbToDataType[i][0] == oledbType)
 					return (DataType)MapOleDbToDataType[i][1];
-			throw new MVException(50105, new object[] { "OleDb type: " +
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "OleDb type: " +
 										((OleDbType)oledbType).ToString()
 								});
 		}
@@ -48,14 +48,14 @@ namespace com.peltatec.inaport.db
 				if (MapOdbcToDataType[i][0] == odbcType)
 					return (DataType)MapOdbcToDataType[i][1];
 
-			throw new MVException(50105, new object[] { "OdbcDb type: " +
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "OdbcDb type: " +
 							((OdbcType)odbcType).ToString() });
 		}		
 
 		public static DBEnums.DataType IngresToDataType(String typeName, int length)
 		{
 			if (typeName == null)
-				throw new MVException(50105, new object[] { "Ingres type: NULL" });
+				throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "Ingres type: NULL" });
 			// TrimEnd with an empty char array strips trailing white space. Upper-casing with the
 			// invariant culture makes matching case-insensitive and independent of the current
 			// culture, so every case label must be written in upper case.
@@ -132,7 +132,7 @@ namespace com.peltatec.inaport.db
 				case "LONG NVARCHAR":
 					return DataType.LONGVARWCHAR;
 			}
-			throw new MVException(50105, new object[] { "Ingres type: " + typeName });
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "Ingres type: " + typeName });
 		}
 
 
@@ -144,7 +144,7 @@ namespace com.peltatec.inaport.db
 		public static DBEnums.DataType PostgreSQLToDataType(String typeName, int length)
 		{
 			if (typeName == null)
-				throw new MVException(50105, new object[] { "PostgreSQL type: NULL" });
+				throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "PostgreSQL type: NULL" });
 			typeName = typeName.TrimEnd(System.Array.Empty<char>()).ToUpperInvariant();
 			switch (typeName)
 			{
@@ -231,7 +231,7 @@ namespace com.peltatec.inaport.db
 				case "TIME WITH LOCAL TIME ZONE":
 				  return DataType.TIME;
 				}
-			throw new MVException(50105, new object[] { "PostgreSQL type: " + typeName });
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "PostgreSQL type: " + typeName });
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace com.peltatec.inaport.db
 		public static DBEnums.DataType OracleToDataType(String typeName, int length)
 		{
 			if (typeName == null)
-				throw new MVException(50105, new object[] { "Oracle type: NULL" });
+				throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "Oracle type: NULL" });
 			typeName = typeName.TrimEnd(System.Array.Empty<char>()).ToUpperInvariant();
 			switch (typeName)
 			{
@@ -315,7 +315,7 @@ namespace com.peltatec.inaport.db
 				case "LONG NVARCHAR":
 					return DataType.LONGVARWCHAR;
 			}
-			throw new MVException(50105, new object[] { "Oracle type: " + typeName });
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE, new object[] { "Oracle type: " + typeName });
 		}
 
 		/// <summary>
@@ -371,7 +371,7 @@ namespace com.peltatec.inaport.db
 				case "combobox":
 					return DataType.SF_COMBOBOX;
 			}
-			throw new MVException(50105,
+			throw new MVException(MVErrors.ADO_UNKNOWN_DATATYPE,
 					   new object[] {
 													"Salesforce fieldName: " + fieldName + 
 													"  type: " +

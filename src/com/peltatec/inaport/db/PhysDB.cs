@@ -807,7 +807,7 @@ namespace com.peltatec.inaport.db
                 {
                     dlog.Debug(Logging.BuildExceptionMsg(ex));
                 }
-                throw new MVException(50110, new string[] { con.ConnectionString,
+                throw new MVException(MVErrors.ADO_GETDATABASES, new string[] { con.ConnectionString,
                     Logging.BuildExceptionMsg(ex, false)});
             }
 
@@ -943,7 +943,7 @@ namespace com.peltatec.inaport.db
                 {
                     dlog.Debug(Logging.BuildExceptionMsg(e));
                 }
-                throw new MVException(50108, new string[] { con.ConnectionString,
+                throw new MVException(MVErrors.ADO_GETTABLES, new string[] { con.ConnectionString,
                     Logging.BuildExceptionMsg(e, false)});
             }
         }
@@ -2035,7 +2035,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
             catch (SqlException x)
             {
@@ -2048,7 +2048,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
             catch (OleDbException x)
             {
@@ -2061,7 +2061,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
             catch (Exception x)
             {
@@ -2074,7 +2074,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
         }
 
@@ -2164,7 +2164,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
             catch (Exception x)
             {
@@ -2177,7 +2177,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50127, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_EXECSPFAIL, new string[] { spName, Logging.BuildExceptionMsg(x, false) });
             }
         }
 
@@ -2239,7 +2239,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50130, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_INSERTFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (SqlException x)
             {
@@ -2252,7 +2252,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50130, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_INSERTFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (OleDbException x)
             {
@@ -2265,7 +2265,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50130, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_INSERTFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (Exception x)
             {
@@ -2278,7 +2278,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50130, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_INSERTFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
         }
 
@@ -2340,7 +2340,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50128, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_UPDATEFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (SqlException x)
             {
@@ -2353,7 +2353,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50128, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_UPDATEFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (OleDbException x)
             {
@@ -2366,7 +2366,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50128, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_UPDATEFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (Exception x)
             {
@@ -2379,7 +2379,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50128, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_UPDATEFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
         }
 
@@ -2435,7 +2435,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50129, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_DELFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (SqlException x)
             {
@@ -2448,7 +2448,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50129, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_DELFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (OleDbException x)
             {
@@ -2461,7 +2461,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50129, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_DELFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
             catch (Exception x)
             {
@@ -2474,7 +2474,7 @@ namespace com.peltatec.inaport.db
                 {
                     iolog.Fatal(excMsg);
                 }
-                throw new DBRowException(50129, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
+                throw new DBRowException(MVErrors.ADO_DELFAIL, new string[] { sql, Logging.BuildExceptionMsg(x, false) });
             }
         }
 

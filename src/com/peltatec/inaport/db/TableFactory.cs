@@ -1,6 +1,7 @@
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.profile;
+using com.peltatec.inaport.exceptions;
 using log4net;
 
 namespace com.peltatec.inaport.db
@@ -100,7 +101,7 @@ namespace com.peltatec.inaport.db
 			}
 	
 			// No physical table could be built; the table name is passed as the message argument.
-			throw new com.peltatec.inaport.exceptions.MVException(86060, new string[]{tblName});
+			throw new com.peltatec.inaport.exceptions.MVException(MVErrors.DB_NO_PHYSTABLE, new string[]{tblName});
 
 		}
 

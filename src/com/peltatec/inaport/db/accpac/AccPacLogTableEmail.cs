@@ -6,6 +6,7 @@ using com.peltatec.inaport.profile;
 using com.peltatec.inaport.db.connectors;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
+using com.peltatec.inaport.exceptions;
 
 
 namespace com.peltatec.inaport.db.accpac
@@ -538,7 +539,7 @@ public class AccPacLogTableEmail : AccPacLogTable
                         // More than one live e-mail of one type for a person is treated as an
                         // error and is not guessed between.
                         throw new DBNodeException(myTblNode,
-                            84025,
+                            MVErrors.DBROW_DATAERR,
                             new string[] { "Multiple business emails found for person id: " + parentKey.getMatchVal().ToString()});
                     }
                 }

@@ -38,7 +38,7 @@ namespace com.peltatec.inaport.db.accpac
 				}
 				catch (Exception e)
 				{
-					throw new MVException(89009, new string[] { e.Message, m_conBase.getBaseServerName(), m_conBase.getBaseLoginName() });
+					throw new MVException(MVErrors.ACCPAC_READPREFIXFAIL, new string[] { e.Message, m_conBase.getBaseServerName(), m_conBase.getBaseLoginName() });
 				}
 				m_tblInfo = info;
 			}
@@ -75,10 +75,10 @@ namespace com.peltatec.inaport.db.accpac
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89006, new string[] { tblName, e.Message });
+				throw new MVException(MVErrors.ACCPAC_RANGE_FAIL, new string[] { tblName, e.Message });
 			}
 			if (rows.Count == 0)
-				throw new MVException(89006, new string[] { tblName, "no SQL_Identity row for table id " + tblId });
+				throw new MVException(MVErrors.ACCPAC_RANGE_FAIL, new string[] { tblName, "no SQL_Identity row for table id " + tblId });
 
 			int next = Convert.ToInt32(Convert.ToDecimal(((string[])rows[0])[0], System.Globalization.CultureInfo.InvariantCulture));
 			for (int id = next - count; id < next; id++)
@@ -149,12 +149,12 @@ namespace com.peltatec.inaport.db.accpac
 
 		public override string[] getLibAttachPaths(string sourcePath, string userId)
 		{
-			return attachPaths(sourcePath, getUserName(userId) + "\\", 89030);
+			return attachPaths(sourcePath, getUserName(userId) + "\\", MVErrors.ACCPAC_FAIL_LIBATTACHPATH);
 		}
 
 		public override string[] getCommAttachPaths(string sourcePath, string userId, string commId)
 		{
-			return attachPaths(sourcePath, getUserName(userId) + "\\" + commId + "\\", 89028);
+			return attachPaths(sourcePath, getUserName(userId) + "\\" + commId + "\\", MVErrors.ACCPAC_FAIL_COMATTACHPATH);
 		}
 
 		/// <summary>
@@ -169,7 +169,7 @@ namespace com.peltatec.inaport.db.accpac
 			else if (!String.IsNullOrEmpty(lastName))
 				dir = String.IsNullOrEmpty(firstName) ? lastName : lastName + ", " + firstName;
 			else
-				throw new MVException(89032);
+				throw new MVException(MVErrors.ACCPAC_NO_COMP_NAME_DOCPATH);
 			foreach (char c in Path.GetInvalidFileNameChars())
 				dir = dir.Replace(c, '_');
 			return dir + "\\";
@@ -183,7 +183,7 @@ namespace com.peltatec.inaport.db.accpac
 			string compName, string lastName, string firstName)
 		{
 			if (String.IsNullOrEmpty(sourcePath))
-				throw new MVException(89034);
+				throw new MVException(MVErrors.ACCPAC_NOSOURCEPATH);
 			string name = String.IsNullOrEmpty(sourceName) ? Path.GetFileName(sourcePath) : sourceName;
 			return new string[] { companyLibDir(compName, lastName, firstName), name };
 		}
@@ -207,7 +207,7 @@ namespace com.peltatec.inaport.db.accpac
 		{
 			string crmDir = ((ConnectorAccPacSQL)m_conBase).getCRMDir();
 			if (String.IsNullOrEmpty(crmDir))
-				throw new MVException(89010);
+				throw new MVException(MVErrors.ACCPAC_NOCRMDIR);
 			string dir = Path.Combine(crmDir, targetDir.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar));
 			try
 			{
@@ -215,7 +215,7 @@ namespace com.peltatec.inaport.db.accpac
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89021, new string[] { dir, e.Message });
+				throw new MVException(MVErrors.ACCPAC_CRMDIRCREATEERROR, new string[] { dir, e.Message });
 			}
 			try
 			{
@@ -223,7 +223,7 @@ namespace com.peltatec.inaport.db.accpac
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89017, new string[] { sourcePath, dir, e.Message });
+				throw new MVException(MVErrors.ACCPAC_FAIL_CRMDIRWRITE, new string[] { sourcePath, dir, e.Message });
 			}
 		}
 	}

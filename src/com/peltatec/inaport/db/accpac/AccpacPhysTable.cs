@@ -80,7 +80,7 @@ namespace com.peltatec.inaport.db.accpac
 			// on the first insert.
 			if (m_tblPrefix == null)
 			{
-				throw new MVException (89004, new string[] { m_tblName });
+				throw new MVException (MVErrors.ACCPAC_NO_TBLPREFIX, new string[] { m_tblName });
 			}
 			dlog.Debug("AccPacPhysTable.ctor: m_tblPrefix = " + m_tblPrefix
 				+ "  m_tblId = " + m_tblId);
@@ -372,7 +372,7 @@ namespace com.peltatec.inaport.db.accpac
 					{
 						// In a key made of several fields, any field that already has a value
 						// makes the whole record rejected.
-						throw new MVException (54012);
+						throw new MVException (MVErrors.INDEX_PKFIELDNOTALLOWED);
 					}
 				}
 			}

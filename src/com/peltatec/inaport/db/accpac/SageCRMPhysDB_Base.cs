@@ -33,7 +33,7 @@ namespace com.peltatec.inaport.db.accpac
 				string[] insert = new string[1];
 				insert[0] = userId;
 
-				throw new MVException (89003, insert);
+				throw new MVException (MVErrors.ACCPAC_NOUSERNAME, insert);
 			}
 
 			return userName;
@@ -79,7 +79,7 @@ namespace com.peltatec.inaport.db.accpac
 				else
 				{
 					// A database with no territories is treated as an error, not as an empty list.
-					throw new MVException (89015);
+					throw new MVException (MVErrors.ACCPAC_READTERRFAIL);
 				}
 			}
 

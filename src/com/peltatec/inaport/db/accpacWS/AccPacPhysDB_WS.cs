@@ -54,7 +54,7 @@ namespace com.peltatec.inaport.db.accpacWS
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89007, new string[] { e.Message, ws.Url, m_con.getBaseLoginName() });
+				throw new MVException(MVErrors.ACCPAC_WSLOGINFAIL, new string[] { e.Message, ws.Url, m_con.getBaseLoginName() });
 			}
 			m_con.setSessionId(ws.SessionHeaderValue.sessionId);
 			m_con.setURL_LoggedIn(ws.Url);
@@ -185,10 +185,10 @@ namespace com.peltatec.inaport.db.accpacWS
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89014, new string[] { table, e.Message });
+				throw new MVException(MVErrors.ACCPAC_INSERTFAIL, new string[] { table, e.Message });
 			}
 			if (res.records == null || res.records.Length == 0)
-				throw new MVException(89014, new string[] { table, "no record returned" });
+				throw new MVException(MVErrors.ACCPAC_INSERTFAIL, new string[] { table, "no record returned" });
 			return res.records[0];
 		}
 
@@ -206,10 +206,10 @@ namespace com.peltatec.inaport.db.accpacWS
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89018, new string[] { table, e.Message });
+				throw new MVException(MVErrors.ACCPAC_UPDATE_FAIL, new string[] { table, e.Message });
 			}
 			if (!ok)
-				throw new MVException(89018, new string[] { table, "update refused" });
+				throw new MVException(MVErrors.ACCPAC_UPDATE_FAIL, new string[] { table, "update refused" });
 		}
 
 		/// <summary>The CRM users (ids are User_UserId), as AccPacUserInfo.</summary>
@@ -233,12 +233,12 @@ namespace com.peltatec.inaport.db.accpacWS
 
 		public override string[] getLibAttachPaths(string sourcePath, string userId)
 		{
-			return AccPacPhysDB.attachPaths(sourcePath, getUserName(userId) + "\\", 89030);
+			return AccPacPhysDB.attachPaths(sourcePath, getUserName(userId) + "\\", MVErrors.ACCPAC_FAIL_LIBATTACHPATH);
 		}
 
 		public override string[] getCommAttachPaths(string sourcePath, string userId, string commId)
 		{
-			return AccPacPhysDB.attachPaths(sourcePath, getUserName(userId) + "\\" + commId + "\\", 89028);
+			return AccPacPhysDB.attachPaths(sourcePath, getUserName(userId) + "\\" + commId + "\\", MVErrors.ACCPAC_FAIL_COMATTACHPATH);
 		}
 
 		/// <summary>
@@ -259,10 +259,10 @@ namespace com.peltatec.inaport.db.accpacWS
 			}
 			catch (Exception e)
 			{
-				throw new MVException(89017, new string[] { sourcePath, targetDir, e.Message });
+				throw new MVException(MVErrors.ACCPAC_FAIL_CRMDIRWRITE, new string[] { sourcePath, targetDir, e.Message });
 			}
 			if (!ok)
-				throw new MVException(89017, new string[] { sourcePath, targetDir, "refused" });
+				throw new MVException(MVErrors.ACCPAC_FAIL_CRMDIRWRITE, new string[] { sourcePath, targetDir, "refused" });
 		}
 	}
 }

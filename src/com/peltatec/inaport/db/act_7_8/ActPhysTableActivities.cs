@@ -364,7 +364,7 @@ namespace com.peltatec.inaport.db.act_7_8
 
 			if(m_parentCont == null)
 			{
-				throw new MVException(2812, new String[]{"Activities"});
+				throw new MVException(MVErrors.ACT_MUSTHAVECONTACT, new String[]{"Activities"});
 			}
 
 			ActivityType at = null;
@@ -408,7 +408,7 @@ namespace com.peltatec.inaport.db.act_7_8
 				Contact ctt = (Contact)m_contMgr.findEntity(contId);
 				if(ctt == null)
 				{
-					throw new DBRowException(2810, new string[]{contId, "Activities", "Not created"});
+					throw new DBRowException(MVErrors.ACT_FINDCONTACTFAIL, new string[]{contId, "Activities", "Not created"});
 				}
 
 				aty.ActivityContacts.Add(ctt);
@@ -503,7 +503,7 @@ namespace com.peltatec.inaport.db.act_7_8
 			if(actyRec == null)
 			{
 				Object[] partArr = { "Activity.update", idStr };
-				throw new DBRowException(2808, partArr);
+				throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
 			}
 
 			updateEntity(actyRec, rec);

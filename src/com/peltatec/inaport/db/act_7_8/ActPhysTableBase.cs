@@ -77,7 +77,7 @@ namespace com.peltatec.inaport.db.act_7_8
         public override TablePrimaryKey insertRec(ITRecord rec, TablePrimaryKey parentKey)
         {
             // The base table cannot insert; subclasses that support insert override this method.
-            int id = 40;
+            int id = MVErrors.NOTIMPLEMENTED;
             string[] parms = { "ActPhysTableBase.insertRec" };
             throw new MVException(id, parms);
         }
@@ -91,7 +91,7 @@ namespace com.peltatec.inaport.db.act_7_8
         /// <returns> the primary key for the updated record</returns>
         public override TablePrimaryKey updateRec(ITRecord rec, TablePrimaryKey pkRec, TablePrimaryKey parentKey)
         {
-            int id = 40;
+            int id = MVErrors.NOTIMPLEMENTED;
             string[] parms = { "ActPhysTableBase.updateRec" };
             throw new MVException(id, parms);
         }
@@ -114,7 +114,7 @@ namespace com.peltatec.inaport.db.act_7_8
 
             if (entity == null)
             {
-                int id = 2808;
+                int id = MVErrors.ACT_FINDENTITYFAIL;
                 Object[] aobj = { "ActPhysTableBase.delete", pkRec.getMatchVal() };
                 throw new DBRowException(id, aobj);
             }
@@ -227,7 +227,7 @@ namespace com.peltatec.inaport.db.act_7_8
                                 // Error 50820 is treated as a duplicate field: the field is added
                                 // again with "_1" on its name and display name, so the schema name
                                 // no longer matches the key in m_actFieldDescriptors.
-                                if (e.getErrNo() == 50820)
+                                if (e.getErrNo() == MVErrors.ISCH_NAMEEXISTS)
                                 {
                                     // duplicate field
                                     name = name + "_1";
@@ -256,7 +256,7 @@ namespace com.peltatec.inaport.db.act_7_8
                 dlog.Debug("***** Exception in ActPhysTableBase.getCurrRecSchema(): " + e.Message);
                 // Any failure while building the schema, including a rethrown MVException,
                 // surfaces as error 2806 carrying only the message.
-                int id = 2806;
+                int id = MVErrors.ACT_GETSCHEMAFAIL;
                 Object[] aobj = { e.Message };
                 throw new MVException(id, aobj);
             }
@@ -467,7 +467,7 @@ namespace com.peltatec.inaport.db.act_7_8
                     dlog.Debug("getRecord: MVException  Msg: " + mve.getErrMsgStr());
                 }
                 // Both failure kinds are reported as row error 2802.
-                throw new DBRowException(2802, new Object[] { mve.getErrMsgStr() });
+                throw new DBRowException(MVErrors.ACT_READFAIL, new Object[] { mve.getErrMsgStr() });
 
 
             }
@@ -480,7 +480,7 @@ namespace com.peltatec.inaport.db.act_7_8
                 {
                     dlog.Debug(msg);
                 }
-                int id = 2802;
+                int id = MVErrors.ACT_READFAIL;
                 Object[] aobj = { msg };
                 throw new DBRowException(id, aobj);
             }
@@ -494,7 +494,7 @@ namespace com.peltatec.inaport.db.act_7_8
 
         public override ITRecord readRec(TablePrimaryKey pkKey)
         {
-            int id = 40;
+            int id = MVErrors.NOTIMPLEMENTED;
             string[] parms = { "ActPhysTableBase.readRec" };
             throw new MVException(id, parms);
 
@@ -689,7 +689,7 @@ namespace com.peltatec.inaport.db.act_7_8
                             actFieldName + "   msg: " + utils.Logging.BuildExceptionMsg(e));
                 // Any conversion or write failure surfaces as row error 2804 with the message,
                 // field name and value.
-                int id = 2804;
+                int id = MVErrors.ACT_WRITEFAIL;
                 Object[] aobj = { e.Message, actFieldName, data.ToString() };
                 throw new DBRowException(id, aobj);
             }

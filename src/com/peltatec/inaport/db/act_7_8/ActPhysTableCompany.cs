@@ -138,7 +138,7 @@ namespace com.peltatec.inaport.db.act_7_8
             Company entity = (Company)m_mgr.findEntity(pkRec.getMatchVal());
             if (entity == null)
             {
-                int id = 2808;
+                int id = MVErrors.ACT_FINDENTITYFAIL;
                 Object[] aobj = { "Company.update", pkRec.getMatchVal() };
                 throw new DBRowException(id, aobj);
             }
@@ -169,7 +169,7 @@ namespace com.peltatec.inaport.db.act_7_8
 
             if (entity == null)
             {
-                int id = 2808;
+                int id = MVErrors.ACT_FINDENTITYFAIL;
                 Object[] aobj = { "Company.delete", pkRec.getMatchVal() };
                 throw new DBRowException(id, aobj);
             }
@@ -202,7 +202,7 @@ namespace com.peltatec.inaport.db.act_7_8
             Company entity = (Company)m_mgr.findEntity(pkKey.getMatchVal());
             if (entity == null)
             {
-                int id = 2808;
+                int id = MVErrors.ACT_FINDENTITYFAIL;
                 Object[] aobj = { "Company.readRec", pkKey.getMatchVal() };
                 throw new DBRowException(id, aobj);
             }

@@ -10,6 +10,7 @@ using log4net;
 
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
+using com.peltatec.inaport.exceptions;
 
 namespace com.peltatec.inaport.db.act_7_8
 {
@@ -202,7 +203,7 @@ namespace com.peltatec.inaport.db.act_7_8
             if (cont == null)
             {
                 Object[] partArr = { "Contact.update", pkRec.getMatchVal() };
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             updateEntity(cont, rec);
@@ -226,7 +227,7 @@ namespace com.peltatec.inaport.db.act_7_8
             {
                 Object[] partArr = { "contact.delete", pkRec.getMatchVal() };
 
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             // The entity is removed before its index entry; a failing delete leaves the index
@@ -252,7 +253,7 @@ namespace com.peltatec.inaport.db.act_7_8
             {
                 Object[] partArr = { "Contact.readRec", pkKey.getMatchVal() };
 
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             ITRecord rec = new ITRecord(getRecordSchema());

@@ -11,6 +11,7 @@ using log4net;
 
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.inaport.profile;
+using com.peltatec.inaport.exceptions;
 
 namespace com.peltatec.inaport.db.act_7_8
 {
@@ -141,7 +142,7 @@ namespace com.peltatec.inaport.db.act_7_8
             if (group == null)
             {
                 Object[] partArr = { "Group.update", pkRec.getMatchVal() };
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             updateEntity(group, rec);
@@ -164,7 +165,7 @@ namespace com.peltatec.inaport.db.act_7_8
             {
                 Object[] partArr = { "Group.delete", pkRec.getMatchVal() };
 
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             // The entity goes first, then its index entry, so a failing delete leaves the index
@@ -189,7 +190,7 @@ namespace com.peltatec.inaport.db.act_7_8
             {
                 Object[] partArr = { "Group.readRec", pkKey.getMatchVal() };
 
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             ITRecord rec = new ITRecord(getRecordSchema());

@@ -341,7 +341,7 @@ namespace com.peltatec.inaport.db.act_7_8
             if ((m_parentCont == null) && (m_parentComp == null))
             {
                 Object[] partArr = { "History" };
-                throw new com.peltatec.inaport.exceptions.MVException(2830, partArr);
+                throw new com.peltatec.inaport.exceptions.MVException(MVErrors.ACT_MUSTHAVECONTACT_OR_COMP, partArr);
             }
 
             string id, conId, compId;
@@ -462,7 +462,7 @@ namespace com.peltatec.inaport.db.act_7_8
                 {
                     Object[] partArr = { "History.update", pkRec.getMatchVal() };
 
-                    throw new DBRowException(2808, partArr);
+                    throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
                 }
                 updateEntity(actHist, rec);
 
@@ -486,7 +486,7 @@ namespace com.peltatec.inaport.db.act_7_8
             {
                 Object[] partArr = { "History.delete", pkRec.getMatchVal() };
 
-                throw new DBRowException(2808, partArr);
+                throw new DBRowException(MVErrors.ACT_FINDENTITYFAIL, partArr);
             }
 
             m_mgr.deleteEntity(actHist);

@@ -220,7 +220,7 @@ namespace com.peltatec.inaport.db.connectors
     {
     	// Listing data sources is not supported. The file path is entered directly, as getDSDesc
     	// asks.
-    	throw new MVException (40);
+    	throw new MVException (MVErrors.NOTIMPLEMENTED);
     }	// end getDSList()
     	
     	

@@ -183,7 +183,7 @@ namespace com.peltatec.inaport.db.connectors
                         }
                         else
                         {
-                            throw new MVException(86500,
+                            throw new MVException(MVErrors.FLDFORM_FLDNOTDATETYPE,
                                 fld2Format.getFieldSchema().getProgFieldName());
                         }
                         

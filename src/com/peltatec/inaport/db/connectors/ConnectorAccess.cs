@@ -133,7 +133,7 @@ namespace com.peltatec.inaport.db.connectors
         {
             // An Access source is a file path, so there is no data source list to offer and the
             // call fails with error 40.
-            throw new MVException(40);
+            throw new MVException(MVErrors.NOTIMPLEMENTED);
         }
 
         public override string getDefaultFileExt()
@@ -270,7 +270,7 @@ namespace com.peltatec.inaport.db.connectors
                     {
                         // A null value or any type other than DateTime or string cannot be written
                         // as a date, so error 86500 is raised with the field name.
-                        throw new DBRowException(86500,
+                        throw new DBRowException(MVErrors.FLDFORM_FLDNOTDATETYPE,
                             fld2Format.getFieldSchema().getProgFieldName());
                     
                     }

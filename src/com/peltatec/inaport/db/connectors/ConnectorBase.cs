@@ -450,7 +450,7 @@ namespace com.peltatec.inaport.db.connectors
 			}
 			catch (Exception e)
 			{
-				throw new DBRowException(86502, new string[] {
+				throw new DBRowException(MVErrors.FLDFORM_SQL_FORMAT_EX, new string[] {
 					o.GetType().FullName, fs.getProgFieldName(), Convert.ToString(fldType), e.GetType().FullName, e.Message });
 			}
 			return sb;

@@ -183,7 +183,7 @@ namespace com.peltatec.inaport.db.connectors
 
 		public override IntToStr[] getDSList()
 		{
-			throw new MVException(40);
+			throw new MVException(MVErrors.NOTIMPLEMENTED);
 		}
 		public override string getDSDesc()
 		{
@@ -211,7 +211,7 @@ namespace com.peltatec.inaport.db.connectors
 		}
 
 		public override string getServerSchemaConStr(){
-			throw new MVException(40);	
+			throw new MVException(MVErrors.NOTIMPLEMENTED);	
 		}
 		public override string getDatabaseSchemaConStr(){
 			return getDataConStr();
@@ -314,7 +314,7 @@ namespace com.peltatec.inaport.db.connectors
 							if (truncate)
 								val = val.Substring(0, fieldLength);
 							else{
-								throw new DBRowException(86040, new string[] {
+								throw new DBRowException(MVErrors.DB_SRCFLDLONGERTHANTARGET, new string[] {
 									fld2Format.getFieldSchema().getProgFieldName(),
 									val,
 									fs.getProgFieldName(),
@@ -329,7 +329,7 @@ namespace com.peltatec.inaport.db.connectors
 			} catch (MVException ex) {
 				throw ex;
 			} catch (Exception e) {
-				throw new DBRowException(86502, new string[] {
+				throw new DBRowException(MVErrors.FLDFORM_SQL_FORMAT_EX, new string[] {
 					o.GetType().FullName,
 					fs.getProgFieldName(),
 					Convert.ToString(fldType),

@@ -79,7 +79,7 @@ namespace com.peltatec.inaport.db.connectors{
 			return DSO_GEN_LIST;
 		}
 		public override IntToStr[] getDSList(){
-			throw new MVException(40);
+			throw new MVException(MVErrors.NOTIMPLEMENTED);
 		}
 
 		public override  string getDSDesc(){
@@ -103,7 +103,7 @@ namespace com.peltatec.inaport.db.connectors{
 			return getProviderFactoryCont();
 		}
 		public override string getDataConStrNET(){
-			throw new MVException(40, new string[]{"ConnectorGM.getDataConStrNET"});
+			throw new MVException(MVErrors.NOTIMPLEMENTED, new string[]{"ConnectorGM.getDataConStrNET"});
 		}
 
 		public DbProviderFactory getProviderFactoryGMBase(){
@@ -176,7 +176,7 @@ namespace com.peltatec.inaport.db.connectors{
 		public override string checkSql(string sql){
 			if (sql.IndexOf("FROM _") != -1 || sql.IndexOf("INTO _") != -1 || sql.IndexOf("UPDATE _") != -1)
 			{
-				throw new MVException(2270);
+				throw new MVException(MVErrors.GM_NOLOGICALTBLSINSQL);
 			}
 
 			return sql;

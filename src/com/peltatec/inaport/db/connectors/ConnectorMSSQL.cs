@@ -185,7 +185,7 @@ namespace com.peltatec.inaport.db.connectors
         /// Throws an MVException if no list exists for this connector.</summary>
         public override IntToStr[] getDSList()
         {
-            throw new MVException(40);
+            throw new MVException(MVErrors.NOTIMPLEMENTED);
         }
 
         /// <summary>

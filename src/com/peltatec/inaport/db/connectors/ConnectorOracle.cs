@@ -137,7 +137,7 @@ namespace com.peltatec.inaport.db.connectors
         /// Throws an MVException if no list exists for this connector.</summary>
         public override IntToStr[] getDSList()
         {
-            throw new MVException(40);
+            throw new MVException(MVErrors.NOTIMPLEMENTED);
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace com.peltatec.inaport.db.connectors
                     else
                     {
                         object[] moreInfo = { fld2Format.getFieldSchema().getProgFieldName() };
-                        throw new MVException(86500,
+                        throw new MVException(MVErrors.FLDFORM_FLDNOTDATETYPE,
                                 moreInfo);
                     }
 

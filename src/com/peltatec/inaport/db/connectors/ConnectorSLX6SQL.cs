@@ -303,7 +303,7 @@ namespace com.peltatec.inaport.db.connectors
 		{
 			// Data sources cannot be listed for SalesLogix, so callers have to supply the server
 			// name themselves.
-			throw new MVException( 40 );
+			throw new MVException( MVErrors.NOTIMPLEMENTED );
 		}
 
 		public override String getDSDesc()

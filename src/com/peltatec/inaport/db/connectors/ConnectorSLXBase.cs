@@ -464,7 +464,7 @@ namespace com.peltatec.inaport.db.connectors
 		public override String getDataConStrNET()
 		{
 			// SalesLogix connectors do not provide a .NET-style data connection string.
-			throw new MVException( 40, "ConnectorSLXBase.getDataConStrNET" );
+			throw new MVException( MVErrors.NOTIMPLEMENTED, "ConnectorSLXBase.getDataConStrNET" );
 		}
 
 	}

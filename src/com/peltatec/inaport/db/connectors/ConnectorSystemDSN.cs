@@ -101,7 +101,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// <returns>default file extension</returns>
 		public override String getDefaultFileExt()
 		{
-			throw new MVException( 40 );
+			throw new MVException( MVErrors.NOTIMPLEMENTED );
 		}
 
 		/// <summary>
@@ -110,7 +110,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// <returns>default file filter</returns>
 		public override String getDefaultFileFilter()
 		{
-			throw new MVException( 40 );
+			throw new MVException( MVErrors.NOTIMPLEMENTED );
 		}
 
 		/// <summary>

@@ -123,7 +123,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// </summary> 
 		public override IntToStr[] getDSList()
 		{
-			throw new MVException( 40, "ConnectorText.getDSList" );
+			throw new MVException( MVErrors.NOTIMPLEMENTED, "ConnectorText.getDSList" );
 		}
 
 		/// <summary>
@@ -453,7 +453,7 @@ namespace com.peltatec.inaport.db.connectors
 		{
 			// A text file has no server to query, so the server schema and data connection strings
 			// are not supported.
-			throw new MVException( 40 );
+			throw new MVException( MVErrors.NOTIMPLEMENTED );
 		}
 
 		public override String getDatabaseSchemaConStr()
@@ -462,7 +462,7 @@ namespace com.peltatec.inaport.db.connectors
 		}
 		public override String getDataConStr()
 		{
-			throw new MVException( 40 );
+			throw new MVException( MVErrors.NOTIMPLEMENTED );
 		}
 
 

@@ -122,7 +122,7 @@ namespace com.peltatec.inaport.db.connectors
         {
             // An XML source is a single file path, so there is no data source list to offer and
             // the call fails with error 40.
-            throw new MVException(40, new string[] { "ConnectorXML.getDSList" });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new string[] { "ConnectorXML.getDSList" });
         }
 
         public override string getDSDesc()
@@ -277,7 +277,7 @@ namespace com.peltatec.inaport.db.connectors
         {
             // There is no database server behind an XML file, so no server connection string
             // exists and the call fails with error 40.
-            throw new MVException(40, new string[] { "ConnectorXML.getServerSchemaConStr" });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new string[] { "ConnectorXML.getServerSchemaConStr" });
         }
 
         public override string getDatabaseSchemaConStr()
@@ -289,7 +289,7 @@ namespace com.peltatec.inaport.db.connectors
 
         public override string getDataConStr()
         {
-            throw new MVException(40, new string[] { "ConnectorXML.getDataConStr" });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new string[] { "ConnectorXML.getDataConStr" });
         }
 
         public override DDDatabase getDatabaseDef()

@@ -95,7 +95,7 @@ namespace com.peltatec.inaport.db.goldmine
                 } else {
                     // Zero or several matching rows stop the update with message 2258 naming the
                     // key.
-                    const int MSG = 2258;
+                    const int MSG = MVErrors.GM_QUERYCSFAIL;
                     object[] msgParams = new string[]{recPK.getMatchVal()};
                     throw new MVException(MSG, msgParams);
                 }

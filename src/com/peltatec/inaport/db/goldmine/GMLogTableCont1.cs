@@ -455,7 +455,7 @@ namespace com.peltatec.inaport.db.goldmine {
 					} else {
 						// Error 2200 is raised for a track code not found in GMTracks, which stops
 						// the rest of this record's instructions.
-						int errNum = 2200;
+						int errNum = MVErrors.GM_APNOTFOUND;
 						object[] errValues = { trkCode };
 						throw new MVException(errNum, errValues);
 					}

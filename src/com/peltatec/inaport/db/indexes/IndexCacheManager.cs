@@ -201,7 +201,7 @@ namespace com.peltatec.inaport.db.indexes
 			{
 				string msg = e.Message;
 				// A parse failure is reported with both the logical and the translated expression.
-				throw new MVException(2532, new String[]{manager.getTableNode().getTableName(),logExpr,physExpr});
+				throw new MVException(MVErrors.F_INDEXPARSEERROR, new String[]{manager.getTableNode().getTableName(),logExpr,physExpr});
 			}
 			while(stack.Count != 0){
 				object obj = stack.Pop();

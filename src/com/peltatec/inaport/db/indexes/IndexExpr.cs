@@ -44,7 +44,7 @@ namespace com.peltatec.inaport.db.indexes
 			catch(ParseException e)
 			{
 				string msg = e.Message;
-				throw new MVException(2536, new string[]{exp});
+				throw new MVException(MVErrors.F_PARSEERROR_EXPR, new string[]{exp});
 			}
 
 			Stack tmpStack = (Stack)stack.Clone();
@@ -149,7 +149,7 @@ namespace com.peltatec.inaport.db.indexes
 				string fldName = (string)enumer.Key;
                 msg.Append(fldName + " = " + fldVals[mapNamesToIndex.getInt(fldName)] + " ;  ");
 			}
-			throw new MVException(50720, new String[]{exp, msg.ToString()});
+			throw new MVException(MVErrors.INDEX_MATCHEXPRNOTSTRING, new String[]{exp, msg.ToString()});
 		}
 		public string doIndexExpr(ITRecord rec)
 		{
@@ -173,7 +173,7 @@ namespace com.peltatec.inaport.db.indexes
 			catch(Exception e)
 			{
 				string exc = e.Message;
-				throw new MVException(54008, new String[]{exp});
+				throw new MVException(MVErrors.INDEX_EXPREVAL, new String[]{exp});
 			}
 			if (eval is String) {
 				return ((String) eval);
@@ -187,7 +187,7 @@ namespace com.peltatec.inaport.db.indexes
 				ITField fld = (ITField)enumer.Current;
 				msg.Append(fld.getFieldSchema().getProgFieldName() + " = " + fld.getValAsStr() + " ;  ");
 			}
-			throw new MVException(50720, new String[]{exp, msg.ToString()});
+			throw new MVException(MVErrors.INDEX_MATCHEXPRNOTSTRING, new String[]{exp, msg.ToString()});
 		}
 	}
 }

@@ -274,7 +274,7 @@ namespace com.peltatec.inaport.db.indexes
 
 				if (flds == null)
 				{
-					throw new MVException(54000);
+					throw new MVException(MVErrors.INDEX_RECISNULL);
 				}
 
 				newRowPK = m_manager.getPrimaryKey(flds,mapNamesToIndex);
@@ -310,7 +310,7 @@ namespace com.peltatec.inaport.db.indexes
 					catch(ArgumentException xcp)
 					{
 						string x = xcp.Message;
-						int errCd = 5710;
+						int errCd = MVErrors.INDEX_DUPPRIMKEY;
 						object[] msgArgs = {m_manager.getTableNode().getTableName(),newRowPK.getMatchVal()};
 						throw new MVException(errCd,msgArgs);
 					}
@@ -781,7 +781,7 @@ namespace com.peltatec.inaport.db.indexes
 
 			if (isIndexDirty && keyChanged)
 			{	
-				int errCd = 54014;
+				int errCd = MVErrors.INDEX_UPDATE_NEWPK_DIFF_OLDPK;
 				
 				// Throw exception:  implemented for the sake of future work if the two
 				// matching primary keys ever get out of sync

@@ -183,7 +183,7 @@ namespace com.peltatec.inaport.db.indexes
                 // built.
                 if (fldValList == null)
                 {
-                    throw new MVException(54000);
+                    throw new MVException(MVErrors.INDEX_RECISNULL);
                 }
 
                 srcClusterVal = m_clusterTargExpr.doIndexExpr(fldValList, mapNamesToIndex);
@@ -224,7 +224,7 @@ namespace com.peltatec.inaport.db.indexes
                     }
                     catch (System.ArgumentException)
                     {
-                        throw new MVException(5710, new object[] { m_manager.getTableNode().getTableName(), newRowPK.getMatchVal() });
+                        throw new MVException(MVErrors.INDEX_DUPPRIMKEY, new object[] { m_manager.getTableNode().getTableName(), newRowPK.getMatchVal() });
                     }
                 }
                 // Progress is reported on rows 0, 1000, 2000 and so on. If the callback returns
@@ -296,7 +296,7 @@ namespace com.peltatec.inaport.db.indexes
                 // Parent-restricted matching depends on the reverse index. Without it, this throws
                 // error 40.
                 if (m_reverseIndex == null)
-                    throw new MVException(40, new object[] { "TableIndexFuzzy.match m_reverseIndex is NULL" });
+                    throw new MVException(MVErrors.NOTIMPLEMENTED, new object[] { "TableIndexFuzzy.match m_reverseIndex is NULL" });
 
                 // we need to do a reverse lookup to see what matches we have
                 SortedList okPrimMatches = new SortedList();
@@ -426,7 +426,7 @@ namespace com.peltatec.inaport.db.indexes
         {
             // We're not handling this case - if we get called with no parent, we should use the
             // two argument version passing null as our parent
-            throw new MVException(40, new object[] { "TableIndexFuzzy.match(inputRec)" });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new object[] { "TableIndexFuzzy.match(inputRec)" });
         }
 
     
@@ -439,7 +439,7 @@ namespace com.peltatec.inaport.db.indexes
             // We're not handling this case - To handle this case we have to get all the child rows of the
             // specified parent - we don't have a provider method for doing that
             // so we will just use the two-parameter version passing null for the parent
-            throw new MVException(40, new object[] { "TableIndexFuzzy.match(parentKey, inputRec)" });
+            throw new MVException(MVErrors.NOTIMPLEMENTED, new object[] { "TableIndexFuzzy.match(parentKey, inputRec)" });
         }
 
         /// <summary>
@@ -837,7 +837,7 @@ namespace com.peltatec.inaport.db.indexes
                                 done = true;
                             break;
                         default:
-                            throw new MVException(10, new object[] { "tableIndexManager.match", matchType.ToString() });
+                            throw new MVException(MVErrors.SWITCH, new object[] { "tableIndexManager.match", matchType.ToString() });
                     }
                 }
             }

@@ -44,7 +44,7 @@ namespace com.peltatec.inaport.db.indexes
 
     public IndexExpr getIndexExpr()
     {
-      throw new MVException(40, new String[] { "TableIndexXML.getIndexExpr" });
+      throw new MVException(MVErrors.NOTIMPLEMENTED, new String[] { "TableIndexXML.getIndexExpr" });
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ namespace com.peltatec.inaport.db.indexes
       // ignored). Otherwise the match file belongs to a different table or key and loading stops
       // with error 5705.
       if (!matExp.Equals(myManager.getPKExpr().ToString(), StringComparison.OrdinalIgnoreCase))
-        throw new MVException(5705, new string[]{ myManager.getTableNode().getTableName(), myManager.getPKExpr().getExpr().ToString(), m_targIDFldName });
+        throw new MVException(MVErrors.INDEX_XMLTARGIDNOTMATCHTBLPK, new string[]{ myManager.getTableNode().getTableName(), myManager.getPKExpr().getExpr().ToString(), m_targIDFldName });
 
       //Don't bother to get the source file name, because its not here yet, and it will come in the OpSession
 
@@ -159,7 +159,7 @@ namespace com.peltatec.inaport.db.indexes
 
     public ArrayList match(TablePrimaryKey parentKey, ITRecord inputRec)
     {
-      throw new MVException(40, new String[] { "TableINdexXMLFile.match" });
+      throw new MVException(MVErrors.NOTIMPLEMENTED, new String[] { "TableINdexXMLFile.match" });
     }
 
     /// <summary>
@@ -230,7 +230,7 @@ namespace com.peltatec.inaport.db.indexes
 
     public void delRow(TablePrimaryKey delRowPK)
     {
-      throw new MVException(40);
+      throw new MVException(MVErrors.NOTIMPLEMENTED);
     }
 
   }

@@ -125,7 +125,7 @@ namespace com.peltatec.inaport.db.indexes
       // Values are matched to field names by position, so a length mismatch is rejected with error
       // 54011.
       if (fldVals.Length != tim.m_pkFldNames.Length)
-        throw new DBRowException(54011, new String[] { tim.getTableNode().getPhysTableName(), tim.getPKExpr().ToString() });
+        throw new DBRowException(MVErrors.INDEX_PKSQLMISMATCH, new String[] { tim.getTableNode().getPhysTableName(), tim.getPKExpr().ToString() });
 
       m_pkFldVals = new string[m_tim.m_pkFldNames.Length];
 

@@ -72,7 +72,7 @@ namespace com.peltatec.inaport.db.oracle
 					dlog.Fatal(msg);
 				if(iolog.IsDebugEnabled)
 					iolog.Fatal(msg);
-				throw new MVException (50132, new string []{sql, msg});						
+				throw new MVException (MVErrors.ADO_READFAIL, new string []{sql, msg});						
 			}
 			catch(DataException e)
 			{
@@ -81,7 +81,7 @@ namespace com.peltatec.inaport.db.oracle
 					dlog.Fatal(msg);
 				if(iolog.IsDebugEnabled)
 					iolog.Fatal(msg);
-				throw new MVException (50132, new string []{sql, msg});						
+				throw new MVException (MVErrors.ADO_READFAIL, new string []{sql, msg});						
 			}
 			catch(SqlException e)
 			{
@@ -90,7 +90,7 @@ namespace com.peltatec.inaport.db.oracle
 					dlog.Fatal(msg);
 				if(iolog.IsDebugEnabled)
 					iolog.Fatal(msg);
-				throw new MVException (50132, new string []{sql, msg});						
+				throw new MVException (MVErrors.ADO_READFAIL, new string []{sql, msg});						
 			}		
 		}
 	}

@@ -100,7 +100,7 @@ namespace com.peltatec.inaport.db.saleslogix
 			ITField fld = acntRec.getField(F_ACCOUNT);
 			if (fld == null || fld.isNull() || fld.getValAsStr().Trim().Equals(""))
 			{
-				throw new MVException(85008);
+				throw new MVException(MVErrors.SLX_MUSTHAVEACCOUNTFIELD);
 			}
 			chkFld(acntRec, "ACCOUNT_UC", fld.getValAsStr().ToUpper());
 

@@ -350,7 +350,7 @@ namespace com.peltatec.inaport.db.saleslogix {
                         }
             	    }
             	    else {
-            	        throw new MVException(85048, new object[] { acntKey.getMatchVal() });
+            	        throw new MVException(MVErrors.SLX_NOPRIMARYACCADD, new object[] { acntKey.getMatchVal() });
             	    }
                 }
             }

@@ -222,12 +222,12 @@ namespace com.peltatec.inaport.db.saleslogix
 				// No BRANCHOPTIONS row, or an empty path, aborts the insert with error 85013.
 				if (result == null || result.Length < 1)
 				{
-					throw new MVException(85013);
+					throw new MVException(MVErrors.SLX_NOATTACHDIR);
 				}
 				m_attachPath = result[0][0];
 				if (m_attachPath == null || m_attachPath.Equals(""))
 				{
-					throw new MVException(85013);
+					throw new MVException(MVErrors.SLX_NOATTACHDIR);
 				}
 				m_attachPath += @"\";
 			}

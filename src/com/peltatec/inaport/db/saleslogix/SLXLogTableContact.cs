@@ -177,7 +177,7 @@ namespace com.peltatec.inaport.db.saleslogix
 			{
 				// The account that this contact is associated with has had an unrecoverable error, or failed with IGNORESEND.
 				// Throw an exception and skip this contact
-				throw new MVException(85012);
+				throw new MVException(MVErrors.SLX_CONTMUSTHAVEPARENT);
 			}
 			String newContID;
 			String newLeadSourceID;

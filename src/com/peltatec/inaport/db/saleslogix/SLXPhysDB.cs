@@ -52,7 +52,7 @@ namespace com.peltatec.inaport.db.saleslogix
 			{
 				if (dlog.IsDebugEnabled)
 					dlog.Debug("getRWPassword: " + e.Message);
-				throw new MVException(85004, e.Message);
+				throw new MVException(MVErrors.SLX_FAIL_RWPASSWORD, e.Message);
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace com.peltatec.inaport.db.saleslogix
 			}
 			catch (Exception e)
 			{
-				throw new MVException(85003, tableName, e.Message);
+				throw new MVException(MVErrors.SLX_GENIDSERROR, tableName, e.Message);
 			}
 		}
 

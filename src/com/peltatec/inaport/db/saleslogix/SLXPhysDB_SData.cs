@@ -33,13 +33,13 @@ namespace com.peltatec.inaport.db.saleslogix
         public void buildIdList(ArrayList idList, string tableName, int count)
         {
             string[] s = { "SLXPhysDB_SData.buildIdList" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         public PickListManager getPickListManager()
         {
             string[] s = { "SLXPhysDB_SData.getPickListManager" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
     }
 }

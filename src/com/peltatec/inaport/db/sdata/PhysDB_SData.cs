@@ -118,25 +118,25 @@ namespace com.peltatec.inaport.db.sdata
         protected override DbConnection getServerSchemaCon()
         {
             string[] s = { "SLXPhysDB_SData.getServerSchemaCon" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         protected override DbConnection getDatabaseSchemaCon()
         {
             string[] s = { "SLXPhysDB_SData.getDatabaseSchemaCon" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         public override DbConnection getDataCon()
         {
             string[] s = { "SLXPhysDB_SData.getDataCon" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         protected override DbConnection openConnection(string conStr)
         {
             string[] s = { "SLXPhysDB_SData.openConnection" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         public override string getLicenseStr()
@@ -200,14 +200,14 @@ namespace com.peltatec.inaport.db.sdata
                     sMsg = sMsg + "  Inner Exception: " + e.InnerException.Message;
                 }
 
-                throw new MVException(50201, sMsg, m_service.Uri.ToString());
+                throw new MVException(MVErrors.SD_EXCEPTION, sMsg, m_service.Uri.ToString());
             }
         }
 
         public override IntToStr[] getDatabaseSet()
         {
             string[] s = { "PhysDB_SData.getDatabaseSet" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace com.peltatec.inaport.db.sdata
                             Environment.NewLine + sDebug);
                 }
 
-                throw new MVException(50700, tableName, e.Message);
+                throw new MVException(MVErrors.ISINK_RECSCHEMA, tableName, e.Message);
             }
 
 
@@ -603,7 +603,7 @@ namespace com.peltatec.inaport.db.sdata
             {
                 dlog.Fatal("queryUrl: exception: " + Logging.BuildExceptionMsg(e));
 
-                throw new DBRowException(50200, e.Message,
+                throw new DBRowException(MVErrors.SD_QUERYFAIL, e.Message,
                     tblName, whereClause);
             }
         }
@@ -611,7 +611,7 @@ namespace com.peltatec.inaport.db.sdata
         public override async Task<int> openSource()
         {
             string[] s = { "PhysDB_SData.openSource(sqlSelect)" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         public override async Task<int> getFirstRec(ITRecord rec)
@@ -636,7 +636,7 @@ namespace com.peltatec.inaport.db.sdata
         public override void insert(string sql)
         {
             string[] s = { "PhysDB_SData.insert(sql)" };
-            throw new MVException(40, s);
+            throw new MVException(MVErrors.NOTIMPLEMENTED, s);
         }
 
         /////  Overloaded insert to include parent table info

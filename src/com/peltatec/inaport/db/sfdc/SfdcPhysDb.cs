@@ -90,7 +90,7 @@ namespace com.peltatec.inaport.db.sfdc
                     // connector.
                     if(String.IsNullOrEmpty(m_con.Tok_Access))
                     {
-                        int code = 86150;
+                        int code = MVErrors.SFDC_NO_TOKEN;
                         Object[] sa = { m_con.getName() };
                         throw new MVException(code, sa);
 
@@ -104,7 +104,7 @@ namespace com.peltatec.inaport.db.sfdc
             {
                 // Any adapter failure during login becomes a single generic error, dropping the
                 // adapter message.
-                throw new MVException(86156);
+                throw new MVException(MVErrors.SFDC_LOGINFAIL);
             }
             finally
             {
@@ -349,7 +349,7 @@ namespace com.peltatec.inaport.db.sfdc
 
         public async override System.Threading.Tasks.Task<DataTable> queryDT(string tableName, System.Collections.ArrayList requestedFields, string fkFieldName, System.Collections.ArrayList fkVals)
         {
-            int code = 40;
+            int code = MVErrors.NOTIMPLEMENTED;
             object[] sa = { "PhysDB_Sfdc.queryDT" };
             throw new MVException(code, sa);
 
@@ -358,7 +358,7 @@ namespace com.peltatec.inaport.db.sfdc
 
         public override void execsp(string spName, List<DBEnums.DBParams> plist)
         {
-            int code = 40;
+            int code = MVErrors.NOTIMPLEMENTED;
             object[] sa = { "PhysDB_Sfdc.execsp" };
             throw new MVException(code, sa);
 
@@ -366,14 +366,14 @@ namespace com.peltatec.inaport.db.sfdc
 
         public override int execspWithRet(string spName, List<DBEnums.DBParams> plist)
         {
-            int code = 40;
+            int code = MVErrors.NOTIMPLEMENTED;
             object[] sa = { "PhysDB_Sfdc.execspWithRet" };
             throw new MVException(code, sa);
         }
 
         public override void insert(string sql)
         {
-            int code = 40;
+            int code = MVErrors.NOTIMPLEMENTED;
             object[] sa = { "PhysDB_Sfdc.insert(sql)" };
             throw new MVException(code, sa);
         }
@@ -488,7 +488,7 @@ namespace com.peltatec.inaport.db.sfdc
                 }
                 // Adapter errors become row errors carrying the table name and adapter message, so
                 // callers can handle them per row.
-                int code = 86152;
+                int code = MVErrors.SFDC_INSERTFAIL;
                 Object[] sa = { tableName, ex.Message };
                 throw new DBRowException(code, sa);
 
@@ -510,7 +510,7 @@ namespace com.peltatec.inaport.db.sfdc
                 {
                     dlog.Debug("Update:  exception  type: " + ex.GetType().FullName + "  Msg: " + emsg);
                 }
-                int code = 86154;
+                int code = MVErrors.SFDC_UPDATEFAIL;
                 Object[] sa = { tableName, ex.Message };
                 throw new DBRowException(code, sa);
             }
@@ -531,7 +531,7 @@ namespace com.peltatec.inaport.db.sfdc
                     dlog.Debug("Delete:  exception  type: " + ex.GetType().FullName + "  Msg: " + emsg);
                 }
                 // Uses the same error code as Update.
-                int code = 86154;
+                int code = MVErrors.SFDC_DELETEFAIL;
                 Object[] sa = { tableName, ex.Message };
                 throw new DBRowException(code, sa);
             }
@@ -542,7 +542,7 @@ namespace com.peltatec.inaport.db.sfdc
         public async override Task<int> openSource()
         {
             // not supported at the phygical DB.  Logical DB will support naive implementation using SF URL and max records
-            int code = 40;
+            int code = MVErrors.NOTIMPLEMENTED;
             object[] sa = { "SfdcPhysDB.openSource()"};
             throw new MVException(code, sa);
         }

@@ -10,6 +10,7 @@ using com.peltatec.inaport.config;
 using com.peltatec.inaport.db.datadict;
 using com.peltatec.inaport.db.indexes;
 using com.peltatec.utils;
+using com.peltatec.inaport.exceptions;
 
 
 namespace com.peltatec.inaport.db.sfdc
@@ -214,7 +215,7 @@ namespace com.peltatec.inaport.db.sfdc
 					// The primary key lookup must return exactly one row; none or several is
 					// treated as a row error.
 					if (vals == null || vals.Count == 0 || vals.Count > 1){
-						throw new DBRowException(86055, new string[]{myName});
+						throw new DBRowException(MVErrors.DB_FAILREADINFORCHECTARGDIFFERENT, new string[]{myName});
 					}
 
 					// Values come back in the same order as origTgtFldList, so position j maps
@@ -296,7 +297,7 @@ namespace com.peltatec.inaport.db.sfdc
 			catch (AggregateException e) 
 			{
                 dlog.DebugFormat("update: exception: {0}", Logging.BuildExceptionMsg(e, true));
-				throw new DBRowException(86154, new string[]{myName, Logging.BuildExceptionMsg(e, false)}); 
+				throw new DBRowException(MVErrors.SFDC_UPDATEFAIL, new string[]{myName, Logging.BuildExceptionMsg(e, false)}); 
 			}
 			return pkRec;
 		}
