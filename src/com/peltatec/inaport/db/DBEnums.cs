@@ -619,34 +619,34 @@ namespace com.peltatec.inaport.db
     public const int ROW_MATCHFORCHILD_COU = 120;
 
     public static readonly IntToStr[] TABLEOPS = new IntToStr[] {
-      new IntToStr((int)ROW_INSERT, "Create new record always" ),
-			new IntToStr((int)ROW_INSERTNOTEXIST, "Create new record if not existing" ),
-      new IntToStr((int)ROW_UPDATE, "Update existing record - unique match" ),
-      new IntToStr((int)ROW_UPDATEALL, "Update existing record - all matches" ),
-      new IntToStr((int)ROW_UPDATECREATE, "Update existing or create new record - separate maps" ),
-      new IntToStr((int)ROW_UPDATECREATEDUAL, "Update existing or create new record - single map" ),
-      new IntToStr((int)ROW_MATCH, "Match a single existing record" ),
-      new IntToStr((int)ROW_MATCHALL, "Match multiple existing records" ),
-			new IntToStr((int)ROW_MATCHFORCHILD_CNE, "Match for Child 'Create Not Exist' operation" ),
-			new IntToStr((int)ROW_MATCHFORCHILD_COU, "Match for Child 'Create Or Update' operation" )
+      new IntToStr(ROW_INSERT, "Create new record always" ),
+			new IntToStr(ROW_INSERTNOTEXIST, "Create new record if not existing" ),
+      new IntToStr(ROW_UPDATE, "Update existing record - unique match" ),
+      new IntToStr(ROW_UPDATEALL, "Update existing record - all matches" ),
+      new IntToStr(ROW_UPDATECREATE, "Update existing or create new record - separate maps" ),
+      new IntToStr(ROW_UPDATECREATEDUAL, "Update existing or create new record - single map" ),
+      new IntToStr(ROW_MATCH, "Match a single existing record" ),
+      new IntToStr(ROW_MATCHALL, "Match multiple existing records" ),
+			new IntToStr(ROW_MATCHFORCHILD_CNE, "Match for Child 'Create Not Exist' operation" ),
+			new IntToStr(ROW_MATCHFORCHILD_COU, "Match for Child 'Create Or Update' operation" )
     };
 
     /// <summary>
     /// This list repeats TABLEOPS and adds the two delete operations at the end.
     /// </summary>
     public static readonly IntToStr[] TABLEOPS_PRO = new IntToStr[]{
-      new IntToStr((int)ROW_INSERT, "Create new record always" ),
-			new IntToStr((int)ROW_INSERTNOTEXIST, "Create new record if not existing" ),
-      new IntToStr((int)ROW_UPDATE, "Update existing record - unique match" ),
-      new IntToStr((int)ROW_UPDATEALL, "Update existing record - all matches" ),
-      new IntToStr((int)ROW_UPDATECREATE, "Update existing or create new record - separate maps" ),
-      new IntToStr((int)ROW_UPDATECREATEDUAL, "Update existing or create new record - single map" ),
-      new IntToStr((int)ROW_MATCH, "Match a single existing record" ),
-      new IntToStr((int)ROW_MATCHALL, "Match multiple existing records" ),
-			new IntToStr((int)ROW_MATCHFORCHILD_CNE, "Match for Child 'Create Not Exist' operation" ),
-			new IntToStr((int)ROW_MATCHFORCHILD_COU, "Match for Child 'Create Or Update' operation" ),
-			new IntToStr((int)ROW_DEL, "(PRO) Delete a single existing record" ),
-      new IntToStr((int)ROW_DELALL, "(PRO) Delete multiple existing records" ),
+      new IntToStr(ROW_INSERT, "Create new record always" ),
+			new IntToStr(ROW_INSERTNOTEXIST, "Create new record if not existing" ),
+      new IntToStr(ROW_UPDATE, "Update existing record - unique match" ),
+      new IntToStr(ROW_UPDATEALL, "Update existing record - all matches" ),
+      new IntToStr(ROW_UPDATECREATE, "Update existing or create new record - separate maps" ),
+      new IntToStr(ROW_UPDATECREATEDUAL, "Update existing or create new record - single map" ),
+      new IntToStr(ROW_MATCH, "Match a single existing record" ),
+      new IntToStr(ROW_MATCHALL, "Match multiple existing records" ),
+			new IntToStr(ROW_MATCHFORCHILD_CNE, "Match for Child 'Create Not Exist' operation" ),
+			new IntToStr(ROW_MATCHFORCHILD_COU, "Match for Child 'Create Or Update' operation" ),
+			new IntToStr(ROW_DEL, "(PRO) Delete a single existing record" ),
+      new IntToStr(ROW_DELALL, "(PRO) Delete multiple existing records" ),
     };
 
     public const int ERR_NOMATCH = 10;
@@ -664,11 +664,11 @@ namespace com.peltatec.inaport.db
     /// ERRACT_STOPTRANS (30).
     /// </summary>
     public static readonly IntToStr[] ERROPTS = new IntToStr[] {
-      new IntToStr((int)ERRACT_CONTINUE, "Continue processing this source row" ),
-      new IntToStr((int)ERRACT_STOPROW, "Stop processing this source row" ),
-			new IntToStr((int)ERRACT_STOPROW_ROLLBACK, "Stop processing this source row and rollback the transaction" ),
-			new IntToStr((int)ERRACT_STOPTRANS, "Stop the run" ),
-			new IntToStr((int)ERRACT_STOPTRANS_ROLLBACK, "Stop the run and rollback the transation" )
+      new IntToStr(ERRACT_CONTINUE, "Continue processing this source row" ),
+      new IntToStr(ERRACT_STOPROW, "Stop processing this source row" ),
+			new IntToStr(ERRACT_STOPROW_ROLLBACK, "Stop processing this source row and rollback the transaction" ),
+			new IntToStr(ERRACT_STOPTRANS, "Stop the run" ),
+			new IntToStr(ERRACT_STOPTRANS_ROLLBACK, "Stop the run and rollback the transation" )
     };
 
     // maps row oper type to the default actions for data error, no match and multiple match

@@ -1507,17 +1507,17 @@ namespace com.peltatec.inaport.db
                                         break;
 
                                     case 20:
-                                        Int16 fldValInt16 = (Int16)rdr.GetInt16(j);
+                                        Int16 fldValInt16 = rdr.GetInt16(j);
                                         row[j] = fldValInt16.ToString("G", nfi);
                                         break;
 
                                     case 22:
-                                        Int32 fldValInt32 = (Int32)rdr.GetInt32(j);
+                                        Int32 fldValInt32 = rdr.GetInt32(j);
                                         row[j] = fldValInt32.ToString("G", nfi);
                                         break;
 
                                     case 24:
-                                        Int64 fldValInt64 = (Int64)rdr.GetInt64(j);
+                                        Int64 fldValInt64 = rdr.GetInt64(j);
                                         row[j] = fldValInt64.ToString("G", nfi);
                                         break;
 
@@ -2901,7 +2901,7 @@ namespace com.peltatec.inaport.db
                     {
                         string val = fld.getValAsStr();
                         val = val.Replace("\0", "");
-                        fld.setVal((object)val);
+                        fld.setVal(val);
                     }
                 }
                 if (dlog.IsDebugEnabled)

@@ -22,7 +22,7 @@ namespace com.peltatec.inaport.db.connectors{
 			if (cp == null){
 				cp = new ConnectorParam(ConnectorParam.TYPE_BOOL, "useXML", "Use XML for source", "Use XML API");
 				cp.setValue(false);
-				m_conParams.put((ConfigBaseKeyed)cp);	
+				m_conParams.put(cp);	
 			}
 
 			return cp.getBoolValue();

@@ -300,7 +300,7 @@ namespace com.peltatec.inaport.db.connectors
 				m_conParams.put(connectorParam.getKey(), connectorParam);
 			}
 
-			((ConnectorParam)connectorParam).setValue(val);
+			connectorParam.setValue(val);
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace com.peltatec.inaport.db.connectors
 				m_conParams.put(connectorParam.getKey(), connectorParam);
 			}
 
-			return(((ConnectorParam)connectorParam).getValue());
+			return(connectorParam.getValue());
 		}
 
 		/// <summary>

@@ -160,7 +160,7 @@ namespace com.peltatec.inaport.db.goldmine {
 			// The account number comes from the inserted row, so the row cache and the later group
 			// and track instructions use the key the database assigned.
 			retKey = physTable.insertRec(targRec, parentKey);
-			updateRowCache(C1.ACCOUNTNO, (string)retKey.getMatchVal());
+			updateRowCache(C1.ACCOUNTNO, retKey.getMatchVal());
 		
 			// Instructions run only after the insert, because they read ACCOUNTNO from targRec.
 			postProcInst(targRec);
@@ -180,7 +180,7 @@ namespace com.peltatec.inaport.db.goldmine {
 				// The new CONTACT2 row's recid is looked up by account number so it can be added
 				// to the CONTACT2 index; nothing is added unless exactly one row with one column
 				// comes back.
-				string[][] c2data = m_gmPhysDB.query("select recid from contact2 where accountno = '" + global::com.peltatec.utils.Utils.chkQuotes((string)retKey.getMatchVal()) + "'");
+				string[][] c2data = m_gmPhysDB.query("select recid from contact2 where accountno = '" + global::com.peltatec.utils.Utils.chkQuotes(retKey.getMatchVal()) + "'");
 				if(c2data != null && c2data.Length == 1 && c2data[0].Length ==1){
 					ITRecord c2Rec = new ITRecord(m_c2recSchema);
 					c2Rec.addField("RECID", c2data[0][0], true);
@@ -227,7 +227,7 @@ namespace com.peltatec.inaport.db.goldmine {
 				if(overwriteNotes){
 					// The stored notes are read before the update runs, because the update
 					// overwrites the NOTES column.
-					results = m_gmPhysDB.query("SELECT notes FROM CONTACT1 WHERE accountno = '" + global::com.peltatec.utils.Utils.chkQuotes((string)recPK.getMatchVal()) + "'");
+					results = m_gmPhysDB.query("SELECT notes FROM CONTACT1 WHERE accountno = '" + global::com.peltatec.utils.Utils.chkQuotes(recPK.getMatchVal()) + "'");
 					// If the account has no CONTACT1 row, nothing is prepended.
 					if(results != null && results.Length > 0)
 						origNotes = results[0][0];
@@ -244,7 +244,7 @@ namespace com.peltatec.inaport.db.goldmine {
 				notesFld.setValAsStr(notes);
 			} // if(NOTES field dirty)
 			retKey =  physTable.updateRec(targRec, recPK, parentKey);
-			updateRowCache(C1.ACCOUNTNO, (string)retKey.getMatchVal());
+			updateRowCache(C1.ACCOUNTNO, retKey.getMatchVal());
 			postProcInst(targRec);
 			return retKey;
 			

@@ -60,7 +60,7 @@ namespace com.peltatec.inaport.db.goldmine
             {
                 for (int i = 0; i < nvPairs.Length; i++) 
                 {
-                    string[] arr = (string[])nvPairs [i];
+                    string[] arr = nvPairs [i];
                     b.Append ("<data name=\"" + SecurityElement.Escape (arr [0]) + "\">" + SecurityElement.Escape (arr [1]) + "</data>");
                 }
             }
@@ -86,7 +86,7 @@ namespace com.peltatec.inaport.db.goldmine
             {
                 for (int i = 0; i < nvPairs.Length; ++i)
                 {
-                    string[] nvPair = (string[])nvPairs[i];
+                    string[] nvPair = nvPairs[i];
                     w.WriteStartElement("data");
                     w.WriteAttributeString("name", nvPair[0]);
                     w.WriteString(nvPair[1]);

@@ -95,7 +95,7 @@ namespace com.peltatec.inaport.db.indexes
             m_upper = indexDef.getFuzzyUpper();
             m_userReview = indexDef.getUserReview();
             m_manager = indexManager;
-            m_tableOp = (int) indexManager.getTableNode().getOp();
+            m_tableOp = indexManager.getTableNode().getOp();
             m_physDB = physDB;
 
             // The forward index is built only when the table operation differs from 10. When it is

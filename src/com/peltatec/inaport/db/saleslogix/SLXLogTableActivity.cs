@@ -206,7 +206,7 @@ namespace com.peltatec.inaport.db.saleslogix {
             // The physical schema is extended once with vfCONFIRMED, using the next free field ID;
             // later calls return that cached schema.
             if (myRecSchema == null) {
-                myRecSchema = ((SLXPhysTable)m_physTable).getRecordSchema();
+                myRecSchema = m_physTable.getRecordSchema();
                 int nextFldId = myRecSchema.getMaxFieldId() + 1;
                 String nextFldName = "vfCONFIRMED";
                 int nextFldLen = 1;

@@ -264,10 +264,10 @@ namespace com.peltatec.inaport.db.sfdc
                         continue;
                     ui = new SFDCUserInfo(r[0], r[1], r[2], r[3]);
                     m_userInfoList.Add(ui);
-                    dlog.Debug("     User:  "  + (String) r[0] + "  " + ui.ToString());
+                    dlog.Debug("     User:  "  + r[0] + "  " + ui.ToString());
                 }
 			}
-			return (ArrayList) m_userInfoList;
+			return m_userInfoList;
 		}
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace com.peltatec.inaport.db.sfdc
                 ITFieldSchema afs = itf.getFieldSchema();
                 // The schema is keyed by lowercase name; a field absent from the schema gives a
                 // null fmd.
-                SfdcFieldMetadata fmd = (SfdcFieldMetadata)tableMetaData.FieldsByName[key.ToLowerInvariant()];
+                SfdcFieldMetadata fmd = tableMetaData.FieldsByName[key.ToLowerInvariant()];
                 object o = itf.getVal();
                 if (itf.isNull() && afs.getType() != DBEnums.DataType.BOOLEAN)
                       val = "NULL_VALUE";
@@ -617,7 +617,7 @@ namespace com.peltatec.inaport.db.sfdc
             {
                 String fieldName = pair.Key;
                 ITFieldSchema afs = m_srcRecSchema.getFieldSchema(fieldName);
-                ITField fld = rec.addField(afs.getFieldId(), (Object)pair.Value, afs);
+                ITField fld = rec.addField(afs.getFieldId(), pair.Value, afs);
 
                 // When null snipping is on, embedded NUL characters are removed from string
                 // values.
@@ -625,7 +625,7 @@ namespace com.peltatec.inaport.db.sfdc
                 {
                     String str = fld.getValAsStr();
                     str = str.Replace("\0", String.Empty);
-                    fld.setVal((Object)str);
+                    fld.setVal(str);
                 }
 
             }

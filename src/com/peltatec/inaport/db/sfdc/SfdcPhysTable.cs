@@ -241,7 +241,7 @@ namespace com.peltatec.inaport.db.sfdc
 											"::   targVal ::" + (origTgtFldMap.ContainsKey(fldName) ? origTgtFldMap[fldName] : null) + "::");
 									}
 									if (origTgtFldMap.ContainsKey(fldName)){
-										string targVal = (string)origTgtFldMap[fldName];
+										string targVal = origTgtFldMap[fldName];
 										// An empty string, null or the NULL_VALUE marker all count
 										// as blank.
 										bool targIsBlank = (targVal == null || targVal.Equals("") || targVal.Equals("NULL_VALUE"));
