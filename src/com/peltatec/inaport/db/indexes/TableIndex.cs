@@ -85,7 +85,7 @@ namespace com.peltatec.inaport.db.indexes
 				m_srcPhysDB = Globals.SourcePhysDB;
 			}
 
-			m_needIndex = m_tableOp != 10;
+			m_needIndex = m_tableOp != DBEnums.ROW_INSERT;
 			m_needRowPKVals = (m_tableOp != 50 && m_tableOp != 70 && m_tableOp != 80 && m_tableOp != 110 && m_tableOp != 120);
 																// 50 = REF_SELECT
 																// 70 = REL_ADD_REAL

@@ -100,7 +100,7 @@ namespace com.peltatec.inaport.db.indexes
 
             // The forward index is built only when the table operation differs from 10. When it is
             // not built, buildIndex, addRow and updateRow return at once.
-            m_needIndex = m_tableOp != USERREVIEW_NONE;
+            m_needIndex = m_tableOp != DBEnums.ROW_INSERT;
             com.peltatec.inaport.profile.IPIndexMap fkMap = indexDef.getFKMap();
             // An FK map counts only if its target expression is non-null and non-empty.
             bool hasFKMap = (fkMap != null && fkMap.getTargExpr() != null && !fkMap.getTargExpr().Equals(""));
