@@ -13,20 +13,20 @@ namespace com.peltatec.inaport.db.connectors
 	//  Class Constructor
 	// ==================================================================
     private ConnectorParam[] initParams = {
-			new ConnectorParam (10, "sessionId", "Session ID", 
+			new ConnectorParam (ConnectorParam.TYPE_STR, "sessionId", "Session ID", 
 				"Session ID if still logged in"),
-			new ConnectorParam(10, "urlLoggedIn", "URL of logged in session",
+			new ConnectorParam(ConnectorParam.TYPE_STR, "urlLoggedIn", "URL of logged in session",
 				"URL of logged in session"),
-			new ConnectorParam (60, "useProxy", "Use proxy Server",
+			new ConnectorParam (ConnectorParam.TYPE_BOOL, "useProxy", "Use proxy Server",
 				"If true, use a proxy server"),
-			new ConnectorParam (60, "useDefCredentials", "Use default credentials", "If true, use default credentials when connecting to proxy server"),
-			new ConnectorParam (10, "proxyURL", "Proxy server URL",
+			new ConnectorParam (ConnectorParam.TYPE_BOOL, "useDefCredentials", "Use default credentials", "If true, use default credentials when connecting to proxy server"),
+			new ConnectorParam (ConnectorParam.TYPE_STR, "proxyURL", "Proxy server URL",
 				"Proxy server URL"),
-			new ConnectorParam (70, "proxyPort", "Proxy server port",
+			new ConnectorParam (ConnectorParam.TYPE_INT, "proxyPort", "Proxy server port",
 				"Proxy server port"),
-			new ConnectorParam (10, "proxyLogin", "proxy server login",
+			new ConnectorParam (ConnectorParam.TYPE_STR, "proxyLogin", "proxy server login",
 				"Proxy server login"),
-			new ConnectorParam (12, "proxyPwd", "Proxy server password",
+			new ConnectorParam (ConnectorParam.TYPE_CRYPTSTR, "proxyPwd", "Proxy server password",
 				"Proxy server password"),
 		};
 	
@@ -154,7 +154,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam (60, "useProxy", "Use proxy Server",
+			param = new ConnectorParam (ConnectorParam.TYPE_BOOL, "useProxy", "Use proxy Server",
 				"If true, use a proxy server");
 			param.setValue(false);
 			m_conParams.put (param.getKey(), param);
@@ -181,7 +181,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam (60, "useDefCredentials", "Use default credentials", "If true, use default credentials when connecting to proxy server");
+			param = new ConnectorParam (ConnectorParam.TYPE_BOOL, "useDefCredentials", "Use default credentials", "If true, use default credentials when connecting to proxy server");
 			param.setValue(true);
 			m_conParams.put (param.getKey(), param);
 		}	
@@ -202,7 +202,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam (10, "proxyURL", "Proxy server URL",
+			param = new ConnectorParam (ConnectorParam.TYPE_STR, "proxyURL", "Proxy server URL",
 				"Proxy server URL");
 			param.setValue("");
 			m_conParams.put (param.getKey(), param);
@@ -224,7 +224,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam(70, "proxyPort", "Proxy server port",
+			param = new ConnectorParam(ConnectorParam.TYPE_INT, "proxyPort", "Proxy server port",
 				"Proxy server port");
 			param.setValue (80);
 			m_conParams.put (param.getKey(), param);
@@ -245,7 +245,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam(10, "proxyLogin", "proxy server login",
+			param = new ConnectorParam(ConnectorParam.TYPE_STR, "proxyLogin", "proxy server login",
 				"Proxy server login");
 			param.setValue("");
 			m_conParams.put (param.getKey(), param);
@@ -266,7 +266,7 @@ namespace com.peltatec.inaport.db.connectors
 		// we must create it
 		if (param == null)
 		{
-			param = new ConnectorParam(12, "proxyPwd", "Proxy server password",
+			param = new ConnectorParam(ConnectorParam.TYPE_CRYPTSTR, "proxyPwd", "Proxy server password",
 				"Proxy server password");
 			param.setValue ("");
 			m_conParams.put (param.getKey(), param);

@@ -40,7 +40,7 @@ namespace com.peltatec.inaport.db.connectors
 		//of labels defined in getParamLabels()
 		private ConnectorParam[] initParams=
 			{ 
-				new ConnectorParam( 10,"slxPortNumber","SLX Port Number",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"slxPortNumber","SLX Port Number",
 									"The port that the SLX Server is listening on."),
 			};
 
@@ -91,7 +91,7 @@ namespace com.peltatec.inaport.db.connectors
 			// first use instead of failing.
 			if(cp == null )
 			{
-				cp = new ConnectorParam( 10,"slxPortNumber","SLX Port Number",
+				cp = new ConnectorParam( ConnectorParam.TYPE_STR,"slxPortNumber","SLX Port Number",
 					"The port that the SLX Server is listening on.");
 				m_conParams.put(cp.getKey(), cp);
 			}
@@ -112,7 +112,7 @@ namespace com.peltatec.inaport.db.connectors
 			// replace it with 1706.
 			if(cp == null)
 			{
-				cp = new ConnectorParam( 10,"slxPortNumber","SLX Port Number",
+				cp = new ConnectorParam( ConnectorParam.TYPE_STR,"slxPortNumber","SLX Port Number",
 					"The port that the SLX Server is listening on.");
 				cp.setValue("1706");
 				m_conParams.put(cp.getKey(), cp);

@@ -30,25 +30,25 @@ namespace com.peltatec.inaport.db.connectors
 		//of labels defined in getParamLabels()
 		private ConnectorParam[] initParams=
 			{ 
-				new ConnectorParam( 10,"physServerName","Server Name",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"physServerName","Server Name",
 									"Name of the SQL Server holding the SalesLogix database, or the name of the Oracle service."),
-				new ConnectorParam( 10,"defSLXUserId","Default SLX User Name",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"defSLXUserId","Default SLX User Name",
 									"Default User Name to use when creating/modifying rows"),
-				new ConnectorParam( 10,"defSLXOwnerId","Default SLX Owner",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"defSLXOwnerId","Default SLX Owner",
 									"Default owner for new accounts"),
-				new ConnectorParam( 10,"defSiteCode","Default SLX Branch",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"defSiteCode","Default SLX Branch",
 									"Sitecode ID to use for attachments"),
-				new ConnectorParam( 60,"useDirectCon","Use direct connection for read/write",
+				new ConnectorParam( ConnectorParam.TYPE_BOOL,"useDirectCon","Use direct connection for read/write",
 									"Provides a direct connection instead of using the SLX OLEDB provider"),
-				new	ConnectorParam( 10,"physLoginName","User ID",
+				new	ConnectorParam( ConnectorParam.TYPE_STR,"physLoginName","User ID",
 									"Database login account"),
-				new ConnectorParam( 12,"physPassword","User password",
+				new ConnectorParam( ConnectorParam.TYPE_CRYPTSTR,"physPassword","User password",
 									"Password for the login account"),
-				new ConnectorParam( 10,"physDatabaseName","SQL Server Database",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"physDatabaseName","SQL Server Database",
 									"Name of the SalesLogix database in SQL Server"),
-				new ConnectorParam( 10,"providerName","Provider Name",
+				new ConnectorParam( ConnectorParam.TYPE_STR,"providerName","Provider Name",
 									"Provider Name (e.g. MSDAORA, OraOLEDB.Oracle)"),
-				new ConnectorParam( 60,"oracle9","Oracle 9 Used",
+				new ConnectorParam( ConnectorParam.TYPE_BOOL,"oracle9","Oracle 9 Used",
 									"This connector uses Oracle 9 onwards")
 			};
 
@@ -295,7 +295,7 @@ namespace com.peltatec.inaport.db.connectors
 
 			if(connectorParam == null )
 			{
-				connectorParam = new ConnectorParam(10,"defSiteCode","Default SLX Branch",
+				connectorParam = new ConnectorParam(ConnectorParam.TYPE_STR,"defSiteCode","Default SLX Branch",
 					"Sitecode ID to use for attachments");
 				m_conParams.put(connectorParam.getKey(), connectorParam);
 			}
@@ -313,7 +313,7 @@ namespace com.peltatec.inaport.db.connectors
 
 			if(connectorParam == null )
 			{
-				connectorParam = new ConnectorParam(10,"defSiteCode","Default SLX Branch",
+				connectorParam = new ConnectorParam(ConnectorParam.TYPE_STR,"defSiteCode","Default SLX Branch",
 					"Sitecode ID to use for attachments");
 				m_conParams.put(connectorParam.getKey(), connectorParam);
 			}
