@@ -89,7 +89,7 @@ namespace com.peltatec.inaport.db.connectors
   }	// end getID()
 
   public override int getDSType() {
-    return 100;
+    return DSO_SERVER;
   }	// end getDSType()
 
   public override string getTypeDesc() 

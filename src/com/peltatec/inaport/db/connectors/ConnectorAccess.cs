@@ -126,7 +126,7 @@ namespace com.peltatec.inaport.db.connectors
 
         public override int getDSType()
         {
-            return 110;
+            return DSO_FILE;
         }
 
         public override IntToStr[] getDSList()

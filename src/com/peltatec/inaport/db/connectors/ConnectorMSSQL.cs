@@ -177,7 +177,7 @@ namespace com.peltatec.inaport.db.connectors
         /// Used by the screen to decide what types of editor controls etc. it needs to present.</summary>
         public override int getDSType()
         {
-            return 100;
+            return DSO_SERVER;
         }
 
         /// <summary>Return a predefined list for the data source.

@@ -73,7 +73,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// </summary>
 		public override int getDSType()
 		{
-			return 120;
+			return DSO_GEN_LIST;
 		}
 
 		/// <summary>

@@ -115,7 +115,7 @@ namespace com.peltatec.inaport.db.connectors
 		/// </summary>
 		public override int getDSType()
 		{
-			return 110;
+			return DSO_FILE;
 		}
 
 		/// <summary>

@@ -145,7 +145,7 @@ namespace com.peltatec.inaport.db.connectors
 
         public override int getDSType()
         {
-            return 100;
+            return DSO_SERVER;
         }
 
         public override string getTypeDesc()
