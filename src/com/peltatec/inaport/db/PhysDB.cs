@@ -1543,9 +1543,8 @@ namespace com.peltatec.inaport.db
                                 }
                             }
                         }
-                        catch (InvalidCastException ex)
+                        catch (InvalidCastException)
                         {
-                            string iccEx = ex.Message;
                             object fldVal = ((IDataRecord)rdr)[j];
                             dlog.Debug("queryALCmd: InvalidCastException  - fldNo: " + j.ToString()
                                 + "  reportedFldType: " + rdr.GetFieldType(j).FullName

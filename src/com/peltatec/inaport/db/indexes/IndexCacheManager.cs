@@ -197,9 +197,8 @@ namespace com.peltatec.inaport.db.indexes
 				}
 				stack = parser.parse(physExpr);
 			}
-			catch (ParseException e)
+			catch (ParseException)
 			{
-				string msg = e.Message;
 				// A parse failure is reported with both the logical and the translated expression.
 				throw new MVException(MVErrors.F_INDEXPARSEERROR, new String[]{manager.getTableNode().getTableName(),logExpr,physExpr});
 			}

@@ -41,9 +41,8 @@ namespace com.peltatec.inaport.db.indexes
 			{
 				this.stack = parser.parse(exp);
 			}
-			catch(ParseException e)
+			catch(ParseException)
 			{
-				string msg = e.Message;
 				throw new MVException(MVErrors.F_PARSEERROR_EXPR, new string[]{exp});
 			}
 
@@ -170,9 +169,8 @@ namespace com.peltatec.inaport.db.indexes
 				}
 				eval = null;
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				string exc = e.Message;
 				throw new MVException(MVErrors.INDEX_EXPREVAL, new String[]{exp});
 			}
 			if (eval is String) {

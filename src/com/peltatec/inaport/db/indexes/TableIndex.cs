@@ -307,9 +307,8 @@ namespace com.peltatec.inaport.db.indexes
 					{
 						m_rowPKVals.Add(newRowPK.getMatchVal(),matchVal);
 					}
-					catch(ArgumentException xcp)
+					catch(ArgumentException)
 					{
-						string x = xcp.Message;
 						int errCd = MVErrors.INDEX_DUPPRIMKEY;
 						object[] msgArgs = {m_manager.getTableNode().getTableName(),newRowPK.getMatchVal()};
 						throw new MVException(errCd,msgArgs);
