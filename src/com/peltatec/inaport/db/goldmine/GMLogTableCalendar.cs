@@ -56,8 +56,7 @@ namespace com.peltatec.inaport.db.goldmine
                     if (qStatus.Length == 1) {
                         // Keeps the stored first character and sets the second to 1, so a stored
                         // "X" or "X0" becomes "X1"; with no stored row " 1" stays.
-                        string stored = qStatus[0][0] ?? "";
-                        status = (stored.Length > 0 ? stored.Substring(0, 1) : " ") + "1" + (stored.Length > 2 ? stored.Substring(2) : "");
+                        status = GMUtils.setNotesFlag(qStatus[0][0]);
                     }
                 }
             }

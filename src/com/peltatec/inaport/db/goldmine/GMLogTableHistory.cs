@@ -69,10 +69,7 @@ namespace com.peltatec.inaport.db.goldmine
 					result = m_gmPhysDB.query("SELECT status FROM conthist WHERE " +
 						"recid = '" + (recPK.getMatchVal() + "").Replace("'", "''") + "'");
 					if(result.Length == 1)
-					{
-						string stored = result[0][0] ?? "";
-						defStatus = (stored.Length > 0 ? stored.Substring(0, 1) : " ") + "1" + (stored.Length > 2 ? stored.Substring(2) : "");
-					}
+						defStatus = GMUtils.setNotesFlag(result[0][0]);
 				}
 			}
 

@@ -35,6 +35,16 @@ namespace com.peltatec.inaport.db.goldmine
 			return val.Equals("TRUE") || val.Equals("T") || val.Equals("Y") || val.Equals("YES") || val.Equals("1");
 		}
 
+		/// <summary>
+		/// A stored status with its second character, the notes flag, set to 1: "X" or "X0" becomes
+		/// "X1", a missing first character is a blank.
+		/// </summary>
+		public static string setNotesFlag(string stored)
+		{
+			stored = stored ?? "";
+			return (stored.Length > 0 ? stored.Substring(0, 1) : " ") + "1" + (stored.Length > 2 ? stored.Substring(2) : "");
+		}
+
 		public static string makeUserName(string loginName)
 		{
 			string user = (loginName == null ? "" : loginName.Trim().ToUpper());
