@@ -55,6 +55,8 @@ namespace InaPort.Tests
 		/// name and updated. Each address gets its Address_Link, and each phone and e-mail the ids
 		/// of its person and company (for Bob the company is read back from the CRM). Ann's address
 		/// is by the user setCRMUserByName finds in the CRM; Bob's falls back to the connector's.
+		/// Each communication keeps the user id its map gives, and the attachment field is in the
+		/// table's definition.
 		/// </summary>
 		[Fact]
 		public void AWebServiceRunInsertsCompanyPersonAddressPhoneEmailAndUpdatesByIndex()
@@ -68,6 +70,7 @@ namespace InaPort.Tests
 				["phone"] = new[] { "Phon_PhoneId", "Phon_CompanyID", "Phon_PersonID", "Phon_Type", "Phon_Number" },
 				["email"] = new[] { "Emai_EmailId", "Emai_CompanyID", "Emai_PersonID", "Emai_Type", "Emai_EmailAddress" },
 				["users"] = new[] { "User_UserId", "User_Logon", "User_FirstName", "User_LastName" },
+				["communication"] = new[] { "Comm_CommunicationId", "Comm_Note", "Comm_CreatedBy", "Comm_CreatedDate", "Comm_UpdatedBy", "Comm_UpdatedDate" },
 			};
 			using (var server = new SageCRMServer(fields))
 			{
@@ -91,6 +94,8 @@ namespace InaPort.Tests
 					.addMap("iif(#first = \"Ann\", setCRMUserByName(\"JSmith\"), skipFld())", "", "Addr_CreatedBy", 0, false, false, "");
 				Node("PHONE", pers, DBEnums.ROW_INSERT, "Phon_PhoneId", "phone", "Phon_Number");
 				Node("EMAIL", pers, DBEnums.ROW_INSERT, "Emai_EmailId", "email", "Emai_EmailAddress");
+				Node("COMMUNICATION", pers, DBEnums.ROW_INSERT, "Comm_CommunicationId", "email", "Comm_Note").getInsertMap()
+					.addMap("\"12\"", "", "userid", 0, false, false, "");
 
 				var p = new IPProfileData();
 				p.setRootNode(comp);
@@ -124,6 +129,9 @@ namespace InaPort.Tests
 				Assert.Equal(new[] { "555-0101", "555-0202" }, server.Rows("phone").Select(r => r["Phon_Number"]));
 				Assert.Equal(owners, server.Rows("email").Select(r => new[] { r["Emai_CompanyID"], r["Emai_PersonID"] }));
 				Assert.Equal("Business", server.Rows("email")[0]["Emai_Type"]);
+				Assert.Equal(owners, server.Rows("communication").Select(r => new[] { r["companyid"], r["personid"] }));
+				Assert.All(server.Rows("communication"), r => Assert.Equal("12", r["userid"]));
+				Assert.NotNull(targ.getDatabaseDef().getTable("COMMUNICATION").getField(AccPacLogTableCommunication.F_COMM_VF_ATTACH));
 				Assert.Equal("logon", server.Calls[0]);
 				Assert.Contains("updaterecord person", server.Calls);
 				Assert.Equal("logoff", server.Calls.Last());

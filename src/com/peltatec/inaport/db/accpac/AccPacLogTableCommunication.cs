@@ -409,7 +409,7 @@ namespace com.peltatec.inaport.db.accpac
                 }
 
                 i = this.myRecSchema.getMaxFieldId() + 1;
-                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_BCC, F_COMM_VF_ATTACH, DBEnums.DataType.LONGVARCHAR, 1);
+                f = new ITFieldSchema(i, 64000, i, F_COMM_VF_ATTACH, F_COMM_VF_ATTACH, DBEnums.DataType.LONGVARCHAR, 1);
                 this.myRecSchema.addFieldSchema(f);
 
                 tbl = this.conBase.getDatabaseDef().getTable("COMMUNICATION");
@@ -417,7 +417,7 @@ namespace com.peltatec.inaport.db.accpac
 
                 if (dd == null)
                 {
-                    dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_BCC, AccPacLogTableCommunication.F_COMM_VF_BCC,
+                    dd = new DDField(AccPacLogTableCommunication.F_COMM_VF_ATTACH, AccPacLogTableCommunication.F_COMM_VF_ATTACH,
                            "", DBEnums.DataType.LONGVARCHAR, 64000);
                     tbl.addField(dd);
                 }
@@ -809,7 +809,7 @@ namespace com.peltatec.inaport.db.accpac
                 }
                 if (userId != null && !userId.Equals("NULL_VALUE"))
                 {
-                    this.chkFld(commRec, F_COMM_WS_USERID, Convert.ToInt32(user));
+                    this.chkFld(commRec, F_COMM_WS_USERID, Convert.ToInt32(userId)).setDirty(true);
                 }
             }
 
