@@ -34,6 +34,7 @@ namespace com.peltatec.inaport.db.connectors
 
         public ConnectorAccPac57Oracle() : base()
         {
+            setKey("AccPac57Oracle");
             for (int i = 0; i < initParams.Length; i++)
             {
                 // An Oracle connector keeps every SQL Server param from the base classes and only
