@@ -217,13 +217,16 @@ namespace InaPort.Tests
 	/// <summary>
 	/// HubSpot REST stand-in: the OAuth code "hs-code" gets the token; contact properties
 	/// (email, firstname, lastname), contact lists (one static list), all contacts and search
-	/// (q in any property), create (409 for a known email) and update of a contact by vid.
+	/// (q in any property), create (409 for a known email) and update of a contact by vid, and
+	/// adding (by vid or email) and removing (by vid) members of the list.
 	/// </summary>
 	public sealed class HubspotServer : RestServer
 	{
 		private int m_nextVid = 101;
 		/// <summary>Contacts by vid, properties by name.</summary>
 		public readonly SortedDictionary<int, Dictionary<string, string>> Contacts = new SortedDictionary<int, Dictionary<string, string>>();
+		/// <summary>The vids of the one list's members.</summary>
+		public readonly SortedSet<int> Newsletter = new SortedSet<int>();
 
 		public HubspotServer(int maxRequests = 200, int lifetimeMs = 60000, int port = 0) : base("hs-token", maxRequests, lifetimeMs, port) { }
 
@@ -272,6 +275,16 @@ namespace InaPort.Tests
 				string q = query["q"];
 				var found = Contacts.Keys.Where(v => q == null || Contacts[v].Values.Any(val => val != null && val.Contains(q)));
 				return new JObject { ["contacts"] = new JArray(found.Select(v => contact(v, props))), ["has-more"] = false, ["vid-offset"] = 0, ["offset"] = 0 }.ToString();
+			}
+			Match list = Regex.Match(path, @"^/contacts/v1/lists/1/(add|remove)$");
+			if (method == "POST" && list.Success)
+			{
+				JObject req = JObject.Parse(body);
+				var vids = (req["vids"] ?? new JArray()).Select(v => (int)v).Concat((req["emails"] ?? new JArray())
+					.SelectMany(e => Contacts.Keys.Where(v => Contacts[v].ContainsKey("email") && Contacts[v]["email"] == (string)e))).ToList();
+				foreach (int vid in vids)
+					if (list.Groups[1].Value == "add") Newsletter.Add(vid); else Newsletter.Remove(vid);
+				return new JObject { ["updated"] = new JArray(vids) }.ToString();
 			}
 			if (method == "POST")
 			{

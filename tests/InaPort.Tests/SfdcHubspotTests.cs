@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using com.peltatec.inaport.common;
 using com.peltatec.inaport.db;
 using com.peltatec.inaport.db.connectors;
+using com.peltatec.inaport.db.hubspot;
 using com.peltatec.inaport.db.sfdc;
 using com.peltatec.inaport.exceptions;
 using com.peltatec.inaport.profile;
@@ -190,11 +191,11 @@ namespace InaPort.Tests
 		}
 
 		/// <summary>All contacts by their email index into the server; the OAuth code is exchanged for a token first.</summary>
-		static string RunHubspot(HubspotServer server)
+		static string RunHubspot(HubspotServer server, string portal = null)
 		{
 			var targ = new ConnectorHubspot();
 			targ.setBaseServerName(server.Url);
-			targ.PortalId = "h15-" + Guid.NewGuid();
+			targ.PortalId = portal ?? "h15-" + Guid.NewGuid();
 			targ.OAuthCode = "hs-code";
 			var node = Node("AllContacts", null, DBEnums.ROW_UPDATECREATE,
 				Map("email", "email", "first", "firstname", "last", "lastname"), "#[vid]", null, "#email", "#[email]");
@@ -221,14 +222,49 @@ namespace InaPort.Tests
 			}
 		}
 
-		/// <summary>Two new contacts: each goes into the index under the id it was created with.</summary>
+		/// <summary>
+		/// Two new contacts: each goes into the index under the id it was created with. A run for
+		/// the same portal with the connector pointed at another server writes there.
+		/// </summary>
 		[Fact]
 		public void AHubspotRunCreatesNewContacts()
 		{
+			string portal = "h15-" + Guid.NewGuid();
+			using (var server = new HubspotServer())
+			using (var other = new HubspotServer())
+			{
+				Assert.StartsWith("Completed", RunHubspot(server, portal));
+				Assert.Equal(new[] { "ann@acme.com", "bob@acme.com" }, server.Contacts.Values.Select(c => c["email"]));
+				Assert.StartsWith("Completed", RunHubspot(other, portal));
+				Assert.Equal(2, other.Contacts.Count);
+			}
+		}
+
+		/// <summary>An update of a contact list adds a member by email and removes one by id.</summary>
+		[Fact]
+		public void AContactListUpdateAddsAndRemovesMembers()
+		{
 			using (var server = new HubspotServer())
 			{
-				Assert.StartsWith("Completed", RunHubspot(server));
-				Assert.Equal(new[] { "ann@acme.com", "bob@acme.com" }, server.Contacts.Values.Select(c => c["email"]));
+				int ann = server.Add(new Dictionary<string, string> { { "email", "ann@acme.com" } });
+				var con = new ConnectorHubspot();
+				con.setBaseServerName(server.Url);
+				con.PortalId = "h15-" + Guid.NewGuid();
+				con.OAuthCode = "hs-code";
+				var db = (HSPhysDB)con.getPhysDB();
+				var schema = new ITRecordSchema();
+				schema.addFieldSchema(new ITFieldSchema(0, 0, "vf_AddContactEmail", "vf_AddContactEmail", DBEnums.DataType.VARWCHAR, 0));
+				schema.addFieldSchema(new ITFieldSchema(1, 1, "vf_DelContactId", "vf_DelContactId", DBEnums.DataType.INT32, 0));
+
+				var add = new ITRecord(schema);
+				add.addField("vf_AddContactEmail", "ann@acme.com", true);
+				db.Update("Newsletter", null, ann.ToString(), add, null);
+				Assert.Equal(new[] { ann }, server.Newsletter);
+
+				var del = new ITRecord(schema);
+				del.addField("vf_DelContactId", ann, true);
+				db.Update("Newsletter", null, ann.ToString(), del, null);
+				Assert.Empty(server.Newsletter);
 			}
 		}
 	}

@@ -65,12 +65,12 @@ namespace com.peltatec.inaport.db.hubspot
 		{
 			ConnectorHubspot c = (ConnectorHubspot)con;
 
-			if (m_conCache.ContainsKey(c.PortalId) is false) {
-				m_conCache.Add(c.PortalId, c);
-			}
+			lock (m_conCache) {
+				m_conCache[c.PortalId] = c;
 
-			// From here on only the cached connector is used, never the one passed in.
-			m_con = m_conCache[c.PortalId];
+				// From here on the cached connector is used: the one passed in last for the portal.
+				m_con = m_conCache[c.PortalId];
+			}
 
 			// Setup OAuth Token
 			if (string.IsNullOrEmpty(m_con.OAuthCode) is false) {
@@ -646,17 +646,17 @@ namespace com.peltatec.inaport.db.hubspot
 						if (rec.getFieldVal("vf_AddContactId") != null) {
 							var vid = Convert.ToInt32(rec.getFieldVal("vf_AddContactId"));
 
-							int addRes = m_hs.AddContactToList(vid, null, contactList.ListId).WaitAndUnwrapException();
+							resStatus = m_hs.AddContactToList(vid, null, contactList.ListId).WaitAndUnwrapException();
 						}
 						else if (rec.getFieldVal("vf_AddContactEmail") != null) {
 							var email = rec.getFieldValAsStr("vf_AddContactEmail");
 
-							var addRes = m_hs.AddContactToList(null, email, contactList.ListId).WaitAndUnwrapException();
+							resStatus = m_hs.AddContactToList(null, email, contactList.ListId).WaitAndUnwrapException();
 						}
 						else if (rec.getFieldVal("vf_DelContactId") != null) {
 							var vid = Convert.ToInt32(rec.getFieldVal("vf_DelContactId"));
 
-							var delRes = m_hs.DelContactFromList(vid, contactList.ListId).WaitAndUnwrapException();
+							resStatus = m_hs.DelContactFromList(vid, contactList.ListId).WaitAndUnwrapException();
 						}
 					}
 				}
@@ -685,8 +685,7 @@ namespace com.peltatec.inaport.db.hubspot
 
 				throw new DBRowException(ret_ec, retArgs);			
 			}
-			// -1 means no contact update ran or it returned nothing; list-only updates leave
-			// resStatus at -1, so they also end here.
+			// -1 means no contact update or list change ran or it returned nothing.
 			if (resStatus == -1 || resStatus == 500) {
 				int ret_ec = MVErrors.HS_UPDATEFAIL;
 				object[] retArgs = {tableName, "Hubspot server error"};
