@@ -50,8 +50,7 @@ namespace com.peltatec.inaport
         /// </summary>
         public const string RETSTR_BAD_STOPPED = "Stopped due to errors";
         /// <summary>
-        /// No RETCODE_ value is mapped from this string, so a user stop keeps whatever code the
-        /// previous iteration left.
+        /// A user stop ends with RETCODE_BAD_STOPPED, as a run stopped by errors does.
         /// </summary>
         public const string RETSTR_USER_STOPPED = "Stopped by user";
         public const string RETSTR_GOOD = "Completed successfully";
@@ -367,7 +366,7 @@ namespace com.peltatec.inaport
                             retCode = RETCODE_GOOD_WITHEX;
                         else if (retStr.Equals(RETSTR_GOOD_ERRORS))
                             retCode = RETCODE_GOOD_ERRORS;
-                        else if (retStr.Equals(RETSTR_BAD_STOPPED))
+                        else if (retStr.Equals(RETSTR_BAD_STOPPED) || retStr.Equals(RETSTR_USER_STOPPED))
                             retCode = RETCODE_BAD_STOPPED;
                         // noChainOnError stops only the chain; a timed loop still continues after
                         // a failed run.
