@@ -75,7 +75,8 @@ namespace InaPort.Tests
 		/// Behind the licence check, twice over the same database: Acme is inserted and then
 		/// updated (found by name, first by the run's index, then by the index read back from the
 		/// database); Ann and Bob are inserted under it, linked to it, and updated the second time.
-		/// Each row adds a Call history and a Call activity to its contact and a city group.
+		/// Each row adds a Call history and a Call activity to its contact and a city group. The
+		/// revenue is given as the currency text the company's Revenue field reads as.
 		/// </summary>
 		[Fact]
 		public void ARunWritesCompaniesContactsHistoriesActivitiesAndGroups()
@@ -85,7 +86,7 @@ namespace InaPort.Tests
 			try
 			{
 				var comp = Node("COMPANY", null, DBEnums.ROW_UPDATECREATE, "ActCompanyId",
-					new[] { "company", "Company", "city", "City" }, "company=Company");
+					new[] { "company", "Company", "city", "City", "\"" + 1234.5m.ToString("C") + "\"", "Revenue" }, "company=Company");
 				var cont = Node("CONTACT", comp, DBEnums.ROW_UPDATECREATE, "ActContactId",
 					new[] { "contact", "Contact" }, "contact=Contact");
 				cont.getIndexSetup().setFKMap(new IPIndexMap("#[ActCompanyId]", "#[ActCompanyId]"));
@@ -101,6 +102,7 @@ namespace InaPort.Tests
 				fw.LogOn(pad, "Chris", "");
 				Company acme = fw.Companies.GetCompanies().Cast<Company>().Single();
 				Assert.Equal("Lyon", Val(fw.Companies.GetFieldDescriptors(), acme, "City"));
+				Assert.Equal(1234.5m, Val(fw.Companies.GetFieldDescriptors(), acme, "Revenue"));
 				Contact[] people = fw.Contacts.GetContacts().Cast<Contact>().ToArray();
 				Assert.Equal(new object[] { "Ann Lee", "Bob Ray" }, people.Select(c => Val(fw.Contacts.GetFieldDescriptors(), c, "Contact")));
 				Assert.All(people, c => Assert.Equal("Acme", c.Company));

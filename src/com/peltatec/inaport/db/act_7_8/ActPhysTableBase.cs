@@ -658,11 +658,12 @@ namespace com.peltatec.inaport.db.act_7_8
                     case Act.Framework.Database.FieldDataType.Currency:
                     case Act.Framework.Database.FieldDataType.Number:
                         // A value that does not convert to decimal is logged and decimal.MinValue
-                        // is written in its place.
+                        // is written in its place. Text may carry the currency symbol that
+                        // getDataFor's "C" format gives.
                         decimal dec = decimal.MinValue;
                         try
                         {
-                            dec = Convert.ToDecimal(data);
+                            dec = data is String ? Decimal.Parse((String)data, System.Globalization.NumberStyles.Currency) : Convert.ToDecimal(data);
                             dlog.Debug("setDataFor: dec value is : " + dec.ToString());
                         }
                         catch (Exception e)
