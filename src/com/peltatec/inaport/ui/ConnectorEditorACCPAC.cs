@@ -618,9 +618,8 @@ namespace com.peltatec.inaport.ui
 			string sNotes = m_con.getUserNotes();
 			if (sNotes != null && !sNotes.Equals("")) 
 			{
-				// Splitting on '\n' with RemoveEmptyEntries drops blank lines, so empty lines in
-				// the notes are lost when they are loaded. Any '\r' stays at the end of each line.
-				string[] noteLines = m_con.getUserNotes().Split(new char[] {'\n'},  StringSplitOptions.RemoveEmptyEntries);
+				// Lines end in "\r\n" or "\n"; blank lines are kept.
+				string[] noteLines = m_con.getUserNotes().Split(new string[] {"\r\n", "\n"},  StringSplitOptions.None);
 				edNotes.Lines = noteLines;
 			}			
 		}
@@ -667,16 +666,23 @@ namespace com.peltatec.inaport.ui
 				}
 			}
 			
-			// Convert.ToInt32 throws FormatException on non-numeric text such as "abc", and
-			// OverflowException beyond Int32. Empty text gives a different exception. None of
-			// these is caught in this method or in its callers shown here.
+			// A timeout that is not a whole number is refused with a message and keeps its value.
+			int timeout;
 			if (!edConTimeOut.Text.Equals(m_con.getConnectionTimeout().ToString(), StringComparison.OrdinalIgnoreCase)) 
 			{
-				m_con.setConnectionTimeout(Convert.ToInt32(edConTimeOut.Text));
+				if (Int32.TryParse(edConTimeOut.Text, out timeout))
+					m_con.setConnectionTimeout(timeout);
+				else
+					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + m_con.getConnectionTimeout() + ".",
+						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			if (!txtCmdTimeout.Text.Equals(m_con.getCommandTimeout().ToString(), StringComparison.OrdinalIgnoreCase)) 
 			{
-				m_con.setCommandTimeout(Convert.ToInt32(txtCmdTimeout.Text));
+				if (Int32.TryParse(txtCmdTimeout.Text, out timeout))
+					m_con.setCommandTimeout(timeout);
+				else
+					MessageBox.Show("The command timeout must be a whole number of seconds; it stays " + m_con.getCommandTimeout() + ".",
+						"Command Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 
 			if (!txtCRMDir.Text.Equals(m_con.getCRMDir(), StringComparison.OrdinalIgnoreCase)) 

@@ -464,9 +464,8 @@ namespace com.peltatec.inaport.ui
 			string notes = myAPCon.getUserNotes();
 			if ((notes!=null) && !notes.Equals(""))
 			{
-				// Splitting on '\n' with RemoveEmptyEntries drops blank lines from the stored
-				// notes. A note of "a\n\nb" shows as two lines.
-				string[] lines = myAPCon.getUserNotes().Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
+				// Lines end in "\r\n" or "\n"; blank lines are kept.
+				string[] lines = myAPCon.getUserNotes().Split(new string[] {"\r\n", "\n"}, StringSplitOptions.None);
 				edNotes.Lines = lines;
 			}
 		}
@@ -521,9 +520,14 @@ namespace com.peltatec.inaport.ui
 			if (!edConTimeOut.Text.Equals(myAPCon.getConnectionTimeout().ToString(),
 				StringComparison.OrdinalIgnoreCase))
 			{
-				// Convert.ToInt32 throws FormatException for non-numeric text, which leaves the
-				// remaining fields unsaved.
-				myAPCon.setConnectionTimeout(Convert.ToInt32(edConTimeOut.Text));
+				// A timeout that is not a whole number is refused with a message and keeps its
+				// value.
+				int timeout;
+				if (Int32.TryParse(edConTimeOut.Text, out timeout))
+					myAPCon.setConnectionTimeout(timeout);
+				else
+					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + myAPCon.getConnectionTimeout() + ".",
+						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			// Update CRM Dir if necessary.
 			if (!txtCRMDir.Text.Equals(myAPCon.getCRMDir(),

@@ -414,10 +414,9 @@ namespace com.peltatec.inaport.ui
 
 			if (!String.IsNullOrEmpty(lNotes))
 			{
-				// Empty entries are removed, so blank lines in the notes are lost on each load.
-				// Notes saved with "\r\n" keep a trailing "\r" on each line.
-				var stringSeparators = new string[] {"\n"};
-				var result = lNotes.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
+				// Lines end in "\r\n" or "\n"; blank lines are kept.
+				var stringSeparators = new string[] {"\r\n", "\n"};
+				var result = lNotes.Split(stringSeparators, StringSplitOptions.None);
 				this.edNotes.Lines = result;
 			}
 		}
@@ -442,10 +441,14 @@ namespace com.peltatec.inaport.ui
 			}
 			if (!this.edConTimeOut.Text.Equals(m_con.getConnectionTimeout().ToString(), StringComparison.OrdinalIgnoreCase))
 			{
-				// Convert.ToInt32 throws FormatException on empty or non-numeric text and
-				// OverflowException beyond Int32 range; nothing here catches it, so OK or Test
-				// Connection can fail mid-save.
-				m_con.setConnectionTimeout(Convert.ToInt32(this.edConTimeOut.Text));
+				// A timeout that is not a whole number is refused with a message and keeps its
+				// value.
+				int timeout;
+				if (Int32.TryParse(this.edConTimeOut.Text, out timeout))
+					m_con.setConnectionTimeout(timeout);
+				else
+					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + m_con.getConnectionTimeout() + ".",
+						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
             // These three settings are written every time, with no check for change.
             m_con.setUseTypeSafety(chkUseTypeSafety.Checked);
