@@ -667,22 +667,13 @@ namespace com.peltatec.inaport.ui
 			}
 			
 			// A timeout that is not a whole number is refused with a message and keeps its value.
-			int timeout;
 			if (!edConTimeOut.Text.Equals(m_con.getConnectionTimeout().ToString(), StringComparison.OrdinalIgnoreCase)) 
 			{
-				if (Int32.TryParse(edConTimeOut.Text, out timeout))
-					m_con.setConnectionTimeout(timeout);
-				else
-					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + m_con.getConnectionTimeout() + ".",
-						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				m_con.setConnectionTimeout(readTimeout(edConTimeOut.Text, "connection", m_con.getConnectionTimeout()));
 			}
 			if (!txtCmdTimeout.Text.Equals(m_con.getCommandTimeout().ToString(), StringComparison.OrdinalIgnoreCase)) 
 			{
-				if (Int32.TryParse(txtCmdTimeout.Text, out timeout))
-					m_con.setCommandTimeout(timeout);
-				else
-					MessageBox.Show("The command timeout must be a whole number of seconds; it stays " + m_con.getCommandTimeout() + ".",
-						"Command Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				m_con.setCommandTimeout(readTimeout(txtCmdTimeout.Text, "command", m_con.getCommandTimeout()));
 			}
 
 			if (!txtCRMDir.Text.Equals(m_con.getCRMDir(), StringComparison.OrdinalIgnoreCase)) 

@@ -522,12 +522,7 @@ namespace com.peltatec.inaport.ui
 			{
 				// A timeout that is not a whole number is refused with a message and keeps its
 				// value.
-				int timeout;
-				if (Int32.TryParse(edConTimeOut.Text, out timeout))
-					myAPCon.setConnectionTimeout(timeout);
-				else
-					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + myAPCon.getConnectionTimeout() + ".",
-						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				myAPCon.setConnectionTimeout(readTimeout(edConTimeOut.Text, "connection", myAPCon.getConnectionTimeout()));
 			}
 			// Update CRM Dir if necessary.
 			if (!txtCRMDir.Text.Equals(myAPCon.getCRMDir(),

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using com.peltatec.inaport.db.connectors;
 
@@ -23,6 +24,20 @@ namespace com.peltatec.inaport.ui
 		public virtual ConnectorBase getConnectorBase()
 		{
 			return m_conBase;
+		}
+
+		/// <summary>
+		/// The whole number of seconds typed in a timeout box; other text is refused with a
+		/// message, and the timeout keeps its current value.
+		/// </summary>
+		protected static int readTimeout(string text, string name, int current)
+		{
+			int timeout;
+			if (Int32.TryParse(text, out timeout))
+				return timeout;
+			MessageBox.Show("The " + name + " timeout must be a whole number of seconds; it stays " + current + ".",
+				"Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			return current;
 		}
 	}
 }

@@ -443,12 +443,7 @@ namespace com.peltatec.inaport.ui
 			{
 				// A timeout that is not a whole number is refused with a message and keeps its
 				// value.
-				int timeout;
-				if (Int32.TryParse(this.edConTimeOut.Text, out timeout))
-					m_con.setConnectionTimeout(timeout);
-				else
-					MessageBox.Show("The connection timeout must be a whole number of seconds; it stays " + m_con.getConnectionTimeout() + ".",
-						"Connection Timeout", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				m_con.setConnectionTimeout(readTimeout(this.edConTimeOut.Text, "connection", m_con.getConnectionTimeout()));
 			}
             // These three settings are written every time, with no check for change.
             m_con.setUseTypeSafety(chkUseTypeSafety.Checked);
